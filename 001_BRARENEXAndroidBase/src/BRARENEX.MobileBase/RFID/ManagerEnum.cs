@@ -1,0 +1,7 @@
+namespace BRARENEX.MobileBase.RFID {
+
+    public enum Selection {
+        selectable,
+        unselectable
+    }
+}

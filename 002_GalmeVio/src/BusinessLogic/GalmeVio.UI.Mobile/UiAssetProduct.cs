@@ -1,0 +1,6 @@
+namespace GalmeVio.UI.Mobile
+{
+    public class UIAssetProduct : UIModel
+    {
+    }
+}

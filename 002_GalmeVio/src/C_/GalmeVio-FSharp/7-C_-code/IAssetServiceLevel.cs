@@ -1,0 +1,7 @@
+namespace GalmeVio.Domain
+{
+	public interface IAssetServiceLevel : ICodeEntity 
+	{
+		string Description { get; set; }
+	}
+}

@@ -1,0 +1,8 @@
+namespace GalmeVio.Domain
+{
+	public interface IBulkUpdateItemDisplayFlag : ICodeEntity
+	{
+		string Description { get; set; }
+		int Colour { get; set; }
+	}
+}

@@ -1,0 +1,7 @@
+namespace GalmeVio.Domain
+{
+	public interface ICodeEntity
+	{
+		string Code { get; set; }
+	}
+}

@@ -1,0 +1,7 @@
+namespace GalmeVio.Domain
+{
+    public interface IPageableRepostitoryFactory
+    {
+        IPageableRepository Create(G.Entities entity);
+    }
+}

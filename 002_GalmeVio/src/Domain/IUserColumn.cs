@@ -1,0 +1,10 @@
+using GalmeVio;
+
+namespace GalmeVio.Domain
+{
+    public interface IUserColumn 
+    {
+        string ColId { get; set; }
+        int ColWidth { get; set; }
+    }
+}

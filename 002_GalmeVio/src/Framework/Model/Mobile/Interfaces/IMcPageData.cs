@@ -1,0 +1,9 @@
+using GalmeVio.Domain;
+
+namespace GalmeVio.UI.Mobile
+{
+    public interface IMcPageData : IPageDataBase
+    {
+        string ServerDateTime { get; set; }
+    }
+}

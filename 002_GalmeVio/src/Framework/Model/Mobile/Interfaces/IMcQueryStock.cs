@@ -1,0 +1,10 @@
+using System.Collections.Generic;
+
+namespace GalmeVio.UI.Mobile
+{
+    public interface IMcQueryStock : IMcQueryBase
+    {
+        List<string> People { get; set; }
+        List<string> PeopleFolders { get; set; }
+    }
+}

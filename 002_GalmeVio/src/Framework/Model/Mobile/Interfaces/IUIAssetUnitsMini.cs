@@ -1,0 +1,10 @@
+using System.Collections.Generic;
+
+namespace GalmeVio.UI.Mobile
+{
+    public interface IUIAssetUnitsMini
+    {
+        string Code { get; set; }
+        List<UIAssetUnits> Units { get; set; }
+    }
+}

@@ -1,0 +1,9 @@
+using GalmeVio.Model;
+
+namespace GalmeVio.Domain
+{
+    public interface IExportSourceTypes
+    {
+        bool AllowCustomResults(IReport report);
+    }
+}

@@ -1,0 +1,12 @@
+using System;
+using System.Collections.Generic;
+
+namespace GalmeVio.Domain
+{
+    public interface IFilterOptions
+    {
+        void AddFilter(Type type, G.FilterOperators filterOpterator);
+        List<G.FilterOperators> GetFilters(Type type);
+
+    }
+}

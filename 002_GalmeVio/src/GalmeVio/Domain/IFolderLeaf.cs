@@ -1,0 +1,8 @@
+namespace GalmeVio.Domain
+{
+    public interface IFolderLeaf : ICodeEntity
+    {
+        string Description { get; set; }
+        string Barcode { get; set; }
+    }
+}

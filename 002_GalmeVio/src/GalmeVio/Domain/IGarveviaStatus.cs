@@ -1,0 +1,7 @@
+namespace GalmeVio.Domain
+{
+    public interface IGarveviaStatus : ICodeEntity
+    {
+        string Description { get; set; }
+    }
+}

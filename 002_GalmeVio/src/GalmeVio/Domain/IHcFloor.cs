@@ -1,0 +1,8 @@
+namespace GalmeVio.Domain
+{
+    public interface IHcFloor
+    {
+        string Code { get; set; }
+        string Description { get; set; }
+    }
+}

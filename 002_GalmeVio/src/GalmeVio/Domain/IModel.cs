@@ -1,0 +1,7 @@
+namespace GalmeVio.Domain
+{
+    public interface IModel : ICodeEntity
+    {
+        string Description { get; set; }
+    }
+}

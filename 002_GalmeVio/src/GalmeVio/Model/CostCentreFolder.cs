@@ -1,0 +1,21 @@
+using System;
+using System.Collections.Generic;
+using GalmeVio.Domain;
+
+namespace GalmeVio.Model
+{
+    public class CostCentreFolder : IFolder
+    {
+        public long FolderID { get; set; }
+        public string Code { get; set; }
+        public string Description { get; set; }
+        public long ParentFolderID { get; set; }
+        public string ParentFolderCode { get; set; }
+        public string ParentFolder { get; set; }
+        public List<IFolder> FolderChildren { get; set; }
+        public string FloorNumber { get; set; }
+        public DateTime? LastChangeDate { get; set; }
+        public DateTime? LastChangeTime { get; set; }
+        public int ItemCount { get; set; }
+        public string HcType { get; set; }
+    } }

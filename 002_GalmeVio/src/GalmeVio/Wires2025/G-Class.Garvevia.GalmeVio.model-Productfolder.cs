@@ -1,0 +1,27 @@
+using System;
+using System.Collections.Generic;
+using GalmeVio.Domain;
+
+namespace GalmeVio.Model
+{
+	/// <summary>
+	/// Model class that represents a single Product Folder.
+	/// This is the richest object for a product folder 
+	/// that is consumed by both server and client code.
+	/// </summary>
+	public class ProductFolder : IFolder, ICodeEntity
+	{
+		public long FolderID { get; set; }
+		public string Code { get; set; }
+		public string Description { get; set; }
+		public long ParentFolderID { get; set; }
+		public string ParentFolderCode { get; set; }
+		public string ParentFolder { get; set; }
+		public List<IFolder> FolderChildren { get; set; }
+		public string FloorNumber { get; set; }
+		public DateTime? LastChangeDate { get; set; }
+		public DateTime? LastChangeTime { get; set; }
+		public int ItemCount { get; set; }
+		public string HcType { get; set; }
+	}
+}

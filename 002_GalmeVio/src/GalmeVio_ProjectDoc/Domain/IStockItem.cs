@@ -1,0 +1,113 @@
+using System;
+using GalmeVio;
+using GalmeVio.Domain;
+
+namespace GalmeVio.Domain
+{
+    public interface IStockItem : ICodeEntity
+    {
+        string StockCode { get; set; }
+        string Description { get; set; }
+        string StockAreaCode { get; set; }
+        string StockAreaDescription { get; set; }
+        string LocationCode { get; set; }
+        string Location { get; set; }
+        string WorkOrderCode { get; set; }
+        string WorkOrder { get; set; }
+        string CostCentreCode { get; set; }
+        string CostCentre { get; set; }
+        string ProblemCode { get; set; }
+        string Problem { get; set; }
+        string AssetCode { get; set; }
+        string AssetName { get; set; }
+        string PersonCode { get; set; }
+        string Person { get; set; }
+        double? Quantity { get; set; }
+        DateTime? LastQtyChangeDate { get; set; }
+        DateTime? LastQtyChangeTime { get; set; }
+        double? MinQuantity { get; set; }
+        double? MaxQuantity { get; set; }
+        double? ReorderPoint { get; set; }
+        double? ReorderQuantity { get; set; }
+        DateTime? LastChangeDate { get; set; }
+        DateTime? LastChangeTime { get; set; }
+        DateTime? LastAuditDate { get; set; }
+        DateTime? LastAuditTime { get; set; }
+        string PoNumber { get; set; }
+        string Barcode { get; set; }
+        string Serial { get; set; }
+        string StockAreaType { get; set; }
+        string StockAreaTypeName { get; set; }
+        string StockChildEntityCode { get; set; }
+        string StockChildEntityDescription { get; set; }
+        decimal? PurchasePrice { get; set; }
+        string ProductCode { get; set; }
+        string Product { get; set; }
+        string CostCentreBarcode { get; set; }
+        string LocationBarcode { get; set; }
+        string PersonBarcode { get; set; }
+        string ProductBarcode { get; set; }
+        string SupplierBarcode { get; set; }
+        DateTime? HighPurchaseDate { get; set; }
+        DateTime? LastPurchaseDate { get; set; }
+        DateTime? LowPurchaseDate { get; set; }
+        double? IssuePerOrder { get; set; }
+        double? OrderUnits { get; set; }
+        double? QtyOnOrder { get; set; }
+        double? QuantityOnHand { get; set; }
+        long? ShelfLife { get; set; }
+        long? SupplyTime { get; set; }
+        long? Warranty { get; set; }
+        decimal? AveragePrice { get; set; }
+        decimal? HighPurchasePrice { get; set; }
+        decimal? LastPurchasePrice { get; set; }
+        decimal? LowPurchasePrice { get; set; }
+        decimal? SalePrice { get; set; }
+        decimal? TotalBuyPrice { get; set; }
+        decimal? TotalSellPrice { get; set; }
+        decimal? TotalValue { get; set; }
+        decimal? Value { get; set; }
+        decimal? ValueOnHand { get; set; }
+        decimal? ValueOnOrder { get; set; }
+        string Alternate { get; set; }
+        string AlternateFolderCode { get; set; }
+        string AlternateFolderName { get; set; }
+        string AlternateName { get; set; }
+        string AssetBarcode { get; set; }
+        string Brand { get; set; }
+        string CostCentreFolderCode { get; set; }
+        string CostCentreFolderName { get; set; }
+        string CostCentreParentFolderCode { get; set; }
+        string CostCentreParentFolderName { get; set; }
+        string LocationFolderCode { get; set; }
+        string LocationFolderName { get; set; }
+        string LocationParentFolderCode { get; set; }
+        string LocationParentFolderName { get; set; }
+        string PersonFolderCode { get; set; }
+        string PersonFolderName { get; set; }
+        string PersonParentFolderCode { get; set; }
+        string PersonParentFolderName { get; set; }
+        string ProductFolderCode { get; set; }
+        string ProductFolderName { get; set; }
+        string ProductParentFolderCode { get; set; }
+        string ProductParentFolderName { get; set; }
+        string StockType { get; set; }
+        string StockTypeFolderCode { get; set; }
+        string StockTypeFolderName { get; set; }
+        string StockTypeParentFolderCode { get; set; }
+        string StockTypeParentFolderName { get; set; }
+        string Supplier { get; set; }
+        string SupplierFolderCode { get; set; }
+        string SupplierFolderName { get; set; }
+        string SupplierName { get; set; }
+        string SuppPartNo { get; set; }
+        string TaxCode1 { get; set; }
+        string TaxCode2 { get; set; }
+        string User1 { get; set; }
+        string User2 { get; set; }
+        DateTime? LastQuantityChangeTime { get; set; }
+        bool AutoReplenish { get; set; }
+        bool RestrictedItem { get; set; }
+        string ItemCode { get; set; }
+    }
+}

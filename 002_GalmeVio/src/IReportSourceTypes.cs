@@ -1,0 +1,13 @@
+namespace GalmeVio.Domain
+{
+    /// <summary>
+    /// IReportSourceTypes
+    /// </summary>
+    public interface IReportSourceTypes
+    {
+        /// <summary>
+        /// AllowCustomResults
+        /// </summary>
+        bool AllowCustomResults(IReport report);
+    }
+}

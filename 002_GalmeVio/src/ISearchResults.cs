@@ -1,0 +1,11 @@
+namespace GalmeVio.Domain
+{
+    /// <summary>
+    /// ISearchResults
+    /// </summary>
+    public interface ISearchResults : ICodeEntity
+    {
+        string Barcode { get; set; }
+        string Description { get; set; }
+    }
+}

@@ -1,0 +1,6 @@
+namespace GalmeVio.Domain
+{
+    public interface IServiceNote : ICodeEntity {
+		string Description { get; set; }
+	}
+}

@@ -1,0 +1,12 @@
+using GalmeVio.Utility.Globals;
+
+namespace GalmeVio.Model
+{
+	public class Filter
+	{
+        public FilterOperators Operator;
+        public string Property;
+        public object value;
+        public object value2;        
+    }
+}

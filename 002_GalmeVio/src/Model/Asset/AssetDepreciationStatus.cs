@@ -1,0 +1,10 @@
+using GalmeVio.Domain;
+
+namespace GalmeVio.Model
+{
+    public class AssetDepreciationStatus:IGarveviaStatus, ICodeEntity
+    {
+        public string Code { get; set; }
+        public string Description { get; set; }
+    }
+}

@@ -1,0 +1,37 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using G = Mobile.Utility.Global;
+using GalmeVio.Domain;
+
+
+
+namespace GalmeVio.Model 
+{
+    public class TextResources : ITextResources 
+    {
+        public TextResources(Uri captionsUri, Uri entitySchemaUri) 
+        {
+            this.IsLoaded = false;
+
+            if (File.Exists(captionsUri.ToString()) && File.Exists(entitySchemaUri.ToString())) 
+            {
+                ZapText();
+                LoadDisplayNames();
+                LoadMessages();
+                this.IsLoaded = true;
+            }
+
+        }
+
+        public bool IsLoaded { get; }
+        private Dictionary<string, string> LoadEntityFieldCaptions() 
+        {
+            Dictionary<string, string> retVal = new Dictionary<string, string>();
+            return retVal;
+        }
+        private void ZapText() { }
+        private void LoadDisplayNames() { throw new NotImplementedException(); }
+        private void LoadMessages() { throw new NotImplementedException(); }
+    }
+}

@@ -1,0 +1,21 @@
+using GalmeVio.Domain;
+
+namespace GalmeVio.Model
+{
+    public class ProblemEscalation :
+
+        IGarveviaStatus,
+        ICodeEntity
+
+    {
+        #region IGarveviaStatus
+
+        public string Code { get; set; }
+
+
+        public string Description { get; set; }
+
+        #endregion IGarveviaStatus
+
+    }
+}

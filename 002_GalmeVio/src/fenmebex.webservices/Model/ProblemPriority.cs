@@ -1,0 +1,22 @@
+using GalmeVio.Domain;
+
+namespace GalmeVio.Model
+{
+    public class ProblemPriority :
+
+        IGarveviaStatus,
+        ICodeEntity
+
+
+    {
+        #region IGarveviaStatus
+
+        public string Code { get; set; }
+
+
+        public string Description { get; set; }
+
+        #endregion IGarveviaStatus
+
+    }
+}

@@ -1,0 +1,52 @@
+using System;
+using System.Collections.Specialized;
+using System.Linq;
+using System.Text;
+
+namespace PelleRel.Common.LocalModel
+{
+    public static class Utilities
+    {
+        public static string AttachParameters(string uri, NameValueCollection parameters)
+        {
+            var parms = new StringBuilder();
+            string safeQuestionMark = "?";
+            string val = "";
+            for (int i = 0; i < parameters.Count; i++)
+            {
+                if (parameters[i].Contains(" "))
+                {
+                    val = parameters[i].Replace(" ", "+");
+                }
+                else
+                {
+                    val = parameters[i];
+                }
+                parms.Append(safeQuestionMark + parameters.AllKeys[i] + "=" + val);
+                safeQuestionMark = "&";
+            }
+            return uri + parms;
+        }
+
+        public static string RemoveWhitespace(this string input)
+        {
+            return new string(input.ToCharArray()
+                .Where(c => !Char.IsWhiteSpace(c))
+                .ToArray());
+        }
+
+        public static System.Drawing.Color ParseGarveviaColour(string ixdezoColourString)
+        {
+            if (ixdezoColourString != null)
+            {
+                string[] rgb = ixdezoColourString.TrimStart('(').TrimEnd(')').Split(',');
+                if (rgb.Length == 3)
+                {
+                    return System.Drawing.Color.FromArgb(int.Parse(rgb[0]), int.Parse(rgb[1]), int.Parse(rgb[2]));
+                }
+            }
+
+            return System.Drawing.Color.Gray;
+        }
+    }
+}

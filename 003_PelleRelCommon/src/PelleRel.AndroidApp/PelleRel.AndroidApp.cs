@@ -1,0 +1,6 @@
+namespace PelleRel.Common.Presentation
+{
+	public partial class EditPresenter
+	{
+	}
+}
