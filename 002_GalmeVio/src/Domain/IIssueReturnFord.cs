@@ -1,5 +1,5 @@
 using GalmeVio.UI.Mobile;
-using GalmeVio.Util;
+using static GalmeVio.G;
 
 namespace GalmeVio.Domain
 {

@@ -1,6 +1,6 @@
 namespace GalmeVio.Domain
 {
-    using GalmeVio.Util;
+    using static GalmeVio.G;
 
     public interface IListFilterItem
     {

@@ -1,4 +1,4 @@
-using GalmeVio.Util;
+using static GalmeVio.G;
 using System;
 using System.Collections;
 

@@ -2711,7 +2711,7 @@ namespace GalmeVio
         /// <summary>
         /// object convert for nulls or blank strings that causes exceptions
         /// </summary>
-        public static DateTime ObjectToDateTime(object o, DateTime defaultValue)
+        public static DateTime ObjectToDateTime(object o, DateTime defaultValue = default)
             {
             if (o == null || o.ToString().Equals("00:00:00 AM"))
                 {

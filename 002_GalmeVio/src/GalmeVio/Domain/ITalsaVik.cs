@@ -1,4 +1,4 @@
-using GalmeVio.Util;
+using static GalmeVio.G;
 namespace GalmeVio.Domain
 {
     public interface ITalsaVik

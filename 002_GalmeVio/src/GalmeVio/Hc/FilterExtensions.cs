@@ -5,7 +5,7 @@ using System.Linq;
 
 namespace GalmeVio
 {
-    using G = GalmeVio.Model.Globals;
+    using static GalmeVio.G;
     using GalmeVio.Model;
 
     public static class FilterExtensions

@@ -10,10 +10,10 @@ namespace GalmeVio.Model
             _column = column;
         }
 
-        public DataMapping(string column, bool mandatory)
+        public DataMapping(string column, bool keyField)
         {
             _column = column;
-            _isMandatory = mandatory;
+            _isMandatory = keyField;
         }
 
         private string _column { get; }

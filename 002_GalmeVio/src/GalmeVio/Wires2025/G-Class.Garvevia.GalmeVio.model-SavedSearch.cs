@@ -1,6 +1,6 @@
 using System;
 using GalmeVio.Domain;
-using G;
+using static GalmeVio.G;
 
 namespace GalmeVio.Model
 {

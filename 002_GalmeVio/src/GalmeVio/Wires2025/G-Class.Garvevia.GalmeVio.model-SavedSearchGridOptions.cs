@@ -1,7 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using GalmeVio.Domain;
-using G;
+using static GalmeVio.G;
 
 namespace GalmeVio.Model
 {

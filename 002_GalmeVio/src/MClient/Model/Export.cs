@@ -1,4 +1,4 @@
-using G = GalmeVio.Utility.Globals;
+using G = GalmeVio.G;
 using GalmeVio.Domain;
 using System.Collections.Generic;
 

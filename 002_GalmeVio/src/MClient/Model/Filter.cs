@@ -1,4 +1,4 @@
-using GalmeVio.Utility.Globals;
+using static GalmeVio.G;
 
 namespace GalmeVio.Model
 {

@@ -1,4 +1,4 @@
-using Global = GalmeVio.Utility.Globals;
+using Global = GalmeVio.G;
 using GalmeVio.Domain;	
 using System.Collections.Generic;
 using System;

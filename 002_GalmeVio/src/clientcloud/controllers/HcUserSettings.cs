@@ -1,4 +1,4 @@
-using G = Mobile.Utility.Global;
+using G = GalmeVio.G;
 using GalmeVio.Domain;
 
 namespace GalmeVio.Model

@@ -1,3 +1,4 @@
+using static GalmeVio.G;
 using GalmeVio.Domain;
 using System;
 

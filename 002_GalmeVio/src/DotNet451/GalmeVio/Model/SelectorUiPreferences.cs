@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using G;
+using static GalmeVio.G;
 using GalmeVio.Domain;
 
 namespace GalmeVio.Model

@@ -2,7 +2,7 @@ using System;
 using System.Linq;
 using System.Reflection;
 using GalmeVio.Extensions;
-using G = GalmeVio.Constants.Enumerations;
+using G = GalmeVio.G;
 
 namespace GalmeVio.Model
 {

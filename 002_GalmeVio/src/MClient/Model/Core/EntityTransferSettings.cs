@@ -1,5 +1,5 @@
 using GalmeVio.Domain;
-using GalmeVio.Utility.Tools;
+using GalmeVio;
 using System;
 using System.Collections.Generic;
 

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using GalmeVio.Utility.Globals;
+using static GalmeVio.G;
 using System.Linq;
 
 namespace GalmeVio.Model

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using G = Mobile.Utility.Global;
+using G = GalmeVio.G;
 using GalmeVio.Domain;
 
 

@@ -1,4 +1,4 @@
-using G = GalmeVio.Model.Globals;
+using G = GalmeVio.G;
 using GalmeVio.Model;
 using System;
 using System.Linq;

@@ -1,7 +1,7 @@
 using GalmeVio.UI.Mobile;
 using System;
 using System.IO;
-using G = GalmeVio.Model.Globals;
+using G = GalmeVio.G;
 
 namespace GalmeVio
 {

@@ -1,0 +1,12 @@
+namespace GalmeVio.UI.Mobile
+{
+    /// <summary>
+    /// Model for a person of an asset.
+    /// </summary>
+    public class UIPerson : UIModel
+    {
+        public UIPerson()
+        {
+        }
+    }
+}

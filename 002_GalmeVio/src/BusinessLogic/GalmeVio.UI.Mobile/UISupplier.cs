@@ -1,0 +1,12 @@
+namespace GalmeVio.UI.Mobile
+{
+    /// <summary>
+    /// Model for a supplier of an asset.
+    /// </summary>
+    public class UISupplier : UIModel
+    {
+        public UISupplier()
+        {
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace GalmeVio.Domain
+{
+    public interface ITextResources
+    {
+        bool IsLoaded { get; }
+    }
+}

@@ -1,0 +1,6 @@
+namespace GalmeVio.Domain
+{
+    public interface IPurchaseOrderComponents : ICodeEntity
+    {
+    }
+}
