@@ -1,0 +1,358 @@
+// Stand-in for AndroidX RecyclerView, ViewPager and layout widgets (ConstraintLayout, CardView, CoordinatorLayout...): every item is bound through its adapter.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Android.App;
+using Android.Content;
+using Android.Util;
+using Android.Views;
+using Android.Widget;
+
+namespace AndroidX.RecyclerView.Widget
+{
+    /// <summary>A list bound through its adapter: every position gets a view holder (OnCreateViewHolder + OnBindViewHolder), again on every change.</summary>
+    public class RecyclerView : ViewGroup
+    {
+        private Adapter m_Adapter;
+        private LayoutManager m_LayoutManager;
+        private readonly List<ViewHolder> m_Holders = new List<ViewHolder>();
+        private readonly List<ItemDecoration> m_Decorations = new List<ItemDecoration>();
+
+        public RecyclerView(Context _Context) : base(_Context) { }
+        public RecyclerView(Context _Context, IAttributeSet _Attributes) : base(_Context, _Attributes) { }
+        public RecyclerView(Context _Context, IAttributeSet _Attributes, int _DefStyle) : base(_Context, _Attributes, _DefStyle) { }
+
+        public Adapter GetAdapter() => m_Adapter;
+
+        public void SetAdapter(Adapter _Adapter)
+        {
+            if (m_Adapter != null) m_Adapter.Owners.Remove(this);
+            m_Adapter = _Adapter;
+            if (m_Adapter != null) m_Adapter.Owners.Add(this);
+            BindAll();
+        }
+
+        public void SwapAdapter(Adapter _Adapter, bool _RemoveAndRecycle) => SetAdapter(_Adapter);
+        public LayoutManager GetLayoutManager() => m_LayoutManager;
+        public void SetLayoutManager(LayoutManager _LayoutManager) { m_LayoutManager = _LayoutManager; if (_LayoutManager != null) _LayoutManager.Owner = this; }
+        public void AddItemDecoration(ItemDecoration _Decoration) => m_Decorations.Add(_Decoration);
+        public void RemoveItemDecoration(ItemDecoration _Decoration) => m_Decorations.Remove(_Decoration);
+        public bool HasFixedSize { get; private set; }
+        public void SetHasFixedSize(bool _Fixed) => HasFixedSize = _Fixed;
+        public bool NestedScrollingEnabled { get; set; }
+        public void SetItemAnimator(ItemAnimator _Animator) { }
+        public void ScrollToPosition(int _Position) { }
+        public void SmoothScrollToPosition(int _Position) { }
+        public ViewHolder FindViewHolderForAdapterPosition(int _Position) => _Position >= 0 && _Position < m_Holders.Count ? m_Holders[_Position] : null;
+        public ViewHolder FindViewHolderForLayoutPosition(int _Position) => FindViewHolderForAdapterPosition(_Position);
+        public int GetChildAdapterPosition(View _Child) => m_Holders.FindIndex(h => h.ItemView == _Child);
+        public ViewHolder GetChildViewHolder(View _Child) => m_Holders.FirstOrDefault(h => h.ItemView == _Child);
+        public event EventHandler<ScrollChangeEventArgs> ScrollChange;
+        public void AddOnScrollListener(OnScrollListener _Listener) { }
+        public void ClearOnScrollListeners() { }
+
+        /// <summary>The bound view holders, one per adapter position.</summary>
+        public IReadOnlyList<ViewHolder> Holders => m_Holders;
+
+        /// <summary>The row views, one per adapter position.</summary>
+        public IReadOnlyList<View> Rows => m_Holders.Select(h => h.ItemView).ToList();
+
+        /// <summary>What tapping row N does (a tap on its item view).</summary>
+        public bool TapRow(int _Position) => m_Holders[_Position].ItemView.Tap();
+
+        /// <summary>What long-pressing row N does.</summary>
+        public bool LongTapRow(int _Position) => m_Holders[_Position].ItemView.LongTap();
+
+        internal void BindAll()
+        {
+            m_Holders.Clear();
+            RemoveAllViews();
+            if (m_Adapter == null) return;
+            int count = m_Adapter.ItemCount;
+            for (int position = 0; position < count; position++)
+            {
+                var holder = m_Adapter.OnCreateViewHolder(this, m_Adapter.GetItemViewType(position));
+                holder.ItemViewType = m_Adapter.GetItemViewType(position);
+                m_Holders.Add(holder);
+                AddView(holder.ItemView);
+                Bind(holder, position);
+            }
+        }
+
+        internal void BindOne(int _Position)
+        {
+            if (_Position < 0 || _Position >= m_Holders.Count || m_Adapter == null || m_Adapter.ItemCount != m_Holders.Count) { BindAll(); return; }
+            var holder = m_Holders[_Position];
+            if (holder.ItemViewType != m_Adapter.GetItemViewType(_Position)) { BindAll(); return; }
+            Bind(holder, _Position);
+        }
+
+        private void Bind(ViewHolder _Holder, int _Position)
+        {
+            _Holder.Position = _Position;
+            _Holder.Owner = this;
+            m_Adapter.OnBindViewHolder(_Holder, _Position, new List<Java.Lang.Object>());
+        }
+
+        public class ScrollChangeEventArgs : EventArgs { }
+
+        public abstract class OnScrollListener : Java.Lang.Object
+        {
+            public virtual void OnScrolled(RecyclerView _RecyclerView, int _Dx, int _Dy) { }
+            public virtual void OnScrollStateChanged(RecyclerView _RecyclerView, int _NewState) { }
+        }
+
+        public abstract class Adapter : Java.Lang.Object
+        {
+            internal readonly List<RecyclerView> Owners = new List<RecyclerView>();
+            protected Adapter() { }
+            public abstract int ItemCount { get; }
+            public abstract ViewHolder OnCreateViewHolder(ViewGroup _Parent, int _ViewType);
+            public abstract void OnBindViewHolder(ViewHolder _Holder, int _Position);
+            public virtual void OnBindViewHolder(ViewHolder _Holder, int _Position, IList<Java.Lang.Object> _Payloads) => OnBindViewHolder(_Holder, _Position);
+            public virtual int GetItemViewType(int _Position) => 0;
+            public virtual long GetItemId(int _Position) => -1;
+            public bool HasStableIds { get; set; }
+            public void NotifyDataSetChanged() { foreach (var owner in Owners.ToList()) owner.BindAll(); }
+            public void NotifyItemChanged(int _Position) { foreach (var owner in Owners.ToList()) owner.BindOne(_Position); }
+            public void NotifyItemChanged(int _Position, Java.Lang.Object _Payload) => NotifyItemChanged(_Position);
+            public void NotifyItemRangeChanged(int _Start, int _Count) { for (int i = _Start; i < _Start + _Count; i++) NotifyItemChanged(i); }
+            public void NotifyItemInserted(int _Position) => NotifyDataSetChanged();
+            public void NotifyItemRangeInserted(int _Start, int _Count) => NotifyDataSetChanged();
+            public void NotifyItemRemoved(int _Position) => NotifyDataSetChanged();
+            public void NotifyItemRangeRemoved(int _Start, int _Count) => NotifyDataSetChanged();
+            public void NotifyItemMoved(int _From, int _To) => NotifyDataSetChanged();
+        }
+
+        public abstract class ViewHolder : Java.Lang.Object
+        {
+            protected ViewHolder(View _ItemView) { ItemView = _ItemView ?? throw new ArgumentNullException(nameof(_ItemView)); }
+            public View ItemView { get; }
+            internal int Position = -1;
+            internal RecyclerView Owner;
+            public int AdapterPosition => Position;
+            public int LayoutPosition => Position;
+            public int BindingAdapterPosition => Position;
+            public int AbsoluteAdapterPosition => Position;
+            public int ItemViewType { get; internal set; }
+            public long ItemId => Owner?.GetAdapter()?.GetItemId(Position) ?? -1;
+            public bool IsRecyclable { get; private set; } = true;
+            public void SetIsRecyclable(bool _Recyclable) => IsRecyclable = _Recyclable;
+        }
+
+        public abstract class LayoutManager : Java.Lang.Object
+        {
+            internal RecyclerView Owner;
+            public int ItemCount => Owner?.GetAdapter()?.ItemCount ?? 0;
+            public int ChildCount => Owner?.ChildCount ?? 0;
+            public View FindViewByPosition(int _Position) => Owner?.FindViewHolderForAdapterPosition(_Position)?.ItemView;
+            public virtual void ScrollToPosition(int _Position) { }
+        }
+
+        public abstract class ItemDecoration : Java.Lang.Object { }
+
+        public abstract class ItemAnimator : Java.Lang.Object { }
+    }
+
+    public class LinearLayoutManager : RecyclerView.LayoutManager
+    {
+        public const int Horizontal = 0;
+        public const int Vertical = 1;
+        public LinearLayoutManager(Context _Context) : this(_Context, Vertical, false) { }
+        public LinearLayoutManager(Context _Context, int _Orientation, bool _ReverseLayout) { Orientation = _Orientation; ReverseLayout = _ReverseLayout; }
+        public int Orientation { get; set; }
+        public bool ReverseLayout { get; set; }
+        public bool StackFromEnd { get; set; }
+        public void ScrollToPositionWithOffset(int _Position, int _Offset) { }
+        public int FindFirstVisibleItemPosition() => ItemCount > 0 ? 0 : -1;
+        public int FindFirstCompletelyVisibleItemPosition() => FindFirstVisibleItemPosition();
+        public int FindLastVisibleItemPosition() => ItemCount - 1;
+        public int FindLastCompletelyVisibleItemPosition() => ItemCount - 1;
+    }
+
+    public class GridLayoutManager : LinearLayoutManager
+    {
+        public GridLayoutManager(Context _Context, int _SpanCount) : base(_Context) { SpanCount = _SpanCount; }
+        public int SpanCount { get; set; }
+    }
+
+    public class DividerItemDecoration : RecyclerView.ItemDecoration
+    {
+        public const int Horizontal = 0;
+        public const int Vertical = 1;
+        public DividerItemDecoration(Context _Context, int _Orientation) { }
+        public void SetDrawable(Android.Graphics.Drawables.Drawable _Drawable) { }
+    }
+
+    public class DefaultItemAnimator : RecyclerView.ItemAnimator { }
+}
+
+namespace AndroidX.ViewPager.Widget
+{
+    public abstract class PagerAdapter : Java.Lang.Object
+    {
+        public const int PositionNone = -2;
+        public const int PositionUnchanged = -1;
+        internal readonly List<ViewPager> Owners = new List<ViewPager>();
+        public abstract int Count { get; }
+        public virtual int GetItemPosition(Java.Lang.Object _Object) => PositionUnchanged;
+        public virtual Java.Lang.ICharSequence GetPageTitleFormatted(int _Position) => null;
+        public virtual void NotifyDataSetChanged() { foreach (var owner in Owners.ToList()) owner.Populate(true); }
+    }
+
+    /// <summary>Pages of a pager: with a fragment adapter every page's fragment is added; the current page is shown, the others hidden.</summary>
+    public class ViewPager : ViewGroup
+    {
+        private PagerAdapter m_Adapter;
+        private int m_CurrentItem;
+        private readonly List<AndroidX.Fragment.App.Fragment> m_Pages = new List<AndroidX.Fragment.App.Fragment>();
+
+        public ViewPager(Context _Context) : base(_Context) { }
+        public ViewPager(Context _Context, IAttributeSet _Attributes) : base(_Context, _Attributes) { }
+
+        public PagerAdapter Adapter
+        {
+            get => m_Adapter;
+            set
+            {
+                m_Adapter?.Owners.Remove(this);
+                m_Adapter = value;
+                m_Adapter?.Owners.Add(this);
+                m_CurrentItem = 0;
+                Populate(false);
+                AdapterChanged?.Invoke(this, EventArgs.Empty);
+            }
+        }
+
+        public int OffscreenPageLimit { get; set; } = 1;
+        public int CurrentItem { get => m_CurrentItem; set => SetCurrentItem(value, false); }
+        public event EventHandler<PageSelectedEventArgs> PageSelected;
+        public event EventHandler<PageScrolledEventArgs> PageScrolled;
+        public event EventHandler<PageScrollStateChangedEventArgs> PageScrollStateChanged;
+        internal event EventHandler AdapterChanged;
+        private readonly List<IOnPageChangeListener> m_Listeners = new List<IOnPageChangeListener>();
+        public void AddOnPageChangeListener(IOnPageChangeListener _Listener) => m_Listeners.Add(_Listener);
+        public void ClearOnPageChangeListeners() => m_Listeners.Clear();
+
+        /// <summary>The page fragments, in page order.</summary>
+        public IReadOnlyList<AndroidX.Fragment.App.Fragment> Pages => m_Pages;
+
+        public void SetCurrentItem(int _Item, bool _SmoothScroll)
+        {
+            if (m_Adapter == null || _Item < 0 || _Item >= m_Adapter.Count) return;
+            bool changed = _Item != m_CurrentItem;
+            m_CurrentItem = _Item;
+            ShowPages();
+            if (!changed) return;
+            PageSelected?.Invoke(this, new PageSelectedEventArgs(_Item));
+            foreach (var listener in m_Listeners.ToList()) listener.OnPageSelected(_Item);
+        }
+
+        internal void Populate(bool _Changed)
+        {
+            if (m_Adapter is AndroidX.Fragment.App.FragmentStatePagerAdapter fragments)
+            {
+                var store = fragments.Manager.Store;
+                if (_Changed)
+                {
+                    foreach (var page in m_Pages.ToList())
+                    {
+                        if (m_Adapter.GetItemPosition(page) == PagerAdapter.PositionNone) store.Remove(page);
+                    }
+                }
+                m_Pages.Clear();
+                for (int i = 0; i < fragments.Count; i++)
+                {
+                    var page = fragments.GetItem(i);
+                    m_Pages.Add(page);
+                    if (!page.IsAdded) store.Add(page, Id, "android:switcher:" + Id + ":" + i);
+                }
+            }
+            if (m_Adapter != null && m_CurrentItem >= m_Adapter.Count) m_CurrentItem = Math.Max(0, m_Adapter.Count - 1);
+            ShowPages();
+            UiThread.Post(ShowPages);
+        }
+
+        private void ShowPages()
+        {
+            for (int i = 0; i < m_Pages.Count; i++)
+            {
+                if (m_Pages[i].View != null) m_Pages[i].View.Visibility = i == m_CurrentItem ? ViewStates.Visible : ViewStates.Gone;
+            }
+        }
+
+        public interface IOnPageChangeListener
+        {
+            void OnPageScrollStateChanged(int _State);
+            void OnPageScrolled(int _Position, float _PositionOffset, int _PositionOffsetPixels);
+            void OnPageSelected(int _Position);
+        }
+
+        public class PageSelectedEventArgs : EventArgs { public PageSelectedEventArgs(int _Position) { Position = _Position; } public int Position { get; } }
+        public class PageScrolledEventArgs : EventArgs { }
+        public class PageScrollStateChangedEventArgs : EventArgs { }
+    }
+}
+
+namespace AndroidX.ConstraintLayout.Widget
+{
+    public class ConstraintLayout : ViewGroup
+    {
+        public ConstraintLayout(Context _Context) : base(_Context) { }
+        public ConstraintLayout(Context _Context, IAttributeSet _Attributes) : base(_Context, _Attributes) { }
+    }
+}
+
+namespace AndroidX.CardView.Widget
+{
+    public class CardView : FrameLayout
+    {
+        public CardView(Context _Context) : base(_Context) { }
+        public CardView(Context _Context, IAttributeSet _Attributes) : base(_Context, _Attributes) { }
+        public void SetCardBackgroundColor(Android.Graphics.Color _Color) => SetBackgroundColor(_Color);
+        public float CardElevation { get; set; }
+        public float Radius { get; set; }
+    }
+}
+
+namespace AndroidX.CoordinatorLayout.Widget
+{
+    public class CoordinatorLayout : ViewGroup
+    {
+        public CoordinatorLayout(Context _Context) : base(_Context) { }
+        public CoordinatorLayout(Context _Context, IAttributeSet _Attributes) : base(_Context, _Attributes) { }
+    }
+}
+
+namespace AndroidX.Core.Widget
+{
+    public class NestedScrollView : FrameLayout
+    {
+        public NestedScrollView(Context _Context) : base(_Context) { }
+        public NestedScrollView(Context _Context, IAttributeSet _Attributes) : base(_Context, _Attributes) { }
+        public void ScrollTo(int _X, int _Y) { }
+    }
+}
+
+namespace AndroidX.SwipeRefreshLayout.Widget
+{
+    public class SwipeRefreshLayout : ViewGroup
+    {
+        public SwipeRefreshLayout(Context _Context) : base(_Context) { }
+        public SwipeRefreshLayout(Context _Context, IAttributeSet _Attributes) : base(_Context, _Attributes) { }
+        public bool Refreshing { get; set; }
+        public event EventHandler Refresh;
+        /// <summary>What pulling the list down does.</summary>
+        public void PullToRefresh() { Refreshing = true; Refresh?.Invoke(this, EventArgs.Empty); }
+    }
+}
+
+namespace AndroidX.DrawerLayout.Widget
+{
+    public class DrawerLayout : ViewGroup
+    {
+        public DrawerLayout(Context _Context) : base(_Context) { }
+        public DrawerLayout(Context _Context, IAttributeSet _Attributes) : base(_Context, _Attributes) { }
+        public void CloseDrawers() { }
+    }
+}

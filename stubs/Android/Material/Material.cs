@@ -1,0 +1,344 @@
+// Stand-in for Google.Android.Material (Snackbar, TabLayout, TextInputLayout, Chip, FloatingActionButton and layouts).
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Android.App;
+using Android.Content;
+using Android.Util;
+using Android.Views;
+using Android.Widget;
+
+namespace Google.Android.Material.Snackbar
+{
+    public abstract class BaseTransientBottomBar : Java.Lang.Object
+    {
+        public const int LengthIndefinite = -2;
+        public const int LengthShort = -1;
+        public const int LengthLong = 0;
+
+        public abstract class SnackbarBaseLayout : FrameLayout
+        {
+            protected SnackbarBaseLayout(Context _Context) : base(_Context) { }
+        }
+    }
+
+    /// <summary>A snackbar: shown ones are recorded on the screen; the host can press its action.</summary>
+    public class Snackbar : BaseTransientBottomBar
+    {
+        private Action<View> m_Action;
+        private readonly SnackbarLayout m_Layout;
+        private readonly TextView m_Text;
+        private readonly global::Android.Widget.Button m_ActionButton;
+
+        private Snackbar(View _View, string _Text, int _Duration)
+        {
+            Anchor = _View;
+            Duration = _Duration;
+            var context = _View?.Context ?? global::Android.App.Application.Context;
+            m_Layout = new SnackbarLayout(context);
+            m_Text = new TextView(context) { Id = global::Android.Content.Res.ResourceNames.IdOf("id", "snackbar_text"), Text = _Text };
+            m_ActionButton = new global::Android.Widget.Button(context) { Id = global::Android.Content.Res.ResourceNames.IdOf("id", "snackbar_action"), Visibility = ViewStates.Gone };
+            m_ActionButton.Click += (s, e) => { m_Action?.Invoke(m_ActionButton); Dismiss(); };
+            m_Layout.AddView(m_Text);
+            m_Layout.AddView(m_ActionButton);
+        }
+
+        public static Snackbar Make(View _View, string _Text, int _Duration) => new Snackbar(_View, _Text, _Duration);
+        public static Snackbar Make(View _View, int _ResId, int _Duration) => new Snackbar(_View, global::Android.Content.Res.ResourceNames.String(_ResId), _Duration);
+        public static Snackbar Make(View _View, Java.Lang.ICharSequence _Text, int _Duration) => new Snackbar(_View, _Text?.ToString(), _Duration);
+
+        public View Anchor { get; }
+        public int Duration { get; set; }
+        public View View => m_Layout;
+        public string Text => m_Text.Text;
+        public string ActionText => m_Action == null ? null : m_ActionButton.Text;
+        public bool IsShown { get; private set; }
+
+        public Snackbar SetAction(string _Text, Action<View> _Action)
+        {
+            m_Action = _Action;
+            m_ActionButton.Text = _Text;
+            m_ActionButton.Visibility = ViewStates.Visible;
+            return this;
+        }
+
+        public Snackbar SetAction(int _ResId, Action<View> _Action) => SetAction(global::Android.Content.Res.ResourceNames.String(_ResId), _Action);
+        public Snackbar SetActionTextColor(global::Android.Graphics.Color _Color) => this;
+        public Snackbar SetText(string _Text) { m_Text.Text = _Text; return this; }
+
+        public void Show()
+        {
+            IsShown = true;
+            Screen.Snackbars.Add(this);
+        }
+
+        public void Dismiss() => IsShown = false;
+
+        /// <summary>What tapping the snackbar's action does.</summary>
+        public void PressAction() => m_ActionButton.PerformClick();
+
+        public class SnackbarLayout : SnackbarBaseLayout
+        {
+            public SnackbarLayout(Context _Context) : base(_Context) { }
+        }
+
+        public override string ToString() => Text;
+    }
+}
+
+namespace Google.Android.Material.Internal
+{
+    public class FlowLayout : ViewGroup
+    {
+        public FlowLayout(Context _Context) : base(_Context) { }
+        public FlowLayout(Context _Context, IAttributeSet _Attributes) : base(_Context, _Attributes) { }
+    }
+
+    public class VisibilityAwareImageButton : ImageButton
+    {
+        public VisibilityAwareImageButton(Context _Context) : base(_Context) { }
+        public VisibilityAwareImageButton(Context _Context, IAttributeSet _Attributes) : base(_Context, _Attributes) { }
+    }
+}
+
+namespace Google.Android.Material.Chip
+{
+    /// <summary>A chip: checkable, with an optional close icon the host can tap.</summary>
+    public class Chip : AndroidX.AppCompat.Widget.AppCompatCheckBox
+    {
+        private View.IOnClickListener m_CloseListener;
+        public Chip(Context _Context) : base(_Context) { }
+        public Chip(Context _Context, IAttributeSet _Attributes) : base(_Context, _Attributes) { }
+        public bool Checkable { get; set; }
+        public bool CloseIconVisible { get; set; }
+        public global::Android.Graphics.Drawables.Drawable ChipIcon { get; set; }
+        public global::Android.Graphics.Drawables.Drawable CloseIcon { get; set; }
+        public bool ChipIconVisible { get; set; }
+        public void SetOnCloseIconClickListener(View.IOnClickListener _Listener) => m_CloseListener = _Listener;
+        public event EventHandler CloseIconClick;
+        public void SetChipIconResource(int _ResId) => ChipIcon = new global::Android.Graphics.Drawables.Drawable { ResourceId = _ResId };
+        public void SetChipBackgroundColorResource(int _ResId) { }
+
+        public override bool PerformClick()
+        {
+            if (Checkable) return base.PerformClick();
+            return RaiseClick();
+        }
+
+        /// <summary>What tapping the close icon does.</summary>
+        public void TapCloseIcon()
+        {
+            CloseIconClick?.Invoke(this, EventArgs.Empty);
+            m_CloseListener?.OnClick(this);
+        }
+    }
+
+    public class ChipGroup : Google.Android.Material.Internal.FlowLayout
+    {
+        public ChipGroup(Context _Context) : base(_Context) { }
+        public ChipGroup(Context _Context, IAttributeSet _Attributes) : base(_Context, _Attributes) { }
+        public bool SingleSelection { get; set; }
+        public int CheckedChipId => Descendants().OfType<Chip>().FirstOrDefault(c => c.Checked)?.Id ?? -1;
+        public void ClearCheck() { foreach (var chip in Descendants().OfType<Chip>()) chip.Checked = false; }
+    }
+}
+
+namespace Google.Android.Material.FloatingActionButton
+{
+    public class FloatingActionButton : Google.Android.Material.Internal.VisibilityAwareImageButton
+    {
+        public FloatingActionButton(Context _Context) : base(_Context) { }
+        public FloatingActionButton(Context _Context, IAttributeSet _Attributes) : base(_Context, _Attributes) { }
+        public global::Android.Content.Res.ColorStateList SupportBackgroundTintList { get; set; }
+        public void Show() => Visibility = ViewStates.Visible;
+        public void Hide() => Visibility = ViewStates.Gone;
+    }
+
+    public class ExtendedFloatingActionButton : global::Android.Widget.Button
+    {
+        public ExtendedFloatingActionButton(Context _Context) : base(_Context) { }
+        public ExtendedFloatingActionButton(Context _Context, IAttributeSet _Attributes) : base(_Context, _Attributes) { }
+    }
+}
+
+namespace Google.Android.Material.TextField
+{
+    /// <summary>The frame of an edit box: hint and error live here.</summary>
+    public class TextInputLayout : LinearLayout
+    {
+        private string m_Error;
+        public TextInputLayout(Context _Context) : base(_Context) { }
+        public TextInputLayout(Context _Context, IAttributeSet _Attributes) : base(_Context, _Attributes)
+        {
+            var hint = (_Attributes as XmlAttributeSet)?.Android("hint");
+            if (hint != null) Hint = global::Android.Content.Res.ResourceNames.Text(hint);
+        }
+
+        public string Hint { get; set; }
+        public bool HintEnabled { get; set; } = true;
+        public bool HintAnimationEnabled { get; set; } = true;
+        /// <summary>The error shown (setting one turns errors on).</summary>
+        public string Error { get => m_Error; set { m_Error = value; if (!string.IsNullOrEmpty(value)) ErrorEnabled = true; } }
+        public bool ErrorEnabled { get; set; }
+        public string HelperText { get; set; }
+        public bool HelperTextEnabled { get; set; }
+        public bool CounterEnabled { get; set; }
+        public int CounterMaxLength { get; set; }
+        public bool PasswordVisibilityToggleEnabled { get; set; }
+        public int EndIconMode { get; set; }
+        public EditText EditText => Descendants().OfType<EditText>().FirstOrDefault();
+        public void SetErrorTextColor(global::Android.Content.Res.ColorStateList _Colors) { }
+        public void SetHintTextAppearance(int _Style) { }
+        public void SetEndIconOnClickListener(View.IOnClickListener _Listener) { }
+    }
+
+    public class TextInputEditText : AndroidX.AppCompat.Widget.AppCompatEditText
+    {
+        public TextInputEditText(Context _Context) : base(_Context) { }
+        public TextInputEditText(Context _Context, IAttributeSet _Attributes) : base(_Context, _Attributes) { }
+    }
+}
+
+namespace Google.Android.Material.Tabs
+{
+    /// <summary>Tabs, set up from a ViewPager or added in code; the host taps a tab to select it.</summary>
+    public class TabLayout : HorizontalScrollView
+    {
+        public const int ModeScrollable = 0;
+        public const int ModeFixed = 1;
+        public const int GravityFill = 0;
+        public const int GravityCenter = 1;
+
+        private readonly List<Tab> m_Tabs = new List<Tab>();
+        private AndroidX.ViewPager.Widget.ViewPager m_Pager;
+        private int m_Selected = -1;
+
+        public TabLayout(Context _Context) : base(_Context) { }
+        public TabLayout(Context _Context, IAttributeSet _Attributes) : base(_Context, _Attributes) { }
+
+        public int TabMode { get; set; }
+        public int TabGravity { get; set; }
+        public int TabCount => m_Tabs.Count;
+        public int SelectedTabPosition => m_Selected;
+        public IReadOnlyList<Tab> Tabs => m_Tabs;
+        public Tab GetTabAt(int _Index) => _Index >= 0 && _Index < m_Tabs.Count ? m_Tabs[_Index] : null;
+        public Tab NewTab() => new Tab(this);
+        public void AddTab(Tab _Tab) { _Tab.Position = m_Tabs.Count; m_Tabs.Add(_Tab); if (m_Selected < 0) SelectTab(_Tab); }
+        public void AddTab(Tab _Tab, bool _SetSelected) { _Tab.Position = m_Tabs.Count; m_Tabs.Add(_Tab); if (_SetSelected) SelectTab(_Tab); }
+        public void RemoveAllTabs() { m_Tabs.Clear(); m_Selected = -1; }
+        public void SetSelectedTabIndicatorColor(int _Color) { }
+        public void SetTabTextColors(int _Normal, int _Selected) { }
+
+        public event EventHandler<TabSelectedEventArgs> TabSelected;
+        public event EventHandler<TabUnselectedEventArgs> TabUnselected;
+        public event EventHandler<TabReselectedEventArgs> TabReselected;
+
+        public void SetupWithViewPager(AndroidX.ViewPager.Widget.ViewPager _Pager)
+        {
+            m_Pager = _Pager;
+            Rebuild();
+            _Pager.AdapterChanged += (s, e) => Rebuild();
+            _Pager.PageSelected += (s, e) => { if (e.Position != m_Selected && e.Position < m_Tabs.Count) SelectTab(m_Tabs[e.Position]); };
+        }
+
+        private void Rebuild()
+        {
+            m_Tabs.Clear();
+            m_Selected = -1;
+            var adapter = m_Pager?.Adapter;
+            if (adapter == null) return;
+            for (int i = 0; i < adapter.Count; i++)
+            {
+                var tab = NewTab();
+                tab.SetText(adapter.GetPageTitleFormatted(i)?.ToString());
+                tab.Position = i;
+                m_Tabs.Add(tab);
+            }
+            if (m_Tabs.Count > 0) { m_Selected = Math.Min(m_Pager.CurrentItem, m_Tabs.Count - 1); }
+        }
+
+        internal void SelectTab(Tab _Tab)
+        {
+            int index = m_Tabs.IndexOf(_Tab);
+            if (index < 0) return;
+            if (index == m_Selected) { TabReselected?.Invoke(this, new TabReselectedEventArgs(_Tab)); return; }
+            var old = GetTabAt(m_Selected);
+            m_Selected = index;
+            if (old != null) TabUnselected?.Invoke(this, new TabUnselectedEventArgs(old));
+            TabSelected?.Invoke(this, new TabSelectedEventArgs(_Tab));
+            if (m_Pager != null && m_Pager.CurrentItem != index) m_Pager.SetCurrentItem(index, true);
+        }
+
+        /// <summary>What tapping tab N does.</summary>
+        public void TapTab(int _Index) => SelectTab(m_Tabs[_Index]);
+
+        public class Tab : Java.Lang.Object
+        {
+            private readonly TabLayout m_Parent;
+            internal Tab(TabLayout _Parent) { m_Parent = _Parent; }
+            public int Position { get; internal set; }
+            public string Text { get; private set; }
+            public int Icon { get; private set; }
+            public Java.Lang.Object Tag { get; set; }
+            public View CustomView { get; private set; }
+            public bool IsSelected => m_Parent.m_Selected == Position;
+            public Tab SetText(string _Text) { Text = _Text; return this; }
+            public Tab SetText(int _ResId) => SetText(global::Android.Content.Res.ResourceNames.String(_ResId));
+            public Tab SetIcon(int _ResId) { Icon = _ResId; return this; }
+            public Tab SetCustomView(View _View) { CustomView = _View; return this; }
+            public Tab SetCustomView(int _LayoutRes) { CustomView = LayoutInflater.From(m_Parent.Context).Inflate(_LayoutRes, null); return this; }
+            public void Select() => m_Parent.SelectTab(this);
+        }
+
+        public class TabSelectedEventArgs : EventArgs { public TabSelectedEventArgs(Tab _Tab) { Tab = _Tab; } public Tab Tab { get; } }
+        public class TabUnselectedEventArgs : EventArgs { public TabUnselectedEventArgs(Tab _Tab) { Tab = _Tab; } public Tab Tab { get; } }
+        public class TabReselectedEventArgs : EventArgs { public TabReselectedEventArgs(Tab _Tab) { Tab = _Tab; } public Tab Tab { get; } }
+    }
+}
+
+namespace Google.Android.Material.AppBar
+{
+    public class AppBarLayout : LinearLayout
+    {
+        public AppBarLayout(Context _Context) : base(_Context) { }
+        public AppBarLayout(Context _Context, IAttributeSet _Attributes) : base(_Context, _Attributes) { }
+    }
+
+    public class CollapsingToolbarLayout : FrameLayout
+    {
+        public CollapsingToolbarLayout(Context _Context) : base(_Context) { }
+        public CollapsingToolbarLayout(Context _Context, IAttributeSet _Attributes) : base(_Context, _Attributes) { }
+    }
+}
+
+namespace Google.Android.Material.Button
+{
+    public class MaterialButton : AndroidX.AppCompat.Widget.AppCompatButton
+    {
+        public MaterialButton(Context _Context) : base(_Context) { }
+        public MaterialButton(Context _Context, IAttributeSet _Attributes) : base(_Context, _Attributes) { }
+    }
+}
+
+namespace Google.Android.Material.Card
+{
+    public class MaterialCardView : AndroidX.CardView.Widget.CardView
+    {
+        public MaterialCardView(Context _Context) : base(_Context) { }
+        public MaterialCardView(Context _Context, IAttributeSet _Attributes) : base(_Context, _Attributes) { }
+    }
+}
+
+namespace Google.Android.Material.BottomSheet
+{
+    public class BottomSheetDialog : Dialog
+    {
+        public BottomSheetDialog(Context _Context) : base(_Context) { }
+        public BottomSheetDialog(Context _Context, int _Theme) : base(_Context, _Theme) { }
+    }
+
+    public class BottomSheetDialogFragment : AndroidX.Fragment.App.DialogFragment
+    {
+        public override Dialog OnCreateDialog(global::Android.OS.Bundle _SavedInstanceState) => new BottomSheetDialog(Context);
+    }
+}

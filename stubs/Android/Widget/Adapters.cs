@@ -1,0 +1,362 @@
+// Stand-in for the adapters and adapter views of Mono.Android (BaseAdapter, ArrayAdapter, ListView, Spinner): every row is bound.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using Android.Content;
+using Android.Util;
+using Android.Views;
+
+namespace Android.Database
+{
+    public abstract class DataSetObserver : Java.Lang.Object
+    {
+        public virtual void OnChanged() { }
+        public virtual void OnInvalidated() { }
+    }
+}
+
+namespace Android.Widget
+{
+    public interface IAdapter
+    {
+        int Count { get; }
+        Java.Lang.Object GetItem(int _Position);
+        long GetItemId(int _Position);
+        View GetView(int _Position, View _ConvertView, ViewGroup _Parent);
+        int GetItemViewType(int _Position);
+        int ViewTypeCount { get; }
+        bool HasStableIds { get; }
+        bool IsEmpty { get; }
+        void RegisterDataSetObserver(Android.Database.DataSetObserver _Observer);
+        void UnregisterDataSetObserver(Android.Database.DataSetObserver _Observer);
+    }
+
+    public interface IListAdapter : IAdapter
+    {
+        bool AreAllItemsEnabled();
+        bool IsEnabled(int _Position);
+    }
+
+    public interface ISpinnerAdapter : IAdapter
+    {
+        View GetDropDownView(int _Position, View _ConvertView, ViewGroup _Parent);
+    }
+
+    public interface IFilterable { Filter Filter { get; } }
+
+    public abstract class Filter : Java.Lang.Object
+    {
+        public void InvokeFilter(string _Constraint) { }
+    }
+
+    internal sealed class AdapterObserver : Android.Database.DataSetObserver
+    {
+        private readonly Action m_Changed;
+        public AdapterObserver(Action _Changed) { m_Changed = _Changed; }
+        public override void OnChanged() => m_Changed();
+        public override void OnInvalidated() => m_Changed();
+    }
+
+    public abstract class BaseAdapter : Java.Lang.Object, IListAdapter, ISpinnerAdapter
+    {
+        private readonly List<Android.Database.DataSetObserver> m_Observers = new List<Android.Database.DataSetObserver>();
+        protected BaseAdapter() { }
+        public abstract int Count { get; }
+        public abstract Java.Lang.Object GetItem(int _Position);
+        public abstract long GetItemId(int _Position);
+        public abstract View GetView(int _Position, View _ConvertView, ViewGroup _Parent);
+        public virtual View GetDropDownView(int _Position, View _ConvertView, ViewGroup _Parent) => GetView(_Position, _ConvertView, _Parent);
+        public virtual int GetItemViewType(int _Position) => 0;
+        public virtual int ViewTypeCount => 1;
+        public virtual bool HasStableIds => false;
+        public virtual bool IsEmpty => Count == 0;
+        public virtual bool AreAllItemsEnabled() => true;
+        public virtual bool IsEnabled(int _Position) => true;
+        public void RegisterDataSetObserver(Android.Database.DataSetObserver _Observer) => m_Observers.Add(_Observer);
+        public void UnregisterDataSetObserver(Android.Database.DataSetObserver _Observer) => m_Observers.Remove(_Observer);
+        public virtual void NotifyDataSetChanged() { foreach (var o in m_Observers.ToList()) o.OnChanged(); }
+        public virtual void NotifyDataSetInvalidated() { foreach (var o in m_Observers.ToList()) o.OnInvalidated(); }
+    }
+
+    public abstract class BaseAdapter<T> : BaseAdapter
+    {
+        public abstract T this[int _Position] { get; }
+        public override Java.Lang.Object GetItem(int _Position) => Wrap(this[_Position]);
+        internal static Java.Lang.Object Wrap(object _Item) => _Item as Java.Lang.Object ?? (_Item == null ? null : new JavaObjectWrapper(_Item));
+    }
+
+    /// <summary>A plain .NET object handed through a Java.Lang.Object slot.</summary>
+    public sealed class JavaObjectWrapper : Java.Lang.Object
+    {
+        public JavaObjectWrapper(object _Value) { Value = _Value; }
+        public object Value { get; }
+        public override string ToString() => Value?.ToString();
+    }
+
+    /// <summary>Shows each item's text in the item layout (its TextView with the given id, or the root TextView).</summary>
+    public class ArrayAdapter : BaseAdapter, IFilterable
+    {
+        protected readonly Context m_Context;
+        private readonly int m_Resource;
+        private readonly int m_TextViewId;
+        private int m_DropDownResource;
+        internal readonly List<object> m_Items;
+
+        public ArrayAdapter(Context _Context, int _Resource) : this(_Context, _Resource, 0, new List<object>()) { }
+        public ArrayAdapter(Context _Context, int _Resource, IList _Items) : this(_Context, _Resource, 0, _Items) { }
+        public ArrayAdapter(Context _Context, int _Resource, Java.Lang.Object[] _Items) : this(_Context, _Resource, 0, _Items) { }
+        public ArrayAdapter(Context _Context, int _Resource, int _TextViewResourceId, IList _Items)
+        {
+            m_Context = _Context; m_Resource = _Resource; m_DropDownResource = _Resource; m_TextViewId = _TextViewResourceId;
+            m_Items = _Items == null ? new List<object>() : _Items.Cast<object>().ToList();
+        }
+
+        public Context Context => m_Context;
+        public override int Count => m_Items.Count;
+        public override Java.Lang.Object GetItem(int _Position) => BaseAdapter<object>.Wrap(m_Items[_Position]);
+        public override long GetItemId(int _Position) => _Position;
+        public Filter Filter => null;
+        public void SetDropDownViewResource(int _Resource) => m_DropDownResource = _Resource;
+        public void Clear() { m_Items.Clear(); NotifyDataSetChanged(); }
+        public void Add(Java.Lang.Object _Item) { m_Items.Add(_Item); NotifyDataSetChanged(); }
+        public void Remove(Java.Lang.Object _Item) { m_Items.Remove(_Item); NotifyDataSetChanged(); }
+
+        public override View GetView(int _Position, View _ConvertView, ViewGroup _Parent) => Make(_Position, _ConvertView, _Parent, m_Resource);
+        public override View GetDropDownView(int _Position, View _ConvertView, ViewGroup _Parent) => Make(_Position, _ConvertView, _Parent, m_DropDownResource);
+
+        private View Make(int _Position, View _ConvertView, ViewGroup _Parent, int _Resource)
+        {
+            var view = _ConvertView ?? LayoutInflater.From(m_Context).Inflate(_Resource, _Parent, false);
+            var text = m_TextViewId != 0 ? view.FindViewById<TextView>(m_TextViewId) : view as TextView ?? view.Descendants().OfType<TextView>().FirstOrDefault();
+            if (text != null) text.Text = m_Items[_Position]?.ToString() ?? string.Empty;
+            return view;
+        }
+    }
+
+    public class ArrayAdapter<T> : ArrayAdapter
+    {
+        public ArrayAdapter(Context _Context, int _Resource) : base(_Context, _Resource) { }
+        public ArrayAdapter(Context _Context, int _Resource, T[] _Items) : base(_Context, _Resource, 0, _Items) { }
+        public ArrayAdapter(Context _Context, int _Resource, IList<T> _Items) : base(_Context, _Resource, 0, (IList)_Items.ToList()) { }
+        public ArrayAdapter(Context _Context, int _Resource, int _TextViewResourceId, IList<T> _Items) : base(_Context, _Resource, _TextViewResourceId, (IList)_Items.ToList()) { }
+        public ArrayAdapter(Context _Context, int _Resource, int _TextViewResourceId, T[] _Items) : base(_Context, _Resource, _TextViewResourceId, _Items) { }
+        public new T GetItem(int _Position) => (T)m_Items[_Position];
+        public int GetPosition(T _Item) => m_Items.IndexOf(_Item);
+        public void Add(T _Item) { m_Items.Add(_Item); NotifyDataSetChanged(); }
+        public void AddAll(ICollection<T> _Items) { m_Items.AddRange(_Items.Cast<object>()); NotifyDataSetChanged(); }
+        public void Insert(T _Item, int _Index) { m_Items.Insert(_Index, _Item); NotifyDataSetChanged(); }
+        public void Remove(T _Item) { m_Items.Remove(_Item); NotifyDataSetChanged(); }
+    }
+
+    /// <summary>A view showing adapter items; every item row is bound whenever the adapter or its data changes.</summary>
+    public abstract class AdapterView : ViewGroup
+    {
+        public const int InvalidPosition = -1;
+        private IAdapter m_RawAdapter;
+        private readonly AdapterObserver m_Observer;
+        protected readonly List<View> m_Rows = new List<View>();
+
+        protected AdapterView(Context _Context) : base(_Context) { m_Observer = new AdapterObserver(Bind); }
+        protected AdapterView(Context _Context, IAttributeSet _Attributes) : base(_Context, _Attributes) { m_Observer = new AdapterObserver(Bind); }
+
+        public IAdapter RawAdapter
+        {
+            get => m_RawAdapter;
+            set
+            {
+                m_RawAdapter?.UnregisterDataSetObserver(m_Observer);
+                m_RawAdapter = value;
+                m_RawAdapter?.RegisterDataSetObserver(m_Observer);
+                Bind();
+            }
+        }
+
+        /// <summary>The bound rows, one per adapter item.</summary>
+        public IReadOnlyList<View> Rows => m_Rows;
+        public int Count => m_RawAdapter?.Count ?? 0;
+        public virtual int SelectedItemPosition { get; protected set; } = InvalidPosition;
+        public Java.Lang.Object SelectedItem => SelectedItemPosition >= 0 && SelectedItemPosition < Count ? m_RawAdapter.GetItem(SelectedItemPosition) : null;
+        public long SelectedItemId => SelectedItemPosition >= 0 && SelectedItemPosition < Count ? m_RawAdapter.GetItemId(SelectedItemPosition) : long.MinValue;
+        public View SelectedView => SelectedItemPosition >= 0 && SelectedItemPosition < m_Rows.Count ? m_Rows[SelectedItemPosition] : null;
+        public Java.Lang.Object GetItemAtPosition(int _Position) => m_RawAdapter?.GetItem(_Position);
+        public long GetItemIdAtPosition(int _Position) => m_RawAdapter?.GetItemId(_Position) ?? long.MinValue;
+        public int FirstVisiblePosition => 0;
+        public int LastVisiblePosition => Count - 1;
+
+        protected virtual void Bind()
+        {
+            m_Rows.Clear();
+            RemoveAllViews();
+            if (m_RawAdapter == null) return;
+            for (int i = 0; i < m_RawAdapter.Count; i++)
+            {
+                var row = m_RawAdapter.GetView(i, null, this);
+                m_Rows.Add(row);
+                AddView(row);
+            }
+        }
+
+        public event EventHandler<ItemClickEventArgs> ItemClick;
+        public event EventHandler<ItemLongClickEventArgs> ItemLongClick;
+        public event EventHandler<ItemSelectedEventArgs> ItemSelected;
+        public event EventHandler<NothingSelectedEventArgs> NothingSelected;
+
+        public bool PerformItemClick(View _View, int _Position, long _Id)
+        {
+            if (ItemClick == null) return false;
+            ItemClick(this, new ItemClickEventArgs(this, _View, _Position, _Id));
+            return true;
+        }
+
+        protected void RaiseItemSelected(int _Position)
+        {
+            if (_Position < 0) NothingSelected?.Invoke(this, new NothingSelectedEventArgs(this));
+            else ItemSelected?.Invoke(this, new ItemSelectedEventArgs(this, _Position < m_Rows.Count ? m_Rows[_Position] : null, _Position, m_RawAdapter.GetItemId(_Position)));
+        }
+
+        /// <summary>What tapping row N does (ItemClick).</summary>
+        public virtual void TapRow(int _Position)
+        {
+            if (_Position < 0 || _Position >= Count) throw new ArgumentOutOfRangeException(nameof(_Position));
+            var row = m_Rows[_Position];
+            if (row.Clickable && row.Tap()) return;
+            PerformItemClick(row, _Position, m_RawAdapter.GetItemId(_Position));
+        }
+
+        /// <summary>What long-pressing row N does (ItemLongClick).</summary>
+        public virtual bool LongTapRow(int _Position)
+        {
+            if (_Position < 0 || _Position >= Count) throw new ArgumentOutOfRangeException(nameof(_Position));
+            if (ItemLongClick == null) return m_Rows[_Position].LongTap();
+            var args = new ItemLongClickEventArgs(true, this, m_Rows[_Position], _Position, m_RawAdapter.GetItemId(_Position));
+            ItemLongClick(this, args);
+            return args.Handled;
+        }
+
+        public class ItemClickEventArgs : EventArgs
+        {
+            public ItemClickEventArgs(AdapterView _Parent, View _View, int _Position, long _Id) { Parent = _Parent; View = _View; Position = _Position; Id = _Id; }
+            public AdapterView Parent { get; }
+            public View View { get; }
+            public int Position { get; }
+            public long Id { get; }
+        }
+
+        public class ItemLongClickEventArgs : ItemClickEventArgs
+        {
+            public ItemLongClickEventArgs(bool _Handled, AdapterView _Parent, View _View, int _Position, long _Id) : base(_Parent, _View, _Position, _Id) { Handled = _Handled; }
+            public bool Handled { get; set; }
+        }
+
+        public class ItemSelectedEventArgs : ItemClickEventArgs
+        {
+            public ItemSelectedEventArgs(AdapterView _Parent, View _View, int _Position, long _Id) : base(_Parent, _View, _Position, _Id) { }
+        }
+
+        public class NothingSelectedEventArgs : EventArgs
+        {
+            public NothingSelectedEventArgs(AdapterView _Parent) { Parent = _Parent; }
+            public AdapterView Parent { get; }
+        }
+    }
+
+    public abstract class AdapterView<T> : AdapterView where T : class, IAdapter
+    {
+        protected AdapterView(Context _Context) : base(_Context) { }
+        protected AdapterView(Context _Context, IAttributeSet _Attributes) : base(_Context, _Attributes) { }
+        public virtual T Adapter { get => RawAdapter as T; set => RawAdapter = value; }
+        public void SetAdapter(T _Adapter) => Adapter = _Adapter;
+    }
+
+    public abstract class AbsListView : AdapterView<IListAdapter>
+    {
+        protected AbsListView(Context _Context) : base(_Context) { }
+        protected AbsListView(Context _Context, IAttributeSet _Attributes) : base(_Context, _Attributes) { }
+        public ChoiceMode ChoiceMode { get; set; }
+        public void SmoothScrollToPosition(int _Position) { }
+        public void SetSelection(int _Position) => SelectedItemPosition = _Position;
+        public void SetItemChecked(int _Position, bool _Value) { if (_Value) SelectedItemPosition = _Position; }
+        public int CheckedItemPosition => SelectedItemPosition;
+    }
+
+    public enum ChoiceMode { None = 0, Single = 1, Multiple = 2 }
+
+    public class ListView : AbsListView
+    {
+        public ListView(Context _Context) : base(_Context) { }
+        public ListView(Context _Context, IAttributeSet _Attributes) : base(_Context, _Attributes) { }
+        public Android.Graphics.Drawables.Drawable Divider { get; set; }
+        public int DividerHeight { get; set; }
+        public void AddHeaderView(View _View) { }
+        public void AddFooterView(View _View) { }
+    }
+
+    public class GridView : AbsListView
+    {
+        public GridView(Context _Context) : base(_Context) { }
+        public GridView(Context _Context, IAttributeSet _Attributes) : base(_Context, _Attributes) { }
+        public int NumColumns { get; set; }
+    }
+
+    /// <summary>A spinner: its children show the selected item, its rows are the drop-down items; selection changes raise ItemSelected on the UI thread, the first layout included.</summary>
+    public abstract class AbsSpinner : AdapterView<ISpinnerAdapter>
+    {
+        private int m_Reported = InvalidPosition;
+        private bool m_ReportPosted;
+
+        protected AbsSpinner(Context _Context) : base(_Context) { }
+        protected AbsSpinner(Context _Context, IAttributeSet _Attributes) : base(_Context, _Attributes) { }
+
+        protected override void Bind()
+        {
+            m_Rows.Clear();
+            RemoveAllViews();
+            var adapter = RawAdapter as ISpinnerAdapter;
+            if (adapter == null) return;
+            if (SelectedItemPosition >= adapter.Count) SelectedItemPosition = adapter.Count - 1;
+            if (SelectedItemPosition < 0 && adapter.Count > 0) SelectedItemPosition = 0;
+            for (int i = 0; i < adapter.Count; i++) m_Rows.Add(adapter.GetDropDownView(i, null, this));
+            if (SelectedItemPosition >= 0) AddView(adapter.GetView(SelectedItemPosition, null, this));
+            ReportSelection();
+        }
+
+        public void SetSelection(int _Position) => SetSelection(_Position, false);
+
+        public void SetSelection(int _Position, bool _Animate)
+        {
+            if (_Position < 0 || _Position >= Count) return;
+            SelectedItemPosition = _Position;
+            RemoveAllViews();
+            AddView(((ISpinnerAdapter)RawAdapter).GetView(_Position, null, this));
+            ReportSelection();
+        }
+
+        private void ReportSelection()
+        {
+            if (m_ReportPosted) return;
+            m_ReportPosted = true;
+            Android.App.UiThread.Post(() =>
+            {
+                m_ReportPosted = false;
+                if (SelectedItemPosition == m_Reported || RawAdapter == null) return;
+                m_Reported = SelectedItemPosition;
+                RaiseItemSelected(SelectedItemPosition);
+            });
+        }
+
+        /// <summary>What choosing drop-down row N does: the selection moves there.</summary>
+        public override void TapRow(int _Position)
+        {
+            if (_Position < 0 || _Position >= Count) throw new ArgumentOutOfRangeException(nameof(_Position));
+            SetSelection(_Position);
+        }
+    }
+
+    public class Spinner : AbsSpinner
+    {
+        public Spinner(Context _Context) : base(_Context) { }
+        public Spinner(Context _Context, IAttributeSet _Attributes) : base(_Context, _Attributes) { }
+        public string Prompt { get; set; }
+    }
+}
