@@ -239,11 +239,27 @@ namespace AndroidX.AppCompat.App
     public class AppCompatActivity : AndroidX.Fragment.App.FragmentActivity
     {
         private ActionBar m_ActionBar;
-        public ActionBar SupportActionBar => m_ActionBar;
+        private bool m_ActionBarMade;
+
+        /// <summary>The action bar: the toolbar set as action bar, else the window's own unless the theme has none.</summary>
+        public ActionBar SupportActionBar
+        {
+            get
+            {
+                if (!m_ActionBarMade)
+                {
+                    m_ActionBarMade = true;
+                    var theme = ((ActivityAttribute)Attribute.GetCustomAttribute(GetType(), typeof(ActivityAttribute)))?.Theme;
+                    if (theme == null || !theme.Contains("NoActionBar")) m_ActionBar = new ActionBar { Title = Title };
+                }
+                return m_ActionBar;
+            }
+        }
         /// <summary>The toolbar becomes the action bar: its title follows the activity title.</summary>
         public void SetSupportActionBar(AndroidX.AppCompat.Widget.Toolbar _Toolbar)
         {
             if (_Toolbar != null && _Toolbar.Title == null) _Toolbar.Title = Title;
+            m_ActionBarMade = true;
             m_ActionBar = _Toolbar == null ? null : new ActionBar { Toolbar = _Toolbar };
         }
 

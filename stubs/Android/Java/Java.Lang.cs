@@ -11,6 +11,13 @@ namespace Java.Lang
         public IntPtr Handle => IntPtr.Zero;
         public virtual void Dispose() { }
         public T JavaCast<T>() where T : class => this as T;
+
+        public static implicit operator Object(int _Value) => new Integer(_Value);
+        public static implicit operator Object(bool _Value) => new Boolean(_Value);
+        public static implicit operator Object(string _Value) => _Value == null ? null : new String(_Value);
+        public static explicit operator int(Object _Value) => _Value is Integer i ? i.IntValue() : int.Parse(_Value.ToString(), System.Globalization.CultureInfo.InvariantCulture);
+        public static explicit operator bool(Object _Value) => _Value is Boolean b ? b.BooleanValue() : bool.Parse(_Value.ToString());
+        public static explicit operator string(Object _Value) => _Value?.ToString();
     }
 
     public interface ICharSequence : IEnumerable<char>
@@ -77,5 +84,25 @@ namespace Java.Util
     public class Locale : Java.Lang.Object
     {
         public static Locale Default { get; } = new Locale();
+    }
+}
+
+namespace Java.Lang
+{
+    public class Integer : Object
+    {
+        private readonly int m_Value;
+        public Integer(int _Value) { m_Value = _Value; }
+        public int IntValue() => m_Value;
+        public static explicit operator int(Integer _Value) => _Value.m_Value;
+        public override string ToString() => m_Value.ToString(System.Globalization.CultureInfo.InvariantCulture);
+    }
+
+    public class Boolean : Object
+    {
+        private readonly bool m_Value;
+        public Boolean(bool _Value) { m_Value = _Value; }
+        public bool BooleanValue() => m_Value;
+        public override string ToString() => m_Value.ToString();
     }
 }

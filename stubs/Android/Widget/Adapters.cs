@@ -101,7 +101,7 @@ namespace Android.Widget
         private readonly int m_Resource;
         private readonly int m_TextViewId;
         private int m_DropDownResource;
-        internal readonly List<object> m_Items;
+        internal readonly IList m_Items;
 
         public ArrayAdapter(Context _Context, int _Resource) : this(_Context, _Resource, 0, new List<object>()) { }
         public ArrayAdapter(Context _Context, int _Resource, IList _Items) : this(_Context, _Resource, 0, _Items) { }
@@ -109,7 +109,7 @@ namespace Android.Widget
         public ArrayAdapter(Context _Context, int _Resource, int _TextViewResourceId, IList _Items)
         {
             m_Context = _Context; m_Resource = _Resource; m_DropDownResource = _Resource; m_TextViewId = _TextViewResourceId;
-            m_Items = _Items == null ? new List<object>() : _Items.Cast<object>().ToList();
+            m_Items = _Items ?? new List<object>();
         }
 
         public Context Context => m_Context;
@@ -138,13 +138,13 @@ namespace Android.Widget
     {
         public ArrayAdapter(Context _Context, int _Resource) : base(_Context, _Resource) { }
         public ArrayAdapter(Context _Context, int _Resource, T[] _Items) : base(_Context, _Resource, 0, _Items) { }
-        public ArrayAdapter(Context _Context, int _Resource, IList<T> _Items) : base(_Context, _Resource, 0, (IList)_Items.ToList()) { }
-        public ArrayAdapter(Context _Context, int _Resource, int _TextViewResourceId, IList<T> _Items) : base(_Context, _Resource, _TextViewResourceId, (IList)_Items.ToList()) { }
+        public ArrayAdapter(Context _Context, int _Resource, IList<T> _Items) : base(_Context, _Resource, 0, _Items as IList ?? _Items.ToList()) { }
+        public ArrayAdapter(Context _Context, int _Resource, int _TextViewResourceId, IList<T> _Items) : base(_Context, _Resource, _TextViewResourceId, _Items as IList ?? _Items.ToList()) { }
         public ArrayAdapter(Context _Context, int _Resource, int _TextViewResourceId, T[] _Items) : base(_Context, _Resource, _TextViewResourceId, _Items) { }
         public new T GetItem(int _Position) => (T)m_Items[_Position];
         public int GetPosition(T _Item) => m_Items.IndexOf(_Item);
         public void Add(T _Item) { m_Items.Add(_Item); NotifyDataSetChanged(); }
-        public void AddAll(ICollection<T> _Items) { m_Items.AddRange(_Items.Cast<object>()); NotifyDataSetChanged(); }
+        public void AddAll(ICollection<T> _Items) { foreach (var item in _Items) m_Items.Add(item); NotifyDataSetChanged(); }
         public void Insert(T _Item, int _Index) { m_Items.Insert(_Index, _Item); NotifyDataSetChanged(); }
         public void Remove(T _Item) { m_Items.Remove(_Item); NotifyDataSetChanged(); }
     }

@@ -2,6 +2,7 @@ namespace BRARENEX.MobileBase.RFID {
 
     public enum Selection {
         selectable,
-        unselectable
+        unselectable,
+        EntityUnknown
     }
 }

@@ -8,14 +8,24 @@ namespace MobileBase
         info,
         warning,
         error,
-        question
+        question,
+        success,
+        Info = info,
+        Warning = warning,
+        Error = error,
+        Question = question,
+        Success = success,
+        Alert = warning,
+        notifyerror = error
     }
 
     public enum ShowBarcode
     {
         None,
         Always,
-        OnFocus
+        OnFocus,
+        Yes = Always,
+        Both = Always
     }
 
     public enum TreeSelectionType
@@ -31,7 +41,16 @@ namespace MobileBase
         /// <summary>
         /// All folders and selectable items are displayed but only selectable items are selectable
         /// </summary>
-        All
+        All,
+        Folder = FolderOnly,
+        SelectableAndFolders = All,
+        Full = All,
+        List = All,
+        Single = SelectableOnly,
+        SingleWithCompletionOption = SelectableOnly,
+        SmallItem = SelectableOnly,
+        SelectLeaf = SelectableOnly,
+        SelectionItem = SelectableOnly
     }
 
     /// <summary>
@@ -40,7 +59,8 @@ namespace MobileBase
     public enum ListSelectionType
     {
         single, 
-        multiple
+        multiple,
+        Single = single
     }
 
 

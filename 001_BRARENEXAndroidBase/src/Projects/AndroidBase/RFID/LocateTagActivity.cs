@@ -191,7 +191,7 @@ namespace BRARENEX.AndroidBase.RFID
 
 		public void NotifyErrorOccurred(string _Error)
 		{
-      BRARENEX.AndroidBase.Helpers.SnackBar.ShowSnackBar(m_Background, _Error, ToastLength.Short);
+      BRARENEX.AndroidBase.Helpers.SnackBar.ShowSnackBar(m_Background, _Error, (int)ToastLength.Short);
 		}
 	}
 }
