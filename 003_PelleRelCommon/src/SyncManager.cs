@@ -1,12 +1,10 @@
 using Android.App;
-using GalmeVio.RestData;
 using GalmeVio.UI.Mobile;
 using PelleRel.Common.CustomArgs;
 using PelleRel.Common.Diagnostics;
 using PelleRel.Common.Exceptions;
 using PelleRel.Common.Interfaces;
 using PelleRel.Common.LocalModel;
-using PelleRel.Common.Preferences;
 using PelleRel.Common.Utils;
 using Newtonsoft.Json;
 using Plugin.CurrentActivity;
@@ -94,36 +92,94 @@ namespace PelleRel.Common.Sync
             }
         }
 
-        public virtual async Task<PageSummary> FetchMiniAssetsSummaryListByPagingAsync(AssetQuery _Query)
+        public virtual Asset SaveAsset(UiAssetMini _UiAssetMini, Realm _Realm)
         {
-            Log.Debug("SyncManager FetchMiniAssetsSummaryListByPagingAsync");
-            Log.Info($"Fetching Mini Assets Summary List By Paging");
-            PageSummary pageSummary;
-                if (_Query == null)
+            Log.Debug("SyncManager SaveAsset");
+            var workGroup = _Realm.Find<WorkGroup>(ApplicationState.WorkGroupCode);
+            Asset asset = new Asset(_UiAssetMini);
+            asset.AssetStatus = _Realm.Find<AssetStatus>(asset.StatusCode);
+            asset.Condition = _Realm.Find<Conditions>(asset.ConditionCode);
+            asset.Location = _Realm.All<Locations>().FirstOrDefault(x => x.Code == asset.LocationCode && x.IsFolder == false);
+            asset.DefaultLocation = _Realm.All<Locations>().FirstOrDefault(x => x.Code == asset.DefLocationCode && x.IsFolder == false);
+            asset.Person = _Realm.All<People>().FirstOrDefault(x => x.Code == asset.PersonCode && x.IsFolder == false);
+            asset.DefaultPerson = _Realm.All<People>().FirstOrDefault(x => x.Code == asset.DefPersonCode && x.IsFolder == false);
+            asset.CostCentre = _Realm.All<CostCentres>().FirstOrDefault(x => x.Code == asset.CostCentreCode && x.IsFolder == false);
+
+            foreach (var presetData in _UiAssetMini.Presets)
+            {
+                var preset = new PresetAnswer(presetData, false);
+                asset.PresetAnswers.Add(preset);
+                _Realm.Add(preset, true);
+            }
+
+            foreach (var globalPresetData in _UiAssetMini.GlobalPresets)
+            {
+                var preset = new PresetAnswer(globalPresetData, true);
+                asset.GlobalPresetAnswers.Add(preset);
+                _Realm.Add(preset, true);
+            }
+
+            foreach (var attachmentData in _UiAssetMini.Files)
+            {
+                var attach = FindLocalFile(attachmentData.Description, attachmentData.FileId) ?? new FileDetails(attachmentData);
+                asset.Files.Add(attach);
+                _Realm.Add(attach, true);
+            }
+
+            _Realm.Add(asset, true);
+
+            var wgAsset = _Realm.All<WorkGroupAsset>().FirstOrDefault(w => w.Code == asset.Code && w.WorkGroup == workGroup);
+            if (wgAsset == null)
+            {
+                _Realm.Add(new WorkGroupAsset(asset.Code, asset, workGroup), true);
+            }
+            return asset;
+        }
+
+        public virtual async Task<Asset> FetchMiniAsset(string _Code)
+        {
+            Log.Info("Fetching Mini Asset for Code = " + _Code);
+            try
+            {
+                var asset = await GarveviaApi.Instance.GetMiniAsset(_Code);
+                Realm _Realm = Realm.GetInstance(Configuration.GetRealmConfiguration());
+                using (var trans = _Realm.BeginWrite())
                 {
-                    pageSummary = await GarveviaApi.Instance.GetMiniAssetsSummaryListByPaging();
-                    FetchProgress?.Invoke(this, new SyncEventArgs("Refreshing Assets", SyncEntityTypes.assets, pageSummary));
+                    var localAsset = SaveAsset(asset, _Realm);
+                    trans.Commit();
+                    return localAsset;
                 }
-                else
+            }
+            catch (Exception ex)
+            {
+                Log.Exception(ex);
+                throw;
+            }
+        }
+
+        public virtual async Task<Asset> FetchMiniAssetByBarcode(string _Barcode)
+        {
+            Log.Info("Fetching Mini Asset for Barcode = " + _Barcode);
+            try
+            {
+                var asset = await GarveviaApi.Instance.GetMiniAssetByBarcode(_Barcode);
+                if (asset != null)
                 {
-                    pageSummary = await GarveviaApi.Instance.GetMiniAssetsSummaryListByPaging("",
-                                                                                             _Query.QueryText,
-                                                                                             _Query.LocationCode,
-                                                                                             _Query.PersonCode,
-                                                                                             _Query.CostCentreCode,
-                                                                                             _Query.Commodity,
-                                                                                             _Query.ModelVersion,
-                                                                                             _Query.ErpGroup,
-                                                                                             _Query.UnitTypeCode,
-                                                                                             _Query.CodeWeb1,
-                                                                                             _Query.StatusCode,
-                                                                                             _Query.LastChangeDate,
-                                                                                             _Query.PageSize,
-                                                                                             _Query.OrderByClause ?? "code",
-                                                                                             _Query.OrderDirection);
-                    FetchProgress?.Invoke(this, new SyncEventArgs($"{pageSummary.DataCount} Records Available", SyncEntityTypes.assets, pageSummary));
+                    Realm _Realm = Realm.GetInstance(Configuration.GetRealmConfiguration());
+                    using (var trans = _Realm.BeginWrite())
+                    {
+                        var localAsset = SaveAsset(asset, _Realm);
+                        trans.Commit();
+                        return localAsset;
+                    }
                 }
-                return pageSummary;
+                return null;
+            }
+            catch (Exception ex)
+            {
+                Log.Exception(ex);
+                throw;
+            }
         }
 
         #endregion
@@ -345,84 +401,6 @@ namespace PelleRel.Common.Sync
                 Log.Exception(ex);
                 throw;
             }
-        }
-
-        public virtual async Task FetchMiniProblemsListByPagingAsyncLimitedBySemaphore(int _PageSize, string _OrderByClause,
-                                                                                       string _LastChangeDate)
-        {
-            Log.Debug("SyncManager FetchMiniProblemsListByPagingAsyncLimitedBySemaphore");
-            try
-            {
-                List<UiProblemMini> problemList = new List<UiProblemMini>();
-                var problems = await GarveviaApi.Instance.GetMiniProblemsListByPaging(0, _PageSize, _OrderByClause, _LastChangeDate);
-                CrossCurrentActivity.Current.Activity.RunOnUiThread(() =>
-                                                                    {
-                                                                        FetchProgress?.Invoke(this,
-                                                                            new SyncEventArgs("Refreshing Problems", SyncEntityTypes.problems,
-                                                                                new PageSummary(0, problems.TotalPages, 0, 0)));
-                                                                    });
-                problemList.AddRange(problems.Data);
-                for (int i = 1; i < problems.TotalPages; i++)
-                {
-                    var problemData = await GarveviaApi.Instance.GetMiniProblemsListByPaging(i, _PageSize, _OrderByClause, _LastChangeDate);
-                    CrossCurrentActivity.Current.Activity.RunOnUiThread(() =>
-                                                                        {
-                                                                            FetchProgress?.Invoke(this,
-                                                                                new SyncEventArgs("Refreshing Problems",
-                                                                                    SyncEntityTypes.problems,
-                                                                                    new PageSummary(i, problems.TotalPages, 0, 0)));
-                                                                        });
-
-                    problemList.AddRange(problemData.Data);
-                }
-                Realm _Realm = Realm.GetInstance(Configuration.GetRealmConfiguration());
-                using (var trans = _Realm.BeginWrite())
-                {
-                    // Insert the problems
-                    foreach (var problemData in problemList)
-                    {
-                        SaveProblem(problemData, _Realm);
-                    }
-                    trans.Commit();
-                }
-            }
-            catch (Exception ex)
-            {
-                FetchFailed?.Invoke(this, new SyncEventArgs("Fetch Failed!", ex, SyncEntityTypes.problems));
-                Log.Exception(ex);
-            }
-            finally
-            {
-                FetchComplete?.Invoke(this, new SyncEventArgs("Refreshing Problems Complete", SyncEntityTypes.problems));
-            }
-        }
-
-        public virtual async Task<PageSummary> FetchMiniProblemsSummaryListByPagingAsync(ProblemQuery _Query)
-        {
-            Log.Debug("SyncManager FetchMiniProblemsSummaryListByPagingAsync");
-            PageSummary pageSummary;
-                if (_Query == null)
-                {
-                    pageSummary = await GarveviaApi.Instance.GetMiniProblemsSummaryListByPaging();
-                    FetchProgress?.Invoke(this, new SyncEventArgs("Refreshing Problems", SyncEntityTypes.problems, pageSummary));
-                }
-                else
-                {
-                    pageSummary = await GarveviaApi.Instance.GetMiniProblemsSummaryListByPaging("",
-                                                                                               _Query.QueryText,
-                                                                                               _Query.AssetCode,
-                                                                                               _Query.LocationCode,
-                                                                                               _Query.PersonCode,
-                                                                                               _Query.CostCentreCode,
-                                                                                               _Query.StatusCode,
-                                                                                               _Query.Date,
-                                                                                               _Query.LastChangeDate,
-                                                                                               _Query.PageSize,
-                                                                                               _Query.OrderByClause ?? "code",
-                                                                                               _Query.OrderDirection);
-                    FetchProgress?.Invoke(this, new SyncEventArgs("Refreshing Problems", SyncEntityTypes.problems, pageSummary));
-                }
-                return pageSummary;
         }
 
         #endregion

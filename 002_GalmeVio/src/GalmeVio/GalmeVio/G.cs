@@ -1208,9 +1208,99 @@ namespace GalmeVio
             AssetFiles,
             ProblemFiles,
             WorkOrderFiles,
-            StockFiles
+            StockFiles,
 
-
+            // Names the mobile app uses
+            ACTION,
+            ACTION_PROBLEMS,
+            ACTION_WORK_ORDERS,
+            APPROVAL,
+            ASSET,
+            ASSETBOM,
+            ASSET_TYPE,
+            Accounts,
+            AssetInventory,
+            AssetMini,
+            AssetTypeFolders,
+            AssetTypeLookup,
+            AssetTypes,
+            Assets,
+            BookingDetail,
+            COST_CENTRE,
+            CostCentreFolders,
+            CostCentreLookup,
+            CostCentreMini,
+            CostCentres,
+            Customers,
+            DocumentDetail,
+            Folder,
+            Folders,
+            LOCATION,
+            LocationFolders,
+            LocationLookup,
+            LocationMini,
+            Locations,
+            PERMIT,
+            PERSON,
+            PRIORITY,
+            PROBLEM,
+            PROBLEMACTION,
+            PROBLEM_ACTIONS,
+            PROBLEM_TYPE,
+            PRODUCT,
+            Partials,
+            PeopleFolders,
+            PeopleLookup,
+            Peoples,
+            Person,
+            PersonMini,
+            Persons,
+            Priority,
+            ProblemActions,
+            ProblemStatuses,
+            ProblemTypeFolders,
+            ProblemTypeLookup,
+            ProblemTypes,
+            Problems,
+            ProductFolders,
+            ProductLookup,
+            ProductMini,
+            Products,
+            RAF,
+            ST,
+            STOCK,
+            STOCK_ITEM,
+            STOCK_TYPE,
+            SUPPLIER,
+            StockAndItems,
+            StockArea,
+            StockItemType,
+            StockItems,
+            StockMini,
+            StockTypeFolders,
+            StockTypeLookup,
+            StockTypes,
+            Stocks,
+            SupplierLookup,
+            SupplierMini,
+            SupplierType,
+            SupplierTypeFolders,
+            Suppliers,
+            TASK,
+            TASKCATEGORIES,
+            TASKSUBCATEGORIES,
+            TEMPLATEWORKORDER,
+            TOOLBOX,
+            WORKINSTRUCTION,
+            WORKORDER,
+            WORK_ORDER,
+            WORK_ORDER_ACTIONS,
+            WorkOrderActions,
+            WorkOrderStatuses,
+            WorkOrders,
+            enp_Asset,
+            enp_ProblemAction,
+            enp_WorkOrderAction
         }
 
 
@@ -1330,6 +1420,14 @@ namespace GalmeVio
             unknown,
             found,
             foundoutsidedomain,
+
+            // Names the mobile app uses
+            False,
+            InUserDomain,
+            No,
+            NotFound,
+            True,
+            Yes
         }
 
         public enum IssueModes
@@ -1369,7 +1467,34 @@ namespace GalmeVio
             delete,         // 11
             exporttextfiles,    // 12
             changebarcode,  // 13
-            stockadjust     // 14
+            stockadjust,    // 14
+
+            // Names the mobile app uses
+            ACI,
+            Add,
+            AssetAudited,
+            AssetIssue,
+            AssetReturn,
+            AssetUnit,
+            AssetUnitEdited,
+            Cr,
+            EntityBarcodeChanged,
+            EntityCreate,
+            EntityEdit,
+            Error,
+            IDPGT,
+            InsertFile,
+            ListRequest,
+            NewAttachment,
+            NotSpecified,
+            RefreshJobSpecImageFile,
+            StockIssue,
+            StockMove,
+            StockReturn,
+            UI,
+            Update,
+            UpdateCounts,
+            UploadFile
         }
 
         public enum PellerelLogLevel
@@ -1377,7 +1502,13 @@ namespace GalmeVio
             Debug = 0,
             Info,
             Warning,
-            Error
+            Error,
+
+            // Names the mobile app uses
+            DEBUG = Debug,
+            INFO = Info,
+            WARNING = Warning,
+            ERROR = Error
         };
 
         //Database Lib codes:

@@ -5,7 +5,7 @@ using PelleRel.Common.Diagnostics;
 namespace PelleRel.Common.LocalModel
 {
 	[Preserve(true, false)]
-	public class MainMenuLabels : RealmObject, ILabeller
+	public partial class MainMenuLabels : RealmObject, ILabeller
 	{
 		[PrimaryKey]
 		[MapTo("Id")]
@@ -328,6 +328,7 @@ namespace PelleRel.Common.LocalModel
 					_Realm.Add(new MainMenuLabels(Ids.stockmanagement, "TBA", "Stock Management"), true);
 					_Realm.Add(new MainMenuLabels(Ids.stockaudit, "TBA", "Audit"), true);
 					_Realm.Add(new MainMenuLabels(Ids.stockadjustment, "TBA", "Adjustment"), true);
+					AddDefaultLabels(_Realm);
 					transaction.Commit();
 				}
 			}

@@ -4,14 +4,11 @@ using Microsoft.AppCenter.Analytics;
 using PelleRel.Common.Diagnostics;
 using PelleRel.Common.Exceptions;
 using PelleRel.Common.LocalModel;
-using PelleRel.Common.Services;
 using Newtonsoft.Json;
 using Realms;
 using System;
 using System.Linq;
 using System.Threading.Tasks;
-using static PelleRel.Common.UcFolders;
-using Result = GalmeVio.G.Result;
 
 namespace PelleRel.Common.Sync
 {
@@ -26,7 +23,7 @@ namespace PelleRel.Common.Sync
             var realm = Realm.GetInstance(Configuration.GetRealmConfiguration());
             using (var trans = realm.BeginWrite())
             {
-                if (_Entity.Equals(G.Entities.Location.ToString()))
+                if (_Entity.Equals(G.Entities.Locations.ToString()))
                 {
                     foreach (var location in realm.All<Locations>())
                     {
@@ -37,7 +34,7 @@ namespace PelleRel.Common.Sync
                     IsLocationsComplete = true;
                 }
 
-                if (_Entity.Equals(G.Entities.Person.ToString()))
+                if (_Entity.Equals(G.Entities.People.ToString()))
                 {
                     foreach (var people in realm.All<People>())
                     {
@@ -90,7 +87,7 @@ namespace PelleRel.Common.Sync
                     }
                 }
 
-                if (_Entity.Equals(G.Entities.StockType.ToString()))
+                if (_Entity.Equals(G.Entities.StockItemType.ToString()))
                 {
                     foreach (var stockType in realm.All<StockTypes>())
                     {
@@ -100,7 +97,7 @@ namespace PelleRel.Common.Sync
                     }
                 }
 
-                if (_Entity.Equals(G.Entities.Supplier.ToString()))
+                if (_Entity.Equals(G.Entities.SupplierType.ToString()))
                 {
                     foreach (var supplier in realm.All<Suppliers>())
                     {

@@ -35,7 +35,7 @@ namespace PelleRel.AndroidApp.Activity
             base.OnCreate(_SavedInstanceState);
 
             // set view
-            SetContentView(Resource.Layout.AuditPropertiesActivity);
+            SetContentView(Resource.Layout.activity_auditproperties);
 
             m_Presenter = new AuditPropertiesPresenter(this);
 

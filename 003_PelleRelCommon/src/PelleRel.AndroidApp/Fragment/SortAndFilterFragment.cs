@@ -77,7 +77,7 @@ namespace PelleRel.AndroidApp.Fragment
 
         public override View OnCreateView( LayoutInflater _Inflater, ViewGroup _Container, Bundle _SavedInstanceState )
         {
-            m_View = _Inflater.Inflate( Resource.Layout.fragment_sort_and_filter, _Container, false );
+            m_View = _Inflater.Inflate( Resource.Layout.fragment_filter_and_sort, _Container, false );
 
             m_Filter_And_Sort_View = m_View.FindViewById<LinearLayout >( Resource.Id.SortAndFilter );
             m_Sort_By_Spinner = m_View.FindViewById<AppCompatSpinner>( Resource.Id.SortBySpinner );
@@ -156,8 +156,8 @@ namespace PelleRel.AndroidApp.Fragment
 
         void Bind()
         {
-            RememberMe = m_Remember_Me.Checked;
             m_Remember_Me.Checked = m_SummaryListProxy.GetFiltersAndSortRememberedState();
+            RememberMe = m_Remember_Me.Checked;
         }
 
         private void ConstructFilterArrangement() 
@@ -221,7 +221,7 @@ namespace PelleRel.AndroidApp.Fragment
                                       SelectionType = TreeSelectionType.List
                                   };
 
-            if ( _FilterSet.EntityType.Equals( Entities.WorkLocations.ToString() ) )
+            if ( _FilterSet.EntityType.Equals( Entities.Locations.ToString() ) )
             {
                 if (SyncManager.Instance.IsLocationsComplete == false )
                 {

@@ -35,7 +35,7 @@ namespace PelleRel.AndroidApp.Fragment
 
             try
             {
-                m_View = _Inflater.Inflate( Resource.Layout.fragment_summary_list, _Container, false );
+                m_View = _Inflater.Inflate( Resource.Layout.fragment_summarylist, _Container, false );
                 m_LayoutManager = new LinearLayoutManager( Activity );
                 m_RecyclerView = m_View.FindViewById<RecyclerView>( Resource.Id.recyclerView );
                 m_RecyclerView.SetLayoutManager( m_LayoutManager );

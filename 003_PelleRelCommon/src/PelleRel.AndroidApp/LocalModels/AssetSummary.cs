@@ -9,7 +9,7 @@ using HcUi = GalmeVio.UI.Mobile;
 
 namespace PelleRel.Common.LocalModel
 {
-    public class AssetSummary : RealmObject, IAssetSummary
+    public class AssetSummary : RealmObject, IAssetSummary, IAssetAuditSummary, ISortable
     {
         [PrimaryKey]
         public string Code { get; set; }

@@ -6,11 +6,10 @@ using GalmeVio.UI.Mobile;
 using System.Linq;
 using System.Drawing;
 using System.Resources;
-using PelleRel.Resources;
 
 namespace PelleRel.Common.LocalModel
 {
-    public class Problem : RealmObject, IProblem
+    public class Problem : RealmObject, IProblem, IFilterable, ISortable
     {
         [PrimaryKey]
         public string Code { get; set; }

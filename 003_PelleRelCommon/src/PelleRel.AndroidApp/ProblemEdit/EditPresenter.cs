@@ -1,7 +1,6 @@
 using System.Linq;
 using BRARENEX.MobileBase.PresentationFields;
 using GalmeVio;
-using PelleRel.AndroidApp.ProblemEdit;
 using PelleRel.Common.Diagnostics;
 using PelleRel.Common.LocalModel;
 using PelleRel.Common.Presentation;

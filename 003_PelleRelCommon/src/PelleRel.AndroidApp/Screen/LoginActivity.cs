@@ -51,7 +51,7 @@ namespace PelleRel.AndroidApp.Activity
 
             m_Presenter = new LoginPresenter(this);
 
-            SetContentView(Resource.Layout.login);
+            SetContentView(Resource.Layout.activity_login);
 
             var toolbar = FindViewById<Toolbar>(Resource.Id.toolbar)!;
 
@@ -187,7 +187,7 @@ namespace PelleRel.AndroidApp.Activity
 
         public override bool OnCreateOptionsMenu(IMenu? _Menu)
         {
-            MenuInflater!.Inflate(Resource.Menu.login_menu, _Menu);
+            MenuInflater!.Inflate(Resource.Menu.menu_login, _Menu);
             return base.OnCreateOptionsMenu(_Menu);
         }
 

@@ -1,5 +1,5 @@
 using System;
-using GalmeVio.G;
+using static GalmeVio.G;
 
 namespace PelleRel.Common.Interfaces;
 

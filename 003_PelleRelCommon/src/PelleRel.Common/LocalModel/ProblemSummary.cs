@@ -6,13 +6,12 @@ using Realms;
 using GalmeVio.UI.Mobile;
 using GalmeVio.Domain;
 
-using PelleRel.Common.Table;
 using PelleRel.Common.Interfaces;
 
 namespace PelleRel.Common.LocalModel
 {
 	[Preserve(AllMembers = true)]
-	internal class ProblemSummary : RealmObject, IProblemSummary
+	internal class ProblemSummary : RealmObject, IProblemSummary, ISortable
 	{
 		[PrimaryKey]
 		[Preserve]

@@ -5,21 +5,17 @@ using System.Globalization;
 using BRARENEX.MobileBase.Interface;
 using BRARENEX.MobileBase.Model;
 using BRARENEX.MobileBase.PresentationFields;
-using BRARENEX.MobileBase.PresentationSet;
 
 using PelleRel.Common.LocalModel;
-using PelleRel.Common.Workflow;
 using PelleRel.Common.Utils;
 using PelleRel.Common.Sync;
 using PelleRel.Common.Settings;
 using GalmeVio;
-using GalmeVio.G;
+using static GalmeVio.G;
 using System.IO;
 using PelleRel.Common.Diagnostics;
 using static PelleRel.Common.Utils.Constants;
 using Microsoft.AppCenter.Analytics;
-using PelleRel.Common.LocalModel.Helpers;
-using PelleRel.Common.Transaction;
 using System.Linq.Expressions;
 using Realms;
 

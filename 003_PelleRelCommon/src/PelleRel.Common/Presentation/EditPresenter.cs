@@ -4,7 +4,7 @@ using System.Linq;
 using BRARENEX.MobileBase.Interface;
 using BRARENEX.MobileBase.PresentationFields;
 using GalmeVio;
-using GalmeVio.G;
+using static GalmeVio.G;
 using Realms;
 using PelleRel.Common.Diagnostics;
 using PelleRel.Common.Interfaces;
@@ -60,7 +60,7 @@ namespace PelleRel.Common.Presentation
 			Log.Debug("EditPresenter ActionField_ActionListItemSelected  ");
 			ActionPresentationField l_ActionPresentationField = ( ActionPresentationField)_Sender;
 			
-			string l_ToEntityType = (m_EntityType.Equals(Entities.PROBLEM.ToString())) 
+			string l_ToEntityType = (m_TypeEntities == Entities.PROBLEM) 
 				? Entities.ACTION_PROBLEMS.ToString() 
 				: Entities.ACTION_WORK_ORDERS.ToString();	
 			
@@ -149,130 +149,6 @@ namespace PelleRel.Common.Presentation
 				l_Fields[0].GroupLabel = _PresetClass.IsGlobal ? "Global Presets" : _PresetClass.Data + " Presets";
 			}
 			return l_Fields;
-		}
-
-		private async void Field_ValueChanged(object _Sender, EventArgs _E)
-		{
-			Log.Debug("EditPresenter Field_ValueChanged  ");
-			//Check whether values fulfil requirements of RETURN view checks e.g. Mandatory fields etc.			
-			var presentationField = (BasePresentationField)_Sender;
-			
-			if(m_EntityType.Equals(Entities.ACTION_WORK_ORDERS.ToString()) || m_EntityType.Equals(Entities.ACTION_PROBLEMS.ToString()))
-			{				
-				if (!presentationField.HasError)
-				{
-					if (m_TypeEntities == Entities.ACTION_WORK_ORDERS)
-					{
-						m_View.ShowNavigationButton("CheckWorkOrderAction() called on Validation Screen");
-					}
-					else
-					{
-						m_View.ShowNavigationButton("CheckProblemAction() called on Validation Screen");
-					}
-				}
-				else
-				{
-					m_View.HideNavigationButton("");
-				}
-			}
-			//Required for Field Task Actions Personnel/Location fields
-			else if (m_EntityType == Entities.WORK_ORDER.ToString() && presentationField.HasError)
-			{
-				if (m_TypeEntities == Entities.WORK_ORDER)
-				{
-					if (presentationField.ReadOnly && !presentationField.Enabled)
-					{
-						if (presentationField.FieldType == "FieldType_SelectableEntity")
-						{
-							var presenter = m_View as IWorkOrderEditView;
-							if (presentationField.FieldId == "PerformedPersonnel")
-							{
-								await presenter.RemovePersonnelWorkOrderAction();
-							}
-							else
-							{
-								await presenter.RemoveLocationWorkOrderAction();
-							}
-						}
-					}
-					else
-					{
-						m_View.ShowNavigationButton("WorkOrderHaveDataChanged()");
-					}
-					
-				}
-			}
-			//Required for Audit Asset location, Stock & Asset location, Check Cost Centre Validation 
-			else if (m_EntityType == Entities.ASSET.ToString() && presentationField.HasError)
-			{
-				if (OperationMode == Constants.OperationMode.Create)
-				{
-					if (m_TypeEntities == Entities.ASSET)
-					{
-						if (presentationField.ReadOnly && !presentationField.Enabled)
-						{
-							if (presentationField.FieldType == "FieldType_SelectableEntity")
-							{
-								var presenter = m_View as IAssetEditView;
-								if (presentationField.FieldId == "CostCentreCode")
-								{
-									await presenter.RemoveCostCentreAssetAction();
-								}
-								else
-								{
-									await presenter.RemoveLocationAssetAction();
-								}
-							}
-						}
-					}
-					else
-					{
-						m_View.ShowNavigationButton("AssetHaveDataChanged()");
-					}
-				}
-			}
-			//Required for Audit Asset location, Stock & Asset location
-			else if (m_EntityType == Entities.ASSET_AUDITS.ToString() && presentationField.HasError)
-			{
-				if (m_TypeEntities == Entities.ASSET_AUDITS)
-				{
-					if (presentationField.ReadOnly && !presentationField.Enabled)
-					{
-						if (presentationField.FieldType == "FieldType_SelectableEntity")
-						{
-							var presenter = m_View as IAuditEditView;
-							await presenter.RemoveLocationAssetAction();
-							
-						}
-					}
-					else
-					{
-						m_View.ShowNavigationButton("AuditHaveDataChanged()");
-					}
-				}
-			}
-			//Required for Stock & Asset location, Check Stock Type Validation
-			else if (m_EntityType == Entities.STOCK.ToString() && presentationField.HasError)
-			{
-				if (OperationMode == Constants.OperationMode.Create)
-				{
-					if (m_TypeEntities == Entities.STOCK)
-					{
-						if (presentationField.ReadOnly && !presentationField.Enabled)
-						{
-							if (presentationField.FieldType == "FieldType_SelectableEntity")
-							{
-								var presenter = m_View as IStockEditView;
-                                await presenter.RemoveLocationStockAction();
-							}
-						}
-					}
-					else
-					{
-						m_View.ShowNavigationButton("StockHaveDataChanged()");
-					}
-				}
-			}
 		}
 
 		#endregion

@@ -10,8 +10,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using PelleRel.Common.Models;
-using Realms.Sync.Exceptions;
 using G = GalmeVio.G;
 using GalmeVio.UI.Mobile;
 using GalmeVio;

@@ -1,14 +1,12 @@
 using System;
 using BRARENEX.AndroidBase;
 using BRARENEX.MobileBase.PresentationFields;
-using PelleRel.Common.Core;
 using PelleRel.Common.Utils;
 using PelleRel.Common.Views;
 using Realms;
-using GalmeVio.G;
+using static GalmeVio.G;
 using System.Linq;
 using PelleRel.Common.LocalModel;
-using PelleRel.Common.LocalModel.MSSQL;
 
 using Xamarin.Essentials;
 using PelleRel.Common.Diagnostics;

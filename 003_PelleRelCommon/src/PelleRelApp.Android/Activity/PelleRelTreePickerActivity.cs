@@ -14,7 +14,7 @@ using GalmeVio;
 using PelleRel.Common.LocalModel;
 using static System.Enum;
 using Permission = Android.Content.PM.Permission;
-using static PelleRel.Common.Diagnostics;
+using PelleRel.Common.Diagnostics;
 using PelleRel.Common.Presentation;
 using Xamarin.Essentials;
 using MobileBase;
@@ -45,7 +45,7 @@ namespace PelleRel.AndroidApp.Activity {
             m_SelectionType = IntentRequestData.SelectionType;
             var RealmConfiguration = Common.LocalModel.Configuration.GetRealmConfiguration();
             var Realm = Realms.Realm.GetInstance(RealmConfiguration);
-            Type = HcGlobalTools.GetEntityTypeFromName(m_EntityType);
+            Type = LookupType(HcGlobalTools.GetEntityTypeFromName(m_EntityType));
             switch (Type) {
                 case Entities.AssetTypeLookup:
                     m_RootSelectableItems = Realm.All<AssetTypes>().Where(l => l.IsRootFolder).ToList<ISelectableEntity>();
@@ -84,6 +84,23 @@ namespace PelleRel.AndroidApp.Activity {
             }
             m_Presenter.OnRefreshClicked += OnRefreshClicked;
             base.OnCreate(_SavedInstanceState);
+        }
+
+        /// <summary>
+        /// The lookup entity type of the tree that holds entities of _Type (screens name them in several ways)
+        /// </summary>
+        private static Entities LookupType(Entities _Type) {
+            switch (_Type) {
+                case Entities.Location: case Entities.Locations: return Entities.LocationLookup;
+                case Entities.Person: case Entities.People: return Entities.PeopleLookup;
+                case Entities.CostCentre: case Entities.CostCentres: return Entities.CostCentreLookup;
+                case Entities.Product: case Entities.Products: return Entities.ProductLookup;
+                case Entities.Supplier: case Entities.Suppliers: return Entities.SupplierLookup;
+                case Entities.AssetType: case Entities.AssetTypes: return Entities.AssetTypeLookup;
+                case Entities.ProblemType: case Entities.ProblemTypes: return Entities.ProblemTypeLookup;
+                case Entities.StockType: case Entities.StockTypes: return Entities.StockTypeLookup;
+                default: return _Type;
+            }
         }
 
         private void UpdateRootSelectableItems() {
@@ -141,7 +158,7 @@ namespace PelleRel.AndroidApp.Activity {
 
         public override bool OnCreateOptionsMenu(IMenu _Menu) {
             Log.Debug("PelleRelTreePickerActivity OnCreateOptionsMenu ");
-            MenuInflater.Inflate(Resource.Menu.tree_picker_menu, _Menu);
+            MenuInflater.Inflate(Resource.Menu.menu_pellerel_treepicker, _Menu);
             return true;
         }
 

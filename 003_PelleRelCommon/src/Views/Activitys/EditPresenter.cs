@@ -1,14 +1,12 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using PelleRel.Common.Data;
 using PelleRel.Common.LocalModel;
 using PelleRel.Common.Utils;
 using PelleRel.Common.Views;
 using GalmeVio;
 using BRARENEX.MobileBase.PresentationFields;
 using BRARENEX.MobileBase.Interface;
-using BRARENEX.MobileBase.FoundationData;
 using System.IO;
 using BRARENEX.MobileBase.RFID;
 using PelleRel.Common.Settings;

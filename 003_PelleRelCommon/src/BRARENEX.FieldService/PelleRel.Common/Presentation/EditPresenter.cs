@@ -77,7 +77,7 @@ namespace PelleRel.Common.Presentation
             {
                 if (AppSettings.Instance.AssetCapture)
                 {
-                    if (m_EntityType.Equals(GalmeVio.G.Entities.Assets.ToString(), StringComparison.OrdinalIgnoreCase))
+                    if (m_TypeEntities == GalmeVio.G.Entities.Assets)
                     {
                         if (OperationMode == Constants.OperationMode.Create)
                         {

@@ -2,14 +2,13 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using GalmeVio.G;
-using GalmeVio.Models.Extensions;
+using static GalmeVio.G;
+using BRARENEX.MobileBase.Interface;
 using GalmeVio.UI.Mobile;
 using Java.Lang;
 using PelleRel.Common.CustomArgs;
 using PelleRel.Common.Diagnostics;
 using PelleRel.Common.Exceptions;
-using PelleRel.Common.Fonts;
 using PelleRel.Common.Interfaces;
 using PelleRel.Common.LocalModel;
 using PelleRel.Common.Utils;
@@ -203,7 +202,7 @@ namespace PelleRel.Common.Sync
                                     }
                 ).ContinueWith(async a =>
                 {
-                    await LinkFoldersAndLeaves(_Entity);
+                    await LinkFoldersWithLeavesRoutine(_Entity);
                 });
 
 
@@ -218,6 +217,175 @@ namespace PelleRel.Common.Sync
                 Log.Exception(exception);
                 throw;
             }
+        }
+
+        /// <summary>
+        /// Fetch the Folders of the Entity page by page and store them in LocalDB.
+        /// </summary>
+        /// <param name="_Entity">Tree Entity to fetch from</param>
+        /// <param name="_LastChangeDate">Last Change Date</param>
+        /// <param name="_DisplayText">Display Text</param>
+        /// <param name="_TotalFoldersCount">Total Folders Count</param>
+        public virtual async Task FetchFoldersAsync(string _Entity, string _LastChangeDate, string _DisplayText, int _TotalFoldersCount)
+        {
+            Log.Info($"Fetching Folders from Last Change Date = {_LastChangeDate} for Entity = {_Entity}");
+            try
+            {
+                int totalPages = CalculateTotalPagesFolders(_TotalFoldersCount);
+                List<UIFolder> folders = new List<UIFolder>();
+                for (int page = 0; page < totalPages; page++)
+                {
+                    McPageData<UIFolder> folderPage = await GarveviaApi.Instance.GetFoldersByPaging(_Entity, page, ApplicationState.UserSecurity.PageSizeFolders, _LastChangeDate);
+                    if (IsSyncCancelRequested)
+                    {
+                        throw new SyncException("Sync Cancel Requested");
+                    }
+                    if (folderPage?.Data != null)
+                    {
+                        folders.AddRange(folderPage.Data);
+                    }
+                    FetchProgress?.Invoke(this, new SyncEventArgs($"Refreshing {_DisplayText} Folders", SyncEntityTypes.foldersandleaves,
+                        new PageSummary { CurrentPage = page + 1, TotalPages = totalPages, TotalRecords = _TotalFoldersCount }));
+                }
+
+                Realm localDB = Realm.GetInstance(Configuration.GetRealmConfiguration());
+                using (Transaction localTransaction = localDB.BeginWrite())
+                {
+                    foreach (UIFolder folder in folders)
+                    {
+                        if (_Entity == Entities.Locations.ToString())
+                            SaveTreeItem(new Locations(folder), localDB);
+                        else if (_Entity == Entities.People.ToString())
+                            SaveTreeItem(new People(folder), localDB);
+                        else if (_Entity == Entities.Product.ToString())
+                            SaveTreeItem(new Products(folder), localDB);
+                        else if (_Entity == Entities.CostCentre.ToString())
+                            SaveTreeItem(new CostCentres(folder), localDB);
+                        else if (_Entity == Entities.AssetType.ToString())
+                            SaveTreeItem(new AssetTypes(folder), localDB);
+                        else if (_Entity == Entities.ProblemType.ToString())
+                            SaveTreeItem(new ProblemTypes(folder), localDB);
+                        else if (_Entity == Entities.StockItemType.ToString())
+                            SaveTreeItem(new StockTypes(folder), localDB);
+                        else if (_Entity == Entities.SupplierType.ToString())
+                            SaveTreeItem(new Suppliers(folder), localDB);
+                    }
+                    localTransaction.Commit();
+                }
+            }
+            catch (System.Exception exception)
+            {
+                FetchFailed?.Invoke(this,
+                    exception.Message.ToLower().Contains("cancel")
+                        ? new SyncEventArgs("Fetch Cancelled!", exception, SyncEntityTypes.foldersandleaves)
+                        : new SyncEventArgs("Fetch Failed!", exception, SyncEntityTypes.foldersandleaves));
+
+                Log.Exception(exception);
+                throw;
+            }
+        }
+
+        /// <summary>
+        /// Fetch the Leaves of the Entity page by page and store them in LocalDB with the Work Group they belong to.
+        /// </summary>
+        /// <param name="_Entity">Tree Entity to fetch from</param>
+        /// <param name="_LastChangeDate">Last Change Date</param>
+        /// <param name="_DisplayText">Display Text</param>
+        /// <param name="_TotalFolderLeavesCount">Total FolderLeaves Count</param>
+        public virtual async Task FetchLeavesAsync(string _Entity, string _LastChangeDate, string _DisplayText, int _TotalFolderLeavesCount)
+        {
+            Log.Info($"Fetching Leaves from Last Change Date = {_LastChangeDate} for Entity = {_Entity}");
+            try
+            {
+                int totalPages = CalculateTotalPagesFolderLeaves(_TotalFolderLeavesCount);
+                List<UIFolderLeaf> leaves = new List<UIFolderLeaf>();
+                for (int page = 0; page < totalPages; page++)
+                {
+                    McPageData<UIFolderLeaf> leafPage = await GarveviaApi.Instance.GetLeavesByPaging(_Entity, page, ApplicationState.UserSecurity.PageSizeFolderLeaves, _LastChangeDate);
+                    if (IsSyncCancelRequested)
+                    {
+                        throw new SyncException("Sync Cancel Requested");
+                    }
+                    if (leafPage?.Data != null)
+                    {
+                        leaves.AddRange(leafPage.Data);
+                    }
+                    FetchProgress?.Invoke(this, new SyncEventArgs($"Refreshing {_DisplayText}", SyncEntityTypes.foldersandleaves,
+                        new PageSummary { CurrentPage = page + 1, TotalPages = totalPages, TotalRecords = _TotalFolderLeavesCount }));
+                }
+
+                Realm localDB = Realm.GetInstance(Configuration.GetRealmConfiguration());
+                using (Transaction localTransaction = localDB.BeginWrite())
+                {
+                    WorkGroup workGroup = localDB.Find<WorkGroup>(ApplicationState.WorkGroupCode);
+                    foreach (UIFolderLeaf leaf in leaves)
+                    {
+                        if (_Entity == Entities.Locations.ToString())
+                        {
+                            Locations location = SaveTreeItem(new Locations(leaf), localDB);
+                            if (!localDB.All<WorkGroupLocation>().Any(w => w.Code == location.Code && w.WorkGroup == workGroup))
+                                localDB.Add(new WorkGroupLocation(location.Code, location, workGroup), true);
+                        }
+                        else if (_Entity == Entities.People.ToString())
+                        {
+                            People person = SaveTreeItem(new People(leaf), localDB);
+                            if (!localDB.All<WorkGroupPerson>().Any(w => w.Code == person.Code && w.WorkGroup == workGroup))
+                                localDB.Add(new WorkGroupPerson(person.Code, person, workGroup), true);
+                        }
+                        else if (_Entity == Entities.Product.ToString())
+                        {
+                            Products product = SaveTreeItem(new Products(leaf), localDB);
+                            if (!localDB.All<WorkGroupProduct>().Any(w => w.Code == product.Code && w.WorkGroup == workGroup))
+                                localDB.Add(new WorkGroupProduct(product.Code, product, workGroup), true);
+                        }
+                        else if (_Entity == Entities.CostCentre.ToString())
+                        {
+                            CostCentres costCentre = SaveTreeItem(new CostCentres(leaf), localDB);
+                            if (!localDB.All<WorkGroupCostCentre>().Any(w => w.Code == costCentre.Code && w.WorkGroup == workGroup))
+                                localDB.Add(new WorkGroupCostCentre(costCentre.Code, costCentre, workGroup), true);
+                        }
+                        else if (_Entity == Entities.AssetType.ToString())
+                        {
+                            AssetTypes assetType = SaveTreeItem(new AssetTypes(leaf), localDB);
+                            if (!localDB.All<WorkGroupAssetType>().Any(w => w.Code == assetType.Code && w.WorkGroup == workGroup))
+                                localDB.Add(new WorkGroupAssetType(assetType.Code, assetType, workGroup), true);
+                        }
+                        else if (_Entity == Entities.ProblemType.ToString())
+                            SaveProblemTypes(leaf, localDB);
+                        else if (_Entity == Entities.StockItemType.ToString())
+                            SaveTreeItem(new StockTypes(leaf), localDB);
+                        else if (_Entity == Entities.SupplierType.ToString())
+                        {
+                            Suppliers supplier = SaveTreeItem(new Suppliers(leaf), localDB);
+                            if (!localDB.All<WorkGroupSupplier>().Any(w => w.Code == supplier.Code && w.WorkGroup == workGroup))
+                                localDB.Add(new WorkGroupSupplier(supplier.Code, supplier, workGroup), true);
+                        }
+                    }
+                    localTransaction.Commit();
+                }
+            }
+            catch (System.Exception exception)
+            {
+                FetchFailed?.Invoke(this,
+                    exception.Message.ToLower().Contains("cancel")
+                        ? new SyncEventArgs("Fetch Cancelled!", exception, SyncEntityTypes.foldersandleaves)
+                        : new SyncEventArgs("Fetch Failed!", exception, SyncEntityTypes.foldersandleaves));
+
+                Log.Exception(exception);
+                throw;
+            }
+        }
+
+        /// <summary>
+        /// Store a Folder or a Leaf of a tree, unless LocalDB holds it already.
+        /// </summary>
+        /// <param name="_Item">Folder or Leaf from API</param>
+        /// <param name="_Realm">Realm Instance</param>
+        /// <returns>The stored Folder or Leaf</returns>
+        private T SaveTreeItem<T>(T _Item, Realm _Realm) where T : RealmObject, ISelectableEntity
+        {
+            T stored = _Realm.All<T>().AsEnumerable().FirstOrDefault(x => x.Code == _Item.Code && x.IsFolder == _Item.IsFolder);
+            return stored ?? _Realm.Add(_Item, true);
         }
 
         /// <summary>

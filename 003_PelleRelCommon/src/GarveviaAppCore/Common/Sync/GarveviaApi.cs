@@ -1,6 +1,7 @@
 #region Usings
 
 using GalmeVio.Model;
+using UserSecurity = GalmeVio.Model.UserSecurity;
 using GalmeVio.UI.Mobile;
 using PelleRel.Common.Diagnostics;
 using PelleRel.Common.Exceptions;
@@ -580,12 +581,14 @@ namespace PelleRel.Common.Sync
             {
                 if (instance == null)
                 {
+#if GARVEVIA_FILE_API
                     if (ApplicationState.IsDisconnectedState)
                     {
                         GarveviaFileApi? fileApi = new GarveviaFileApi();
                         instance = fileApi;
                         return fileApi;
                     }
+#endif
 
                     HttpClientHandler? httpClientHandler = new HttpClientHandler {
                         SslProtocols = SslProtocols.Tls12

@@ -4,7 +4,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using Xamarin.Essentials;
 using BRARENEX.MobileBase.Media;
-using GalmeVio.G;
+using static GalmeVio.G;
 using PelleRel.Common.LocalModel;
 
 namespace PelleRel.Common.Diagnostics

@@ -62,15 +62,15 @@ namespace PelleRel.Common.LocalModel
 
             if (ApplicationState.UserSecurity.IsAllowedLocations)
             {
-                filterSets.Add(new FilterSet(G.Entities.LOCATIONS.ToString(), SubType.None, Labeller.Get<WorkOrderFieldConfig>(WorkOrderFieldConfig.Locations)));
+                filterSets.Add(new FilterSet(G.Entities.Locations.ToString(), SubType.None, Labeller.Get<WorkOrderFieldConfig>(WorkOrderFieldConfig.Locations)));
             }
 
             if (ApplicationState.UserSecurity.IsAllowedPeople)
             {
-                filterSets.Add(new FilterSet(G.Entities.PEOPLE.ToString(), SubType.Engineer, Labeller.Get<WorkOrderFieldConfig>(WorkOrderFieldConfig.Engineer)));
+                filterSets.Add(new FilterSet(G.Entities.People.ToString(), SubType.Engineer, Labeller.Get<WorkOrderFieldConfig>(WorkOrderFieldConfig.Engineer)));
             }
 
-            filterSets.Add(new FilterSet(G.Entities.WORK_ORDER_STATUSES.ToString(), SubType.None, Labeller.Get<WorkOrderFieldConfig>(WorkOrderFieldConfig.StatusDescription)));
+            filterSets.Add(new FilterSet(G.Entities.WorkOrderStatuses.ToString(), SubType.None, Labeller.Get<WorkOrderFieldConfig>(WorkOrderFieldConfig.StatusDescription)));
             filterSets.Add(new FilterSet(c_EntityTypePriority, SubType.None, Labeller.Get<WorkOrderFieldConfig>(WorkOrderFieldConfig.PriorityDescription)));
             filterSets.Add(new FilterSet(c_ServiceDate, SubType.None, Labeller.Get<WorkOrderFieldConfig>(WorkOrderFieldConfig.ServiceDate)));
             FilterProvider = new FilterProvider(ListType, filterSets);
@@ -96,7 +96,7 @@ namespace PelleRel.Common.LocalModel
                 if (!filterSet.HasAnyItems)
                     continue;
 
-                if (filterSet.EntityType.Equals(G.Entities.LOCATIONS.ToString()))
+                if (filterSet.EntityType.Equals(G.Entities.Locations.ToString()))
                 {
                     query.LocationFolders = new List<string>();
                     query.Locations = new List<string>();
@@ -111,7 +111,7 @@ namespace PelleRel.Common.LocalModel
                     }
                 }
 
-				if (filterSet.EntityType.Equals(G.Entities.PEOPLE.ToString()))
+				if (filterSet.EntityType.Equals(G.Entities.People.ToString()))
 				{
 					query.Engineer = new List<string>();
 					query.Caller = new List<string>();
@@ -152,7 +152,7 @@ namespace PelleRel.Common.LocalModel
                     }
 				}
 
-				if (filterSet.EntityType.Equals(G.Entities.WORK_ORDER_STATUSES.ToString()))
+				if (filterSet.EntityType.Equals(G.Entities.WorkOrderStatuses.ToString()))
 				{
 					query.Statuses = new List<string>(filterSet.Items.Select(f => f.Value));
                 }
@@ -182,7 +182,7 @@ namespace PelleRel.Common.LocalModel
             PageSummary ps = null; 
             try
             {
-                ps = await SyncManager.Instance.FetchMiniWorkOrdersSummaryListByPagingAsync(query);
+                ps = await SyncManager.Instance.FetchMiniWorkOrdersSummaryListByQueryAsync(query);
                 if (ps != null)
                 {
                     Log.Debug(String.Format("{0} {1} TotalRecords: {2}", nameof(WorkOrderSummaryListProxy), nameof(FetchPage), ps.TotalRecords));

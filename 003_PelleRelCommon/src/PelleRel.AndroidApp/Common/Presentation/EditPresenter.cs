@@ -1,14 +1,12 @@
 using System;
 using System.Linq;
 using Android.Views;
-using HC.AW.DataManagement.Plugin;
 using BRARENEX.MobileBase.PresentationFields;
 using GalmeVio;
 using PelleRel.Common.Diagnostics;
 using PelleRel.Common.LocalModel;
 using PelleRel.Common.Sync;
 using PelleRel.Common.Utils;
-using PelleRel.Sync;
 
 namespace PelleRel.Common.Presentation
 {

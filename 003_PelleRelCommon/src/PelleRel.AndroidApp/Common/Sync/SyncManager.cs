@@ -5,17 +5,12 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
 using System.Threading.Tasks;
-using GarveviaDotNetLib;
 using GalmeVio;
 using GalmeVio.UI.Mobile;
-using PelleRel.Common.Admin;
 using PelleRel.Common.CustomArgs;
 using PelleRel.Common.Exceptions;
-using PelleRel.Common.Helpers;
 using PelleRel.Common.Interfaces;
 using PelleRel.Common.LocalModel;
-using PelleRel.Common.Repositories;
-using PelleRel.Common.Tables;
 using PelleRel.Common.Utils;
 
 namespace PelleRel.Common.Sync

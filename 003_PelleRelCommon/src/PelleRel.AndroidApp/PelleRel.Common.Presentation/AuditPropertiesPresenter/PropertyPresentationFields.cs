@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using BRARENEX.MobileBase.PresentationFields;
-using GalmeVio.G;
+using static GalmeVio.G;
 using PelleRel.Common.Diagnostics;
 using PelleRel.Common.LocalModel;
 using PelleRel.Common.Sync;

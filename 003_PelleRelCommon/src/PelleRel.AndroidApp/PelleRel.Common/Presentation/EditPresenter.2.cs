@@ -13,7 +13,7 @@ using PelleRel.Common.Sync;
 using static Android.Provider.Settings;
 using Realms.Sync;
 using PelleRel.Common.Settings;
-using GalmeVio.G;
+using static GalmeVio.G;
 using Java.Util;
 using GalmeVio.Extensions;
 using Android.Media;
@@ -156,7 +156,7 @@ namespace PelleRel.Common.Presentation
                 var updatedItemsBackup = new Dictionary<string, string>();
 
                 //if Stock and Create we need to create the Item First
-                if (m_EntityType == Entities.Stock.ToString())
+                if (m_TypeEntities == Entities.Stock)
                 {
                     foreach (var updatedItem in m_UpdatedItems)
                     {
@@ -166,7 +166,7 @@ namespace PelleRel.Common.Presentation
 
                 string code = await PerformSaveAsync(m_UpdatedItems, OperationMode == Constants.OperationMode.Create ? PelleRelAction.ACI.ToString() : PelleRelAction.UI.ToString());
 
-                if (m_EntityType == Entities.Stock.ToString() && OperationMode == Constants.OperationMode.Create)
+                if (m_TypeEntities == Entities.Stock && OperationMode == Constants.OperationMode.Create)
                 {
                     m_EntityType = Entities.StockAndItems.ToString();
                     m_EntityCode = code;
@@ -203,20 +203,12 @@ namespace PelleRel.Common.Presentation
             return (false, null);
         }
 
-        protected async Task<string> PerformSaveAsync(
-          Dictionary<string, string> _Items,
-          string _PellerelAction)
-        {
-            return (await RestServiceImpl.Instance.UpdateMobileDBEntitiesAsync(m_EntityType, m_EntityCode, _Items,
-                              PelleRel.Common.Identity.Instance.IdentityGuid, PelleRel.Common.Identity.Instance.ExchangeToken, PelleRel.Common.Identity.Instance.Schema, _EntityCode: _PellerelAction))?.Value;
-        }
-
         private void ActionClearUnPinnedFields()
         {
             Log.Debug($"{nameof(EditPresenter)} {nameof(ActionClearUnPinnedFields)}  AssetCaptureMode: {AppSettings.Instance.AssetCapture}");
 
             //Pinning can only take place with assets
-            if (!AppSettings.Instance.AssetCapture || !m_EntityType.Equals(Entities.Asset.ToString(), StringComparison.OrdinalIgnoreCase))
+            if (!AppSettings.Instance.AssetCapture || m_TypeEntities != Entities.Asset)
             {
                 return;
             }

@@ -1,11 +1,7 @@
 using BRARENEX.MobileBase.PresentationFields;
-using BRARENEX.MobileBase.Tools;
-using GalmeVio.G;
-using GalmeVio.G.ViewModelFields;
+using static GalmeVio.G;
 using PelleRel.Common.Diagnostics;
-using PelleRel.Common.Helpers;
 using PelleRel.Common.LocalModel;
-using PelleRel.Common.Repositories;
 using PelleRel.Common.Settings;
 using PelleRel.Common.Sync;
 using PelleRel.Common.Views;

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using GalmeVio;
-using GalmeVio.G;
+using static GalmeVio.G;
 using GalmeVio.UI.Mobile;
 using PelleRel.Common.Diagnostics;
 using PelleRel.Common.LocalModel;

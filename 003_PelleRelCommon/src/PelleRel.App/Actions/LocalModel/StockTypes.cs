@@ -3,9 +3,8 @@ namespace PelleRel.Common.LocalModel
 	using System;
 	using System.Collections.Generic;
 	using System.Linq;
-	using BRARENEX.MobileBase.Extension;
 	using BRARENEX.MobileBase.Interface;
-	using GalmeVio.G;
+	using static GalmeVio.G;
 	using GalmeVio.UI.Mobile;
 	using global::Realms;
 

@@ -571,15 +571,15 @@ namespace PelleRel.Common.Sync
 
             string entity = typeof(T).Name;
             string baseUri = String.Empty;
-            if (entity.Equals(GalmeVio.G.Entities.Assets.ToString()))
+            if (entity.Equals(GalmeVio.G.Entities.Asset.ToString()))
             {
                 baseUri = _IsGlobal ? AssetPresetMiniGlobalAnswersApi : AssetPresetMiniAnswersApi;
             }
-            else if (entity.Equals(GalmeVio.G.Entities.Problems.ToString()))
+            else if (entity.Equals(GalmeVio.G.Entities.Problem.ToString()))
             {
                 baseUri = _IsGlobal ? ProblemPresetMiniGlobalAnswersApi : ProblemPresetMiniAnswersApi;
             }
-            else if (entity.Equals(GalmeVio.G.Entities.WorkOrders.ToString()))
+            else if (entity.Equals(GalmeVio.G.Entities.WorkOrder.ToString()))
             {
                 baseUri = _IsGlobal ? WorkOrderPresetMiniGlobalAnswersApi : WorkOrderPresetMiniAnswersApi;
             }
@@ -901,15 +901,15 @@ namespace PelleRel.Common.Sync
             string entity = typeof(T).Name;
             string apiToUse = String.Empty;
 
-            if (entity.Equals(GalmeVio.G.Entities.Assets.ToString()))
+            if (entity.Equals(GalmeVio.G.Entities.Asset.ToString()))
             {
                 apiToUse = PagingAssetMoreTextApi;
             }
-            else if (entity.Equals(GalmeVio.G.Entities.Problems.ToString()))
+            else if (entity.Equals(GalmeVio.G.Entities.Problem.ToString()))
             {
                 apiToUse = PagingProblemMoreTextApi;
             }
-            else if (entity.Equals(GalmeVio.G.Entities.WorkOrders.ToString()))
+            else if (entity.Equals(GalmeVio.G.Entities.WorkOrder.ToString()))
             {
                 apiToUse = PagingWorkOrderMoreTextApi;
             }
@@ -1025,15 +1025,15 @@ namespace PelleRel.Common.Sync
 
             string uri = string.Empty;
 
-            if (typeof(T).Name.Equals(GalmeVio.G.Entities.Assets.ToString()))
+            if (typeof(T).Name.Equals(GalmeVio.G.Entities.Asset.ToString()))
             {
                 uri = GetAssetFileListApi;
             }
-            else if (typeof(T).Name.Equals(GalmeVio.G.Entities.Problems.ToString()))
+            else if (typeof(T).Name.Equals(GalmeVio.G.Entities.Problem.ToString()))
             {
                 uri = GetProblemFileListApi;
             }
-            else if (typeof(T).Name.Equals(GalmeVio.G.Entities.WorkOrders.ToString()))
+            else if (typeof(T).Name.Equals(GalmeVio.G.Entities.WorkOrder.ToString()))
             {
                 uri = GetWorkOrderFileListApi;
             }
@@ -1067,19 +1067,19 @@ namespace PelleRel.Common.Sync
             string uploadApiEndPoint = string.Empty;
             string jsonResult = string.Empty;
 
-            if (_EntityType.Equals(GalmeVio.G.Entities.Assets.ToString()))
+            if (_EntityType.Equals(GalmeVio.G.Entities.Asset.ToString()))
             {
                 uploadApiEndPoint = AssetFileUploadApi;
             }
             else
             {
-                if (_EntityType.Equals(GalmeVio.G.Entities.WorkOrders.ToString()))
+                if (_EntityType.Equals(GalmeVio.G.Entities.WorkOrder.ToString()))
                 {
                     uploadApiEndPoint = WorkOrderFileUploadApi;
                 }
                 else
                 {
-                    if (_EntityType.Equals(GalmeVio.G.Entities.Problems.ToString()))
+                    if (_EntityType.Equals(GalmeVio.G.Entities.Problem.ToString()))
                     {
                         uploadApiEndPoint = ProblemFileUploadApi;
                     }
@@ -1101,15 +1101,15 @@ namespace PelleRel.Common.Sync
         {
             string uri = string.Empty;
 
-            if (_EntityType.Equals(GalmeVio.G.Entities.Assets.ToString()))
+            if (_EntityType.Equals(GalmeVio.G.Entities.Asset.ToString()))
             {
                 uri = AssetGetFileApi;
             }
-            else if (_EntityType.Equals(GalmeVio.G.Entities.WorkOrders.ToString()))
+            else if (_EntityType.Equals(GalmeVio.G.Entities.WorkOrder.ToString()))
             {
                 uri = WorkOrderGetFileApi;
             }
-            else if (_EntityType.Equals(GalmeVio.G.Entities.Problems.ToString()))
+            else if (_EntityType.Equals(GalmeVio.G.Entities.Problem.ToString()))
             {
                 uri = ProblemGetFileApi;
             }
@@ -1310,7 +1310,7 @@ namespace PelleRel.Common.Sync
             {
                 Log.Exception(exception);
 
-                throw new PelleRel.IOS.Exceptions.PellerelXSSLCertificateException(exception.Message, exception.InnerException);
+                throw new PellerelXSSLCertificateException(exception.Message, exception.InnerException);
             }
             catch (GarveviaWebApiException exception)
             {

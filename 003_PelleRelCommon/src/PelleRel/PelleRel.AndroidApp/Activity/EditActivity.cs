@@ -93,7 +93,7 @@ namespace PelleRel.AndroidApp.Activity
             base.OnCreate ( _SavedInstanceState );
             Log.Debug ( "EditActivity OnCreate m_EntityType: " + m_EntityType );
 
-            SetContentView ( Resource.Layout.activity_tabs );
+            SetContentView ( Resource.Layout.activity_edit );
 
             m_RelativeLayout = FindViewById<RelativeLayout> ( Resource.Id.relative_layout_alert_edit_contaner_MC );
 
@@ -380,7 +380,7 @@ namespace PelleRel.AndroidApp.Activity
         {
             Log.Debug ( "EditActivity OnCreateOptionsMenu " );
             if ( m_Presenter.IsEntityUpdateAllowed () )
-                MenuInflater.Inflate ( Resource.Menu.main_activity_edit_menu, _Menu );
+                MenuInflater.Inflate ( Resource.Menu.menu_edit, _Menu );
             return base.OnCreateOptionsMenu ( _Menu );
         }
 

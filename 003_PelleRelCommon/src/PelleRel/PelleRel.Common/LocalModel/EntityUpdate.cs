@@ -1,11 +1,10 @@
 using Newtonsoft.Json;
 using Realms;
-using GalmeVio.G;
+using static GalmeVio.G;
 using GalmeVio.UI.Mobile;
 using System;
 using System.Collections.Generic;
 using Xamarin.Essentials;
-using GalmeVio.BL;
 using GalmeVio;
 
 namespace PelleRel.Common.LocalModel

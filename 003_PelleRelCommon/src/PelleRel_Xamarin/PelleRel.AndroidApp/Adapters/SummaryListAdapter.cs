@@ -55,7 +55,7 @@ namespace PelleRel.AndroidApp
 
         public override int GetItemViewType(int _Position)
         {
-            return Resource.Layout.inventory_mobile_list_item;
+            return Resource.Layout.view_summarylist_item;
         }
 
         /// <summary>
@@ -86,7 +86,7 @@ namespace PelleRel.AndroidApp
             SummaryListItemViewHolder viewHolder = null;
             m_Activity.RunOnUiThread(() =>
             {
-                var l_ItemView = LayoutInflater.From(_Parent.Context).Inflate(Resource.Layout.inventory_mobile_list_item, _Parent, false);
+                var l_ItemView = LayoutInflater.From(_Parent.Context).Inflate(Resource.Layout.view_summarylist_item, _Parent, false);
                 viewHolder = new SummaryListItemViewHolder(l_ItemView, OnItemClick, OnItemLongClick);
             });
             return viewHolder;

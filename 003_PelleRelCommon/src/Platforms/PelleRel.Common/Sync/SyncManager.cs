@@ -4,20 +4,15 @@ using System.IO;
 using System.Linq;
 using System.Linq.Expressions;
 using System.Threading.Tasks;
-using BRARENEX.MobileBase.Common;
 using BRARENEX.MobileBase.Interface;
 using GalmeVio;
 using GalmeVio.UI.Mobile;
 using PelleRel.Common.CustomArgs;
 using PelleRel.Common.Diagnostics;
 using PelleRel.Common.LocalModel;
-using PelleRel.Common.Models.AssetApp.Menus;
 using Newtonsoft.Json;
 using Realms;
-using static BRARENEX.MobileBase.Common.UtilityFunctions;
 using static GalmeVio.G;
-using static GalmeVio.Utilities.Utilities;
-using static PelleRel.Common.StaticStrings;
 
 namespace PelleRel.Common.Sync
 {

@@ -28,9 +28,7 @@ using PelleRel.Common.Settings;
 using PelleRel.Common.Views;
 using MobileBase;
 using Realms;
-using BRARENEX.MobileBase.MetaModelExtensions;
 using GalmeVio;
-using BRARENEX.MobileBase.PresentationItemNameSpace;
 
 namespace PelleRel.AndroidApp.Activity
 {
@@ -74,7 +72,7 @@ namespace PelleRel.AndroidApp.Activity
          m_Realm = Realm.GetInstance(Configuration.GetRealmConfiguration());
          m_EntityType             = Intent.GetStringExtra("EntityType");
          m_Presenter              = new SummaryListPresenter(this, m_EntityType);
-         SetContentView(Resource.Layout.SummaryListLayout);
+         SetContentView(Resource.Layout.activity_summarylist);
 
          AndroidX.AppCompat.Widget.Toolbar toolbar = FindViewById<AndroidX.AppCompat.Widget.Toolbar>(Resource.Id.toolbar);
          SetSupportActionBar(toolbar);
@@ -361,7 +359,7 @@ namespace PelleRel.AndroidApp.Activity
       public override bool OnCreateOptionsMenu(IMenu _Menu)
       {
          Log.Debug("SummaryListActivity OnCreateOptionsMenu ");
-         MenuInflater.Inflate(Resource.Menu.SummaryQueryMenu, _Menu);
+         MenuInflater.Inflate(Resource.Menu.menu_summary_list, _Menu);
          m_FilterItem = _Menu.FindItem(Resource.Id.action_filter);
          return base.OnCreateOptionsMenu(_Menu);
       }
@@ -475,7 +473,7 @@ namespace PelleRel.AndroidApp.Activity
 
       protected override void OnResume()
       {
-         m_SummaryListProxy?.Refresh();
+         m_SummaryListProxy?.Refresh(false);
          Log.Debug("SummaryListActivity OnResume");
          base.OnResume();
          IntentFilter filter = new IntentFilter(this.Resources.GetString(Resource.String.app_zebraDatawedge_intent_implicit_action_notification));

@@ -9,7 +9,6 @@ using Newtonsoft.Json;
 using PelleRel.Common.Diagnostics;
 using PelleRel.Common.CustomArgs;
 using PelleRel.Common.Exceptions;
-using PelleRel.Common.Extensions;
 using PelleRel.Common.Interfaces;
 using PelleRel.Common.LocalModel;
 using PelleRel.Common.Settings;

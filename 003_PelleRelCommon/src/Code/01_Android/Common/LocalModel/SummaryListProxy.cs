@@ -5,13 +5,10 @@ using System.Linq;
 using System.Linq.Expressions;
 using System.Threading.Tasks;
 
-using HcAndroidBase;
-
-using GalmeVio.G;
+using static GalmeVio.G;
 
 using PelleRel.Common.Diagnostics;
 using PelleRel.Common.Interfaces;
-using PelleRel.Common.Service;
 using PelleRel.Common.Settings;
 using PelleRel.Common.Utils;
 
@@ -382,7 +379,7 @@ namespace PelleRel.Common.LocalModel
                             ret[item.EntityType].Add(a => a.CostCentreHierarchyKey.StartsWith(filteredCostCentre.HierarchyKey));
                         }
                     }
-                    if (item.EntityType.Equals(Entities.ProblemStatus.ToString()) || item.EntityType.Equals(Entities.WorkOrderStatus.ToString()))
+                    if (item.EntityType.Equals(Entities.ProblemStatuses.ToString()) || item.EntityType.Equals(Entities.WorkOrderStatuses.ToString()))
                     {
                         foreach (var it in item.Items)
                         {
@@ -396,7 +393,7 @@ namespace PelleRel.Common.LocalModel
                             ret[item.EntityType].Add(a => a.PriorityCode.Equals(it.Value ?? string.Empty));
                         }
                     }
-                    if (item.EntityType.Equals(Entities.ProblemWOEscalation.ToString()))
+                    if (item.EntityType.Equals(Entities.ProblemEscalation.ToString()))
                     {
                         foreach (var it in item.Items)
                         {

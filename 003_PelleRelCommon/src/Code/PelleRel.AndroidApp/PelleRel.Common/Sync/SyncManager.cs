@@ -1,12 +1,12 @@
-using GalmeVio.G;
+using static GalmeVio.G;
 using GalmeVio.Model;
+using Task = System.Threading.Tasks.Task;
 using GalmeVio.UI.Mobile;
 using PelleRel.Common.CustomArgs;
 using PelleRel.Common.Diagnostics;
 using PelleRel.Common.Exceptions;
 using PelleRel.Common.Interfaces;
 using PelleRel.Common.LocalModel;
-using PelleRel.Common.Models;
 using PelleRel.Common.Utils;
 using Realms;
 using System;
@@ -239,6 +239,93 @@ namespace PelleRel.Common.Sync
             }
         }
 
+        public virtual async Task FetchAllAssetBarcodeNonSecure(string _LastChangeDate)
+        {
+            Log.Info("Fetching All Barcodes. LastChangeDate = " + _LastChangeDate);
+            DateTime timeBefore = DateTime.Now;
+            try
+            {
+                FetchProgress?.Invoke(this, new SyncEventArgs("Refreshing Barcodes", SyncEntityTypes.unknown));
+                IEnumerable<UIBarcodeList> barcodes = await GarveviaApi.Instance.GetAllHcBarcodeNonSecure(_LastChangeDate);
+                if (IsSyncCancelRequested) { throw new SyncException("Sync Cancel Requested"); }
+                Realm realm = Realm.GetInstance(Configuration.GetRealmConfiguration());
+
+                using (Transaction trn = realm.BeginWrite())
+                {
+                    foreach (var dto in barcodes ?? new List<UIBarcodeList>())
+                    {
+                        realm.Add(new HcBarcodeItem(dto.Code, dto.Barcode, dto.HcType), true);
+                    }
+                    trn.Commit();
+                }
+
+                DateTime timeFetfched = DateTime.Now;
+                Log.Debug(string.Format("SYNC = {0}", (timeFetfched - timeBefore)));
+            }
+            catch (Exception ex)
+            {
+                Log.Exception(ex);
+                throw;
+            }
+        }
+
+        public virtual async Task FetchAllDeletedEntitiesAsyncLimitedBySemaphore(string _LastChangeDate, string _OrderByClause)
+        {
+            Log.Debug("SyncManager FetchAllDeletedEntitiesAsyncLimitedBySemaphore");
+            Log.Info($"Fetching All Deleted Entities. LastChangeDate = {_LastChangeDate} OrderByClause = {_OrderByClause}");
+            DateTime timeBefore = DateTime.Now;
+            try
+            {
+                FetchProgress?.Invoke(this, new SyncEventArgs("Refreshing Deleted Entities", SyncEntityTypes.unknown));
+                List<ModelData> deletedEntities = await GarveviaApi.Instance.GetAllDeletedEntities(_LastChangeDate, _OrderByClause);
+                if (IsSyncCancelRequested) { throw new SyncException("Sync Cancel Requested"); }
+                Realm realm = Realm.GetInstance(Configuration.GetRealmConfiguration());
+
+                using (Transaction trn = realm.BeginWrite())
+                {
+                    foreach (var dto in deletedEntities ?? new List<ModelData>())
+                    {
+                        // Code is the code of the deleted entity, Description the name of its entity type
+                        G.Entities entityType = GalmeVio.HcGlobalTools.GetEntityTypeFromName(dto.Description);
+                        var removals = new List<RealmObject>();
+                        if (entityType == G.Entities.Asset)
+                        {
+                            removals.Add(realm.Find<Asset>(dto.Code));
+                            removals.AddRange(realm.All<WorkGroupAsset>().Where(w => w.Code == dto.Code));
+                        }
+                        else if (entityType == G.Entities.Problem)
+                        {
+                            removals.Add(realm.Find<Problem>(dto.Code));
+                            removals.AddRange(realm.All<WorkGroupProblem>().Where(w => w.Code == dto.Code));
+                        }
+                        else if (entityType == G.Entities.WorkOrder)
+                        {
+                            removals.Add(realm.Find<WorkOrder>(dto.Code));
+                            removals.AddRange(realm.All<WorkGroupWorkOrder>().Where(w => w.Code == dto.Code));
+                        }
+                        else if (entityType == G.Entities.Stock)
+                            removals.Add(realm.Find<Stock>(dto.Code));
+                        foreach (var entity in removals.Where(e => e is object)) realm.Remove(entity);
+                    }
+
+                    WorkGroup workGroup = realm.Find<WorkGroup>(ApplicationState.WorkGroupCode);
+                    if (workGroup is object) workGroup.OfflineSync.LastDeletedEntitiesOfflineSync = DateTimeOffset.Now;
+                    trn.Commit();
+                }
+
+                DateTime timeFetfched = DateTime.Now;
+                Log.Debug(string.Format("SYNC = {0}", (timeFetfched - timeBefore)));
+            }
+            catch (Exception ex)
+            {
+                FetchFailed?.Invoke(this,
+                    ex.Message.ToLower().Contains("cancel") ?
+                        new SyncEventArgs("Fetch Cancelled!", ex, SyncEntityTypes.unknown)
+                        : new SyncEventArgs("Fetch Failed!", ex, SyncEntityTypes.unknown));
+                Log.Exception(ex);
+            }
+        }
+
         public virtual async Task FetchLatestMoreTextByPagingAsyncLimitedBySemaphore<T>(int _PageSize, string _LastChangeDate, bool _IsUsingSQL) where T : RealmObject, ISummaryListItem
         {
             Log.Debug("SyncManager FetchLatestMoreTextByPagingAsyncLimitedBySemaphore for " + typeof(T).Name);
@@ -347,6 +434,32 @@ namespace PelleRel.Common.Sync
             }
         }
 
+        public virtual async Task FetchLabelsAsync<T>(string _EntityType, string _DisplayText) where T : RealmObject, ILabeller
+        {
+            Log.Info($"Fetching {_DisplayText} Labels for {_EntityType}");
+            DateTime timeBefore = DateTime.Now;
+            try
+            {
+                FetchProgress?.Invoke(this, new SyncEventArgs("Refreshing " + _DisplayText, SyncEntityTypes.unknown));
+                Dictionary<string, string> labels = await GarveviaApi.Instance.GetLabels(_EntityType);
+                Realm realm = Realm.GetInstance(Configuration.GetRealmConfiguration());
+
+                using (Transaction trn = realm.BeginWrite())
+                {
+                    SaveLabels<T>(labels);
+                    trn.Commit();
+                }
+
+                DateTime timeFetfched = DateTime.Now;
+                Log.Debug(string.Format("SYNC = {0}", (timeFetfched - timeBefore)));
+            }
+            catch (Exception ex)
+            {
+                Log.Exception(ex);
+                throw;
+            }
+        }
+
         private void SaveStandardLists(List<StdListType> _StandardLists)
         {
             if (_StandardLists is null) return;
@@ -395,6 +508,29 @@ namespace PelleRel.Common.Sync
             foreach (var dto in _ProblemEscalationStatus)
             {
                 realm.Add(new ProblemEscalationStatus(dto), true);
+            }
+        }
+
+        private void SaveLabels<T>(Dictionary<string, string> _Labels) where T : RealmObject, ILabeller
+        {
+            if (_Labels is null) return;
+
+            Realm realm = Realm.GetInstance(Configuration.GetRealmConfiguration());
+            foreach (T label in realm.All<T>().ToList())
+            {
+                if (label.GarveviaFieldKey != null && _Labels.TryGetValue(label.GarveviaFieldKey, out string text))
+                    label.Label = text;
+            }
+        }
+
+        private void SaveShortLists(List<UIShortListItem> _ShortLists)
+        {
+            if (_ShortLists is null) return;
+
+            Realm realm = Realm.GetInstance(Configuration.GetRealmConfiguration());
+            foreach (var dto in _ShortLists)
+            {
+                realm.Add(new WorkOrderStandardActions(dto), true);
             }
         }
 

@@ -6,9 +6,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using GalmeVio;
-using GalmeVio.DTO;
 using Microsoft.AppCenter.Crashes;
-using PelleRel.Common.Api;
 using PelleRel.Common.CustomArgs;
 using PelleRel.Common.Diagnostics;
 using PelleRel.Common.Exceptions;
@@ -16,8 +14,9 @@ using PelleRel.Common.LocalModel;
 using PelleRel.Common.Utils;
 using Newtonsoft.Json;
 using Realms;
-using GalmeVio.G;
+using static GalmeVio.G;
 using GalmeVio.Model;
+using Task = System.Threading.Tasks.Task;
 using GalmeVio.UI.Mobile;
 
 #endregion

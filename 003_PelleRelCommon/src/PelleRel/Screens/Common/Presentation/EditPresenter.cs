@@ -6,7 +6,7 @@ using Android.OS;
 using Android.Provider;
 using Android.Views;
 using Android.Widget;
-using GalmeVio.G;
+using static GalmeVio.G;
 using BRARENEX.MobileBase.PresentationFields;
 using Java.Util;
 using PelleRel.Common;
@@ -14,10 +14,9 @@ using PelleRel.Common.Diagnostics;
 using PelleRel.Common.LocalModel;
 using PelleRel.Common.Sync;
 using PelleRel.Common.Utils;
-using PelleRel.Common.Utils.SyncClient;
 using Realms;
 using Debug = System.Diagnostics.Debug;
-using PelleRel.Common.Utils.Constants;
+using static PelleRel.Common.Utils.Constants;
 using Xamarin.Essentials;
 
 namespace PelleRel.Common.Presentation

@@ -47,14 +47,14 @@ namespace PelleRel.Common.LocalModel
 
             if (ApplicationState.UserSecurity.IsAllowedPeople)
             {
-                availableFilterSets.Add(new FilterSet(G.Entities.PeopleExt.ToString(), SubType.Engineer, Labeller.Get<ProblemFieldConfig>(ProblemFieldConfig.AssignedTo)));
-                availableFilterSets.Add(new FilterSet(G.Entities.PeopleExt.ToString(), SubType.Owner, Labeller.Get<ProblemFieldConfig>(ProblemFieldConfig.Owner)));
-                availableFilterSets.Add(new FilterSet(G.Entities.PeopleExt.ToString(), SubType.Caller, Labeller.Get<ProblemFieldConfig>(ProblemFieldConfig.Caller)));
+                availableFilterSets.Add(new FilterSet(G.Entities.People.ToString(), SubType.Engineer, Labeller.Get<ProblemFieldConfig>(ProblemFieldConfig.AssignedTo)));
+                availableFilterSets.Add(new FilterSet(G.Entities.People.ToString(), SubType.Owner, Labeller.Get<ProblemFieldConfig>(ProblemFieldConfig.Owner)));
+                availableFilterSets.Add(new FilterSet(G.Entities.People.ToString(), SubType.Caller, Labeller.Get<ProblemFieldConfig>(ProblemFieldConfig.Caller)));
             }
 
             availableFilterSets.Add(new FilterSet(G.Entities.ProblemStatuses.ToString(), SubType.None, Labeller.Get<ProblemFieldConfig>(ProblemFieldConfig.Status)));
             availableFilterSets.Add(new FilterSet(c_EntityTypePriority, SubType.None, Labeller.Get<ProblemFieldConfig>(ProblemFieldConfig.Priority)));
-            availableFilterSets.Add(new FilterSet(G.Entities.EscalationLevels.ToString(), SubType.None, Labeller.Get<ProblemFieldConfig>(ProblemFieldConfig.Escalation)));
+            availableFilterSets.Add(new FilterSet(G.Entities.ProblemEscalation.ToString(), SubType.None, Labeller.Get<ProblemFieldConfig>(ProblemFieldConfig.Escalation)));
 
             FilterProvider = new FilterProvider(ListType, availableFilterSets);
 
@@ -80,7 +80,7 @@ namespace PelleRel.Common.LocalModel
                     continue;
                 }
 
-                if (availableFilterSet.EntityType.Equals(G.Entities.PeopleExt.ToString()))
+                if (availableFilterSet.EntityType.Equals(G.Entities.People.ToString()))
                 {
                     query.Engineer = new List<string>();
                     query.Caller = new List<string>();
@@ -138,7 +138,7 @@ namespace PelleRel.Common.LocalModel
                     query.Priority = new List<string>(availableFilterSet.Items.Select(f => f.Value));
                 }
 
-                if (availableFilterSet.EntityType.Equals(G.Entities.EscalationLevels.ToString()))
+                if (availableFilterSet.EntityType.Equals(G.Entities.ProblemEscalation.ToString()))
                 {
                     query.Escalation = new List<string>(availableFilterSet.Items.Select(f => f.Value));
                 }
@@ -173,7 +173,7 @@ namespace PelleRel.Common.LocalModel
 
             try
             {
-                var page = await SyncManager.Instance.FetchMiniProblemsSummaryListByPagingAsync(query);
+                var page = await SyncManager.Instance.FetchProblemSummaryListByQueryPagingAsync(query);
 
                 if (page != null)
                 {

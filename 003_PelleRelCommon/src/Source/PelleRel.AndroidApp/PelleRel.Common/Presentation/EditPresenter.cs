@@ -5,7 +5,6 @@ using System.Net;
 using System.Threading.Tasks;
 using Realms;
 using BRARENEX.MobileBase.PresentationFields; 
-using BRARENEX.MobileBase.Extensions; 
 using PelleRel.Common.Diagnostics;
 using PelleRel.Common.LocalModel;
 using PelleRel.Common.Settings;
@@ -243,12 +242,10 @@ namespace PelleRel.Common.Presentation {
             {
                 case G.Entities.Asset:
                     return ApplicationState.UserSecurity.IsAllowedUpdateAssets;
-                case G.Entities.Works:
-                case G.Entities.Enquires:
+                case G.Entities.Problems:
                     var oProblem = m_Realm.Find<Problem>(m_EntityCode);
                     return (oProblem != null && ApplicationState.UserSecurity.IsAllowedUpdateProblems && oProblem.StatusCode.Equals("C")) ? ApplicationState.UserSecurity.IsAllowedUpdateClosedProblems : ApplicationState.UserSecurity.IsAllowedUpdateProblems;
                 case G.Entities.WorkOrders:
-                case G.Entities.PurchaseOrders:
                     var oWorkOrder = m_Realm.Find<WorkOrder>(m_EntityCode);
                     return (oWorkOrder != null && ApplicationState.UserSecurity.IsAllowedUpdateWorkOrders && oWorkOrder.StatusCode.Equals("C")) ? ApplicationState.UserSecurity.IsAllowedUpdateClosedWorkOrders : ApplicationState.UserSecurity.IsAllowedUpdateWorkOrders;
                 default:

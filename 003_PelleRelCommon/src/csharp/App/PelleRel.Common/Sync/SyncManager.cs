@@ -7,7 +7,7 @@ using Realms;
 using PelleRel.Common.LocalModel;
 using GalmeVio;
 using GalmeVio.UI.Mobile;
-using GalmeVio.G;
+using static GalmeVio.G;
 
 namespace PelleRel.Common.Sync
 {

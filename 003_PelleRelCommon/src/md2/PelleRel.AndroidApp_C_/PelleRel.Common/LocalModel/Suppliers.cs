@@ -6,7 +6,6 @@ using Android.Views;
 using Android.Widget;
 using BRARENEX.MobileBase.Interface;
 using GalmeVio;
-using GalmeVio.Entities;
 using GalmeVio.UI.Mobile;
 using PelleRel.Common;
 using Newtonsoft.Json;
