@@ -99,6 +99,9 @@ namespace BRARENEX.AndroidBase
             public static int spinner_layout;
             public static int surface_view;
             public static int text_caption;
+            public static int description_text;
+            public static int file_name_text;
+            public static int file_size_text;
             public static int text_group_label;
             public static int text_input;
             public static int text_input_hidden;
@@ -127,6 +130,8 @@ namespace BRARENEX.AndroidBase
             public static int popup_custom_view_not_found;
             public static int speed_dial;
             public static int view_list_selection_popup;
+            public static int view_actions_list_item;
+            public static int view_attachment_input;
             public static int view_menubutton;
             public static int view_selectable_item_input;
             public static int view_spinner;

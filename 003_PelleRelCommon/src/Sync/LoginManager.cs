@@ -152,7 +152,7 @@ namespace PelleRel.Common.Sync
                 {
                     ApplicationState.IsAuthenticated = false;
                     Log.Exception(e);
-                    throw new Pellerel.Common.Exceptions.AuthenticationException(e.Message, e);
+                    throw new PelleRel.Common.Exceptions.AuthenticationException(e.Message, e);
                 }
 
             }

@@ -100,7 +100,7 @@ namespace Android.App
             {
                 var activity = Current ?? throw new InvalidOperationException("No activity");
                 if (activity.OptionsMenu == null) BuildMenu(activity);
-                activity.OnPrepareOptionsMenu(activity.OptionsMenu);
+                if (!(activity.OptionsMenu.FindItem(_ItemId) is MenuItem { ShowAsAction: not ShowAsAction.Never })) activity.OnPrepareOptionsMenu(activity.OptionsMenu);
                 var item = activity.OptionsMenu.FindItem(_ItemId)
                     ?? (_ItemId == Android.Resource.Id.Home ? new MenuItem(_ItemId, 0, 0, "Up") : throw new InvalidOperationException($"No menu item {Android.Content.Res.ResourceNames.NameOf(_ItemId) ?? _ItemId.ToString()}"));
                 if (!item.IsVisible || !item.IsEnabled) throw new InvalidOperationException($"Menu item {item.TitleFormatted} is not available");

@@ -28,6 +28,7 @@ namespace Android.App
 
         private static readonly HttpRequests s_Listener = new HttpRequests();
         private static int s_InFlight;
+        private static int s_OtherWorkers = int.MaxValue;
 
         /// <summary>HTTP requests sent and not answered yet.</summary>
         public static int RequestsInFlight => Math.Max(0, Volatile.Read(ref s_InFlight));
@@ -38,9 +39,12 @@ namespace Android.App
             {
                 ThreadPool.GetMaxThreads(out int max, out _);
                 ThreadPool.GetAvailableThreads(out int available, out _);
-                return max - available - (Thread.CurrentThread.IsThreadPoolThread ? 1 : 0);
+                return max - available - (Thread.CurrentThread.IsThreadPoolThread ? 1 : 0) - s_HostWorkers;
             }
         }
+
+        /// <summary>Pool threads the host itself holds (a test runner waiting for its test), counted when the phone is first waited for.</summary>
+        private static readonly int s_HostWorkers = BusyWorkers;
 
         /// <summary>Pumps the UI thread until the app is quiet for <paramref name="_Quiet"/> (default 150 ms); gives up after the timeout (default 60 s).</summary>
         public static bool Wait(TimeSpan? _Timeout = null, TimeSpan? _Quiet = null)

@@ -113,7 +113,9 @@ namespace Android.Views
         public IMenuItem SetCheckable(bool _Checkable) { IsCheckable = _Checkable; return this; }
         public bool IsChecked { get; private set; }
         public IMenuItem SetChecked(bool _Checked) { IsChecked = _Checked; return this; }
-        public void SetShowAsAction(ShowAsAction _Action) { }
+        public void SetShowAsAction(ShowAsAction _Action) { ShowAsAction = _Action; }
+        /// <summary>Where the item shows: on the action bar (tapped as it is) or in the overflow menu (prepared as it opens).</summary>
+        public ShowAsAction ShowAsAction { get; private set; }
         public View ActionView { get; private set; }
         public IMenuItem SetActionView(View _View) { ActionView = _View; return this; }
         public bool HasSubMenu => SubMenu != null;
@@ -147,6 +149,8 @@ namespace Android.Views
                         if (Attr("enabled") == "false") item.SetEnabled(false);
                         if (Attr("checkable") == "true") item.SetCheckable(true);
                         if (Attr("checked") == "true") item.SetChecked(true);
+                        var show = (string)element.Attribute(ResourceNames.AppNs + "showAsAction") ?? Attr("showAsAction") ?? "";
+                        item.SetShowAsAction(show.Contains("always") ? ShowAsAction.Always : show.Contains("ifRoom") ? ShowAsAction.IfRoom : ShowAsAction.Never);
                         var icon = Attr("icon");
                         if (icon != null) item.SetIcon(ResourceNames.Resolve(icon));
                         var sub = element.Element("menu");

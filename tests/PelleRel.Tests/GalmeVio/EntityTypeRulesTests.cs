@@ -2,7 +2,7 @@ using GalmeVio;
 using Xunit;
 using static GalmeVio.G;
 
-namespace PelleRel.Tests.GalmeVio
+namespace PelleRel.Tests.Models
 {
     /// <summary>
     /// The entity-type rules the app takes from GalmeVio when it opens a screen by entity name

@@ -71,7 +71,7 @@ namespace BRARENEX.AndroidBase.Helpers {
         /// Dialog Constructor, NegativeText is mandatory, and provide the List of options, its subtext and image.
         /// </summary>
         public PopupListViewFragment(List<string> _List, List<string> _SubList, List<int> _IconList, Context _Context, 
-            string _Title, string _SubTitle, string _PositiveText, string _NegativeText) {
+            string _Title, string _SubTitle, string _PositiveText = null, string _NegativeText = null) {
 
             m_PositiveButtonText = _PositiveText;
             m_NegativeButtonText = _NegativeText;

@@ -17,6 +17,8 @@ namespace BRARENEX.AndroidBase
         private const int c_ViewType_SelectableEntity = 1;
         private const int c_ViewType_List = 2;
         private const int c_ViewType_MenuButton = 3;
+        private const int c_ViewType_Attachment = 4;
+        private const int c_ViewType_Actions = 5;
         #endregion
 
         /// <summary>
@@ -46,6 +48,10 @@ namespace BRARENEX.AndroidBase
                     return c_ViewType_List;
                 case FoundationPresentationField.m_FieldType_MenuButton:
                     return c_ViewType_MenuButton;
+                case FoundationPresentationField.m_FieldType_Attachment:
+                    return c_ViewType_Attachment;
+                case FoundationPresentationField.m_FieldType_Actions:
+                    return c_ViewType_Actions;
                 default:
                     return c_ViewType_Text;
             }
@@ -65,6 +71,10 @@ namespace BRARENEX.AndroidBase
                     var l_MenuButtonViewHolder = new MenuButtonViewHolder(l_Inflater.Inflate(Resource.Layout.view_menubutton, _Parent, false));
                     l_MenuButtonViewHolder.ButtonClick += (_Sender, _Field) => ItemClick?.Invoke(_Sender, _Field);
                     return l_MenuButtonViewHolder;
+                case c_ViewType_Attachment:
+                    return new AttachmentViewHolder(l_Inflater.Inflate(Resource.Layout.view_attachment_input, _Parent, false));
+                case c_ViewType_Actions:
+                    return new ActionViewHolder(l_Inflater.Inflate(Resource.Layout.view_actions_list_item, _Parent, false));
                 default:
                     return new TextInputViewViewHolder(l_Inflater.Inflate(Resource.Layout.view_text_input, _Parent, false));
             }

@@ -20,7 +20,7 @@ namespace BRARENEX.AndroidBase.Helpers {
         /// <summary>
         /// Shows the SnackBar. Use SnackBarDuration.VERYLONG to show the snackbar until it is run again (Progress SnackBar Example)
         /// </summary>
-        public static void ShowSnackBar(View _View, string _Message, int _SnackBarDuration) {
+        public static void ShowSnackBar(View _View, string _Message, int _SnackBarDuration = Google.Android.Material.Snackbar.Snackbar.LengthShort) {
 
             m_SnackBar = Google.Android.Material.Snackbar.Snackbar.Make(_View, _Message, _SnackBarDuration);
 

@@ -13,9 +13,12 @@ namespace BRARENEX.MobileBase.PresentationFields
     {
         public GetCustomSuggestItems GetCustomSuggestItems { get; set; }
 
-        public SelectableEntityPresentationField(RealmConfigurationBase _RealmConfiguration, string _EntityType) : base(_RealmConfiguration)
+        public SelectableEntityPresentationField(RealmConfigurationBase _RealmConfiguration) : base(_RealmConfiguration)
         {
-            EntityType = _EntityType;
+        }
+
+        public SelectableEntityPresentationField(RealmConfigurationBase _RealmConfiguration, string _ItemCode) : this(_RealmConfiguration, _ItemCode, false)
+        {
         }
 
         public SelectableEntityPresentationField(RealmConfigurationBase _RealmConfiguration, string _ItemCode, bool _SelectParent) : base(_RealmConfiguration)

@@ -88,7 +88,9 @@ namespace BRARENEX.MobileBase.RFID {
                 m_EventListener?.TagReceived(_TagId, _Rssi, seen);
             }
 
-            if (m_LocateTagId != null && string.Equals(m_LocateTagId, _TagId, System.StringComparison.OrdinalIgnoreCase)) {
+            // the tag to locate may be given as its EPC or as the ASCII text of it
+            if (m_LocateTagId != null && (string.Equals(m_LocateTagId, _TagId, System.StringComparison.OrdinalIgnoreCase)
+                                          || string.Equals(m_LocateTagId, _TagId.ToAscii(), System.StringComparison.OrdinalIgnoreCase))) {
                 m_EventListener?.ProximityPercentReceived(_Percent);
             }
         }

@@ -969,6 +969,17 @@ namespace GalmeVio
             , PeoplePresetQuestions
             , ProductPresetQuestions
             , SupplierPresetQuestions
+
+            // Names the mobile app uses (keys of the core data it downloads)
+            , StdLists
+            , UnitTypes
+            , ProblemEscalations
+            , EscalationStatuses
+            , Shortlists
+            , UIText
+            , AssetPresetClasses
+            , ProblemPresetClasses
+            , WorkOrderPresetClasses
         }
 
 
@@ -1422,12 +1433,12 @@ namespace GalmeVio
             foundoutsidedomain,
 
             // Names the mobile app uses
-            False,
-            InUserDomain,
-            No,
-            NotFound,
-            True,
-            Yes
+            False = foundoutsidedomain,
+            InUserDomain = found,
+            No = foundoutsidedomain,
+            NotFound = unknown,
+            True = found,
+            Yes = found
         }
 
         public enum IssueModes

@@ -21,10 +21,10 @@ namespace PelleRel.Common.LocalModel
         {
         }
 
-        public StockTransferEntityType(GalmeVio.G.Entities _Entity)
+        public StockTransferEntityType(string _Entity)
         {
-            Code = _Entity.ToString();
-            Data = _Entity == GalmeVio.G.Entities.Folder ? @"Cost Centre" : _Entity.ToString();
+            Code = _Entity;
+            Data = _Entity == nameof(GalmeVio.G.Entities.CostCentre) ? @"Cost Centre" : _Entity;
         }
 
         public override string ToString() => Data;
@@ -36,10 +36,10 @@ namespace PelleRel.Common.LocalModel
                 using (var localTransaction = _Realm.BeginWrite())
                 {
                     _Realm.RemoveAll<StockTransferEntityType>();
-                    _Realm.Add(new StockTransferEntityType(GalmeVio.G.Entities.Customers));
-                    _Realm.Add(new StockTransferEntityType(GalmeVio.G.Entities.Supplier));
-                    _Realm.Add(new StockTransferEntityType(GalmeVio.G.Entities.Folder));
-                    _Realm.Add(new StockTransferEntityType(GalmeVio.G.Entities.Accounts));
+                    _Realm.Add(new StockTransferEntityType(nameof(GalmeVio.G.Entities.Location)));
+                    _Realm.Add(new StockTransferEntityType(nameof(GalmeVio.G.Entities.People)));
+                    _Realm.Add(new StockTransferEntityType(nameof(GalmeVio.G.Entities.CostCentre)));
+                    _Realm.Add(new StockTransferEntityType(nameof(GalmeVio.G.Entities.Asset)));
                 
 
                     localTransaction.Commit();

@@ -224,8 +224,8 @@ namespace PelleRel.Common.Sync
                 using (Transaction transaction = realm.BeginWrite())
                 {
                     // store that something has been locally updated and will need to be audited from absoluteLocal to server and server to abosluteLocal
-                    Entities enType = _EntityType.GetEntityTypeFromName();
-                    string action = PelleRelAction.Cr.ToString();
+                    Entities enType = HcGlobalTools.GetEntityTypeFromName(_EntityType);
+                    string action = PelleRelAction.UploadFile.ToString();
                     DateTimeOffset localTime = DateTimeOffset.UtcNow;
                     string localPhoneTime = localTime.Ticks.ToString();
                     var uiEntityUpdateLocal = new UiEntityUpdate

@@ -44,7 +44,7 @@ namespace PelleRel.AndroidApp.Activity
             base.OnCreate(_SavedInstanceState);
             Log.Debug($"{GetType().Name} OnCreate");
             m_Presenter = new StockTransferPresenter(this);
-            SetContentView(R.Layout.Items);
+            SetContentView(R.Layout.activity_stock_transfer);
 
             m_Toolbar = FindViewById<Toolbar>(Resource.Id.toolbar);
             if (m_Toolbar != null)
@@ -67,7 +67,7 @@ namespace PelleRel.AndroidApp.Activity
         public override bool OnCreateOptionsMenu(IMenu _Menu)
         {
             Log.Debug($"{GetType().Name} OnCreateOptionsMenu ");
-            MenuInflater.Inflate(Resource.Menu.menu_save, _Menu);
+            MenuInflater.Inflate(Resource.Menu.menu_stock_transfer, _Menu);
             return base.OnCreateOptionsMenu(_Menu);
         }
 

@@ -34,6 +34,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
+using MobileBase;
 
 
 namespace PelleRel.AndroidApp.Activity
@@ -161,7 +162,7 @@ namespace PelleRel.AndroidApp.Activity
                 }
                 else if (AppSettings.Instance.ScannerListener == "scannerListener_zebra")
                 {
-                    decodedData = _EventArgs.Data.GetStringExtra(Resources.GetString(Resource.String.datawedgeIntentKeyData));
+                    decodedData = _EventArgs.Data.GetStringExtra(Resources.GetString(Resource.String.datawedge_intent_key_data));
                 }
                 RunOnUiThread(() =>
                 {
@@ -269,7 +270,7 @@ namespace PelleRel.AndroidApp.Activity
         async void AuditListAdapter_ItemLongClick(object _Sender, ISummaryListItem _SummaryListItem)
         {
 
-            await m_Presenter.ActionListItemLongPressAuditAsync(index: 0, _SummaryListItem);
+            await m_Presenter.ActionListItemLongPressAuditAsync(_Index: 0, _SummaryListItem);
         }
 
         async void AuditListAdapter_ItemClick(object _Sender, ISummaryListItem _SummaryListItem)
@@ -280,7 +281,7 @@ namespace PelleRel.AndroidApp.Activity
                 m_ProgressAreaRelativeLayout.Visibility = ViewStates.Visible;
                 m_ProgressTextView.Text = "Fetching asset '" + _SummaryListItem.Barcode + "'";
             });
-            await m_Presenter.ActionListItemSelectedAtAsync(index: 0, _SummaryListItem);
+            await m_Presenter.ActionListItemSelectedAtAsync(_Index: 0, _SummaryListItem);
             RunOnUiThread(() =>
             {                
                 m_ProgressAreaRelativeLayout.Visibility = ViewStates.Gone;
@@ -454,7 +455,7 @@ namespace PelleRel.AndroidApp.Activity
         public override bool OnCreateOptionsMenu(IMenu _Menu)
         {
             Log.Debug("AssetAuditActivity OnCreateOptionsMenu");
-            MenuInflater.Inflate(Resource.Menu.activity_assetaudit_actionbar, _Menu);
+            MenuInflater.Inflate(Resource.Menu.menu_audit_list, _Menu);
             m_FilterItem = _Menu.FindItem(Resource.Id.actionFilter);
             return true;
         }
@@ -612,7 +613,7 @@ namespace PelleRel.AndroidApp.Activity
             var outcomeMessages = _Outcomes.Select(outcome => outcome.Message).ToList();
             var icons = new List<int> { Resource.Drawable.ic_cube_green, Resource.Drawable.ic_legend_location, Resource.Drawable.ic_person_tag_yellow };
 
-            var fragment = new PopupListViewFragment(outcomeTitles, outcomeMessages, icons, this, title: _Title , subtitle: _Message, cancelOnTouchOutsideMessage: null, negativeButtonMessage: "Cancel");
+            var fragment = new PopupListViewFragment(outcomeTitles, outcomeMessages, icons, this, _Title: _Title , _SubTitle: _Message, _PositiveText: null, _NegativeText: "Cancel");
             fragment.ItemClick += PopupListViewFragment_ItemClick;
             fragment.NegativeButtonClick += PopupListViewFragment_NegativeButtonClick;
             fragment.Show(FragmentManager, "Audit");

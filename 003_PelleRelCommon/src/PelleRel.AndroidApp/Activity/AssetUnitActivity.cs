@@ -38,7 +38,7 @@ namespace PelleRel.AndroidApp.Activity
             base.OnCreate(_SavedInstanceState);
 
             // set view
-            SetContentView(Resource.Layout.AssetUnitActivity);
+            SetContentView(Resource.Layout.activity_assetunit);
 
             // get intent params
             m_EntityCode = Intent.GetStringExtra("EntityCode");
@@ -82,7 +82,7 @@ namespace PelleRel.AndroidApp.Activity
         {
             Log.Debug(nameof(AssetUnitActivity) + ' ' + nameof(OnCreateOptionsMenu) + ' ');
 
-            MenuInflater.Inflate(Resource.Menu.PelleRelUpdateEntityActivityMenu, _Menu);
+            MenuInflater.Inflate(Resource.Menu.menu_asset_unit, _Menu);
 
             return base.OnCreateOptionsMenu(_Menu);
         }

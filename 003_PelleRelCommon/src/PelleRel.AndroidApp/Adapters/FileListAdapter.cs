@@ -17,7 +17,7 @@ namespace PelleRel.AndroidApp.Adapters
 
         public List<UiSerialisedDbFile> m_FilesList;
         public List<FileApiMetadata> m_FilesMetaDataList;
-        private Activity m_Activity;
+        private Android.App.Activity m_Activity;
 
         #endregion
 
@@ -25,7 +25,7 @@ namespace PelleRel.AndroidApp.Adapters
 
         public FileListAdapter() { }
 
-        public FileListAdapter(List<UiSerialisedDbFile> _FilesList, List<FileApiMetadata> _FileApiMetadata, Activity _Activity)
+        public FileListAdapter(List<UiSerialisedDbFile> _FilesList, List<FileApiMetadata> _FileApiMetadata, Android.App.Activity _Activity)
         {
             Log.Debug($"{nameof(FileListAdapter)} ctor. File list count = {_FilesList?.Count}. Metadata File list count = {_FileApiMetadata?.Count}");
             m_FilesList = _FilesList;
@@ -56,7 +56,7 @@ namespace PelleRel.AndroidApp.Adapters
 
             m_Activity.RunOnUiThread(() =>
             {
-                var _View = LayoutInflater.From(_Parent.Context).Inflate(Resource.Layout.FileListItem, _Parent, false);
+                var _View = LayoutInflater.From(_Parent.Context).Inflate(Resource.Layout.view_filelist, _Parent, false);
                 _ViewHolder = new FileListViewHolder(_View);
             });
 

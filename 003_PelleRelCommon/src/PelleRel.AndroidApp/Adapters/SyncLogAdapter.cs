@@ -18,13 +18,13 @@ namespace PelleRel.AndroidApp.Adapters
         #region Properties
 
         public List<EntityUpdate> m_EntityUpdateList;
-        private Activity m_Activity;
+        private Android.App.Activity m_Activity;
 
         #endregion
 
         #region Construction
 
-        public SyncLogAdapter(List<EntityUpdate> _EntityUpdateList, Activity _Activity)
+        public SyncLogAdapter(List<EntityUpdate> _EntityUpdateList, Android.App.Activity _Activity)
         {
             Log.Debug($"SyncLogAdapter ctor");
 
@@ -52,7 +52,7 @@ namespace PelleRel.AndroidApp.Adapters
 
             m_Activity.RunOnUiThread(() =>
             {
-                View _View = LayoutInflater.From(_Parent.Context).Inflate(Resource.Layout.SyncLogItem, _Parent, false);
+                View _View = LayoutInflater.From(_Parent.Context).Inflate(Resource.Layout.view_synclog, _Parent, false);
                 _ViewHolder = new SyncLogViewHolder(_View, OnItemClick, OnItemLongClick);
             });
 

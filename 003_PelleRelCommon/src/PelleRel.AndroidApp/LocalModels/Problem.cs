@@ -9,7 +9,7 @@ using System.Resources;
 
 namespace PelleRel.Common.LocalModel
 {
-    public class Problem : RealmObject, IProblem, IFilterable, ISortable
+    public class Problem : RealmObject, IProblem, ISearchable, IFilterable, ISortable, IListPresetAnswers, IUpdatable
     {
         [PrimaryKey]
         public string Code { get; set; }

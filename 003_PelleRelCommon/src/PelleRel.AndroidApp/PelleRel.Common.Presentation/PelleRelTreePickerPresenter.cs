@@ -4,6 +4,7 @@ using PelleRel.Common;
 using PelleRel.Common.Sync;
 using Realms;
 using BRARENEX.MobileBase;
+using MobileBase;
 using BRARENEX.MobileBase.TreePicker;
 using BRARENEX.MobileBase.Interface;
 

@@ -7,6 +7,7 @@ using BRARENEX.MobileBase;
 using BRARENEX.MobileBase.RFID;
 using Realms;
 using BRARENEX.MobileBase.Interface;
+using MobileBase;
 
 namespace PelleRel.Common.Presentation
 {
@@ -41,7 +42,8 @@ namespace PelleRel.Common.Presentation
 						RFID = TagIds
 					};
 
-					SyncManager.Instance.FetchMiniAssetsSummaryListByPagingAsync(oQuery);
+					await SyncManager.Instance.FetchMiniAssetsSummaryListByPagingAsync(oQuery);
+					foreach (var oTag in RfidTags.Values) oTag.Attributes = TagConverter.ExtractAttributes(oTag.TagIdHex);
 				}
 				catch (Exception oEx)
 				{

@@ -62,7 +62,7 @@ namespace PelleRel.AndroidApp.Activity
 
             Log.Debug("DisconnectedActivity OnCreate ");
             
-            SetContentView(Resource.Layout.disconnected);
+            SetContentView(Resource.Layout.activity_disconnected);
 
             m_FileName = Intent!.GetStringExtra("FileName");
             m_FilePath = Intent.GetStringExtra("FilePath");
@@ -260,7 +260,7 @@ namespace PelleRel.AndroidApp.Activity
 
         public override bool OnCreateOptionsMenu(IMenu? _Menu)
         {
-            MenuInflater!.Inflate(Resource.Menu.disconnected_menu, _Menu);
+            MenuInflater!.Inflate(Resource.Menu.menu_disconnected_sync, _Menu);
             return base.OnCreateOptionsMenu(_Menu);
         }
 

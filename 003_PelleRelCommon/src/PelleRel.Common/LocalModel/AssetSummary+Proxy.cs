@@ -34,12 +34,12 @@ namespace PelleRel.Common.LocalModel
 
             SortProvider = _SortProvider ?? new SortProvider(ListType, new[]
             {
-                new SortPresentationItem("Most Recently Created", nameof(AssetSummary.D_CreateDate))     { Order = SortOrder.Descending },
-                new SortPresentationItem("Most Recently Audited", nameof(AssetSummary.D_AuditLastDate))  { Order = SortOrder.Descending },
-                new SortPresentationItem("Code",                  nameof(AssetSummary.S_Code))           { Order = SortOrder.Descending },
-                new SortPresentationItem("Barcode",               nameof(AssetSummary.S_Barcode)),
-                new SortPresentationItem("Serial Number",         nameof(AssetSummary.S_SerialNumber)),
-                new SortPresentationItem("Description",           nameof(AssetSummary.S_Description))
+                new SortPresentationItem("Most Recently Created", "D_CreateDate")     { Order = SortOrder.Descending },
+                new SortPresentationItem("Most Recently Audited", "D_AuditLastDate")  { Order = SortOrder.Descending },
+                new SortPresentationItem("Code",                  "S_Code")           { Order = SortOrder.Descending },
+                new SortPresentationItem("Barcode",               "S_Barcode"),
+                new SortPresentationItem("Serial Number",         "S_SerialNumber"),
+                new SortPresentationItem("Description",           "S_Description")
             });
 
             var filtersCollection = new List<FilterSet>();

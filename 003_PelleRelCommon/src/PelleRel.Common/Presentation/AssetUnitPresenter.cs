@@ -295,7 +295,7 @@ namespace PelleRel.Common.Presentation
                         User = ApplicationState.UserID,
                         ActualDateTime = dateTimeOffset.ToString(),
                         Items = m_UpdatedItems,
-                        PellerelAction = GalmeVio.G.PelleRelAction.UpdateCounts.ToString()
+                        PellerelAction = GalmeVio.G.PelleRelAction.AssetUnit.ToString()
                     };
 
                     var realm = Realm.GetInstance(Configuration.GetRealmConfiguration());

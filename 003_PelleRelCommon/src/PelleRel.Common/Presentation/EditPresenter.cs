@@ -60,7 +60,7 @@ namespace PelleRel.Common.Presentation
 			Log.Debug("EditPresenter ActionField_ActionListItemSelected  ");
 			ActionPresentationField l_ActionPresentationField = ( ActionPresentationField)_Sender;
 			
-			string l_ToEntityType = (m_TypeEntities == Entities.PROBLEM) 
+			string l_ToEntityType = (m_TypeEntities == Entities.Problem) 
 				? Entities.ACTION_PROBLEMS.ToString() 
 				: Entities.ACTION_WORK_ORDERS.ToString();	
 			
@@ -176,32 +176,32 @@ namespace PelleRel.Common.Presentation
 
 			switch (m_TypeEntities)
 			{
-				case Entities.ASSET:
+				case Entities.Asset:
 					return "New Asset";
-				case Entities.PROBLEM:
+				case Entities.Problem:
 					return "New Problem";
-				case Entities.WORK_ORDER:
+				case Entities.WorkOrder:
 					return "New Work Order";
-				case Entities.ACTION_WORK_ORDERS:
-				case Entities.ACTION_PROBLEMS:
+				case Entities.WorkOrderAction:
+				case Entities.ProblemAction:
 					return "New Action";
-				case Entities.LOCATION:
+				case Entities.Location:
 					return "New Location";
-				case Entities.PERSON:
+				case Entities.People:
 					return "New Person";
-				case Entities.ASSET_TYPE:
+				case Entities.AssetType:
 					return "New Asset Type";
-				case Entities.PRODUCT:
+				case Entities.Product:
 					return "New Product";
-				case Entities.COST_CENTRE:
+				case Entities.CostCentre:
 					return "New Cost Centre";
-				case Entities.SUPPLIER:
+				case Entities.Supplier:
 					return "New Supplier";
-				case Entities.PROBLEM_TYPE:
+				case Entities.ProblemType:
 					return "New Problem Type";
-				case Entities.STOCK_TYPE:
+				case Entities.StockType:
 					return "New Stock Type";
-				case Entities.STOCK:
+				case Entities.Stock:
 					return "New Stock";
 				default:
 					return string.Empty;
@@ -243,8 +243,8 @@ namespace PelleRel.Common.Presentation
 		
 		public void PopulateDefaultValueForFieldsIfNeeded()
 		{
-			var entityType = HcGlobalTools.GetEntityTypeFromName(m_EntityType);
-			if (entityType == Entities.ASSET)
+			var entityType = m_TypeEntities;
+			if (entityType == Entities.Asset)
 			{					
 				m_View.ActionSetFloatingActionButtonThreeVisibility(false);
 			}
@@ -255,26 +255,26 @@ namespace PelleRel.Common.Presentation
 
 			switch (entityType)
 			{
-				case Entities.WORK_ORDER:
+				case Entities.WorkOrder:
 					ActionPopulateDefaultWorkOrderFields();
 					break;
-				case Entities.PROBLEM:
+				case Entities.Problem:
 					ActionPopulateDefaultProblemFields();
 					break;
-				case Entities.ASSET:
+				case Entities.Asset:
 					ActionPopulateDefaultAssetFields();
 					break;
-				case Entities.STOCK:
+				case Entities.Stock:
 					ActionPopulateDefaultStockCaptureFields();
 					break;
-				case Entities.SUPPLIER:
+				case Entities.Supplier:
 					ActionPopulateDefaultSupplierFields();
 					break;
-				case Entities.ACTION_PROBLEMS:
-				case Entities.ACTION_WORK_ORDERS:
+				case Entities.ProblemAction:
+				case Entities.WorkOrderAction:
 					ActionPopulateDefaultActionFields();
 					break;
-				case Entities.LOCATION:
+				case Entities.Location:
 					ActionPopulateDefaultLocationFields();
 					break;
 			}
@@ -287,7 +287,7 @@ namespace PelleRel.Common.Presentation
 
 			if (engineerField != null && engineerField.Value == null)
 			{
-				engineerField.SelectItem(ApplicationState.UserCode, refreshDisplayValue: true);
+				engineerField.SelectItem(ApplicationState.UserCode, true);
 			}
 		}
 		
@@ -298,7 +298,7 @@ namespace PelleRel.Common.Presentation
 
 			if (engineerField != null && engineerField.Value == null)
 			{
-				engineerField.SelectItem(ApplicationState.UserCode, refreshDisplayValue: true);
+				engineerField.SelectItem(ApplicationState.UserCode, true);
 			}
 		}
 		
@@ -312,7 +312,7 @@ namespace PelleRel.Common.Presentation
 				if (!string.IsNullOrEmpty(v_Auditor.LocationCode))
 				{
 					SelectableEntityPresentationField locationField = DetailSet.PresentationFields.Find(q => q.FieldId == "LocationCode") as SelectableEntityPresentationField;
-					locationField.SelectItem(v_Auditor.LocationCode, refreshDisplayValue: true);		
+					locationField.SelectItem(v_Auditor.LocationCode, true);		
 				}
 			}
 		}
@@ -327,7 +327,7 @@ namespace PelleRel.Common.Presentation
 				if (!string.IsNullOrEmpty(v_Properties?.LocationCode))
 				{
 					SelectableEntityPresentationField stockField = DetailSet.PresentationFields.Find(q => q.FieldId == "StockAreaCode") as SelectableEntityPresentationField;
-					stockField.SelectItem(v_Properties.LocationCode, refreshDisplayValue: true);				
+					stockField.SelectItem(v_Properties.LocationCode, true);				
 				}
 			}
 		}
@@ -370,7 +370,7 @@ namespace PelleRel.Common.Presentation
 				if (!string.IsNullOrEmpty(v_Auditor.PersonCode))
 				{
 					SelectableEntityPresentationField stockField = DetailSet.PresentationFields.Find(q => q.FieldId == "PersonCode") as SelectableEntityPresentationField;
-					stockField.SelectItem(v_Auditor.PersonCode, refreshDisplayValue: true);
+					stockField.SelectItem(v_Auditor.PersonCode, true);
 				}
 			}
 		}
@@ -386,7 +386,7 @@ namespace PelleRel.Common.Presentation
 				if (!string.IsNullOrEmpty(v_Auditor.CostCentreCode))
 				{
 					SelectableEntityPresentationField stockField = DetailSet.PresentationFields.Find(q => q.FieldId == "CostCentreCode") as SelectableEntityPresentationField;
-					stockField.SelectItem(v_Auditor.CostCentreCode, refreshDisplayValue: true);
+					stockField.SelectItem(v_Auditor.CostCentreCode, true);
 				}
 			}
 		}
@@ -400,20 +400,20 @@ namespace PelleRel.Common.Presentation
 			var status = string.Empty ;
 			switch (m_TypeEntities)
 			{
-				case Entities.ASSET:
+				case Entities.Asset:
 					List<AssetStatus> assets = m_Realm.All<AssetStatus>().ToList();
 					assets.Sort();
 					AssetStatus firstAssetStatus = assets.FirstOrDefault(x => x.Code != ApplicationState.UserSecurity.DisposedAssetStatusCode);
 					status = firstAssetStatus.Code;
 					break;
-				case Entities.PROBLEM:
+				case Entities.Problem:
 					List<ProblemStatuses> problems = m_Realm.All<ProblemStatuses>().ToList();
 					problems.Sort();
 					ProblemStatuses firstProblemStatus = problems.FirstOrDefault(x =>
 						x.Code != "C" && x.Code != "I");
 					status = firstProblemStatus?.Code ?? string.Empty;
 					break;
-				case Entities.WORK_ORDER:
+				case Entities.WorkOrder:
 					List<WorkOrderStatuses> Work_Order = m_Realm.All<WorkOrderStatuses>().ToList();
 					Work_Order.Sort();
 					WorkOrderStatuses firstWorkOrderStatus = Work_Order.FirstOrDefault(x => x.Code != "C" && x.Code != "I");

@@ -32,7 +32,7 @@ namespace PelleRel.Common.Sync
                 Realm realm = Realm.GetInstance(Configuration.GetRealmConfiguration());
                 var entityUpdates = GetSyncLogList().FindAll(c => 
                         (c.RequestStatus == RequestStatusEnum.Pending || c.RequestStatus == RequestStatusEnum.FailedToSubmit) 
-                        && c.PellerelAction != G.PelleRelAction.RefreshJobSpecImageFile
+                        && c.PellerelAction != G.PelleRelAction.UploadFile
 
                     );
                 DateTime endTime = DateTime.Now;

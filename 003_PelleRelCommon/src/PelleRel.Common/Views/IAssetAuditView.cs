@@ -79,7 +79,7 @@ public interface IAssetAuditView
     /// <param name="_Message">The dialog message</param>
     /// <param name="_Outcomes">The outcomes as an array</param>
     /// <returns>The outcome</returns>
-    Task<Outcome> PresentOutcomesForResult(string _Title, string _Message, Outcome[] _Outcomes);
+    Task<Outcome> PresentOutcomesForResult(string _Title, string _Message, params Outcome[] _Outcomes);
 
     /// <summary>
     /// Method to navigate to the Properties screen

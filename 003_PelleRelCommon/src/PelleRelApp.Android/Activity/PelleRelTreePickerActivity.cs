@@ -91,14 +91,14 @@ namespace PelleRel.AndroidApp.Activity {
         /// </summary>
         private static Entities LookupType(Entities _Type) {
             switch (_Type) {
-                case Entities.Location: case Entities.Locations: return Entities.LocationLookup;
-                case Entities.Person: case Entities.People: return Entities.PeopleLookup;
-                case Entities.CostCentre: case Entities.CostCentres: return Entities.CostCentreLookup;
-                case Entities.Product: case Entities.Products: return Entities.ProductLookup;
-                case Entities.Supplier: case Entities.Suppliers: return Entities.SupplierLookup;
-                case Entities.AssetType: case Entities.AssetTypes: return Entities.AssetTypeLookup;
-                case Entities.ProblemType: case Entities.ProblemTypes: return Entities.ProblemTypeLookup;
-                case Entities.StockType: case Entities.StockTypes: return Entities.StockTypeLookup;
+                case Entities.Location or Entities.Locations: return Entities.LocationLookup;
+                case Entities.Person or Entities.People: return Entities.PeopleLookup;
+                case Entities.CostCentre or Entities.CostCentres: return Entities.CostCentreLookup;
+                case Entities.Product or Entities.Products: return Entities.ProductLookup;
+                case Entities.Supplier or Entities.Suppliers: return Entities.SupplierLookup;
+                case Entities.AssetType or Entities.AssetTypes: return Entities.AssetTypeLookup;
+                case Entities.ProblemType or Entities.ProblemTypes: return Entities.ProblemTypeLookup;
+                case Entities.StockType or Entities.StockTypes: return Entities.StockTypeLookup;
                 default: return _Type;
             }
         }

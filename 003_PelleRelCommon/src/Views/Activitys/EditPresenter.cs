@@ -14,7 +14,6 @@ using PelleRel.Common.Sync;
 using Realms;
 using Location = Xamarin.Essentials.Location;
 using Xamarin.Essentials;
-using MobileBase = BRARENEX.MobileBase;
 using Log = PelleRel.Common.Diagnostics.Log;
 using Entities = GalmeVio.G.Entities;
 namespace PelleRel.Common.Presentation
@@ -370,13 +369,13 @@ namespace PelleRel.Common.Presentation
             if (field.Value is ISelectableEntity entity)
             {
                 var product = GetProduct(entity.Code);
-                switch (GalmeVio.HcGlobalTools.GetEntityTypeFromName(m_EntityType))
+                switch (m_TypeEntities)
                 {
-                    case Entities.Assets:
+                    case Entities.Asset:
                         ChangeAssetTypeSelection(product?.AssetTypeCode);
                         break;
 
-                    case Entities.Stocks:
+                    case Entities.Stock:
                         ChangeStockTypeSelection(product?.StockTypeCode);
                         break;
                 }

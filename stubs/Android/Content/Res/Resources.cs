@@ -24,8 +24,8 @@ namespace Android.Content.Res
         public string GetString(int _Id) => ResourceNames.String(_Id);
         public string GetString(int _Id, params Java.Lang.Object[] _Args) => string.Format(GetString(_Id), _Args);
         public string[] GetStringArray(int _Id) => (ResourceNames.Value("string-array", ResourceNames.ShortName(_Id) ?? "") ?? ResourceNames.Value("array", ResourceNames.ShortName(_Id) ?? "") ?? "").Split('\u0001', StringSplitOptions.RemoveEmptyEntries);
-        public int GetColor(int _Id) => ResourceNames.Color(ResourceNames.Value("color", ResourceNames.ShortName(_Id) ?? "") ?? "#000000");
-        public int GetColor(int _Id, Theme _Theme) => GetColor(_Id);
+        public Android.Graphics.Color GetColor(int _Id) => new Android.Graphics.Color(ResourceNames.Color(ResourceNames.Value("color", ResourceNames.ShortName(_Id) ?? "") ?? "#000000"));
+        public Android.Graphics.Color GetColor(int _Id, Theme _Theme) => GetColor(_Id);
         public float GetDimension(int _Id) => ResourceNames.Dimension(ResourceNames.Value("dimen", ResourceNames.ShortName(_Id) ?? ""));
         public int GetDimensionPixelSize(int _Id) => (int)Math.Round(GetDimension(_Id));
         public int GetInteger(int _Id) => int.TryParse(ResourceNames.Value("integer", ResourceNames.ShortName(_Id) ?? ""), out int v) ? v : 0;

@@ -22,7 +22,7 @@ namespace BRARENEX.AndroidBase.RFID
   {
     public const string c_TagId = "TagId";
     public const string c_TagDescription = "TagDescription";
-    private class IntentRequestData
+    public class IntentRequestData
     {
       public string Tag { get; set; } = "";
       public string Description { get; set; } = "";
@@ -35,7 +35,7 @@ namespace BRARENEX.AndroidBase.RFID
       }
       public Intent CreateIntent(Context _Context)
       {
-        Intent intent = new Intent(_Context, typeof(RfidSearchActivity));
+        Intent intent = new Intent(_Context, typeof(LocateTagActivity));
         intent.PutExtra(c_TagId, Tag);
         intent.PutExtra(c_TagDescription, Description);
         return intent;

@@ -179,7 +179,8 @@ namespace BRARENEX.AndroidBase.RFID
     {
       this.RunOnUiThread(() =>
       {
-        m_TextStatus.Text = _Scanning ? RfidInventoryPresenter.c_Scanning : m_Presenter.TotalDisplayText;
+        m_TextStatus.Text = _Scanning ? RfidInventoryPresenter.c_Scanning : string.Join("\n", m_Presenter.ExpectedDisplayText,
+          m_Presenter.FoundDisplayText, m_Presenter.RemainingDisplayText, m_Presenter.TotalDisplayText);
         m_Adapter.NotifyDataSetChanged();
       });
     }
@@ -217,6 +218,23 @@ namespace BRARENEX.AndroidBase.RFID
     #endregion
 
     /// <summary>
+    /// The colour of a tag: blue when its entity is unknown; green (red) when in (out of) scope and not audited;
+    /// grey (purple) when in (out of) scope and audited in the current audit period.
+    /// </summary>
+    public static Color TagColor(TagAttributes _Attributes)
+    {
+      if (_Attributes == null || _Attributes.MatchType == MatchType.Unknown)
+      {
+        return Color.Blue;
+      }
+      if (_Attributes.MatchType == MatchType.InScope)
+      {
+        return _Attributes.Audited ? Color.Gray : Color.Green;
+      }
+      return _Attributes.Audited ? Color.Rgb(128, 0, 128) : Color.Red;
+    }
+
+    /// <summary>
     /// One row per tag shown: its display text, marked when selected; a tap selects, a long press reports the tag.
     /// </summary>
     private class RfidTagAdapter : RecyclerView.Adapter
@@ -252,6 +270,7 @@ namespace BRARENEX.AndroidBase.RFID
         TextView text = (TextView)_Holder.ItemView;
         text.Text = (tag.Selected ? "[x] " : "[ ] ") + (tag.Attributes?.TagDisplay ?? tag.TagIdHex);
         text.Selected = tag.Selected;
+        text.SetTextColor(TagColor(tag.Attributes));
       }
 
       private class RfidTagViewHolder : RecyclerView.ViewHolder

@@ -36,7 +36,6 @@ using AndroidX.ViewPager.Widget;
 using AndroidX.Fragment.App;
 using AndroidFragment = AndroidX.Fragment.App.Fragment;
 
-using MobileBase = BRARENEX.MobileBase;
 
 namespace PelleRel.AndroidApp.Activity
 {
@@ -93,7 +92,7 @@ namespace PelleRel.AndroidApp.Activity
             base.OnCreate(_SavedInstanceState);
             Log.Debug("StockManagementActivity OnCreate ");
             m_Presenter = new StockManagementPresenter(this);
-            SetContentView(Resource.Layout.activity_stock_management);
+            SetContentView(Resource.Layout.activity_stockmanagement);
             var toolbar = FindViewById<AndroidX.AppCompat.Widget.Toolbar>(Resource.Id.toolbar);
             SetSupportActionBar(toolbar);
             SupportActionBar.SetDisplayHomeAsUpEnabled(true);
@@ -186,7 +185,7 @@ namespace PelleRel.AndroidApp.Activity
         public override bool OnCreateOptionsMenu(IMenu _Menu)
         {
             Log.Debug("StockManagementActivity OnCreateOptionsMenu");
-            this.MenuInflater.Inflate(Resource.Menu.fields_menu, _Menu);
+            this.MenuInflater.Inflate(Resource.Menu.menu_stock_management, _Menu);
             return true;
         }
 

@@ -49,14 +49,41 @@ namespace PelleRel.Common.Presentation
         public PresentationSet ServiceSet { get; set; }
         public PresentationSet ActionsSet { get; set; }
 
-        GalmeVio.G.Entities m_TypeEntities => GalmeVio.HcGlobalTools.GetEntityTypeFromName(m_EntityType);
+        GalmeVio.G.Entities m_TypeEntities => EntityKind(GalmeVio.HcGlobalTools.GetEntityTypeFromName(m_EntityType));
+
+        /// <summary>
+        /// The entity type under its first name: the screens and lists spell an entity type in several ways (Asset, Assets, ASSET, AssetMini, enp_Asset ...)
+        /// </summary>
+        /// <param name="_Type">The entity type as spelt by the caller</param>
+        public static GalmeVio.G.Entities EntityKind(GalmeVio.G.Entities _Type)
+        {
+            switch (_Type)
+            {
+                case GalmeVio.G.Entities.ASSET: case GalmeVio.G.Entities.Assets: case GalmeVio.G.Entities.AssetMini: case GalmeVio.G.Entities.enp_Asset: return GalmeVio.G.Entities.Asset;
+                case GalmeVio.G.Entities.PROBLEM: case GalmeVio.G.Entities.Problems: return GalmeVio.G.Entities.Problem;
+                case GalmeVio.G.Entities.WORKORDER: case GalmeVio.G.Entities.WORK_ORDER: case GalmeVio.G.Entities.WorkOrders: return GalmeVio.G.Entities.WorkOrder;
+                case GalmeVio.G.Entities.ACTION_PROBLEMS: case GalmeVio.G.Entities.PROBLEMACTION: case GalmeVio.G.Entities.PROBLEM_ACTIONS: case GalmeVio.G.Entities.ProblemActions: case GalmeVio.G.Entities.enp_ProblemAction: return GalmeVio.G.Entities.ProblemAction;
+                case GalmeVio.G.Entities.ACTION_WORK_ORDERS: case GalmeVio.G.Entities.WORK_ORDER_ACTIONS: case GalmeVio.G.Entities.WorkOrderActions: case GalmeVio.G.Entities.enp_WorkOrderAction: return GalmeVio.G.Entities.WorkOrderAction;
+                case GalmeVio.G.Entities.LOCATION: case GalmeVio.G.Entities.LocationMini: case GalmeVio.G.Entities.Locations: return GalmeVio.G.Entities.Location;
+                case GalmeVio.G.Entities.PERSON: case GalmeVio.G.Entities.Person: case GalmeVio.G.Entities.PersonMini: case GalmeVio.G.Entities.Peoples: case GalmeVio.G.Entities.Persons: return GalmeVio.G.Entities.People;
+                case GalmeVio.G.Entities.COST_CENTRE: case GalmeVio.G.Entities.CostCentreMini: case GalmeVio.G.Entities.CostCentres: return GalmeVio.G.Entities.CostCentre;
+                case GalmeVio.G.Entities.PRODUCT: case GalmeVio.G.Entities.ProductMini: case GalmeVio.G.Entities.Products: return GalmeVio.G.Entities.Product;
+                case GalmeVio.G.Entities.SUPPLIER: case GalmeVio.G.Entities.SupplierMini: case GalmeVio.G.Entities.Suppliers: return GalmeVio.G.Entities.Supplier;
+                case GalmeVio.G.Entities.ASSET_TYPE: case GalmeVio.G.Entities.AssetTypes: return GalmeVio.G.Entities.AssetType;
+                case GalmeVio.G.Entities.PROBLEM_TYPE: case GalmeVio.G.Entities.ProblemTypes: return GalmeVio.G.Entities.ProblemType;
+                case GalmeVio.G.Entities.STOCK: case GalmeVio.G.Entities.StockMini: case GalmeVio.G.Entities.Stocks: return GalmeVio.G.Entities.Stock;
+                case GalmeVio.G.Entities.STOCK_TYPE: case GalmeVio.G.Entities.StockTypes: return GalmeVio.G.Entities.StockType;
+                case GalmeVio.G.Entities.STOCK_ITEM: case GalmeVio.G.Entities.StockItems: return GalmeVio.G.Entities.StockItem;
+                default: return _Type;
+            }
+        }
 
         public Constants.OperationMode OperationMode
         {
             get
             {
-                if (m_TypeEntities == GalmeVio.G.Entities.ProblemActions
-                    || m_TypeEntities == GalmeVio.G.Entities.WorkOrderActions)
+                if (m_TypeEntities == GalmeVio.G.Entities.ProblemAction
+                    || m_TypeEntities == GalmeVio.G.Entities.WorkOrderAction)
                 {
                     if (string.IsNullOrEmpty(m_ActionCode))
                     {
@@ -77,7 +104,7 @@ namespace PelleRel.Common.Presentation
             {
                 if (AppSettings.Instance.AssetCapture)
                 {
-                    if (m_TypeEntities == GalmeVio.G.Entities.Assets)
+                    if (m_TypeEntities == GalmeVio.G.Entities.Asset)
                     {
                         if (OperationMode == Constants.OperationMode.Create)
                         {
@@ -123,14 +150,14 @@ namespace PelleRel.Common.Presentation
             GalmeVio.G.Entities typeEnum;
             if (m_EntityType.Equals("FieldType_SelectableEntity"))
             {
-                typeEnum = GalmeVio.G.Entities.Locations;
+                typeEnum = GalmeVio.G.Entities.Location;
             }
             else
             {
                 typeEnum = m_TypeEntities;
             }
 
-            var actionEntity = typeEnum == GalmeVio.G.Entities.WorkOrders
+            var actionEntity = typeEnum == GalmeVio.G.Entities.WorkOrder
                 ? GalmeVio.G.Entities.WorkOrderActions.ToString()
                 : GalmeVio.G.Entities.ProblemActions.ToString();
 
@@ -209,31 +236,31 @@ namespace PelleRel.Common.Presentation
                 ActionsSet.PresentationFields.Clear();
             }
 
-            if (m_TypeEntities == GalmeVio.G.Entities.Assets)
+            if (m_TypeEntities == GalmeVio.G.Entities.Asset)
             {
                 InitialiseAssetFields();
             }
-            else if (m_TypeEntities == GalmeVio.G.Entities.AssetTypes)
+            else if (m_TypeEntities == GalmeVio.G.Entities.AssetType)
             {
                 InitialiseAssetTypeFields();
             }
-            else if (m_TypeEntities == GalmeVio.G.Entities.Locations)
+            else if (m_TypeEntities == GalmeVio.G.Entities.Location)
             {
                 InitialiseLocationFields();
             }
-            else if (m_TypeEntities == GalmeVio.G.Entities.Problems)
+            else if (m_TypeEntities == GalmeVio.G.Entities.Problem)
             {
                 InitialiseProblemFields();
             }
-            else if (m_TypeEntities == GalmeVio.G.Entities.WorkOrders)
+            else if (m_TypeEntities == GalmeVio.G.Entities.WorkOrder)
             {
                 InitialiseWorkOrderFields();
             }
-            else if (m_TypeEntities == GalmeVio.G.Entities.WorkOrderActions)
+            else if (m_TypeEntities == GalmeVio.G.Entities.WorkOrderAction)
             {
                 InitialiseWorkOrderActionFields();
             }
-            else if (m_TypeEntities == GalmeVio.G.Entities.ProblemActions)
+            else if (m_TypeEntities == GalmeVio.G.Entities.ProblemAction)
             {
                 InitialiseProblemActionFields();
             }
@@ -241,23 +268,23 @@ namespace PelleRel.Common.Presentation
             {
                 InitialisePeopleFields();
             }
-            else if (m_TypeEntities == GalmeVio.G.Entities.Products)
+            else if (m_TypeEntities == GalmeVio.G.Entities.Product)
             {
                 InitialiseProductFields();
             }
-            else if (m_TypeEntities == GalmeVio.G.Entities.CostCentres)
+            else if (m_TypeEntities == GalmeVio.G.Entities.CostCentre)
             {
                 InitialiseCostCentreFields();
             }
-            else if (m_TypeEntities == GalmeVio.G.Entities.Suppliers)
+            else if (m_TypeEntities == GalmeVio.G.Entities.Supplier)
             {
                 InitialiseSupplierFields();
             }
-            else if (m_TypeEntities == GalmeVio.G.Entities.ProblemTypes)
+            else if (m_TypeEntities == GalmeVio.G.Entities.ProblemType)
             {
                 InitialiseProblemTypeFields();
             }
-            else if (m_TypeEntities == GalmeVio.G.Entities.Stocks)
+            else if (m_TypeEntities == GalmeVio.G.Entities.Stock)
             {
                 InitialiseStockFields();
             }

@@ -4,7 +4,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using BRARENEX.MobileBase.Interface;
 using BRARENEX.MobileBase.PresentationFields;
-using GalmeVio.G;
+using static GalmeVio.G;
 using Xamarin.Essentials;
 using Entities = GalmeVio.G.Entities;
 
@@ -701,7 +701,7 @@ namespace PelleRel.Common.Presentation
                         {
                             m_View.ShowSnackBar(PelleRel.Common.LocalModel.Labeller.Get<LocalModel.MainMenuLabels>(96));
 
-                            if (!DetailSet.PresentationFields.Any(_Field => _Field.IsPinned))
+                            if (!DetailSet.PresentationFields.Any(_Field => ((BasePresentationField)_Field).IsPinned))
                             {
                                 m_UpdatedItems.Clear();
                             }
@@ -719,7 +719,7 @@ namespace PelleRel.Common.Presentation
                     {
                         Common.Sync.SyncManager.Instance.OfflineUpdate<LocalModel.StockItem>(entityUpdate);
 
-                        if (!DetailSet.PresentationFields.Any(_Field => _Field.IsPinned))
+                        if (!DetailSet.PresentationFields.Any(_Field => ((BasePresentationField)_Field).IsPinned))
                         {
                             m_UpdatedItems.Clear();
                         }

@@ -8,8 +8,7 @@ using Android.OS;
 using Android.Runtime;
 using BRARENEX.MobileBase.Interface;
 using BRARENEX.MobileBase.PresentationFields;
-using GalmeVio.G;
-using GalmeVio.Messages;
+using static GalmeVio.G;
 using GalmeVio.UI.Mobile;
 using PelleRel.Common.Diagnostics;
 using PelleRel.Common.LocalModel;
@@ -200,7 +199,7 @@ namespace PelleRel.Common.Presentation
                 switch (fieldConfig.Id)
                 {
                     case StockManagementPropertiesFieldConfig.Ids.areacode:
-                        LocationField = new SelectableEntityPresentationField<Locations>(Configuration.GetRealmConfiguration(), null);
+                        LocationField = new SelectableEntityPresentationField<Locations>(Configuration.GetRealmConfiguration(), (string)null);
                         LocationField.EntityType = Entities.Locations.ToString();
                         LocationField.ShowBarcode = ShowBarcode.Both;
                         LocationField.PickerSelected += FieldPickerSelected;

@@ -351,7 +351,11 @@ namespace PelleRel.Common.Sync
                                 localDB.Add(new WorkGroupAssetType(assetType.Code, assetType, workGroup), true);
                         }
                         else if (_Entity == Entities.ProblemType.ToString())
-                            SaveProblemTypes(leaf, localDB);
+                        {
+                            ProblemTypes problemType = SaveTreeItem(new ProblemTypes(leaf), localDB);
+                            if (!localDB.All<WorkGroupProblemType>().Any(w => w.Code == problemType.Code && w.WorkGroup == workGroup))
+                                localDB.Add(new WorkGroupProblemType(problemType.Code, problemType, workGroup), true);
+                        }
                         else if (_Entity == Entities.StockItemType.ToString())
                             SaveTreeItem(new StockTypes(leaf), localDB);
                         else if (_Entity == Entities.SupplierType.ToString())

@@ -1,6 +1,5 @@
 using Android.Widget;
 using PelleRel.Common.LocalModel;
-using PelleRel.Common.Services.LocalDatabaseService;
 using Realms;
 using System;
 using System.Collections.Generic;

@@ -166,10 +166,10 @@ namespace PelleRel.Common.LocalModel
 				{
                     query.ServiceDate = new GalmeVio.Model.DateFilter()
 					{
-						Operator = G.MatchScope.BEFORE,
+						Operator = G.MatchScope.eWithinRelative,
                         RelativeInterval = Int32.Parse(filterSet.Items.Select(f=>f.Value).FirstOrDefault()),
-                        RelativeType = G.RelativeDateType.EQUAL,
-                        RelativeDateScope = G.RelativeDateScope.DAYS
+                        RelativeType = G.RelativeDateType.eDays,
+                        RelativeDateScope = G.RelativeDateScope.eNext
 					};
 				}
 			}

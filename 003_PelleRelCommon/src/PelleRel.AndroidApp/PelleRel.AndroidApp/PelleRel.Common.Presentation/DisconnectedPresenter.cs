@@ -4,7 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
 using BRARENEX.MobileBase.Media;
-using Pellerel.Common.Exceptions;
+using PelleRel.Common.Exceptions;
 using PelleRel.Common.CustomArgs;
 using PelleRel.Common.Diagnostics;
 using PelleRel.Common.LocalModel;
@@ -12,7 +12,6 @@ using PelleRel.Common.Settings;
 using PelleRel.Common.Sync;
 using PelleRel.Common.Utils;
 using PelleRel.Common.Views;
-using PelleRel.Test.Exceptions;
 
 namespace PelleRel.Common.Presentation
 {

@@ -11,7 +11,6 @@ using PelleRel.Common.LocalModel;
 using PelleRel.Common.Exceptions;
 using PelleRel.Common.Sync;
 using static Android.Provider.Settings;
-using Realms.Sync;
 using PelleRel.Common.Settings;
 using static GalmeVio.G;
 using Java.Util;

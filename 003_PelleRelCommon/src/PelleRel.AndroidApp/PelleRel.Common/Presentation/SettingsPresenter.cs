@@ -18,7 +18,6 @@ namespace PelleRel.Common.Presentation
     using Xamarin.Essentials;
     using Views;
     using System.Net;
-    using PelleRel.IOS.Exceptions;
 
     #endregion
 

@@ -74,15 +74,15 @@ namespace PelleRel.Common.Presentation
                     {
                         _EntityCode = _EntityUpdateStatus.EntityCode;
 
-                        if (m_TypeEntities == Entities.AssetTypes)
+                        if (m_TypeEntities == Entities.AssetType)
                         {
                             m_SavedSelectable = m_Realm.All<AssetTypes>().FirstOrDefault(x => x.Code == _EntityUpdateStatus.EntityCode && x.IsFolder == false);
                         }
-                        else if (m_TypeEntities == Entities.CostCentres)
+                        else if (m_TypeEntities == Entities.CostCentre)
                         {
                             m_SavedSelectable = m_Realm.All<CostCentres>().FirstOrDefault(x => x.Code == _EntityUpdateStatus.EntityCode && x.IsFolder == false);
                         }
-                        else if (m_TypeEntities == Entities.Locations)
+                        else if (m_TypeEntities == Entities.Location)
                         {
                             m_SavedSelectable = m_Realm.All<Locations>().FirstOrDefault(x => x.Code == _EntityUpdateStatus.EntityCode && x.IsFolder == false);
                         }
@@ -90,15 +90,15 @@ namespace PelleRel.Common.Presentation
                         {
                             m_SavedSelectable = m_Realm.All<People>().FirstOrDefault(x => x.Code == _EntityUpdateStatus.EntityCode && x.IsFolder == false);
                         }
-                        else if (m_TypeEntities == Entities.Products)
+                        else if (m_TypeEntities == Entities.Product)
                         {
                             m_SavedSelectable = m_Realm.All<Products>().FirstOrDefault(x => x.Code == _EntityUpdateStatus.EntityCode);
                         }
-                        else if (m_TypeEntities == Entities.ProblemTypes)
+                        else if (m_TypeEntities == Entities.ProblemType)
                         {
                             m_SavedSelectable = m_Realm.All<ProblemTypes>().FirstOrDefault(x => x.Code == _EntityUpdateStatus.EntityCode && x.IsFolder == false);
                         }
-                        else if (m_TypeEntities == Entities.Suppliers)
+                        else if (m_TypeEntities == Entities.Supplier)
                         {
                             m_SavedSelectable = m_Realm.All<Suppliers>().FirstOrDefault(x => x.Code == _EntityUpdateStatus.EntityCode && x.IsFolder == false);
                         }
@@ -115,8 +115,8 @@ namespace PelleRel.Common.Presentation
                             _Transaction.Commit();
                         }
 
-                        _EntityCode = (_EntityUpdateStatus.EntityType.Equals(Entities.ProblemActions.ToString(), StringComparison.OrdinalIgnoreCase)
-                                     || _EntityUpdateStatus.EntityType.Equals(Entities.WorkOrderActions.ToString(), StringComparison.OrdinalIgnoreCase))
+                        _EntityCode = (EntityKind(HcGlobalTools.GetEntityTypeFromName(_EntityUpdateStatus.EntityType)) == Entities.ProblemAction
+                                     || EntityKind(HcGlobalTools.GetEntityTypeFromName(_EntityUpdateStatus.EntityType)) == Entities.WorkOrderAction)
                                      ? string.IsNullOrEmpty(_ServerEntityUpdate.ActionCode)
                                      ? _EntityUpdateStatus.EntityCode
                                      : _ServerEntityUpdate.ActionCode
@@ -133,7 +133,7 @@ namespace PelleRel.Common.Presentation
                 {
                     // Check and create/update our object.
 
-                    if (m_TypeEntities == Entities.Assets)
+                    if (m_TypeEntities == Entities.Asset)
                     {
                         if (OperationMode == Constants.OperationMode.Create)
                         {
@@ -146,15 +146,15 @@ namespace PelleRel.Common.Presentation
                             SyncManager.Instance.OfflineUpdate<Asset>(_LocalUiEntityUpdate);
                         }
                     }
-                    else if (string.IsNullOrEmpty(_LocalUiEntityUpdate.EntityCode) && m_TypeEntities == Entities.AssetTypes)
+                    else if (string.IsNullOrEmpty(_LocalUiEntityUpdate.EntityCode) && m_TypeEntities == Entities.AssetType)
                     {
                         m_SavedSelectable = SyncManager.Instance.OfflineCreate<AssetTypes, WorkGroupAssetType>(_LocalUiEntityUpdate);
                     }
-                    else if (string.IsNullOrEmpty(_LocalUiEntityUpdate.EntityCode) && m_TypeEntities == Entities.CostCentres)
+                    else if (string.IsNullOrEmpty(_LocalUiEntityUpdate.EntityCode) && m_TypeEntities == Entities.CostCentre)
                     {
                         m_SavedSelectable = SyncManager.Instance.OfflineCreate<CostCentres, WorkGroupCostCentre>(_LocalUiEntityUpdate);
                     }
-                    else if (string.IsNullOrEmpty(_LocalUiEntityUpdate.EntityCode) && m_TypeEntities == Entities.Locations)
+                    else if (string.IsNullOrEmpty(_LocalUiEntityUpdate.EntityCode) && m_TypeEntities == Entities.Location)
                     {
                         m_SavedSelectable = SyncManager.Instance.OfflineCreate<Locations, WorkGroupLocation>(_LocalUiEntityUpdate);
                     }
@@ -162,15 +162,15 @@ namespace PelleRel.Common.Presentation
                     {
                         m_SavedSelectable = SyncManager.Instance.OfflineCreate<People, WorkGroupPerson>(_LocalUiEntityUpdate);
                     }
-                    else if (string.IsNullOrEmpty(_LocalUiEntityUpdate.EntityCode) && m_TypeEntities == Entities.ProblemTypes)
+                    else if (string.IsNullOrEmpty(_LocalUiEntityUpdate.EntityCode) && m_TypeEntities == Entities.ProblemType)
                     {
                         m_SavedSelectable = SyncManager.Instance.OfflineCreate<ProblemTypes, WorkGroupProblemType>(_LocalUiEntityUpdate);
                     }
-                    else if (string.IsNullOrEmpty(_LocalUiEntityUpdate.EntityCode) && m_TypeEntities == Entities.Products)
+                    else if (string.IsNullOrEmpty(_LocalUiEntityUpdate.EntityCode) && m_TypeEntities == Entities.Product)
                     {
                         m_SavedSelectable = SyncManager.Instance.OfflineCreate<Products, WorkGroupProduct>(_LocalUiEntityUpdate);
                     }
-                    else if (m_TypeEntities == Entities.Problems)
+                    else if (m_TypeEntities == Entities.Problem)
                     {
                         if (OperationMode == Constants.OperationMode.Create)
                         {
@@ -183,11 +183,11 @@ namespace PelleRel.Common.Presentation
                             SyncManager.Instance.OfflineUpdate<Problem>(_LocalUiEntityUpdate);
                         }
                     }
-                    else if (string.IsNullOrEmpty(_LocalUiEntityUpdate.EntityCode) && m_TypeEntities == Entities.Suppliers)
+                    else if (string.IsNullOrEmpty(_LocalUiEntityUpdate.EntityCode) && m_TypeEntities == Entities.Supplier)
                     {
                         m_SavedSelectable = SyncManager.Instance.OfflineCreate<Suppliers, WorkGroupSupplier>(_LocalUiEntityUpdate);
                     }
-                    else if (m_TypeEntities == Entities.WorkOrders)
+                    else if (m_TypeEntities == Entities.WorkOrder)
                     {
                         if (OperationMode == Constants.OperationMode.Create)
                         {
@@ -200,7 +200,7 @@ namespace PelleRel.Common.Presentation
                             SyncManager.Instance.OfflineUpdate<WorkOrder>(_LocalUiEntityUpdate);
                         }
                     }
-                    else if (m_TypeEntities == Entities.ProblemActions)
+                    else if (m_TypeEntities == Entities.ProblemAction)
                     {
                         if (OperationMode == Constants.OperationMode.Create)
                         {
@@ -239,7 +239,7 @@ namespace PelleRel.Common.Presentation
                             }
                         }
                     }
-                    else if (m_TypeEntities == Entities.WorkOrderActions)
+                    else if (m_TypeEntities == Entities.WorkOrderAction)
                     {
                         if (OperationMode == Constants.OperationMode.Create)
                         {
@@ -290,7 +290,7 @@ namespace PelleRel.Common.Presentation
                             SyncManager.Instance.OfflineUpdate<Stock>(_LocalUiEntityUpdate);
                         }
                     }
-                    else if (m_TypeEntities == Entities.StockItems)
+                    else if (m_TypeEntities == Entities.StockItem)
                     {
                         if (OperationMode == Constants.OperationMode.Create || _PellerelAction == Constants.OperationMode.Create.ToString().ToLower())
                         {
@@ -302,8 +302,8 @@ namespace PelleRel.Common.Presentation
                         }
                     }
 
-                    _EntityCode = (_LocalUiEntityUpdate.EntityType.Equals(Entities.ProblemActions.ToString(), StringComparison.OrdinalIgnoreCase)
-                                  || _LocalUiEntityUpdate.EntityType.Equals(Entities.WorkOrderActions.ToString(), StringComparison.OrdinalIgnoreCase))
+                    _EntityCode = (EntityKind(HcGlobalTools.GetEntityTypeFromName(_LocalUiEntityUpdate.EntityType)) == Entities.ProblemAction
+                                  || EntityKind(HcGlobalTools.GetEntityTypeFromName(_LocalUiEntityUpdate.EntityType)) == Entities.WorkOrderAction)
                                   ? _LocalUiEntityUpdate.ActionCode
                                   : _LocalUiEntityUpdate.EntityCode;
 
@@ -325,7 +325,7 @@ namespace PelleRel.Common.Presentation
 
                 if (!AppSettings.Instance.AssetCapture)
                 {
-                    if (m_TypeEntities != Entities.ProblemActions || m_TypeEntities != Entities.WorkOrderActions)
+                    if (m_TypeEntities != Entities.ProblemAction || m_TypeEntities != Entities.WorkOrderAction)
                     {
                         m_EntityCode = _EntityCode;
 
@@ -334,7 +334,7 @@ namespace PelleRel.Common.Presentation
                         m_View.ActionRefreshToolbar();
                     }
                 }
-                else if (AppSettings.Instance.AssetCapture && m_TypeEntities == Entities.Assets)
+                else if (AppSettings.Instance.AssetCapture && m_TypeEntities == Entities.Asset)
                 {
                     ActionPopulateDefaultAssetFields();
                 }

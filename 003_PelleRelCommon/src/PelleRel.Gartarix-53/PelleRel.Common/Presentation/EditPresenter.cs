@@ -28,7 +28,7 @@ namespace PelleRel.Common.Presentation
             var popMessage = "";
 
             var entityCode = _Entity ?? m_EntityType;
-            var entityType = HcGlobalTools.GetEntityTypeFromName(entityCode);
+            var entityType = EntityKind(HcGlobalTools.GetEntityTypeFromName(entityCode));
 
             if (ApplicationState.IsOnline)
             {
@@ -36,25 +36,25 @@ namespace PelleRel.Common.Presentation
                 m_View.NotifyShowProgressDialog();
                 switch (entityType)
                 {
-                    case Entities.AssetMini:
+                    case Entities.Asset:
                         response = await SyncManager.Instance.FetchMiniAssetUnsecure(_Code, _Barcode);
                         break;
-                    case Entities.CostCentreMini:
+                    case Entities.CostCentre:
                         response = await SyncManager.Instance.FetchMiniCostCentreUnsecure(_Code, _Barcode);
                         break;
-                    case Entities.LocationMini:
+                    case Entities.Location:
                         response = await SyncManager.Instance.FetchMiniLocationUnsecure(_Code, _Barcode);
                         break;
-                    case Entities.PersonMini:
+                    case Entities.People:
                         response = await SyncManager.Instance.FetchMiniPersonUnsecure(_Code, _Barcode);
                         break;
-                    case Entities.ProductMini:
+                    case Entities.Product:
                         response = await SyncManager.Instance.FetchMiniProductUnsecure(_Code, _Barcode);
                         break;
-                    case Entities.SupplierMini:
+                    case Entities.Supplier:
                         response = await SyncManager.Instance.FetchMiniSupplierUnsecure(_Code, _Barcode);
                         break;
-                    case Entities.StockMini:
+                    case Entities.Stock:
                         response = await SyncManager.Instance.FetchMiniStockUnsecure(_Code, _Barcode);
                         break;
                 }
@@ -75,31 +75,31 @@ namespace PelleRel.Common.Presentation
                             barcodeState = Common.Utils.Constants.BarcodeState.InUseAndInsideDomain;
                             switch (entityType)
                             {
-                                case Entities.AssetMini:
+                                case Entities.Asset:
                                     var resultasset = Newtonsoft.Json.JsonConvert.DeserializeObject<UiAssetMini>(valueString);
                                     description = resultasset.Description;
                                     break;
-                                case Entities.CostCentreMini:
+                                case Entities.CostCentre:
                                     var resultCostCentre = Newtonsoft.Json.JsonConvert.DeserializeObject<UiCostCentreMini>(valueString);
                                     description = resultCostCentre.Description;
                                     break;
-                                case Entities.LocationMini:
+                                case Entities.Location:
                                     var resultLocation = Newtonsoft.Json.JsonConvert.DeserializeObject<UiLocationMini>(valueString);
                                     description = resultLocation.Description;
                                     break;
-                                case Entities.PersonMini:
+                                case Entities.People:
                                     var resultPerson = Newtonsoft.Json.JsonConvert.DeserializeObject<UiPeopleMini>(valueString);
                                     description = resultPerson.Description;
                                     break;
-                                case Entities.ProductMini:
+                                case Entities.Product:
                                     var resultProduct = Newtonsoft.Json.JsonConvert.DeserializeObject<UiProductsMini>(valueString);
                                     description = resultProduct.Description;
                                     break;
-                                case Entities.SupplierMini:
+                                case Entities.Supplier:
                                     var resultSupplier = Newtonsoft.Json.JsonConvert.DeserializeObject<UiSupplierMini>(valueString);
                                     description = resultSupplier.Description;
                                     break;
-                                case Entities.StockMini:
+                                case Entities.Stock:
                                     var resultStock = Newtonsoft.Json.JsonConvert.DeserializeObject<UiStockMini>(valueString);
                                     description = resultStock.Description;
                                     break;
@@ -144,7 +144,7 @@ namespace PelleRel.Common.Presentation
 
                 switch (entityType)
                 {
-                    case Entities.AssetMini:
+                    case Entities.Asset:
                         var abarcode = FindAssetByBarcode(_Barcode);
                         if (abarcode != null)
                         {
@@ -166,7 +166,7 @@ namespace PelleRel.Common.Presentation
 
                         }
                         break;
-                    case Entities.CostCentreMini:
+                    case Entities.CostCentre:
                         var cbarcode = FetchCostCentresByBarcode(_Barcode);
                         if (cbarcode != null)
                         {
@@ -189,7 +189,7 @@ namespace PelleRel.Common.Presentation
                         }
 
                         break;
-                    case Entities.LocationMini:
+                    case Entities.Location:
                         var lbarcode = FetchLocationByBarcode(_Barcode);
                         if (lbarcode != null)
                         {
@@ -212,7 +212,7 @@ namespace PelleRel.Common.Presentation
                         }
 
                         break;
-                    case Entities.PersonMini:
+                    case Entities.People:
                         var pbarcode = FetchPersonByBarcode(_Barcode);
                         if (pbarcode != null)
                         {
@@ -234,7 +234,7 @@ namespace PelleRel.Common.Presentation
 
                         }
                         break;
-                    case Entities.ProductMini:
+                    case Entities.Product:
                         var pbarcodetp = FetchProductByBarcode(_Barcode);
                         if (pbarcodetp != null)
                         {
@@ -257,7 +257,7 @@ namespace PelleRel.Common.Presentation
                         }
 
                         break;
-                    case Entities.SupplierMini:
+                    case Entities.Supplier:
                         var sbarcodetp = FetchSuppliersByBarcode(_Barcode);
                         if (sbarcodetp != null)
                         {
@@ -279,7 +279,7 @@ namespace PelleRel.Common.Presentation
 
                         }
                         break;
-                    case Entities.StockMini:
+                    case Entities.Stock:
                         var stkbarcodetp = FetchStockByBarcode(_Barcode);
                         if (stkbarcodetp != null)
                         {

@@ -197,7 +197,7 @@ namespace PelleRel.AndroidApp.Activity
 
             ReCalculateTabsMenu ();
 
-            m_FloatingButtonSpeedDialFragment = new FloatingButtonFragment ( Resource.Drawable.fab_dots, Resource.Drawable.camera, Resource.Drawable.photos, Resource.Drawable.newAudit, (Context)this );
+            m_FloatingButtonSpeedDialFragment = new FloatingButtonFragment ( Resource.Drawable.fab_dots, Resource.Drawable.camera, Resource.Drawable.photos, Resource.Drawable.newAudit, (Context)this, false, Resource.Color.mediumOrange );
             m_FloatingButtonSpeedDialFragment.ClickFloatingButton += FloatingButtonSpeedDialFragmentOnClickFloatingButton;
             m_FloatingButtonSpeedDialFragment.ClickFloatingAction1Button += FloatingButtonSpeedDialFragment_ClickFloatingAction1Button;
             m_FloatingButtonSpeedDialFragment.ClickFloatingAction2Button += FloatingButtonSpeedDialFragment_ClickFloatingAction2Button;
@@ -510,7 +510,7 @@ namespace PelleRel.AndroidApp.Activity
                 FieldLabel = _Field.Label,
                 SelectedCode = _Field.Value == null ? string.Empty : _Field.ItemCode,
                 Position = _Position,
-                SelectionType = BRARENEX.MobileBase.TreeSelectionType.Single
+                SelectionType = MobileBase.TreeSelectionType.Single
             };
 
             StartActivityForResult ( _RequestData.CreateIntent ( this ), c_RequestTreePicker );
@@ -592,7 +592,7 @@ namespace PelleRel.AndroidApp.Activity
         public async Task<bool> NotifyShowDialogAsync ( string _DialogTitle, string _DialogMessage, string _DialogPositiveButtonLabel, string _DialogNegativeButtonLabel )
         {
             Log.Debug ( "EditActivity NotifyShowDialogAsync " );
-            var _Response = await DisplayCustomDialog.Show ( this, _DialogTitle, _DialogMessage, _DialogPositiveButtonLabel, _DialogNegativeButtonLabel, BRARENEX.MobileBase.IconType.Question, false );
+            var _Response = await DisplayCustomDialog.Show ( this, _DialogTitle, _DialogMessage, _DialogPositiveButtonLabel, _DialogNegativeButtonLabel, MobileBase.IconType.Question, false );
             return _Response;
         }
 
@@ -642,7 +642,7 @@ namespace PelleRel.AndroidApp.Activity
         public async void NotifyEntitySaveSuccessful ( string _EntityCode, string _EntityType )
         {
             Log.Debug ( $"{nameof ( EditActivity )} {nameof ( NotifyEntitySaveSuccessful )} _EntityCode : {_EntityCode} _EntityType : {_EntityType}" );
-            var _EntityTypeEnum = GalmeVio.HcGlobalTools.GetEntityTypeFromName ( _EntityType );
+            var _EntityTypeEnum = PelleRel.Common.Presentation.EditPresenter.EntityKind ( GalmeVio.HcGlobalTools.GetEntityTypeFromName ( _EntityType ) );
 
             var _SaveOkMessage = Labeller.Get<MainMenuLabels> ( MainMenuLabels.SaveOk_Msg );
 
@@ -653,7 +653,7 @@ namespace PelleRel.AndroidApp.Activity
 
             IntentResponseData _ResponseData ;
 
-            if ( _EntityTypeEnum == GalmeVio.G.Entities.enp_Asset )
+            if ( _EntityTypeEnum == GalmeVio.G.Entities.Asset )
             {
                 var _Asset = await m_Presenter.ActionSearchAsset ( _EntityCode );
 
@@ -665,7 +665,7 @@ namespace PelleRel.AndroidApp.Activity
                     LocationCode = _Asset?.LocationCode
                 };
             }
-            else if ( _EntityTypeEnum == GalmeVio.G.Entities.enp_WorkOrderAction )
+            else if ( _EntityTypeEnum == GalmeVio.G.Entities.WorkOrderAction )
             {
                 var _ActionItem = await m_Presenter.ActionSearchWorkOrderAction ( _EntityCode );
 
@@ -677,7 +677,7 @@ namespace PelleRel.AndroidApp.Activity
                     ItemDateTime = _ActionItem?.ActionDateTime.ToString ()
                 };
             }
-            else if ( _EntityTypeEnum == GalmeVio.G.Entities.enp_ProblemAction )
+            else if ( _EntityTypeEnum == GalmeVio.G.Entities.ProblemAction )
             {
                 var _ActionItem = await m_Presenter.ActionSearchProblemAction ( _EntityCode );
 
@@ -747,7 +747,7 @@ namespace PelleRel.AndroidApp.Activity
             {
                 Caption = "RFID Capture",
                 RfidTag = _Field.DisplayValue,
-                SelectionType = ListSelectionType.Single
+                SelectionType = MobileBase.ListSelectionType.Single
             };
 
             this.StartActivityForResult ( _Data.CreateIntent ( this ), c_RequestRfidTag );

@@ -50,7 +50,7 @@ namespace PelleRel.AndroidApp
 
         public override int GetItemViewType(int _Position)
         {
-            return Resource.Layout.audit_list_item;
+            return Resource.Layout.view_auditlist_item;
         }
 
         /// <summary>
@@ -79,7 +79,7 @@ namespace PelleRel.AndroidApp
         {
             m_Activity.RunOnUiThread(() =>
             {
-                var l_ItemView = LayoutInflater.From(_Parent.Context).Inflate(Resource.Layout.audit_list_item, _Parent, false);
+                var l_ItemView = LayoutInflater.From(_Parent.Context).Inflate(Resource.Layout.view_auditlist_item, _Parent, false);
                 m_ViewHolder = new AuditListItemViewHolder(l_ItemView, OnItemClick, OnItemLongClick);
             });
             return m_ViewHolder; 

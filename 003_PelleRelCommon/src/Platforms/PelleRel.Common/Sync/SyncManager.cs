@@ -347,9 +347,9 @@ namespace PelleRel.Common.Sync
             var workGroup = realm.Find<WorkGroup>(ApplicationState.WorkGroupCode);
 
             var filteredList = new List<T>();
-            switch (_Entity)
+            switch (Presentation.EditPresenter.EntityKind(_Entity))
             {
-                case Entities.Locations:
+                case Entities.Location:
                     foreach (var wgl in workGroup?.WorkGroupLocations)
                     {
                         if (wgl?.Locations == null)
@@ -363,7 +363,7 @@ namespace PelleRel.Common.Sync
                     }
                     break;
                 
-                case Entities.Persons:
+                case Entities.People:
                     foreach (var wgp in workGroup?.WorkGroupPeople)
                     {
                         if (wgp?.People == null)
@@ -377,7 +377,7 @@ namespace PelleRel.Common.Sync
                     }
                     break;
 
-                case Entities.CostCentres:
+                case Entities.CostCentre:
                     foreach (var wgcc in workGroup?.WorkGroupCostCentres)
                     {
                         if (wgcc?.CostCentres == null)
@@ -391,7 +391,7 @@ namespace PelleRel.Common.Sync
                     }
                     break;
 
-                case Entities.Products:
+                case Entities.Product:
                     foreach (var wgp in workGroup?.WorkGroupProducts)
                     {
                         if (wgp?.Products == null)
@@ -478,7 +478,7 @@ namespace PelleRel.Common.Sync
                 Realm realm = Realm.GetInstance(Configuration.GetRealmConfiguration());
 
                 var fileList = GetSyncLogList().FindAll((c) => (c.RequestStatus == RequestStatusEnum.Pending || c.RequestStatus == RequestStatusEnum.FailedToSubmit)
-                    && c.PellerelAction == PelleRelAction.InsertFile);
+                    && c.PellerelAction == PelleRelAction.UploadFile);
 
                 var timeAfter = DateTime.Now;
                 Log.Debug($"SYNC = {(timeAfter - timeBefore)}");

@@ -8,7 +8,6 @@ using BRARENEX.MobileBase.RFID;
 using Java.Lang;
 using PelleRel.AndroidApp.Helpers;
 using PelleRel.Common.Diagnostics;
-using PelleRel.Common.Helpers;
 using PelleRel.Common.LocalModel;
 using PelleRel.Common.Presentation;
 using Google.Android.Material.Chip;

@@ -343,7 +343,7 @@ namespace PelleRel.AndroidApp.Activity
       public void ShowMessage(string _Message)
       {
          Log.Debug("SummaryListActivity ShowMessage ");
-         RunOnUiThread(() => SnackBar.ShowSnackBar(m_SortAndFilterLayout, _Message));
+         RunOnUiThread(() => SnackBar.ShowSnackBar(m_SortAndFilterLayout, _Message, (int)ToastLength.Short));
       }
 
       public void CreateItem()

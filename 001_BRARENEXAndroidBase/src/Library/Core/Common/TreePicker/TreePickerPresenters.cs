@@ -96,6 +96,11 @@ namespace BRARENEX.MobileBase.TreePicker
             return fields.OrderBy(s => s.DisplayName).ToList();
         }
 
+        public List<TreePickerField> CreateTreePickerFields(List<ISelectableEntity> _Children)
+        {
+            return CreateTreePickerFields(this, _Children, 0, SelectionType);
+        }
+
         protected TreePickerField PopulatePathToRoot(List<ISelectableEntity> _Path, ISelectableEntity _Item)
         {
             var folder = RootTreePickerFields.FirstOrDefault(f => f.Code == _Item.SelectableParent.Code);

@@ -7,7 +7,6 @@ using PelleRel.Common.Views;
 using PelleRel.Common.Interfaces;
 using PelleRel.Common.Sync;
 using PelleRel.Common.Diagnostics;
-using PelleRel.Common.ResourceLoading;
 
 namespace PelleRel.Common.Presentation
 {

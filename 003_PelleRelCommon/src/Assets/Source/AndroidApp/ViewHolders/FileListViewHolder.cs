@@ -6,8 +6,6 @@ using AndroidX.RecyclerView.Widget;
 using GalmeVio;
 using GalmeVio.UI.Mobile;
 using BRARENEX.MobileBase.Media;
-using PelleRel.Common.Entities.Partials;
-using PelleRel.Common.UI;
 using PelleRel.Common.Utils;
 
 namespace PelleRel.AndroidApp.ViewHolders

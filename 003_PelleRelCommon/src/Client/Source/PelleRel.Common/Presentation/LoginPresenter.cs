@@ -74,7 +74,7 @@ namespace PelleRel.Common.Presentation
                     m_View.NotifyAuthenticationFailed("Authenticate", "The username or password is incorrect. Note that passwords are case-sensitive");
                 }
             }
-            catch (Pellerel.Common.Exceptions.AuthenticationException authException)
+            catch (PelleRel.Common.Exceptions.AuthenticationException authException)
             {
                 Log.Exception(authException);
                 m_View.NotifyAuthenticationFailed("Authenticate", authException.Message);

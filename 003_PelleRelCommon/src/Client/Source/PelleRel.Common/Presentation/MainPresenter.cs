@@ -11,6 +11,7 @@ using GalmeVio;
 using PelleRel.Common.CustomArgs;
 using PelleRel.Common.Diagnostics;
 using PelleRel.Common.LocalModel;
+using PelleRel.Common.Settings;
 using PelleRel.Common.Sync;
 using PelleRel.Common.Views;
 using Realms;

@@ -1,6 +1,8 @@
-using static GalmeVio.G;
+using G = GalmeVio.G;
 using GalmeVio.Model;
 using Task = System.Threading.Tasks.Task;
+using ProblemEscalation = PelleRel.Common.LocalModel.ProblemEscalation;
+using ProblemEscalationStatus = PelleRel.Common.LocalModel.ProblemEscalationStatus;
 using GalmeVio.UI.Mobile;
 using PelleRel.Common.CustomArgs;
 using PelleRel.Common.Diagnostics;

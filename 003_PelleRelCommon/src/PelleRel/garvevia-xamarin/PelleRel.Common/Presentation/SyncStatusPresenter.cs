@@ -431,7 +431,7 @@ namespace PelleRel.Common.Presentation
         public bool HasSyncedOfflineDataBefore()
         {
             Log.Debug("SyncStatusPresenter HasSyncedOfflineDataBefore");
-            DateTime secondSyncPredicate = SyncManager.Instance.GetLastDeletedEntitiesOfflineSyncDate();
+            DateTimeOffset secondSyncPredicate = SyncManager.Instance.GetLastDeletedEntitiesOfflineSyncDate();
             bool isReturningOfflineUser = secondSyncPredicate.Year != 1;
             return isReturningOfflineUser;
         }

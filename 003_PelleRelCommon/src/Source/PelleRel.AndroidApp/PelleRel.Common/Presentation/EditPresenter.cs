@@ -242,10 +242,10 @@ namespace PelleRel.Common.Presentation {
             {
                 case G.Entities.Asset:
                     return ApplicationState.UserSecurity.IsAllowedUpdateAssets;
-                case G.Entities.Problems:
+                case G.Entities.Problem:
                     var oProblem = m_Realm.Find<Problem>(m_EntityCode);
                     return (oProblem != null && ApplicationState.UserSecurity.IsAllowedUpdateProblems && oProblem.StatusCode.Equals("C")) ? ApplicationState.UserSecurity.IsAllowedUpdateClosedProblems : ApplicationState.UserSecurity.IsAllowedUpdateProblems;
-                case G.Entities.WorkOrders:
+                case G.Entities.WorkOrder:
                     var oWorkOrder = m_Realm.Find<WorkOrder>(m_EntityCode);
                     return (oWorkOrder != null && ApplicationState.UserSecurity.IsAllowedUpdateWorkOrders && oWorkOrder.StatusCode.Equals("C")) ? ApplicationState.UserSecurity.IsAllowedUpdateClosedWorkOrders : ApplicationState.UserSecurity.IsAllowedUpdateWorkOrders;
                 default:
@@ -328,7 +328,7 @@ namespace PelleRel.Common.Presentation {
         {
             Log.Debug("EditPresenter IsEntityBarcodeChange ");
 
-            var oEntity = HcGlobalTools.GetEntityTypeFromName(_Entity ?? m_EntityType);
+            var oEntity = EntityKind(HcGlobalTools.GetEntityTypeFromName(_Entity ?? m_EntityType));
             var isEntityHasBarode = HcGlobalTools.EntityHasBarcode(oEntity);
             if (!isEntityHasBarode) return false;
 
@@ -359,7 +359,7 @@ namespace PelleRel.Common.Presentation {
 
             HcBarcodeItem oFirst = null;
 
-            var oEntity = HcGlobalTools.GetEntityTypeFromName(m_EntityType);
+            var oEntity = m_TypeEntities;
             var isEntityHasBarode = HcGlobalTools.EntityHasBarcode(oEntity);
             if (!isEntityHasBarode) return oFirst;
 

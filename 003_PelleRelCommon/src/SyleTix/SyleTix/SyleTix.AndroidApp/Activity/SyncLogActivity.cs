@@ -14,7 +14,7 @@ using PelleRel.Common.Presentation;
 using PelleRel.Common.Views;
 using AndroidX.AppCompat.App;
 using BRARENEX.AndroidBase.Helpers;
-using GalmeVio.G;
+using static GalmeVio.G;
 using System.Threading.Tasks;
 
 namespace PelleRel.AndroidApp.Activity
@@ -53,7 +53,7 @@ namespace PelleRel.AndroidApp.Activity
 
 			SupportActionBar.SetDisplayHomeAsUpEnabled(true);
 			m_Toolbar_Title = FindViewById<TextView>(Resource.Id.toolbar_title);
-			m_Toolbar_Title.Text = GetString(Resource.String.SyncLog);
+			m_Toolbar_Title.Text = GetString(Resource.String.sync_log);
 
 			m_SyncedItemsTextView = FindViewById<TextView>(Resource.Id.activity_synclog_syncitemstextview);
 			m_SyncedItemsTextView.Text = m_Presenter.OfflinePendingSyncRecordCount.ToString();

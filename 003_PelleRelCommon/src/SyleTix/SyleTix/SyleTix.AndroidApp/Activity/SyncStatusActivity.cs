@@ -75,7 +75,7 @@ namespace PelleRel.AndroidApp.Activity
 
 			SupportActionBar.SetDisplayHomeAsUpEnabled(true);
 			m_ToolbarTitle = FindViewById<TextView>(Resource.Id.toolbar_title);
-			m_ToolbarTitle.Text = GetString(Resource.String.SyncStatus);
+			m_ToolbarTitle.Text = GetString(Resource.String.sync_status);
 
 			m_Presenter = new SyncStatusPresenter(this);
 
@@ -87,7 +87,7 @@ namespace PelleRel.AndroidApp.Activity
 
 			// https://stackoverflow.com/questions/26097513/simple-custom-dialog-in-android-without-appcompat-alertdialog-and-custom-style
 			m_Dialog = new Dialog(this, Resource.Style.FloatingDialogTheme);
-			m_Dialog.SetContentView(Resource.Layout.dialog_syncstatus);
+			m_Dialog.SetContentView(Resource.Layout.view_sync_progress_dialog);
 			m_Dialog.SetCancelable(false);
 
 			m_UploadProgressLayout = m_Dialog.FindViewById<LinearLayout>(Resource.Id.syncstatus_upload_progress_layout);
@@ -187,7 +187,7 @@ namespace PelleRel.AndroidApp.Activity
 		{
 			Log.Debug($"SyncStatusActivity OnCreateOptionsMenu ");
 
-			MenuInflater.Inflate(Resource.Menu.baseactivitymenu, _Menu);
+			MenuInflater.Inflate(Resource.Menu.menu_sync_status, _Menu);
 			return base.OnCreateOptionsMenu(_Menu);
 		}
 
@@ -380,6 +380,34 @@ namespace PelleRel.AndroidApp.Activity
 			RunOnUiThread(() =>
 			{
 				m_Fragment.NotifyItemChanged(_Index);
+			});
+		}
+
+		public void UpdateProgressBar(string _Message, SyncEntityTypes _Entity, int _TotalPages, int _CurrentPage)
+		{
+			Log.Debug($"SyncStatusActivity UpdateProgressBar {_Entity} {_CurrentPage}/{_TotalPages}");
+
+			ProgressBar progressBar;
+			switch (_Entity)
+			{
+				case SyncEntityTypes.upload: progressBar = m_UploadProgressBar; break;
+				case SyncEntityTypes.offlinephotos: progressBar = m_FileUploadProgressBar; break;
+				case SyncEntityTypes.stock:
+				case SyncEntityTypes.stockitem: progressBar = m_StockProgressBar; break;
+				default:
+					string entity = _Entity.ToString();
+					progressBar = entity.StartsWith("asset") ? m_AssetProgressBar : entity.StartsWith("problem") ? m_ProblemsProgressBar
+						: entity.StartsWith("workorder") ? m_WorkOrdersProgressBar : null;
+					break;
+			}
+
+			RunOnUiThread(() =>
+			{
+				m_DialogSubTitle.Text = _Message;
+				if (progressBar != null && _TotalPages > 0)
+				{
+					progressBar.Progress = System.Math.Min(progressBar.Max, _CurrentPage * progressBar.Max / _TotalPages);
+				}
 			});
 		}
 	}

@@ -24,7 +24,7 @@ namespace PelleRel.Common.Sync
                 {
                     Entities _Enum = HcGlobalTools.GetEntityTypeFromName(_Response.EntityType);
 
-                    if (_Enum == Entities.ASSET)
+                    if (_Enum == Entities.Asset)
                     {
 
                         var _Rm = _Realm.Find<Asset>(_Response.PhoneCode);
@@ -132,7 +132,7 @@ namespace PelleRel.Common.Sync
 
                         SaveProduct(_Result,  _Realm);
                     }
-                    else if (_Enum == Entities.PROBLEM || _Enum == Entities.PROBLEM_ACTIONS)
+                    else if (_Enum == Entities.Problem || _Enum == Entities.PROBLEM_ACTIONS)
                     {
                         var _Prm = _Realm.Find<Problem>(_Response.PhoneCode);
 
@@ -193,7 +193,7 @@ namespace PelleRel.Common.Sync
                         SaveSupplier(_Result, _Realm);
 
                     }
-                    else if (_Enum == Entities.WORK_ORDER || _Enum == Entities.WORK_ORDER_ACTIONS)
+                    else if (_Enum == Entities.WorkOrder || _Enum == Entities.WORK_ORDER_ACTIONS)
                     {
                         var _Wrm = _Realm.Find<WorkOrder>(_Response.PhoneCode);
 
@@ -223,7 +223,7 @@ namespace PelleRel.Common.Sync
                         SaveWorkOrder(_Result, _Realm);
 
                     }
-                    else if (_Enum == Entities.STOCK)
+                    else if (_Enum == Entities.Stock)
                     {
                         var _Rm = _Realm.Find<Stock>(_Response.PhoneCode);
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Linq.Expressions;
 using System.Threading.Tasks;
-using BRARENEX.MobileBase.M.Interfaces;
 using BRARENEX.MobileBase.PresentationFields;
 using BRARENEX.MobileBase.RFID;
 using PelleRel.Common.Diagnostics;
@@ -18,7 +17,7 @@ using MobileBase;
 using Newtonsoft.Json;
 using Realms;
 using GalmeVio;
-using GalmeVio.G;
+using static GalmeVio.G;
 using GalmeVio.UI.Mobile;
 
 namespace PelleRel.Common.Presentation
@@ -46,15 +45,15 @@ namespace PelleRel.Common.Presentation
             var filterSets = new List<FilterSet>();
             if (ApplicationState.UserSecurity.IsAllowedLocations)
             {
-                filterSets.Add(new FilterSet(Entities.Location.ToString(), SummaryListProxy.SubType.None, "Location"));
+                filterSets.Add(new FilterSet(Entities.Locations.ToString(), SummaryListProxy.SubType.None, "Location"));
             }
             if (ApplicationState.UserSecurity.IsAllowedPeople)
             {
-                filterSets.Add(new FilterSet(Entities.Person.ToString(), SummaryListProxy.SubType.None, "Person"));
+                filterSets.Add(new FilterSet(Entities.People.ToString(), SummaryListProxy.SubType.None, "Person"));
             }
             if (ApplicationState.UserSecurity.IsAllowedCostCentres)
             {
-                filterSets.Add(new FilterSet(Entities.CostCentre.ToString(), SummaryListProxy.SubType.None, "Cost Centre"));
+                filterSets.Add(new FilterSet(Entities.CostCentres.ToString(), SummaryListProxy.SubType.None, "Cost Centre"));
             }
 
             var filterProvider = new FilterProvider("ListTypeAssets", filterSets);
@@ -674,15 +673,15 @@ namespace PelleRel.Common.Presentation
 
             if (propertyField.FieldId.Equals("LocationCode"))
             {
-                entityType = Entities.Location.ToString();
+                entityType = Entities.Locations.ToString();
             }
             else if (propertyField.FieldId.Equals("PersonCode"))
             {
-                entityType = Entities.Person.ToString();
+                entityType = Entities.People.ToString();
             }
             else
             {
-                entityType = Entities.CostCentre.ToString();
+                entityType = Entities.CostCentres.ToString();
             }
 
             // Find our FilterSet to add/clear filter items

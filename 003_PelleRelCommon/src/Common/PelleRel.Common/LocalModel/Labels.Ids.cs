@@ -1,0 +1,12 @@
+namespace PelleRel.Common.LocalModel
+{
+    public partial class SupplierLabels
+    {
+        /// <summary>
+        /// Ids of the supplier labels
+        /// </summary>
+        public enum Ids
+        {
+        }
+    }
+}

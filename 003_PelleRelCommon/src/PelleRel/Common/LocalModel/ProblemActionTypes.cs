@@ -1,0 +1,33 @@
+using BRARENEX.MobileBase.Interface;
+using PelleRel.Common.Interfaces;
+using Realms;
+
+namespace PelleRel.Common.LocalModel
+{
+    /// <summary>
+    /// A problem action type of the standard list kept on the phone
+    /// </summary>
+    [Preserve(AllMembers = true)]
+    public class ProblemActionTypes : RealmObject, IListableEntity, ICodeData
+    {
+        [PrimaryKey]
+        public string Code { get; set; }
+        public string Data { get; set; }
+        public string ActionTypeGroupCode { get; set; }
+
+        public ProblemActionTypes()
+        {
+
+        }
+
+        public override string ToString() { return Data; }
+        public string DisplayName { get { return Data; } }
+        public string Description { get { return Data; } }
+        public string HierarchyName { get { return Data; } }
+        public string Barcode { get { return string.Empty; } }
+
+        public bool IsSelectable { get { return true; } }
+
+        public string EntityTypeAbbr { get { return nameof(ProblemActionTypes); } }
+    }
+}

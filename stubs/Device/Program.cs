@@ -1,0 +1,350 @@
+// Stand-in for the phone and its user: starts the app as Android does, acts on it from the commands read on standard input and prints what the phone shows.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using Android.App;
+using Android.Content;
+using Android.Content.Res;
+using Android.Views;
+using Android.Widget;
+
+namespace PelleRel.Device
+{
+    public static class Program
+    {
+        private const string c_AppAssembly = "PelleRel.AndroidApp";
+
+        private static int s_ToastsSeen;
+        private static int s_SnackbarsSeen;
+        private static int s_ErrorsSeen;
+        private static Dialog s_LastDialog;
+        private static Activity s_LastActivity;
+
+        public static int Main(string[] _Args)
+        {
+            if (string.IsNullOrEmpty(Environment.GetEnvironmentVariable("PELLEREL_DEVICE_DIR")))
+            {
+                Environment.SetEnvironmentVariable("PELLEREL_DEVICE_DIR",
+                    Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".pellerel-device"));
+            }
+            Console.WriteLine("device folder: " + Environment.GetEnvironmentVariable("PELLEREL_DEVICE_DIR"));
+
+            Screen.StartLauncher(Assembly.Load(c_AppAssembly));
+            Idle.Wait();
+            Report();
+
+            string line;
+            while ((line = Console.ReadLine()) != null)
+            {
+                line = line.Trim();
+                if (line.Length == 0 || line.StartsWith("#")) continue;
+                Console.WriteLine("> " + line);
+                if (line == "quit") break;
+                try
+                {
+                    if (Execute(line)) Idle.Wait();
+                }
+                catch (Exception e)
+                {
+                    Console.WriteLine("error: " + (e is TargetInvocationException && e.InnerException != null ? e.InnerException.Message : e.Message));
+                }
+                Report();
+            }
+            Console.Out.Flush();
+            Environment.Exit(0);
+            return 0;
+        }
+
+        #region Commands
+        /// <summary>Does what the command says; true when the phone then runs until idle.</summary>
+        private static bool Execute(string _Line)
+        {
+            string[] words = _Line.Split(' ', 2, StringSplitOptions.RemoveEmptyEntries);
+            string command = words[0];
+            string rest = words.Length > 1 ? words[1].Trim() : string.Empty;
+            string[] args = rest.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+
+            switch (command)
+            {
+                case "screen":
+                    Show();
+                    s_LastActivity = Screen.Current;
+                    return false;
+                case "tap":
+                case "longtap":
+                    Tap(args, command == "longtap");
+                    return true;
+                case "type":
+                    {
+                        int space = rest.IndexOf(' ');
+                        string id = space < 0 ? rest : rest.Substring(0, space);
+                        string text = space < 0 ? string.Empty : rest.Substring(space + 1);
+                        OnUi(() => Type(id, text));
+                        return true;
+                    }
+                case "key":
+                    if (args.Length < 2 || args[1] != "enter") throw new ArgumentException("usage: key ID enter");
+                    OnUi(() => Input(args[0]).OnEditorAction(Android.Views.InputMethods.ImeAction.Done));
+                    return true;
+                case "menu":
+                    Screen.ChooseMenuItem(args[0] == "home" ? Android.Resource.Id.Home : IdOf(args[0]));
+                    return true;
+                case "back":
+                    Screen.Back();
+                    return true;
+                case "dialog":
+                    OnUi(() => Answer(args[0]));
+                    return true;
+                case "scan":
+                    Scan(rest);
+                    return true;
+                case "camera":
+                    if (!Android.Gms.Vision.CameraSource.Feed(rest)) throw new InvalidOperationException("no camera is open");
+                    return true;
+                case "pick":
+                    Xamarin.Essentials.FilePicker.NextFile = Path.GetFullPath(rest);
+                    return false;
+                case "wait":
+                    return true;
+                default:
+                    throw new ArgumentException("unknown command " + command);
+            }
+        }
+
+        private static void OnUi(Action _Action) => UiThread.Invoke(_Action);
+
+        private static int IdOf(string _Name)
+        {
+            if (!ResourceNames.Has("id", _Name)) throw new ArgumentException("no id " + _Name);
+            return ResourceNames.IdOf("id", _Name);
+        }
+
+        /// <summary>The view with the id on the open dialog, else on the current activity.</summary>
+        private static View Find(string _Name)
+        {
+            int id = IdOf(_Name);
+            View view = Screen.CurrentDialog?.FindViewById(id) ?? Screen.Current?.FindViewById(id);
+            return view ?? throw new ArgumentException("no view " + _Name + " on this screen");
+        }
+
+        /// <summary>The preference with the key on a settings screen, else null.</summary>
+        private static Android.Preferences.Preference Preference(string _Key) =>
+            (Screen.Current as Android.Preferences.PreferenceActivity)?.FindPreference(_Key);
+
+        private static TextView Input(string _Name) => Find(_Name) as TextView ?? throw new ArgumentException(_Name + " is not an input");
+
+        private static void Tap(string[] _Args, bool _Long)
+        {
+            if (_Args.Length == 0) throw new ArgumentException("usage: tap ID [ROW]");
+            OnUi(() =>
+            {
+                if (!_Long && _Args.Length == 1 && Preference(_Args[0]) is Android.Preferences.Preference preference)
+                {
+                    preference.Tap();
+                    return;
+                }
+                View view = Find(_Args[0]);
+                bool done;
+                if (_Args.Length > 1)
+                {
+                    int row = int.Parse(_Args[1]);
+                    View rowView = Rows(view)?.ElementAtOrDefault(row) ?? throw new ArgumentException(_Args[0] + " has no row " + row);
+                    if (view is AdapterView list) done = _Long ? list.LongTapRow(row) : TapRow(list, row);
+                    else if (view is AutoCompleteTextView complete) { complete.TapRow(row); done = true; }
+                    else done = _Long ? rowView.LongTap() : rowView.Tap();
+                }
+                else
+                {
+                    done = _Long ? view.LongTap() : view.Tap();
+                }
+                if (!done) Console.WriteLine("(nothing happens)");
+            });
+        }
+
+        private static bool TapRow(AdapterView _List, int _Row) { _List.TapRow(_Row); return true; }
+
+        private static void Type(string _Name, string _Text)
+        {
+            if (Preference(_Name) is Android.Preferences.EditTextPreference preference)
+            {
+                if (preference.Dialog?.IsShowing != true) throw new InvalidOperationException("tap " + _Name + " first");
+                preference.EditText.Type(_Text);
+                return;
+            }
+            TextView input = Input(_Name);
+            if (!input.IsShown || !input.Enabled) throw new InvalidOperationException(_Name + " cannot be typed in now");
+            input.Type(_Text);
+        }
+
+        private static void Answer(string _Answer)
+        {
+            if (int.TryParse(_Answer, out int index))
+            {
+                IChoiceList choices = Screen.CurrentPopup as IChoiceList ?? Screen.CurrentDialog as IChoiceList
+                    ?? throw new InvalidOperationException("no list is open");
+                choices.Choose(index);
+                return;
+            }
+            AlertDialog dialog = Screen.CurrentDialog as AlertDialog ?? throw new InvalidOperationException("no dialog is open");
+            switch (_Answer)
+            {
+                case "positive": dialog.Press(DialogButtonType.Positive); break;
+                case "negative": dialog.Press(DialogButtonType.Negative); break;
+                case "neutral": dialog.Press(DialogButtonType.Neutral); break;
+                default: throw new ArgumentException("usage: dialog positive|negative|neutral|N");
+            }
+        }
+
+        /// <summary>The hardware scanner reads the code: its profile for the app broadcasts the app's scan action with the data.</summary>
+        private static void Scan(string _Code)
+        {
+            var intent = new Intent(ResourceNames.Value("string", "action_scanner_receiver"));
+            intent.PutExtra("data", _Code);
+            intent.PutExtra(ResourceNames.Value("string", "datawedge_intent_key_data"), _Code);
+            Application.Context.SendBroadcast(intent);
+        }
+        #endregion
+
+        #region What the phone shows
+        /// <summary>After each command: the screen when it changed, then new messages, open dialogs and crashes.</summary>
+        private static void Report()
+        {
+            if (Screen.Current != s_LastActivity)
+            {
+                s_LastActivity = Screen.Current;
+                Show();
+                return;
+            }
+            ShowMessages();
+        }
+
+        private static void ShowMessages()
+        {
+            foreach (var toast in Screen.Toasts.Skip(s_ToastsSeen)) Console.WriteLine("toast: " + toast.Text);
+            s_ToastsSeen = Screen.Toasts.Count;
+            foreach (var snackbar in Screen.Snackbars.Skip(s_SnackbarsSeen)) Console.WriteLine("snackbar: " + snackbar.Text);
+            s_SnackbarsSeen = Screen.Snackbars.Count;
+            if (Screen.CurrentDialog != s_LastDialog)
+            {
+                s_LastDialog = Screen.CurrentDialog;
+                if (s_LastDialog != null) ShowDialog(s_LastDialog);
+                foreach (var popup in Screen.Popups.OfType<IChoiceList>()) ShowChoices("popup", popup.Choices);
+            }
+            foreach (var error in UiThread.Errors.Skip(s_ErrorsSeen)) Console.WriteLine("crash: " + error.GetType().Name + ": " + error.Message);
+            s_ErrorsSeen = UiThread.Errors.Count;
+        }
+
+        private static void Show()
+        {
+            s_LastDialog = null;
+            Activity activity = Screen.Current;
+            if (activity == null)
+            {
+                Console.WriteLine("screen: (home, the app is closed)");
+                ShowMessages();
+                return;
+            }
+            Console.WriteLine($"screen: {activity.GetType().Name} \"{activity.Title}\"");
+            ShowViews(activity.Window.DecorView, "  ");
+            if (activity is Android.Preferences.PreferenceActivity settings && settings.PreferenceScreen != null) ShowPreferences(settings.PreferenceScreen, "  ");
+            if (activity.OptionsMenu != null)
+            {
+                for (int i = 0; i < activity.OptionsMenu.Size(); i++)
+                {
+                    IMenuItem item = activity.OptionsMenu.GetItem(i);
+                    if (item.IsVisible) Console.WriteLine($"  menu {ResourceNames.ShortName(item.ItemId)} \"{item.TitleFormatted}\"" + (item.IsEnabled ? "" : " [disabled]"));
+                }
+            }
+            ShowMessages();
+        }
+
+        private static void ShowViews(View _View, string _Indent)
+        {
+            string name = _View.Id > 0 && ResourceNames.NameOf(_View.Id)?.StartsWith("id/") == true ? ResourceNames.ShortName(_View.Id) : null;
+            List<View> rows = Rows(_View);
+            if (name != null) Console.WriteLine(_Indent + Describe(name, _View));
+            if (rows != null)
+            {
+                for (int i = 0; i < rows.Count; i++) Console.WriteLine($"{_Indent}    [{i}] {Screen.TextOf(rows[i])}");
+                return;
+            }
+            if (_View is ViewGroup group)
+            {
+                foreach (View child in group.Children.ToList()) ShowViews(child, _Indent);
+            }
+        }
+
+        private static string Describe(string _Name, View _View)
+        {
+            var parts = new List<string> { _Name, "(" + _View.GetType().Name + ")" };
+            if (_View is TextView text)
+            {
+                if (!string.IsNullOrEmpty(text.Text)) parts.Add("\"" + text.Text + "\"");
+                if (!string.IsNullOrEmpty(text.Hint)) parts.Add("hint=\"" + text.Hint + "\"");
+                if (!string.IsNullOrEmpty(text.Error)) parts.Add("error=\"" + text.Error + "\"");
+            }
+            if (_View is Google.Android.Material.TextField.TextInputLayout layout)
+            {
+                if (!string.IsNullOrEmpty(layout.Hint)) parts.Add("hint=\"" + layout.Hint + "\"");
+                if (!string.IsNullOrEmpty(layout.Error)) parts.Add("error=\"" + layout.Error + "\"");
+            }
+            if (_View is ImageView image && image.ImageResource != 0) parts.Add("image=" + ResourceNames.ShortName(image.ImageResource));
+            if (_View is CompoundButton check && check.Checked) parts.Add("[checked]");
+            if (!_View.IsShown) parts.Add("[hidden]");
+            if (!_View.Enabled) parts.Add("[disabled]");
+            return string.Join(" ", parts);
+        }
+
+        /// <summary>The rows of a list view (ListView, Spinner, RecyclerView, drop-down suggestions); null for other views.</summary>
+        private static List<View> Rows(View _View)
+        {
+            switch (_View)
+            {
+                case AdapterView list: return list.Rows.ToList();
+                case AndroidX.RecyclerView.Widget.RecyclerView recycler: return recycler.Rows.ToList();
+                default: return null;
+            }
+        }
+
+        private static void ShowPreferences(Android.Preferences.PreferenceGroup _Group, string _Indent)
+        {
+            foreach (var preference in _Group.Preferences.Where(p => p.Visible))
+            {
+                string value = preference switch
+                {
+                    Android.Preferences.EditTextPreference text => text.Text,
+                    Android.Preferences.ListPreference list => list.Entry ?? list.Value,
+                    Android.Preferences.TwoStatePreference check => check.Checked ? "[checked]" : "[unchecked]",
+                    _ => null
+                };
+                Console.WriteLine($"{_Indent}{preference.Key} ({preference.GetType().Name}) \"{preference.Title}\""
+                    + (string.IsNullOrEmpty(preference.Summary) ? "" : $" summary=\"{preference.Summary.Replace("\n", " ")}\"")
+                    + (value == null ? "" : $" value=\"{value}\"") + (preference.Enabled ? "" : " [disabled]"));
+                if (preference is Android.Preferences.PreferenceGroup group) ShowPreferences(group, _Indent + "  ");
+            }
+        }
+
+        private static void ShowDialog(Dialog _Dialog)
+        {
+            if (!_Dialog.IsShowing) return;
+            var alert = _Dialog as AlertDialog;
+            Console.WriteLine($"dialog: \"{_Dialog.Title}\"" + (alert?.Message != null ? $" \"{alert.Message}\"" : ""));
+            if (alert != null)
+            {
+                foreach (var button in alert.Buttons) Console.WriteLine($"  {button.Key.ToString().ToLowerInvariant()}: \"{button.Value}\"");
+                if (alert.Choices.Count > 0) ShowChoices(" ", alert.Choices);
+            }
+            ShowViews(_Dialog.ContentView, "  ");
+            foreach (var input in _Dialog.ContentView.Descendants().OfType<TextView>().Where(v => v.Id <= 0 && (v is EditText || v is CompoundButton)))
+                Console.WriteLine($"  ({input.GetType().Name}) \"{input.Text}\"" + ((input as CompoundButton)?.Checked == true ? " [checked]" : ""));
+        }
+
+        private static void ShowChoices(string _Label, IReadOnlyList<string> _Choices)
+        {
+            for (int i = 0; i < _Choices.Count; i++) Console.WriteLine($" {_Label} [{i}] {_Choices[i]}");
+        }
+        #endregion
+    }
+}
