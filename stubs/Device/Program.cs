@@ -103,6 +103,10 @@ namespace PelleRel.Device
                 case "camera":
                     if (!Android.Gms.Vision.CameraSource.Feed(rest)) throw new InvalidOperationException("no camera is open");
                     return true;
+                case "rfid":
+                    if (!Android.Hardware.RfidReader.IsConnected) throw new InvalidOperationException("the RFID reader is not connected");
+                    Android.Hardware.RfidReader.Scan(args.Select(Tag).ToList());
+                    return true;
                 case "pick":
                     Xamarin.Essentials.FilePicker.NextFile = Path.GetFullPath(rest);
                     return false;
@@ -114,6 +118,13 @@ namespace PelleRel.Device
         }
 
         private static void OnUi(Action _Action) => UiThread.Invoke(_Action);
+
+        /// <summary>EPC[@PERCENT]: a tag and the proximity the reader reports for it (50 when not given).</summary>
+        private static (string Epc, int Percent) Tag(string _Word)
+        {
+            int at = _Word.IndexOf('@');
+            return at < 0 ? (_Word, 50) : (_Word.Substring(0, at), int.Parse(_Word.Substring(at + 1)));
+        }
 
         private static int IdOf(string _Name)
         {

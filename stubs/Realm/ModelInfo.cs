@@ -50,9 +50,14 @@ namespace Realms
             var props = new List<StoredProperty>();
             var backlinks = new List<BacklinkProperty>();
             var inits = new List<(FieldInfo, Type)>();
-            foreach (var p in _Type.GetProperties(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+            var all = _Type.GetProperties(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+            var mapped = new HashSet<string>(all.Select(p => p.GetCustomAttribute<MapToAttribute>()?.Mapping).Where(m => m != null));
+            foreach (var p in all)
             {
                 if (p.DeclaringType == typeof(RealmObject) || p.GetIndexParameters().Length > 0 || p.GetGetMethod(true) == null)
+                    continue;
+                // A property named as another's [MapTo] is worked out from that stored one (an enum over an int, a key over the links).
+                if (mapped.Contains(p.Name) && !p.IsDefined(typeof(MapToAttribute)))
                     continue;
                 var backing = FindBacking(p);
                 // Non-public properties are stored when they are auto-properties (e.g. a private key behind an enum).

@@ -62,7 +62,7 @@ namespace Android.App
                 s_Owner = Thread.CurrentThread;
                 s_Depth++;
                 SynchronizationContext.SetSynchronizationContext(s_Context);
-                _Action();
+                Idle.AsAppWork(_Action);
             }
             finally
             {

@@ -82,7 +82,7 @@ namespace Android.Gms.Vision
             {
                 var ui = Android.App.UiThread.Context;
                 ui.OperationStarted();
-                Task.Run(() =>
+                Android.App.Idle.AsAppWork(() => Task.Run(() =>
                 {
                     try
                     {
@@ -96,7 +96,7 @@ namespace Android.Gms.Vision
                     {
                         ui.OperationCompleted();
                     }
-                });
+                }));
             }
             return processors.Count > 0;
         }

@@ -7,8 +7,9 @@ namespace Android.App
 {
     /// <summary>
     /// Waits until the app has nothing left to do: the UI thread's queue is empty, no HTTP request is in flight and
-    /// no thread-pool work runs or waits, for a short quiet spell. Work started by a tap (a sync, a login) thus finishes;
-    /// work that waits for the user (an open dialog) does not count.
+    /// no work the app started (tasks, threads, timers and continuations flowing from the UI thread, the camera's
+    /// detections) runs, for a short quiet spell. Work started by a tap (a sync, a login) thus finishes; work that
+    /// waits for the user (an open dialog) and the host's own threads (a test runner, the server) do not count.
     /// </summary>
     public static class Idle
     {
@@ -28,23 +29,34 @@ namespace Android.App
 
         private static readonly HttpRequests s_Listener = new HttpRequests();
         private static int s_InFlight;
-        private static int s_OtherWorkers = int.MaxValue;
+        private static readonly object s_AppWorkMark = new object();
+        private static readonly AsyncLocal<object> s_AppWork = new AsyncLocal<object>(OnAppWorkChanged);
+        [ThreadStatic] private static bool t_InAppWork;
+        private static int s_AppThreads;
 
         /// <summary>HTTP requests sent and not answered yet.</summary>
         public static int RequestsInFlight => Math.Max(0, Volatile.Read(ref s_InFlight));
 
-        private static int BusyWorkers
+        /// <summary>Counts the threads running the app's work: the execution context carries the mark into all the app starts.</summary>
+        private static void OnAppWorkChanged(AsyncLocalValueChangedArgs<object> _Args)
         {
-            get
-            {
-                ThreadPool.GetMaxThreads(out int max, out _);
-                ThreadPool.GetAvailableThreads(out int available, out _);
-                return max - available - (Thread.CurrentThread.IsThreadPoolThread ? 1 : 0) - s_HostWorkers;
-            }
+            bool inWork = _Args.CurrentValue != null;
+            if (inWork == t_InAppWork) return;
+            t_InAppWork = inWork;
+            Interlocked.Add(ref s_AppThreads, inWork ? 1 : -1);
         }
 
-        /// <summary>Pool threads the host itself holds (a test runner waiting for its test), counted when the phone is first waited for.</summary>
-        private static readonly int s_HostWorkers = BusyWorkers;
+        /// <summary>Runs <paramref name="_Action"/> as the app's work: what it starts counts as busy while it runs.</summary>
+        public static void AsAppWork(Action _Action)
+        {
+            var context = ExecutionContext.Capture();
+            if (s_AppWork.Value != null || context == null) { _Action(); return; }
+            ExecutionContext.Run(context, _ =>
+            {
+                s_AppWork.Value = s_AppWorkMark;
+                _Action();
+            }, null);
+        }
 
         /// <summary>Pumps the UI thread until the app is quiet for <paramref name="_Quiet"/> (default 150 ms); gives up after the timeout (default 60 s).</summary>
         public static bool Wait(TimeSpan? _Timeout = null, TimeSpan? _Quiet = null)
@@ -56,7 +68,7 @@ namespace Android.App
             while (DateTime.UtcNow < deadline)
             {
                 bool ran = UiThread.RunPending();
-                bool busy = ran || RequestsInFlight > 0 || BusyWorkers > 0 || ThreadPool.PendingWorkItemCount > 0;
+                bool busy = ran || RequestsInFlight > 0 || Volatile.Read(ref s_AppThreads) > (t_InAppWork ? 1 : 0);
                 if (busy) quietSince = DateTime.UtcNow;
                 else if (DateTime.UtcNow - quietSince >= quiet) return true;
                 Thread.Sleep(10);

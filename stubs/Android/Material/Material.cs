@@ -179,7 +179,9 @@ namespace Google.Android.Material.TextField
         public bool HintAnimationEnabled { get; set; } = true;
         /// <summary>The error shown (setting one turns errors on).</summary>
         public string Error { get => m_Error; set { m_Error = value; if (!string.IsNullOrEmpty(value)) ErrorEnabled = true; } }
-        public bool ErrorEnabled { get; set; }
+        /// <summary>Whether errors show: the first time, the error's line joins the frame (as its second child, below the edit box).</summary>
+        public bool ErrorEnabled { get => m_ErrorEnabled; set { m_ErrorEnabled = value; if (value && ChildCount < 2) AddView(new TextView(Context)); } }
+        private bool m_ErrorEnabled;
         public string HelperText { get; set; }
         public bool HelperTextEnabled { get; set; }
         public bool CounterEnabled { get; set; }

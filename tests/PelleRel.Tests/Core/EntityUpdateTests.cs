@@ -57,5 +57,16 @@ namespace PelleRel.Tests.Core
             Assert.Equal("Pump", server.Items["Description"]);
             Assert.Equal("L9", server.Items["LocationCode"]);
         }
+
+        [Theory]
+        [InlineData("ACI", PelleRelAction.ACI)]              // the edit screen's create
+        [InlineData("AssetIssue", PelleRelAction.AssetIssue)] // not the lower-case assetissue of the same letters
+        public void QueuedUpdate_KeepsTheActionTheAppNames(string _Action, PelleRelAction _Expected)
+        {
+            var update = new EntityUpdate(new UiEntityUpdate { PhoneCode = "P1", PellerelAction = _Action, Items = new Dictionary<string, string>() });
+
+            Assert.Equal(_Expected, update.PellerelAction);
+            Assert.Equal(_Expected.ToString(), update.ToServerEntityUpdate().PellerelAction);
+        }
     }
 }

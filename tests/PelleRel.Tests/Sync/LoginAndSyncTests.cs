@@ -81,9 +81,14 @@ namespace PelleRel.Tests.Sync
             Assert.False(SyncManager.Instance.IsLoginSync);
             Assert.NotNull(Db.Find<StandardList>("CONDITION"));
             Assert.NotNull(Db.Find<WorkOrderStandardActions>("SL01"));
+            var statuses = Db.All<ProblemStatuses>().ToList();
+            statuses.Sort();
+            Assert.Equal(new[] { "OPEN", "INPROG", "CLOSED" }, statuses.Select(s => s.Code));
             var office = Db.All<Locations>().First(l => l.Code == "L002" && !l.IsFolder);
             Assert.Equal("LF11", office.Parent.Code);
             Assert.Equal("LF1", office.Parent.Parent.Code);
+            Assert.Equal("LROOT-LF1-LF11-L002", office.HierarchyKey);
+            Assert.Contains(Db.All<Locations>().First(l => l.Code == "LROOT").SelectableChildren, c => c.Code == "LF1");
             Assert.Contains(Db.Find<WorkGroup>("WG1").WorkGroupLocations.ToList(), w => w.Code == "L001");
             Assert.NotEqual(1, SyncManager.Instance.GetLastTreeSyncDate().Year);
         }
@@ -179,13 +184,31 @@ namespace PelleRel.Tests.Sync
             Assert.Equal("SN-NEW", Db.Find<Asset>(sent.EntityCode).SerialNumber);
         }
 
-        /// <summary>Queues an asset update the way the edit screen does.</summary>
-        private static EntityUpdate QueueUpdate(string _AssetCode, Dictionary<string, string> _Items, GalmeVio.G.PelleRelAction _Action = GalmeVio.G.PelleRelAction.edit)
+        [Fact]
+        public async Task SaveEntity_StoresTheTreeItemTheEditScreenCreatedOnline()
+        {
+            await LoginAsync();
+            var update = QueueUpdate(null, new Dictionary<string, string> { { "Description", "Store Room" }, { "FolderCode", "LF2" } },
+                GalmeVio.G.PelleRelAction.ACI, GalmeVio.G.Entities.Location);
+
+            var status = await SyncManager.Instance.SyncEntityUpdateAsync(update.ToServerEntityUpdate(), true);
+            using (var trans = Db.BeginWrite())
+            {
+                SyncManager.Instance.SaveEntity(status, Db);
+                trans.Commit();
+            }
+
+            Assert.Contains(Db.Find<WorkGroup>("WG1").WorkGroupLocations.ToList(), w => w.Code == status.EntityCode && w.Locations.Description == "Store Room");
+        }
+
+        /// <summary>Queues an update the way the edit screen does (an asset unless told otherwise).</summary>
+        private static EntityUpdate QueueUpdate(string _AssetCode, Dictionary<string, string> _Items, GalmeVio.G.PelleRelAction _Action = GalmeVio.G.PelleRelAction.edit,
+            GalmeVio.G.Entities _EntityType = GalmeVio.G.Entities.Asset)
         {
             var now = DateTimeOffset.UtcNow;
             var update = new EntityUpdate(new UiEntityUpdate
             {
-                EntityType = GalmeVio.G.Entities.Asset.ToString(),
+                EntityType = _EntityType.ToString(),
                 EntityCode = _AssetCode,
                 PhoneCode = now.Ticks.ToString(),
                 User = ApplicationState.UserID,

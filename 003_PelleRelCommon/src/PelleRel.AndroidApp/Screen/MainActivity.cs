@@ -176,41 +176,59 @@ namespace PelleRel.AndroidApp.Activity
         public void NavigateToList(string _EntityType)
         {
             Log.Debug("MainActivity NavigateToList " + _EntityType);
+
+            var intent = new Intent(this, typeof(SummaryListActivity));
+            intent.PutExtra("EntityType", _EntityType);
+            StartActivity(intent);
         }
 
         public void NavigateToAuditProperties()
         {
             Log.Debug("MainActivity NavigateToAuditProperties ");
+
+            StartActivity(new Intent(this, typeof(AuditPropertiesActivity)));
         }
 
         public void NavigateToAudit()
         {
             Log.Debug("MainActivity NavigateToAudit ");
+
+            StartActivity(new Intent(this, typeof(AssetAuditActivity)));
         }
 
         public void NavigateToSyncLog()
         {
             Log.Debug("MainActivity NavigateToSyncLog ");
+
+            StartActivity(new Intent(this, typeof(SyncLogActivity)));
         }
 
         public void NavigateToSyncStatus()
         {
             Log.Debug("MainActivity NavigateToSyncStatus ");
+
+            StartActivity(new Intent(this, typeof(SyncStatusActivity)));
         }
 
         public void NavigateToAssetUnits()
         {
             Log.Debug("MainActivity NavigateToAssetUnits ");
+
+            StartActivity(new Intent(this, typeof(AssetUnitActivity)));
         }
 
         public void NavigateToStockTransfer()
         {
             Log.Debug("MainActivity NavigateToStockTransfer ");
+
+            StartActivity(new Intent(this, typeof(StockTransferActivity)));
         }
 
         public void NavigateToStockManagement()
         {
             Log.Debug("MainActivity NavigateToStockManagement ");
+
+            StartActivity(new Intent(this, typeof(StockManagementActivity)));
         }
 
         public void ShowSnackBar(string _Message)

@@ -131,7 +131,7 @@ namespace PelleRel.Common.LocalModel
 					_Realm.Add(new ProblemFieldConfig(Ids.presetclass, "ProblemClassCode", "FieldType_List", "Problem Class"), true);
 					_Realm.Add(new ProblemFieldConfig(Ids.location, "LocationCode", "FieldType_SelectableEntity", "Location"), true);
 					_Realm.Add(new ProblemFieldConfig(Ids.locationcode, "LocationCode", "FieldType_Text", "Location Code") { ReadOnlyOnEdit = true, ReadOnlyOnNew = true }, true);
-					_Realm.Add(new ProblemFieldConfig(Ids.locationdescription, "LocationDescription", "FieldType_Text", "Location Description") { ReadOnlyOnEdit = true, ReadOnlyOnNew = true }, true);
+					_Realm.Add(new ProblemFieldConfig(Ids.locationdescription, "LocationCode", "FieldType_SelectableEntity", "Location"), true);
 					_Realm.Add(new ProblemFieldConfig(Ids.caller, "CallerCode", "FieldType_SelectableEntity", "Caller"), true);
 					_Realm.Add(new ProblemFieldConfig(Ids.callerdescription, "CallerFreeText", "FieldType_Text", "Caller Description"), true);
 					_Realm.Add(new ProblemFieldConfig(Ids.owner, "OwnerCode", "FieldType_SelectableEntity", "Owner"), true);
@@ -161,8 +161,8 @@ namespace PelleRel.Common.LocalModel
 					_Realm.Add(new ProblemFieldConfig(Ids.longitute, "Longitude", "FieldType_Number", "Longitude"), true);
 					_Realm.Add(new ProblemFieldConfig(Ids.timespenthours, "TimeSpentHours", "FieldType_Number", "Time Spent (hours)"), true);
 					_Realm.Add(new ProblemFieldConfig(Ids.timespentminutes, "TimeSpentMinutes", "FieldType_Number", "Time Spent (minutes)"), true);
-					_Realm.Add(new ProblemFieldConfig(Ids.actiontype, "ActionTypeCode", "FieldType_List", "Action Type"), true);
-					_Realm.Add(new ProblemFieldConfig(Ids.actiondescription, "ActionDescription", "FieldType_Text", "Action Description"), true);
+					_Realm.Add(new ProblemFieldConfig(Ids.actiontype, "StandardActionCode", "FieldType_List", "Action Type"), true);
+					_Realm.Add(new ProblemFieldConfig(Ids.actiondescription, "Description", "FieldType_Text", "Action Description"), true);
 					_Realm.Add(new ProblemFieldConfig(Ids.actiondate, "ActionDate", "FieldType_Date", "Action Date"), true);
 					_Realm.Add(new ProblemFieldConfig(Ids.actiontime, "ActionTime", "FieldType_Time", "Action Time"), true);
 					_Realm.Add(new ProblemFieldConfig(Ids.actionlabourcost, "LabourCost", "FieldType_Currency", "Labour Cost"), true);

@@ -51,7 +51,7 @@ namespace PelleRel.Common.Settings
         public const string c_UseLiveConnectionKey = "use_live_connection";
         public const string c_LastKnownServerVersionKey = "last_known_server_version";
 
-        public const int c_MinimumAutoSyncInterval = 5;
+        public const int c_MinimumAutoSyncInterval = 3;
         public const int c_DefaultSettingAutoSyncInterval = 0;
         public const bool c_DefaultSettingUseLiveConnection = true;
         public const bool c_DefaultSettingDisconnectedSync = false;

@@ -251,24 +251,25 @@ namespace PelleRel.Common.Sync
                 Realm localDB = Realm.GetInstance(Configuration.GetRealmConfiguration());
                 using (Transaction localTransaction = localDB.BeginWrite())
                 {
+                    WorkGroup workGroup = localDB.Find<WorkGroup>(ApplicationState.WorkGroupCode);
                     foreach (UIFolder folder in folders)
                     {
                         if (_Entity == Entities.Locations.ToString())
-                            SaveTreeItem(new Locations(folder), localDB);
+                            LinkTreeItem<WorkGroupLocation>(SaveTreeItem(new Locations(folder), localDB), localDB, workGroup);
                         else if (_Entity == Entities.People.ToString())
-                            SaveTreeItem(new People(folder), localDB);
+                            LinkTreeItem<WorkGroupPerson>(SaveTreeItem(new People(folder), localDB), localDB, workGroup);
                         else if (_Entity == Entities.Product.ToString())
-                            SaveTreeItem(new Products(folder), localDB);
+                            LinkTreeItem<WorkGroupProduct>(SaveTreeItem(new Products(folder), localDB), localDB, workGroup);
                         else if (_Entity == Entities.CostCentre.ToString())
-                            SaveTreeItem(new CostCentres(folder), localDB);
+                            LinkTreeItem<WorkGroupCostCentre>(SaveTreeItem(new CostCentres(folder), localDB), localDB, workGroup);
                         else if (_Entity == Entities.AssetType.ToString())
-                            SaveTreeItem(new AssetTypes(folder), localDB);
+                            LinkTreeItem<WorkGroupAssetType>(SaveTreeItem(new AssetTypes(folder), localDB), localDB, workGroup);
                         else if (_Entity == Entities.ProblemType.ToString())
-                            SaveTreeItem(new ProblemTypes(folder), localDB);
+                            LinkTreeItem<WorkGroupProblemType>(SaveTreeItem(new ProblemTypes(folder), localDB), localDB, workGroup);
                         else if (_Entity == Entities.StockItemType.ToString())
                             SaveTreeItem(new StockTypes(folder), localDB);
                         else if (_Entity == Entities.SupplierType.ToString())
-                            SaveTreeItem(new Suppliers(folder), localDB);
+                            LinkTreeItem<WorkGroupSupplier>(SaveTreeItem(new Suppliers(folder), localDB), localDB, workGroup);
                     }
                     localTransaction.Commit();
                 }
@@ -390,6 +391,18 @@ namespace PelleRel.Common.Sync
         {
             T stored = _Realm.All<T>().AsEnumerable().FirstOrDefault(x => x.Code == _Item.Code && x.IsFolder == _Item.IsFolder);
             return stored ?? _Realm.Add(_Item, true);
+        }
+
+        /// <summary>
+        /// Link a stored Folder of a tree to the Work Group, as its Leaves are, unless LocalDB holds the link already.
+        /// </summary>
+        /// <param name="_Item">Stored Folder</param>
+        /// <param name="_Realm">Realm Instance</param>
+        /// <param name="_WorkGroup">Work Group of the user</param>
+        private void LinkTreeItem<V>(ISelectableEntity _Item, Realm _Realm, WorkGroup _WorkGroup) where V : RealmObject
+        {
+            if (!_Realm.All<V>().AsEnumerable().Any(w => ((dynamic)w).Code == _Item.Code && ((dynamic)w).WorkGroup == _WorkGroup))
+                _Realm.Add((V)Activator.CreateInstance(typeof(V), _Item.Code, _Item, _WorkGroup), true);
         }
 
         /// <summary>

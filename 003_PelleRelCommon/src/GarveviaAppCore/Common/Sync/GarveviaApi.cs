@@ -581,14 +581,12 @@ namespace PelleRel.Common.Sync
             {
                 if (instance == null)
                 {
-#if GARVEVIA_FILE_API
                     if (ApplicationState.IsDisconnectedState)
                     {
                         GarveviaFileApi? fileApi = new GarveviaFileApi();
                         instance = fileApi;
                         return fileApi;
                     }
-#endif
 
                     HttpClientHandler? httpClientHandler = new HttpClientHandler {
                         SslProtocols = SslProtocols.Tls12

@@ -608,6 +608,7 @@ namespace PelleRel.Common.Presentation
                     {
                         Log.Debug("EditPresenter - GlobalScan Label=Barcode");
                         baseField.DisplayValue = _Value;
+                        baseField.OnValueChanged();
                         break;
                     }
                     else

@@ -635,7 +635,7 @@ namespace PelleRel.Common.Presentation
             Log.Info($"{nameof(SettingsPresenter)} {nameof(ActionChangeUserNetworkState)} only being used by ios");
             ApplicationState.IsOnline = _NetworkState;
             var localDb = Realm.GetInstance(Configuration.GetRealmConfiguration());
-            var currentUser = localDb.Find<User>(ApplicationState.UserCode);
+            var currentUser = localDb.Find<User>(ApplicationState.UserID);
             using (var trans = localDb.BeginWrite())
             {
                 currentUser.IsOnline = _NetworkState;

@@ -316,7 +316,7 @@ namespace PelleRel.Common.Presentation
 
                 // If there's a UnPin option, clear all the un-pinned fields.
 
-                if (_PellerelAction == PelleRelAction.NotSpecified.ToString())
+                if (_PellerelAction == PelleRelAction.ACI.ToString())
                 {
                     ActionClearUnPinnedFields();
                 }

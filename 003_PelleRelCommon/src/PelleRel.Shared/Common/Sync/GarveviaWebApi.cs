@@ -1483,6 +1483,7 @@ namespace PelleRel.Common.Sync
         /// </summary>
         public void SettingHeaders()
         {
+            if (HoldsUserHeaders() && m_HttpClient.DefaultRequestHeaders.NonValidated.Contains("Accept")) return;
             m_HttpClient.DefaultRequestHeaders.Clear();
             m_HttpClient.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue(MediaType_JSON));
             m_HttpClient.DefaultRequestHeaders.Add(UIDText, ApplicationState.UserID);
@@ -1492,11 +1493,19 @@ namespace PelleRel.Common.Sync
 
         public void SettingFileHeaders()
         {
+            if (HoldsUserHeaders()) return;
             m_HttpClient.DefaultRequestHeaders.Clear();
             m_HttpClient.DefaultRequestHeaders.Add(UIDText, ApplicationState.UserID);
             m_HttpClient.DefaultRequestHeaders.Add(CultureText, Culture);
             m_HttpClient.DefaultRequestHeaders.Add(TokenText, ApplicationState.Token);
         }
+
+        /// <summary>
+        /// Whether the headers hold the user's already: requests sent at the same time read them, so they change only for another user.
+        /// </summary>
+        private bool HoldsUserHeaders() =>
+            m_HttpClient.DefaultRequestHeaders.NonValidated.TryGetValues(UIDText, out var uid) && uid.ToString() == ApplicationState.UserID &&
+            m_HttpClient.DefaultRequestHeaders.NonValidated.TryGetValues(TokenText, out var token) && token.ToString() == ApplicationState.Token;
 
         #endregion
         #endregion

@@ -9,7 +9,7 @@ namespace PelleRel.Common.LocalModel
     /// An asset status of the standard list kept on the phone
     /// </summary>
     [Preserve(AllMembers = true)]
-    public class AssetStatus : RealmObject, IListableEntity, ICodeData
+    public class AssetStatus : RealmObject, IListableEntity, ICodeData, System.IComparable
     {
         [PrimaryKey]
         public string Code { get; set; }
@@ -30,6 +30,7 @@ namespace PelleRel.Common.LocalModel
         }
 
         public override string ToString() { return Data; }
+        public int CompareTo(object _Other) { return Order.CompareTo((_Other as AssetStatus)?.Order ?? 0); }
         public string DisplayName { get { return Data; } }
         public string Description { get { return Data; } }
         public string HierarchyName { get { return Data; } }

@@ -8,7 +8,7 @@ namespace PelleRel.Common.LocalModel
     /// A help desk problem status of the standard list kept on the phone
     /// </summary>
     [Preserve(AllMembers = true)]
-    public class ProblemStatuses : RealmObject, IListableEntity, ICodeData
+    public class ProblemStatuses : RealmObject, IListableEntity, ICodeData, System.IComparable
     {
         [PrimaryKey]
         public string Code { get; set; }
@@ -22,6 +22,7 @@ namespace PelleRel.Common.LocalModel
         }
 
         public override string ToString() { return Data; }
+        public int CompareTo(object _Other) { return Order.CompareTo((_Other as ProblemStatuses)?.Order ?? 0); }
         public string DisplayName { get { return Data; } }
         public string Description { get { return Data; } }
         public string HierarchyName { get { return Data; } }

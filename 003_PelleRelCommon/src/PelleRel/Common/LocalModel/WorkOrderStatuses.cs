@@ -8,7 +8,7 @@ namespace PelleRel.Common.LocalModel
     /// A work order status of the standard list kept on the phone
     /// </summary>
     [Preserve(AllMembers = true)]
-    public class WorkOrderStatuses : RealmObject, IListableEntity, ICodeData
+    public class WorkOrderStatuses : RealmObject, IListableEntity, ICodeData, System.IComparable
     {
         [PrimaryKey]
         public string Code { get; set; }
@@ -22,6 +22,7 @@ namespace PelleRel.Common.LocalModel
         }
 
         public override string ToString() { return Data; }
+        public int CompareTo(object _Other) { return Order.CompareTo((_Other as WorkOrderStatuses)?.Order ?? 0); }
         public string DisplayName { get { return Data; } }
         public string Description { get { return Data; } }
         public string HierarchyName { get { return Data; } }

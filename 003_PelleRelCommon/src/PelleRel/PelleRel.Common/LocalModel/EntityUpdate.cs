@@ -67,7 +67,7 @@ namespace PelleRel.Common.LocalModel
             }
             if (!string.IsNullOrEmpty(_UiEntityUpdate.PellerelAction))
             {
-                this.PellerelAction = (PelleRelAction)Enum.Parse(typeof(PelleRelAction), _UiEntityUpdate.PellerelAction.ToLower(), true);
+                this.PellerelAction = Enum.TryParse(_UiEntityUpdate.PellerelAction, out PelleRelAction action) ? action : (PelleRelAction)Enum.Parse(typeof(PelleRelAction), _UiEntityUpdate.PellerelAction.ToLower(), true);
             }
             if (!string.IsNullOrEmpty(_UiEntityUpdate.ActualDateTime))
             {

@@ -498,6 +498,7 @@ namespace PelleRel.AndroidApp.Activity
 
       public void NavigateToRFIDLocate(ISummaryListItem _SummaryListItem)
       {
+         StartActivity(new BRARENEX.AndroidBase.RFID.LocateTagActivity.IntentRequestData { Tag = _SummaryListItem.RFID, Description = _SummaryListItem.Description }.CreateIntent(this));
       }
    }
 }

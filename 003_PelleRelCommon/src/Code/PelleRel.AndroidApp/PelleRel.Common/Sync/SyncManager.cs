@@ -475,6 +475,17 @@ namespace PelleRel.Common.Sync
                     StandardListItem dtoItem = new StandardListItem(itemDto);
                     realm.Add(dtoItem, true);
                     list.StandardListItems.Add(dtoItem);
+
+                    // The lists the list fields choose from: conditions, statuses and priorities, in the order of the standard list
+                    int order = list.StandardListItems.Count;
+                    switch (dto.Code)
+                    {
+                        case "CONDITION": realm.Add(new Conditions { Code = itemDto.Code, Data = itemDto.Description, Order = order }, true); break;
+                        case "ASSETSTATUS": realm.Add(new LocalModel.AssetStatus { Code = itemDto.Code, Data = itemDto.Description, Order = order }, true); break;
+                        case "PROBLEMSTATUS": realm.Add(new ProblemStatuses { Code = itemDto.Code, Data = itemDto.Description, Order = order }, true); break;
+                        case "WORKORDERSTATUS": realm.Add(new WorkOrderStatuses { Code = itemDto.Code, Data = itemDto.Description, Order = order }, true); break;
+                        case "PRIORITY": realm.Add(new Priorities { Code = itemDto.Code, Data = itemDto.Description, Order = order }, true); break;
+                    }
                 }
                 realm.Add(list, true);
             }

@@ -458,7 +458,7 @@ namespace PelleRel.Common.Presentation
             ApplicationState.AutoSyncInterval = _SyncInterval;
 
             Realm realm = Realm.GetInstance(Configuration.GetRealmConfiguration());
-            User user = realm.Find<User>(ApplicationState.UserCode);
+            User user = realm.Find<User>(ApplicationState.UserID);
             using (var realmTrans = realm.BeginWrite())
             {
                 user.AutoSyncInterval = _SyncInterval;

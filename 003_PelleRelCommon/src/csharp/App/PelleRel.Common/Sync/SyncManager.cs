@@ -22,7 +22,7 @@ namespace PelleRel.Common.Sync
             if(!string.IsNullOrEmpty(_Response.UpdatedEntity))
                 if (!_Response.UpdatedEntity.Equals("{}"))
                 {
-                    Entities _Enum = HcGlobalTools.GetEntityTypeFromName(_Response.EntityType);
+                    Entities _Enum = Presentation.EditPresenter.EntityKind(HcGlobalTools.GetEntityTypeFromName(_Response.EntityType));
 
                     if (_Enum == Entities.Asset)
                     {
@@ -49,7 +49,7 @@ namespace PelleRel.Common.Sync
 
                         SaveAsset(_Result,  _Realm);
                     }
-                    else if (_Enum == Entities.ASSET_TYPE)
+                    else if (_Enum == Entities.AssetType)
                     {
                         var _Rm = _Realm.All<AssetTypes>().FirstOrDefault(x => x.Code == _Response.PhoneCode);
 
@@ -66,7 +66,7 @@ namespace PelleRel.Common.Sync
 
                         SaveAssetType(_Result,  _Realm);
                     }
-                    else if (_Enum == Entities.COST_CENTRE)
+                    else if (_Enum == Entities.CostCentre)
                     {
                         var _Rm = _Realm.All<CostCentres>().FirstOrDefault(x => x.Code == _Response.PhoneCode);
 
@@ -83,7 +83,7 @@ namespace PelleRel.Common.Sync
                         SaveCostCentres(_Result,  _Realm);
 
                     }
-                    else if (_Enum == Entities.LOCATION)
+                    else if (_Enum == Entities.Location)
                     {
                         var _Rm = _Realm.All<Locations>().FirstOrDefault(x => x.Code == _Response.PhoneCode);
 
@@ -99,7 +99,7 @@ namespace PelleRel.Common.Sync
 
                         SaveLocation(_Result,  _Realm);
                     }
-                    else if (_Enum == Entities.PERSON)
+                    else if (_Enum == Entities.People)
                     {
 
                         var _Rm = _Realm.All<People>().FirstOrDefault(x => x.Code == _Response.PhoneCode);
@@ -116,7 +116,7 @@ namespace PelleRel.Common.Sync
 
                         SavePerson(_Result,  _Realm);
                     }
-                    else if (_Enum == Entities.PRODUCT)
+                    else if (_Enum == Entities.Product)
                     {
                         var _Rm = _Realm.All<Products>().FirstOrDefault(x => x.Code == _Response.PhoneCode);
 
@@ -132,7 +132,7 @@ namespace PelleRel.Common.Sync
 
                         SaveProduct(_Result,  _Realm);
                     }
-                    else if (_Enum == Entities.Problem || _Enum == Entities.PROBLEM_ACTIONS)
+                    else if (_Enum == Entities.Problem || _Enum == Entities.ProblemAction)
                     {
                         var _Prm = _Realm.Find<Problem>(_Response.PhoneCode);
 
@@ -160,7 +160,7 @@ namespace PelleRel.Common.Sync
                         
                         SaveProblem(_Result, _Realm);
                     }
-                    else if (_Enum == Entities.PROBLEM_TYPE)
+                    else if (_Enum == Entities.ProblemType)
                     {
                         var _Rm = _Realm.All<ProblemTypes>().FirstOrDefault(x => x.Code == _Response.PhoneCode);
 
@@ -176,7 +176,7 @@ namespace PelleRel.Common.Sync
 
                         SaveProblemTypes(_Result, _Realm);
                     }
-                    else if (_Enum == Entities.SUPPLIER)
+                    else if (_Enum == Entities.Supplier)
                     {
                         var _Rm = _Realm.All<Suppliers>().FirstOrDefault(x => x.Code == _Response.PhoneCode);
 
@@ -193,7 +193,7 @@ namespace PelleRel.Common.Sync
                         SaveSupplier(_Result, _Realm);
 
                     }
-                    else if (_Enum == Entities.WorkOrder || _Enum == Entities.WORK_ORDER_ACTIONS)
+                    else if (_Enum == Entities.WorkOrder || _Enum == Entities.WorkOrderAction)
                     {
                         var _Wrm = _Realm.Find<WorkOrder>(_Response.PhoneCode);
 
@@ -235,7 +235,7 @@ namespace PelleRel.Common.Sync
                         SaveStock(_Result,  _Realm);
 
                     }
-                    else if (_Enum == Entities.STOCK_ITEM)
+                    else if (_Enum == Entities.StockItem)
                     {
                         var _Rm = _Realm.Find<StockItem>(_Response.PhoneCode);
 
