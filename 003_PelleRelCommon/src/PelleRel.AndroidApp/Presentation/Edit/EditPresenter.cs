@@ -325,7 +325,7 @@ namespace PelleRel.Common.Presentation
 
                 if (!AppSettings.Instance.AssetCapture)
                 {
-                    if (m_TypeEntities != Entities.ProblemAction || m_TypeEntities != Entities.WorkOrderAction)
+                    if (m_TypeEntities != Entities.ProblemAction && m_TypeEntities != Entities.WorkOrderAction)
                     {
                         m_EntityCode = _EntityCode;
 
