@@ -20,6 +20,7 @@ namespace PelleRel.Device
         private static int s_SnackbarsSeen;
         private static int s_ErrorsSeen;
         private static Dialog s_LastDialog;
+        private static object s_LastPopup;
         private static Activity s_LastActivity;
 
         public static int Main(string[] _Args)
@@ -85,8 +86,8 @@ namespace PelleRel.Device
                         return true;
                     }
                 case "key":
-                    if (args.Length < 2 || args[1] != "enter") throw new ArgumentException("usage: key ID enter");
-                    OnUi(() => Input(args[0]).OnEditorAction(Android.Views.InputMethods.ImeAction.Done));
+                    if (args.Length < 2 || args[^1] != "enter") throw new ArgumentException("usage: key ID [ROW] enter");
+                    OnUi(() => Input(args[0], args.Length > 2 ? args[1] : null).OnEditorAction(Android.Views.InputMethods.ImeAction.Done));
                     return true;
                 case "menu":
                     Screen.ChooseMenuItem(args[0] == "home" ? Android.Resource.Id.Home : IdOf(args[0]));
@@ -132,19 +133,31 @@ namespace PelleRel.Device
             return ResourceNames.IdOf("id", _Name);
         }
 
-        /// <summary>The view with the id on the open dialog, else on the current activity.</summary>
-        private static View Find(string _Name)
+        /// <summary>What the phone shows, top-most first: the open drop-downs, the open dialog, the current activity.</summary>
+        private static IEnumerable<View> Surfaces()
+        {
+            foreach (var popup in Screen.Popups.OfType<PopupWindow>().Reverse()) if (popup.ContentView != null) yield return popup.ContentView;
+            if (Screen.CurrentDialog?.ContentView != null) yield return Screen.CurrentDialog.ContentView;
+            if (Screen.Current != null) yield return Screen.Current.Window.DecorView;
+        }
+
+        /// <summary>The top-most surface that has a view with the id.</summary>
+        private static View SurfaceWith(string _Name)
         {
             int id = IdOf(_Name);
-            View view = Screen.CurrentDialog?.FindViewById(id) ?? Screen.Current?.FindViewById(id);
-            return view ?? throw new ArgumentException("no view " + _Name + " on this screen");
+            return Surfaces().FirstOrDefault(s => s.FindViewById(id) != null) ?? throw new ArgumentException("no view " + _Name + " on this screen");
         }
+
+        /// <summary>The view with the id on the top-most surface that has one.</summary>
+        private static View Find(string _Name) => SurfaceWith(_Name).FindViewById(IdOf(_Name));
 
         /// <summary>The preference with the key on a settings screen, else null.</summary>
         private static Android.Preferences.Preference Preference(string _Key) =>
             (Screen.Current as Android.Preferences.PreferenceActivity)?.FindPreference(_Key);
 
-        private static TextView Input(string _Name) => Find(_Name) as TextView ?? throw new ArgumentException(_Name + " is not an input");
+        /// <summary>The input ID, or the one in row ROW (see At) when a row is given.</summary>
+        private static TextView Input(string _Name, string _Row = null) =>
+            (_Row == null ? Find(_Name) : At(SurfaceWith(_Name), _Name, int.Parse(_Row))) as TextView ?? throw new ArgumentException(_Name + " is not an input");
 
         private static void Tap(string[] _Args, bool _Long)
         {
@@ -156,25 +169,65 @@ namespace PelleRel.Device
                     preference.Tap();
                     return;
                 }
-                View view = Find(_Args[0]);
-                bool done;
-                if (_Args.Length > 1)
-                {
-                    int row = int.Parse(_Args[1]);
-                    View rowView = Rows(view)?.ElementAtOrDefault(row) ?? throw new ArgumentException(_Args[0] + " has no row " + row);
-                    if (view is AdapterView list) done = _Long ? list.LongTapRow(row) : TapRow(list, row);
-                    else if (view is AutoCompleteTextView complete) { complete.TapRow(row); done = true; }
-                    else done = _Long ? rowView.LongTap() : rowView.Tap();
-                }
-                else
-                {
-                    done = _Long ? view.LongTap() : view.Tap();
-                }
+                bool done = _Args.Length > 1 ? TapInRow(_Args[0], int.Parse(_Args[1]), _Long) : Touch(Find(_Args[0]), _Long);
                 if (!done) Console.WriteLine("(nothing happens)");
             });
         }
 
-        private static bool TapRow(AdapterView _List, int _Row) { _List.TapRow(_Row); return true; }
+        /// <summary>
+        /// `tap ID ROW`: the view ID in row ROW when the rows of a list hold such views (the same layout in every row);
+        /// else row ROW of the list ID; else the ROW-th shown view with the id (numbered as `screen` shows them).
+        /// </summary>
+        private static bool TapInRow(string _Name, int _Row, bool _Long)
+        {
+            View surface = SurfaceWith(_Name);
+            if (At(surface, _Name, _Row) is View view) return Touch(view, _Long);
+            var (row, owner, position, _) = Rows(surface.FindViewById(IdOf(_Name))).ElementAtOrDefault(_Row);
+            if (row == null) throw new ArgumentException(_Name + " has no row " + _Row);
+            switch (owner)
+            {
+                case AdapterView adapterView when _Long: return adapterView.LongTapRow(position);
+                case AdapterView adapterView: adapterView.TapRow(position); return true;
+                case AutoCompleteTextView complete: complete.TapRow(position); return true;
+                default: return Touch(row, _Long);
+            }
+        }
+
+        /// <summary>
+        /// The view ID in row ROW when the rows of a list hold such views (the same layout in every row); null when ID is a list
+        /// (its row ROW is meant); else the ROW-th shown view with the id (numbered as `screen` shows them).
+        /// </summary>
+        private static View At(View _Surface, string _Name, int _Row)
+        {
+            int id = IdOf(_Name);
+            foreach (View list in _Surface.Descendants().Where(v => v.IsShown && IsList(v)))
+            {
+                var rows = Rows(list);
+                if (!rows.Any(r => OwnViews(r.Row).Any(v => v.Id == id))) continue;
+                var row = rows.ElementAtOrDefault(_Row).Row ?? throw new ArgumentException(ResourceNames.ShortName(list.Id) + " has no row " + _Row);
+                return OwnViews(row).FirstOrDefault(v => v.Id == id) ?? throw new ArgumentException("row " + _Row + " has no " + _Name);
+            }
+            if (Rows(_Surface.FindViewById(id)) != null) return null;
+            return Shown(_Surface, id).ElementAtOrDefault(_Row) ?? throw new ArgumentException("no " + _Name + " [" + _Row + "] on this screen");
+        }
+
+        /// <summary>
+        /// A finger on the view: the first shown view from it inwards that takes touches gets it (a row, else the line of a tree node
+        /// in it); false when nothing comes of it.
+        /// </summary>
+        private static bool Touch(View _View, bool _Long)
+        {
+            foreach (View view in OwnViews(_View).Where(v => v.IsShown))
+            {
+                if (_Long ? view.LongTap() : view.Tap()) return true;
+                if (view is CompoundButton) return !_Long && view.Enabled;
+                if (view.Clickable || view is Button || view is ImageButton || view is EditText) return false;
+            }
+            return false;
+        }
+
+        /// <summary>The shown views with the id outside the rows of lists, in screen order.</summary>
+        private static List<View> Shown(View _Surface, int _Id) => OwnViews(_Surface).Where(v => v.Id == _Id && v.IsShown).ToList();
 
         private static void Type(string _Name, string _Text)
         {
@@ -184,9 +237,13 @@ namespace PelleRel.Device
                 preference.EditText.Type(_Text);
                 return;
             }
-            TextView input = Input(_Name);
+            // ID ROW TEXT where the screen shows the id more than once
+            string[] words = _Text.Split(' ', 2);
+            int id = IdOf(_Name);
+            bool inRow = words.Length == 2 && int.TryParse(words[0], out _) && SurfaceWith(_Name).Descendants().Count(v => v.Id == id && v.IsShown) > 1;
+            TextView input = inRow ? Input(_Name, words[0]) : Input(_Name);
             if (!input.IsShown || !input.Enabled) throw new InvalidOperationException(_Name + " cannot be typed in now");
-            input.Type(_Text);
+            input.Type(inRow ? words[1] : _Text);
         }
 
         private static void Answer(string _Answer)
@@ -241,7 +298,16 @@ namespace PelleRel.Device
             {
                 s_LastDialog = Screen.CurrentDialog;
                 if (s_LastDialog != null) ShowDialog(s_LastDialog);
+            }
+            if (Screen.CurrentPopup != s_LastPopup)
+            {
+                s_LastPopup = Screen.CurrentPopup;
                 foreach (var popup in Screen.Popups.OfType<IChoiceList>()) ShowChoices("popup", popup.Choices);
+                foreach (var window in Screen.Popups.OfType<PopupWindow>().Where(w => w.ContentView != null))
+                {
+                    Console.WriteLine("popup:");
+                    ShowViews(window.ContentView, "  ");
+                }
             }
             foreach (var error in UiThread.Errors.Skip(s_ErrorsSeen)) Console.WriteLine("crash: " + error.GetType().Name + ": " + error.Message);
             s_ErrorsSeen = UiThread.Errors.Count;
@@ -250,6 +316,7 @@ namespace PelleRel.Device
         private static void Show()
         {
             s_LastDialog = null;
+            s_LastPopup = null;
             Activity activity = Screen.Current;
             if (activity == null)
             {
@@ -271,20 +338,41 @@ namespace PelleRel.Device
             ShowMessages();
         }
 
+        private static string NameOf(View _View) =>
+            _View.Id > 0 && ResourceNames.NameOf(_View.Id)?.StartsWith("id/") == true ? ResourceNames.ShortName(_View.Id) : null;
+
         private static void ShowViews(View _View, string _Indent)
         {
-            string name = _View.Id > 0 && ResourceNames.NameOf(_View.Id)?.StartsWith("id/") == true ? ResourceNames.ShortName(_View.Id) : null;
-            List<View> rows = Rows(_View);
-            if (name != null) Console.WriteLine(_Indent + Describe(name, _View));
+            string name = NameOf(_View);
+            var rows = Rows(_View);
+            if (name != null) Console.WriteLine(_Indent + Describe(name + Place(_View), _View));
             if (rows != null)
             {
-                for (int i = 0; i < rows.Count; i++) Console.WriteLine($"{_Indent}    [{i}] {Screen.TextOf(rows[i])}");
+                // a row: its texts, then the inputs and buttons in it (`tap ID ROW` reaches them); rows of a list inside a row follow it, indented
+                for (int i = 0; i < rows.Count; i++)
+                {
+                    string indent = _Indent + "    " + new string(' ', 2 * rows[i].Depth);
+                    var own = OwnViews(rows[i].Row).Where(v => v.IsShown).ToList();
+                    Console.WriteLine($"{indent}[{i}] " + string.Join(" | ", own.OfType<TextView>().Where(t => !string.IsNullOrEmpty(t.Text)).Select(t => t.Text)));
+                    foreach (View control in own.Where(v => v != rows[i].Row && NameOf(v) != null && (v is EditText || v is Button || v is ImageButton || v is AbsSpinner || v is Google.Android.Material.TextField.TextInputLayout)))
+                        Console.WriteLine(indent + "    " + Describe(NameOf(control), control));
+                }
                 return;
             }
             if (_View is ViewGroup group)
             {
                 foreach (View child in group.Children.ToList()) ShowViews(child, _Indent);
             }
+        }
+
+        /// <summary>" [N]" for the N-th shown view of an id that the screen shows more than once outside list rows (`tap ID N` reaches it).</summary>
+        private static string Place(View _View)
+        {
+            if (!_View.IsShown) return string.Empty;
+            View root = _View;
+            while (root.Parent is View parent) root = parent;
+            var same = Shown(root, _View.Id);
+            return same.Count > 1 ? $" [{same.IndexOf(_View)}]" : string.Empty;
         }
 
         private static string Describe(string _Name, View _View)
@@ -301,6 +389,7 @@ namespace PelleRel.Device
                 if (!string.IsNullOrEmpty(layout.Hint)) parts.Add("hint=\"" + layout.Hint + "\"");
                 if (!string.IsNullOrEmpty(layout.Error)) parts.Add("error=\"" + layout.Error + "\"");
             }
+            if (_View is AbsSpinner spinner && spinner.SelectedView != null) parts.Add("selected=\"" + Screen.TextOf(spinner.SelectedView) + "\"");
             if (_View is ImageView image && image.ImageResource != 0) parts.Add("image=" + ResourceNames.ShortName(image.ImageResource));
             if (_View is CompoundButton check && check.Checked) parts.Add("[checked]");
             if (!_View.IsShown) parts.Add("[hidden]");
@@ -308,14 +397,45 @@ namespace PelleRel.Device
             return string.Join(" ", parts);
         }
 
-        /// <summary>The rows of a list view (ListView, Spinner, RecyclerView, drop-down suggestions); null for other views.</summary>
-        private static List<View> Rows(View _View)
+        /// <summary>
+        /// The rows of a list view (ListView, Spinner, RecyclerView, open drop-down suggestions) as the phone shows them:
+        /// the rows of a list inside a row (the branches of a tree) follow that row, one level deeper; null for other views.
+        /// </summary>
+        private static List<(View Row, View List, int Position, int Depth)> Rows(View _View, int _Depth = 0)
         {
+            IReadOnlyList<View> rows;
             switch (_View)
             {
-                case AdapterView list: return list.Rows.ToList();
-                case AndroidX.RecyclerView.Widget.RecyclerView recycler: return recycler.Rows.ToList();
+                case AdapterView list: rows = list.Rows; break;
+                case AndroidX.RecyclerView.Widget.RecyclerView recycler: rows = recycler.Rows; break;
+                case AutoCompleteTextView complete when complete.IsPopupShowing: rows = complete.Rows; break;
                 default: return null;
+            }
+            var all = new List<(View Row, View List, int Position, int Depth)>();
+            for (int i = 0; i < rows.Count; i++)
+            {
+                all.Add((rows[i], _View, i, _Depth));
+                if (_View is AbsSpinner) continue;
+                foreach (View inner in Inner(rows[i]).Where(v => v.IsShown)) all.AddRange(Rows(inner, _Depth + 1));
+            }
+            return all;
+        }
+
+        /// <summary>A list of rows of its own, as opposed to a spinner's drop-down.</summary>
+        private static bool IsList(View _View) => _View is AndroidX.RecyclerView.Widget.RecyclerView || _View is AdapterView && !(_View is AbsSpinner);
+
+        /// <summary>The lists directly inside a row.</summary>
+        private static IEnumerable<View> Inner(View _Row) =>
+            _Row is ViewGroup group ? group.Children.ToList().SelectMany(c => IsList(c) ? new[] { c } : Inner(c)) : Enumerable.Empty<View>();
+
+        /// <summary>The view and the views inside it, less the rows of lists (they are rows of their own), depth first.</summary>
+        private static IEnumerable<View> OwnViews(View _View)
+        {
+            yield return _View;
+            if (_View is ViewGroup group && !(_View is AdapterView) && !(_View is AndroidX.RecyclerView.Widget.RecyclerView))
+            {
+                foreach (View child in group.Children.ToList())
+                    foreach (View v in OwnViews(child)) yield return v;
             }
         }
 

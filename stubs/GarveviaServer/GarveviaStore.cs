@@ -145,8 +145,8 @@ namespace Garvevia.Server
             AddAliases("Asset", "asset", "assets", "ae", "assetmini");
             AddAliases("Problem", "problem", "problems", "he");
             AddAliases("WorkOrder", "workorder", "workorders", "wo");
-            AddAliases("ProblemAction", "problemaction", "problemactions", "ha");
-            AddAliases("WorkOrderAction", "workorderaction", "workorderactions", "wc");
+            AddAliases("ProblemAction", "problemaction", "problemactions", "actionproblems", "ha");
+            AddAliases("WorkOrderAction", "workorderaction", "workorderactions", "actionworkorders", "wc");
             AddAliases("Stock", "stock", "sk", "stockmini");
             AddAliases("StockItem", "stockitem", "stockitems", "si");
             AddAliases("StockAndItems", "stockanditems");

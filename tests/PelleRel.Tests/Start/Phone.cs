@@ -58,6 +58,8 @@ namespace PelleRel.Tests.Start
         public static Activity Start(string _ServerUrl)
         {
             AutoSyncManager.Instance.StopTimer();
+            // The screens left open close as on the phone (pause, stop, destroy), so none stays subscribed to the app's static events.
+            UiThread.Invoke(() => { foreach (var activity in Screen.Activities.Reverse()) activity.Finish(); });
             Idle.Wait();
             Screen.Reset();
             SettingsPresenter.ClearData();

@@ -71,7 +71,14 @@ namespace PelleRel.Tests.SyncStatus
     /// <summary>
     /// The sync status screen: go offline, go online, cancel, export, clear data and the auto-sync interval.
     /// </summary>
-    [Collection(PhoneCollection.Name)]
+    /// <summary>These tests count and change the server's jobs and assets: they get a server of their own.</summary>
+    [CollectionDefinition(Name, DisableParallelization = true)]
+    public class SyncStatusCollection : ICollectionFixture<PhoneFixture>
+    {
+        public const string Name = "SyncStatus";
+    }
+
+    [Collection(SyncStatusCollection.Name)]
     public class SyncStatusTests : IDisposable
     {
         private readonly PhoneFixture m_Phone;

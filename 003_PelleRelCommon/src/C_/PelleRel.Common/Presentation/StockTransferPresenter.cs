@@ -195,7 +195,7 @@ namespace PelleRel.Common.Presentation
 
             _Field.FieldId = _FieldConfig.FieldId;
             _Field.FieldType = _FieldConfig.FieldType;
-            _Field.IsMandatory = _FieldConfig.IsRequired;
+            _Field.IsMandatory |= _FieldConfig.IsRequired;
             _Field.Enabled = true;
             if (!_Field.ReadOnly) // overridden by field properties at the detail level
             {

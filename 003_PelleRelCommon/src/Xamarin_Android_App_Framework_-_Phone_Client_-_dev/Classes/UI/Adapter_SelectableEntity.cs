@@ -10,17 +10,13 @@ using Android.Widget;
 using AndroidX.RecyclerView.Widget;
 using GalmeVio;
 using GalmeVio.UI.Mobile;
-using GalmeVio.UI.Mobile.Model;
 using static Android.Views.View;
 using Realms;
-using DetailsAdaptor;
 using JetBrains.Annotations;
-using Services.Database;
 using RecyclerView = AndroidX.RecyclerView.Widget.RecyclerView;
 using AlertDialog = Android.App.AlertDialog;
 using BRARENEX.MobileBase.Interface;
 using PelleRel.Common.LocalModel;
-using GalmeVio.UI.Mobile.Interface;
 
 namespace PelleRel.AndroidApp
 {

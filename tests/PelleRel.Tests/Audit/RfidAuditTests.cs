@@ -1,0 +1,180 @@
+using System.Linq;
+using Android.App;
+using Android.Content;
+using Android.Graphics;
+using Android.Hardware;
+using Android.Widget;
+using AndroidX.RecyclerView.Widget;
+using BRARENEX.AndroidBase.RFID;
+using BRARENEX.MobileBase.RFID;
+using PelleRel.AndroidApp;
+using PelleRel.AndroidApp.Activity;
+using PelleRel.Common;
+using PelleRel.Common.LocalModel;
+using PelleRel.Common.Presentation;
+using PelleRel.Common.Settings;
+using PelleRel.Tests.Start;
+using Realms;
+using Xunit;
+
+namespace PelleRel.Tests.Audit
+{
+    /// <summary>
+    /// RFID: the mass audit from the audit screen, locating a tag, and the rules that colour and count the tags read.
+    /// </summary>
+    [Collection(PhoneCollection.Name)]
+    public class RfidAuditTests : System.IDisposable
+    {
+        // Seed tags: A0001 (Laptop, L002), A0006 (Desk Phone, L002), A0003 (Printer, L001, ASCII tag "TAG0003"), and a tag no asset has.
+        private const string c_A0001 = "E28011700000020F1A2B3C01";
+        private const string c_A0006 = "E28011700000020F1A2B3C06";
+        private const string c_A0003 = "54414730303033";
+        private const string c_Unknown = "E2801170000000000000FFFF";
+
+        private readonly PhoneFixture m_Phone;
+
+        public RfidAuditTests(PhoneFixture _Phone)
+        {
+            m_Phone = _Phone;
+        }
+
+        public void Dispose()
+        {
+            AssetAuditTests.LeaveAudit();
+            AppSettings.Instance.RfidListener = AppSettings.c_RfidListener_None;
+        }
+
+        /// <summary>The reader reads these tags, each at this proximity.</summary>
+        private static void Read(int _Percent, params string[] _Tags) => Phone.Act(() => RfidReader.Scan(_Tags.Select(t => (t, _Percent))));
+
+        private static TextView Row(string _Text) =>
+            Screen.Current.FindViewById<RecyclerView>(Resource.Id.recycler_view).Rows.OfType<TextView>().Single(r => r.Text.Contains(_Text));
+
+        /// <summary>BOB audits at L002 and taps the RFID button of the audit screen.</summary>
+        private void OpenMassAudit()
+        {
+            AppSettings.Instance.RfidListener = "rfidListener_zebra";
+            AssetAuditTests.OpenAudit(m_Phone.Url, "L002");
+            Phone.Tap(Resource.Id.rfidButton);
+            Assert.IsType<RfidAuditActivity>(Screen.Current);
+        }
+
+        [Fact]
+        public void MassAudit_CountsAndColoursTheTags_AndSelectAuditsTheExpectedOnes()
+        {
+            OpenMassAudit();
+            Assert.Equal("Ready to scan.", Phone.View<TextView>(Resource.Id.text_status).Text);
+
+            Read(50, c_A0006, c_A0003, c_Unknown);
+
+            Assert.Equal("Total Expected: 2\nFound: 1\nRemaining: 1\nTotal Tags: 3", Phone.View<TextView>(Resource.Id.text_status).Text);
+            Assert.Equal(Color.Green, Row("Desk Phone").CurrentTextColor);
+            Assert.Equal(Color.Red, Row("TAG0003 - Printer").CurrentTextColor);
+            Assert.Equal(Color.Blue, Row(c_Unknown).CurrentTextColor);
+
+            Phone.Tap(Resource.Id.button_select);
+
+            Assert.IsType<AssetAuditActivity>(Screen.Current);
+            Assert.True(AssetAuditTests.AuditedTodayAt("BC0006", "L002"));
+            Assert.False(AssetAuditTests.AuditedTodayAt("BC0003", null));
+        }
+
+        [Fact]
+        public void MassAudit_LongPressOnAnUnknownTag_CreatesAnAssetWithIt()
+        {
+            OpenMassAudit();
+            Read(50, c_Unknown);
+
+            Phone.Act(() => Screen.Current.FindViewById<RecyclerView>(Resource.Id.recycler_view).LongTapRow(0));
+            Phone.Answer(DialogButtonType.Positive);
+
+            var edit = Assert.IsType<EditActivity>(Screen.Current);
+            Assert.Equal(c_Unknown, edit.Intent.GetStringExtra("EntityRfid"));
+        }
+
+        [Fact]
+        public void Locate_FromTheAssetList_TheProximityMovesTheStrengthBars()
+        {
+            AppSettings.Instance.RfidListener = "rfidListener_zebra";
+            Phone.Start(m_Phone.Url);
+            Phone.LogIn("BOB", "bob123");
+            string assets = Labeller.Get<MainMenuLabels>(MainMenuLabels.MainMenuTitle_PelleRelAssets);
+            Phone.Act(() => Screen.Current.Window.DecorView.Descendants().First(v => v.Id == Resource.Id.menubutton && Screen.TextOf(v) == assets).Tap());
+            Phone.Type(Resource.Id.textinput_search_field, "BC0001");
+            Phone.Tap(Resource.Id.button_search);
+            Phone.Act(() => Phone.View<RecyclerView>(Resource.Id.recyclerView).LongTapRow(0));
+            Assert.IsType<LocateTagActivity>(Screen.Current);
+            Phone.Tap(Resource.Id.button_reconnect);
+
+            Read(70, c_A0001);
+            Read(90, c_A0006);
+            Read(40, c_A0001);
+
+            Assert.Equal("40%", Phone.View<TextView>(Resource.Id.text_rangeText).Text);
+            Assert.Equal("Received: 40 / Max: 70", Phone.View<TextView>(Resource.Id.text_tag_id).Text);
+            Assert.Equal(40, ((LinearLayout.LayoutParams)Phone.View<Android.Views.View>(Resource.Id.tracker_bar_strength).LayoutParameters).Weight);
+            Assert.Equal(30, ((LinearLayout.LayoutParams)Phone.View<Android.Views.View>(Resource.Id.tracker_bar_max_strength).LayoutParameters).Weight);
+        }
+
+        [Fact]
+        public void Capture_TheTagPickedGoesIntoTheAssetsRfidField()
+        {
+            AppSettings.Instance.RfidListener = "rfidListener_zebra";
+            Phone.Start(m_Phone.Url);
+            Phone.LogIn("BOB", "bob123");
+            string assets = Labeller.Get<MainMenuLabels>(MainMenuLabels.MainMenuTitle_PelleRelAssets);
+            Phone.Act(() => Screen.Current.Window.DecorView.Descendants().First(v => v.Id == Resource.Id.menubutton && Screen.TextOf(v) == assets).Tap());
+            Phone.Type(Resource.Id.textinput_search_field, "BC0005");
+            Phone.Tap(Resource.Id.button_search);
+            Phone.Act(() => Phone.View<RecyclerView>(Resource.Id.recyclerView).TapRow(0));
+            Phone.Menu(Resource.Id.action_edit);
+            var rfidButton = Screen.Current.Window.DecorView.Descendants().Single(v => v.Id == Resource.Id.button_rfid && v.IsShown);
+            var rfidField = (Android.Views.View)rfidButton.Parent;
+
+            Phone.Act(() => rfidButton.Tap());
+            Assert.IsType<RfidSearchActivity>(Screen.Current);
+            Read(50, c_Unknown, c_A0006);
+            Phone.Act(() => Row(c_Unknown).Tap());
+            Phone.Tap(Resource.Id.button_select);
+
+            Assert.IsType<EditActivity>(Screen.Current);
+            Assert.Equal(c_Unknown, rfidField.FindViewById<EditText>(Resource.Id.text_input).Text);
+        }
+
+        [Theory]
+        [InlineData(c_A0001, MatchType.InScope, false, Selection.selectable)]    // at the audit location
+        [InlineData("E28011700000020F1A2B3C02", MatchType.OutOfScope, true, Selection.selectable)]  // elsewhere, audited in the period
+        [InlineData(c_A0003, MatchType.InScope, false, Selection.selectable)]                        // its asset holds the ASCII text of the tag
+        [InlineData(c_Unknown, MatchType.Unknown, false, Selection.EntityUnknown)]
+        public void TagConverter_FindsTheAssetOfTheTag_AndItsScopeAndAudit(string _Tag, MatchType _Match, bool _Audited, Selection _Selection)
+        {
+            Phone.Start(m_Phone.Url);
+            Phone.LogIn("BOB", "bob123");
+            var realm = Realm.GetInstance(Configuration.GetRealmConfiguration());
+            using (var transaction = realm.BeginWrite())
+            {
+                realm.RemoveAll<AssetSummary>();
+                realm.Add(new AssetSummary { Code = "A1", RFID = "E28011700000020F1A2B3C01", LocationCode = "L002" });
+                realm.Add(new AssetSummary { Code = "A2", RFID = "E28011700000020F1A2B3C02", LocationCode = "L003", LastAuditDate = System.DateTimeOffset.Now.AddHours(-1) });
+                realm.Add(new AssetSummary { Code = "A3", RFID = "TAG0003", LocationCode = "L002" });
+                realm.Add(new AuditProperties(ApplicationState.UserID) { LocationCode = "L002", ApplyLocation = true }, true);
+                transaction.Commit();
+            }
+
+            var attributes = new PellerelTagConverter().ExtractAttributes(_Tag);
+
+            Assert.Equal((_Match, _Audited, _Selection), (attributes.MatchType, attributes.Audited, attributes.Selection));
+        }
+
+        [Theory]
+        [InlineData(MatchType.InScope, false, 0xff008000)]     // green: expected, not audited yet
+        [InlineData(MatchType.OutOfScope, false, 0xffff0000)]  // red: not expected here
+        [InlineData(MatchType.Unknown, false, 0xff0000ff)]     // blue: no asset has the tag
+        [InlineData(MatchType.InScope, true, 0xff808080)]      // grey: expected, audited in the period
+        [InlineData(MatchType.OutOfScope, true, 0xff800080)]   // purple: not expected, audited in the period
+        public void TagColour_ShowsScopeAndAudit(MatchType _Match, bool _Audited, uint _Argb)
+        {
+            Assert.Equal((int)_Argb, (int)RfidSearchActivity.TagColor(new TagAttributes { MatchType = _Match, Audited = _Audited }));
+        }
+    }
+}
