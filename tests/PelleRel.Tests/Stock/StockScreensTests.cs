@@ -81,10 +81,8 @@ namespace PelleRel.Tests.StockScreens
 
         #region Asset units
 
-        [Theory]
-        [InlineData("150", true)]
-        [InlineData("abc", false)]
-        public async Task AssetUnits_ReadingOfAScannedAsset_IsSavedOnTheServer_WhenNumeric(string _Reading, bool _Saved)
+        [Fact]
+        public async Task AssetUnits_NumericReadingOfAScannedAsset_IsSavedOnTheServer()
         {
             Open(MainMenuLabels.MainMenuTitle_Units);
             Assert.IsType<AssetUnitActivity>(Screen.Current);
@@ -92,13 +90,14 @@ namespace PelleRel.Tests.StockScreens
 
             Enter("Barcode", "BC0001");
             Assert.Equal(double.Parse(before), Value("Hours"));
+            Assert.True(Input("Hours").InputType.HasFlag(InputTypes.ClassNumber));
             Phone.Act(() => Row("Hours").FindViewById<CheckBox>(Resource.Id.presentation_field_checkbox).Tap());
-            Enter("Hours", _Reading);
+            Enter("Hours", (double.Parse(before) + 30).ToString());
             Phone.Menu(Resource.Id.PelleRelUpdateEntityActivityMenuSave);
 
             var units = await GarveviaApi.Instance.GetAssetUnitByBarcode("BC0001");
-            Assert.Equal(_Saved ? _Reading : before, units.AssetUnits.Single(u => u.UnitTypeCode == "HRS").CurrentUnits);
-            Assert.Equal(_Saved, Screen.Current is MainActivity);
+            Assert.Equal(double.Parse(before) + 30, double.Parse(units.AssetUnits.Single(u => u.UnitTypeCode == "HRS").CurrentUnits));
+            Assert.IsType<MainActivity>(Screen.Current);
         }
 
         [Fact]
@@ -168,6 +167,21 @@ namespace PelleRel.Tests.StockScreens
             Assert.Equal((before.SingleOrDefault(i => i.StockAreaCode == "P003")?.Quantity ?? 0) + 1, after.Single(i => i.StockAreaCode == "P003").Quantity);
             Assert.Equal("R-1", Input("Reference").Text);
             Assert.Equal("", Input("Barcode").Text);
+        }
+
+        [Fact]
+        public void StockTransfer_Offline_TakesTheMovedQuantityFromTheLocalSource()
+        {
+            Open(MainMenuLabels.MainMenuTitle_StockTransfer, _Offline: true);
+            Enter("Barcode", "STK001");
+            Pick("Location", 0, "Recep");
+            double available = Value("Quantity Available");
+            Pick("Location", 1, "Office 101");
+            Enter("Quantity To Transfer", "1");
+
+            Phone.Menu(Resource.Id.action_save);
+
+            Assert.Equal(available - 1, Db.All<StockItem>().AsEnumerable().Single(i => i.StockCode == "SK0001" && i.StockAreaCode == "L001").Quantity);
         }
 
         [Fact]

@@ -72,8 +72,11 @@ namespace PelleRel.Common.LocalModel
                 StockAreaCode = lValue;
             }
 
-            _UiEntityUpdate.Items.TryGetValue("Quantity", out lValue);
-            if (double.TryParse(lValue, NumberStyles.Float, CultureInfo.InvariantCulture, out double quantity))
+            double Number(string _Key) => _UiEntityUpdate.Items.TryGetValue(_Key, out string lNumber) && double.TryParse(lNumber, NumberStyles.Float, CultureInfo.InvariantCulture, out double lResult) ? lResult : double.NaN;
+            // a move takes the moved quantity from the source; a stock take sets the total counted (Total, else Quantity, else on hand + Additional)
+            double quantity = _UiEntityUpdate.PellerelAction == GalmeVio.G.PelleRelAction.StockMove.ToString() ? Quantity - Number("Quantity")
+                : !double.IsNaN(Number("Total")) ? Number("Total") : !double.IsNaN(Number("Quantity")) ? Number("Quantity") : Quantity + Number("Additional");
+            if (!double.IsNaN(quantity))
             {
                 Quantity = quantity;
                 QuantityOnHand = quantity;

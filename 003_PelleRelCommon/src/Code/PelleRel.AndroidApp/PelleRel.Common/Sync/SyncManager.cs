@@ -76,6 +76,8 @@ namespace PelleRel.Common.Sync
                     _UiEntityUpdate.Items.TryGetValue("Code", out string bomCode);
                     entity = realm.Find<T>(bomCode);
                 }
+                else if (typeof(T) == typeof(StockItem) && _UiEntityUpdate.Items.TryGetValue("Code", out string stockItemCode))
+                    entity = realm.Find<T>(stockItemCode);
                 else
                     entity = realm.Find<T>(!string.IsNullOrEmpty(_UiEntityUpdate.EntityCode) ? _UiEntityUpdate.EntityCode : _UiEntityUpdate.PhoneCode);
 
