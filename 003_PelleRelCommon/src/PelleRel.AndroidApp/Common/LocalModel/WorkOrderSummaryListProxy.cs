@@ -113,11 +113,11 @@ namespace PelleRel.Common.LocalModel
 
 				if (filterSet.EntityType.Equals(G.Entities.People.ToString()))
 				{
-					query.Engineer = new List<string>();
-					query.Caller = new List<string>();
+					query.Engineer ??= new List<string>();
+					query.Caller ??= new List<string>();
 
-					query.EngineerFolders = new List<string>();
-					query.CallerFolders = new List<string>();
+					query.EngineerFolders ??= new List<string>();
+					query.CallerFolders ??= new List<string>();
 
                     foreach (var filterItem in filterSet.Items)
                     {

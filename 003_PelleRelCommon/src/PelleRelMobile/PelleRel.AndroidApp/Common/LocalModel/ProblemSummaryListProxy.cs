@@ -82,12 +82,12 @@ namespace PelleRel.Common.LocalModel
 
                 if (availableFilterSet.EntityType.Equals(G.Entities.People.ToString()))
                 {
-                    query.Engineer = new List<string>();
-                    query.Caller = new List<string>();
-                    query.Owner = new List<string>();
-                    query.EngineerFolders = new List<string>();
-                    query.CallerFolders = new List<string>();
-                    query.OwnerFolders = new List<string>();
+                    query.Engineer ??= new List<string>();
+                    query.Caller ??= new List<string>();
+                    query.Owner ??= new List<string>();
+                    query.EngineerFolders ??= new List<string>();
+                    query.CallerFolders ??= new List<string>();
+                    query.OwnerFolders ??= new List<string>();
 
                     foreach(var filterItem in availableFilterSet.Items)
                     {
