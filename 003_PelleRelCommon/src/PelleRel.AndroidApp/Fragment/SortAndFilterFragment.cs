@@ -84,6 +84,7 @@ namespace PelleRel.AndroidApp.Fragment
             ArrayAdapter<SortPresentationItem> sortItemsAdapter = new ArrayAdapter<SortPresentationItem>( m_Sort_By_Spinner.Context, Resource.Layout.support_simple_spinner_dropdown_item, m_SummaryListProxy.SortProvider.AvailableItems );
             sortItemsAdapter.SetDropDownViewResource( Resource.Layout.support_simple_spinner_dropdown_item );
             m_Sort_By_Spinner.Adapter = sortItemsAdapter;
+            m_Sort_By_Spinner.SetSelection( Array.IndexOf( m_SummaryListProxy.SortProvider.AvailableItems, SortProvider.SelectedItem ) );
             PrepareLists();
             m_FilterVerticalLayout = m_View.FindViewById<LinearLayout>( Resource.Id.verticalLayout );
             m_FilterViews = new List<FilterView>();

@@ -54,7 +54,7 @@ namespace PelleRel.Common
 
                 if (retrievedSortItem != null)
                 {
-                    SelectedItem = new SortPresentationItem(retrievedSortItem.Label, retrievedSortItem.Value);
+                    SelectedItem = AvailableItems.FirstOrDefault(a => a.Value.Equals(retrievedSortItem.Value)) ?? new SortPresentationItem(retrievedSortItem.Label, retrievedSortItem.Value);
                 }
                 else
                 {
