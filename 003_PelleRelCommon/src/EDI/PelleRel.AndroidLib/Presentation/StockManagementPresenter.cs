@@ -291,6 +291,7 @@ namespace PelleRel.Common.Presentation
                     }
                     else
                     {
+                        m_UpdatedItems.Remove("Code");
                         ActionPopulateQuantityOnHand(0);
                     }
 
@@ -354,7 +355,7 @@ namespace PelleRel.Common.Presentation
 
             var basePresentationField = AuditSet.PresentationFields.Find(q => q.FieldId == c_Barcode) as SimplePresentationField;
             var additionalPresentationField = AdjustmentSet.PresentationFields.Find(q => q.FieldId == c_Barcode) as SimplePresentationField;
-            if(basePresentationField != null && !basePresentationField.DisplayValue.Equals(_StockBarcode))
+            if(basePresentationField != null)
             {
                 basePresentationField.DisplayValue = _StockBarcode;
                 basePresentationField.OnValueChanged();
