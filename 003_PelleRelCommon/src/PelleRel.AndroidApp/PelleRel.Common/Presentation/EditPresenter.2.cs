@@ -163,9 +163,10 @@ namespace PelleRel.Common.Presentation
                     }
                 }
 
-                string code = await PerformSaveAsync(m_UpdatedItems, OperationMode == Constants.OperationMode.Create ? PelleRelAction.ACI.ToString() : PelleRelAction.UI.ToString());
+                bool wasCreate = OperationMode == Constants.OperationMode.Create;
+                string code = await PerformSaveAsync(m_UpdatedItems, wasCreate ? PelleRelAction.ACI.ToString() : PelleRelAction.UI.ToString());
 
-                if (m_TypeEntities == Entities.Stock && OperationMode == Constants.OperationMode.Create)
+                if (m_TypeEntities == Entities.Stock && wasCreate)
                 {
                     m_EntityType = Entities.StockAndItems.ToString();
                     m_EntityCode = code;
