@@ -90,7 +90,7 @@ namespace PelleRel.AndroidApp.Activity {
         /// The lookup entity type of the tree that holds entities of _Type (screens name them in several ways)
         /// </summary>
         private static Entities LookupType(Entities _Type) {
-            switch (_Type) {
+            switch (EditPresenter.EntityKind(_Type)) {
                 case Entities.Location or Entities.Locations: return Entities.LocationLookup;
                 case Entities.Person or Entities.People: return Entities.PeopleLookup;
                 case Entities.CostCentre or Entities.CostCentres: return Entities.CostCentreLookup;
