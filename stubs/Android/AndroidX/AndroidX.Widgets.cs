@@ -17,6 +17,7 @@ namespace AndroidX.RecyclerView.Widget
         private LayoutManager m_LayoutManager;
         private readonly List<ViewHolder> m_Holders = new List<ViewHolder>();
         private readonly List<ItemDecoration> m_Decorations = new List<ItemDecoration>();
+        private bool m_Binding; // as on Android, a change notice raised while an item binds does not rebind on the spot
 
         public RecyclerView(Context _Context) : base(_Context) { }
         public RecyclerView(Context _Context, IAttributeSet _Attributes) : base(_Context, _Attributes) { }
@@ -81,6 +82,7 @@ namespace AndroidX.RecyclerView.Widget
 
         internal void BindOne(int _Position)
         {
+            if (m_Binding) return;
             if (_Position < 0 || _Position >= m_Holders.Count || m_Adapter == null || m_Adapter.ItemCount != m_Holders.Count) { BindAll(); return; }
             var holder = m_Holders[_Position];
             if (holder.ItemViewType != m_Adapter.GetItemViewType(_Position)) { BindAll(); return; }
@@ -91,7 +93,9 @@ namespace AndroidX.RecyclerView.Widget
         {
             _Holder.Position = _Position;
             _Holder.Owner = this;
-            m_Adapter.OnBindViewHolder(_Holder, _Position, new List<Java.Lang.Object>());
+            m_Binding = true;
+            try { m_Adapter.OnBindViewHolder(_Holder, _Position, new List<Java.Lang.Object>()); }
+            finally { m_Binding = false; }
         }
 
         public class ScrollChangeEventArgs : EventArgs { }
