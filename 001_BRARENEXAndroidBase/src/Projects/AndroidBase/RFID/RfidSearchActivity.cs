@@ -123,7 +123,7 @@ namespace BRARENEX.AndroidBase.RFID
     private void ButtonSelect_Click(object _Sender, EventArgs _E)
     {
       m_Presenter.ActionAttemptToDisconnectDevice();
-      SetResult(Result.Ok, GetResult());
+      SetResult(m_Presenter.SelectedTagIds.Count > 0 ? Result.Ok : Result.Canceled, GetResult());
       Finish();
     }
 
