@@ -142,6 +142,7 @@ namespace PelleRel.Common.Sync
             try
             {
                 var asset = await GarveviaApi.Instance.GetMiniAsset(_Code);
+                if (asset == null) return null;
                 Realm _Realm = Realm.GetInstance(Configuration.GetRealmConfiguration());
                 using (var trans = _Realm.BeginWrite())
                 {
