@@ -134,10 +134,7 @@ namespace PelleRel.AndroidApp.Activity
 
             if (m_BackPressed)
             {
-                var intent = new Intent(Intent.ActionMain);
-                intent.AddCategory(Intent.CategoryHome);
-                intent.SetFlags(ActivityFlags.NewTask);
-                StartActivity(intent);
+                m_Presenter.ActionLogoutOptionSelected();
             }
             else
             {
