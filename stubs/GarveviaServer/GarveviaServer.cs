@@ -292,7 +292,7 @@ namespace Garvevia.Server
                     case "getlatestproblemsanswersmini": return Answers(problems, "Presets");
                     case "getlatestproblemsglobalanswersmini": return Answers(problems, "GlobalPresets");
                     case "getlatestworkordersanswersmini": return Answers(workOrders, "Presets");
-                    case "getlatestworkordersglobalanswersmini": return Answers(workOrders, "GlobalPresets");
+                    case "getlatestworkorderglobalanswersmini": return Answers(workOrders, "GlobalPresets");
                     case "getlatestassetsmoretextpages": return MoreText(assets, "Asset");
                     case "getlatestproblemsmoretextpages": return MoreText(problems, "Problem");
                     case "getlatestworkordersmoretextpages": return MoreText(workOrders, "WorkOrder");

@@ -90,7 +90,7 @@ namespace PelleRel.Common.Sync
         protected const string ProblemPresetMiniAnswersApi = "api/OffLine/GetLatestProblemsAnswersMini";
         protected const string ProblemPresetMiniGlobalAnswersApi = "api/OffLine/GetLatestProblemsGlobalAnswersMini";
         protected const string WorkOrderPresetMiniAnswersApi = "api/OffLine/GetLatestWorkOrdersAnswersMini";
-        protected const string WorkOrderPresetMiniGlobalAnswersApi = "api/OffLine/GetLatestWorkOrdersGlobalAnswersMini";
+        protected const string WorkOrderPresetMiniGlobalAnswersApi = "api/OffLine/GetLatestWorkOrderGlobalAnswersMini";
 
         protected const string StandardListsApi = "api/OffLine/GetLatestStdLists";
         protected const string AllTasksApi = "api/OffLine/GetAllTasks";
