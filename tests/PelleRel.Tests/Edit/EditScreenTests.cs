@@ -372,21 +372,15 @@ namespace PelleRel.Tests.Edit
         }
 
         [Theory]
-        [InlineData("BOB", "bob123", "Problem", "HE0001", null, true)]
-        [InlineData("BOB", "bob123", "Problem", "HE0001", "C", false)]
-        [InlineData("ANN", "ann123", "Asset", "A0004", null, false)]
-        public void Edit_IsOfferedOnlyWithTheUpdateRight_AndClosedItemsNeedTheClosedRight(string _User, string _Password, string _Type, string _Code, string _Status, bool _Offered)
+        [InlineData("BOB", "bob123", "Problem", "HE0001", true)]
+        [InlineData("BOB", "bob123", "Problem", "HE0004", false)]
+        [InlineData("ANN", "ann123", "Asset", "A0004", false)]
+        public void Edit_IsOfferedOnlyWithTheUpdateRight_AndClosedItemsNeedTheClosedRight(string _User, string _Password, string _Type, string _Code, bool _Offered)
         {
             Phone.Start(m_Phone.Url);
             Phone.LogIn(_User, _Password);
             if (_Type == "Asset") SyncManager.Instance.FetchMiniAsset(_Code).Wait();
             else SyncManager.Instance.FetchMiniProblem(_Code).Wait();
-            if (_Status != null)
-            {
-                using var transaction = Db.BeginWrite();
-                Db.Find<Problem>(_Code).StatusCode = _Status;
-                transaction.Commit();
-            }
 
             Phone.Act(() => Screen.Current.StartActivity(new Intent(Screen.Current, typeof(EditActivity)).PutExtra("EntityType", _Type).PutExtra("EntityCode", _Code)));
 

@@ -79,7 +79,7 @@ namespace PelleRel.Tests.Lists
         }
 
         [Theory]
-        [InlineData("ProblemStatuses", "CLOSED", new[] { "HE0004" })]
+        [InlineData("ProblemStatuses", "C", new[] { "HE0004" })]
         [InlineData("ProblemEscalation", "L1", new[] { "HE0001", "HE0002" })]
         [InlineData("Priority", "LOW", new[] { "HE0004" })]
         public async Task ProblemFilters_MatchTheCode(string _EntityType, string _Code, string[] _Expected)

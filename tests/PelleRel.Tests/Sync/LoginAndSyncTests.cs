@@ -83,7 +83,7 @@ namespace PelleRel.Tests.Sync
             Assert.NotNull(Db.Find<WorkOrderStandardActions>("SL01"));
             var statuses = Db.All<ProblemStatuses>().ToList();
             statuses.Sort();
-            Assert.Equal(new[] { "OPEN", "INPROG", "CLOSED" }, statuses.Select(s => s.Code));
+            Assert.Equal(new[] { "OPEN", "INPROG", "C" }, statuses.Select(s => s.Code));
             var office = Db.All<Locations>().First(l => l.Code == "L002" && !l.IsFolder);
             Assert.Equal("LF11", office.Parent.Code);
             Assert.Equal("LF1", office.Parent.Parent.Code);
