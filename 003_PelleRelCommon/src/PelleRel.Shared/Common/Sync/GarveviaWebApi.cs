@@ -1493,7 +1493,6 @@ namespace PelleRel.Common.Sync
 
         public void SettingFileHeaders()
         {
-            if (HoldsUserHeaders()) return;
             m_HttpClient.DefaultRequestHeaders.Clear();
             m_HttpClient.DefaultRequestHeaders.Add(UIDText, ApplicationState.UserID);
             m_HttpClient.DefaultRequestHeaders.Add(CultureText, Culture);
