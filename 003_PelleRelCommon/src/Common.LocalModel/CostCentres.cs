@@ -28,18 +28,6 @@ namespace PelleRel.Common.LocalModel
             Parent = _Realm.All<CostCentres>().FirstOrDefault(x => x.Code == ParentCode && x.IsFolder);
         }
 
-        public CostCentres(UIFolderLeaf _UIFolderLeaf, Realm _Realm)
-        {
-            Code = _UIFolderLeaf.Code;
-            Description = _UIFolderLeaf.Description;
-            PresetClassCode = _UIFolderLeaf.PresetClassCode;
-            FolderCode = _UIFolderLeaf.FolderCode;
-            ParentCode = FolderCode;
-            Parent = _Realm.All<CostCentres>().FirstOrDefault(x => x.Code == ParentCode && x.IsFolder);
-            HierarchyKey = IsRootFolder ? (Code ?? "") : Parent.HierarchyKey + "-" + Code;
-            ActionTypeGroupCode = _UIFolderLeaf.ForeignKey;
-        }
-
         public CostCentres(UIFolder _UIFolder)
         {
             Code = _UIFolder.Code;

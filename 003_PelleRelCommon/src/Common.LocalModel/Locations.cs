@@ -28,18 +28,6 @@ namespace PelleRel.Common.LocalModel
             Parent = _Realm.All<Locations>().FirstOrDefault(x => x.Code == ParentCode && x.IsFolder);
         }
 
-        public Locations(UIFolderLeaf _UIFolderLeaf, Realm _Realm)
-        {
-            Code = _UIFolderLeaf.Code;
-            Description = _UIFolderLeaf.Description;
-            PresetClassCode = _UIFolderLeaf.PresetClassCode;
-            FolderCode = _UIFolderLeaf.FolderCode;
-            ParentCode = FolderCode;
-            Parent = _Realm.All<Locations>().FirstOrDefault(x => x.Code == ParentCode && x.IsFolder);
-            HierarchyKey = IsRootFolder ? (Code ?? "") : Parent.HierarchyKey + "-" + Code;
-            ActionTypeGroupCode = _UIFolderLeaf.ForeignKey;
-        }
-
         public Locations(UIFolder _UIFolder)
         {
             Code = _UIFolder.Code;

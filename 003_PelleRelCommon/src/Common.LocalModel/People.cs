@@ -28,18 +28,6 @@ namespace PelleRel.Common.LocalModel
             Parent = _Realm.All<People>().FirstOrDefault(x => x.Code == ParentCode && x.IsFolder);
         }
 
-        public People(UIFolderLeaf _UIFolderLeaf, Realm _Realm)
-        {
-            Code = _UIFolderLeaf.Code;
-            Description = _UIFolderLeaf.Description;
-            PresetClassCode = _UIFolderLeaf.PresetClassCode;
-            FolderCode = _UIFolderLeaf.FolderCode;
-            ParentCode = FolderCode;
-            Parent = _Realm.All<People>().FirstOrDefault(x => x.Code == ParentCode && x.IsFolder);
-            HierarchyKey = IsRootFolder ? (Code ?? "") : Parent.HierarchyKey + "-" + Code;
-            ActionTypeGroupCode = _UIFolderLeaf.ForeignKey;
-        }
-
         public People(UIFolder _UIFolder)
         {
             Code = _UIFolder.Code;

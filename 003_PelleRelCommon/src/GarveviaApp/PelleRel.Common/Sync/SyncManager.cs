@@ -322,49 +322,21 @@ namespace PelleRel.Common.Sync
                     foreach (UIFolderLeaf leaf in leaves)
                     {
                         if (_Entity == Entities.Locations.ToString())
-                        {
-                            Locations location = SaveTreeItem(new Locations(leaf), localDB);
-                            if (!localDB.All<WorkGroupLocation>().Any(w => w.Code == location.Code && w.WorkGroup == workGroup))
-                                localDB.Add(new WorkGroupLocation(location.Code, location, workGroup), true);
-                        }
+                            LinkTreeItem<WorkGroupLocation>(SaveTreeItem(new Locations(leaf), localDB), localDB, workGroup);
                         else if (_Entity == Entities.People.ToString())
-                        {
-                            People person = SaveTreeItem(new People(leaf), localDB);
-                            if (!localDB.All<WorkGroupPerson>().Any(w => w.Code == person.Code && w.WorkGroup == workGroup))
-                                localDB.Add(new WorkGroupPerson(person.Code, person, workGroup), true);
-                        }
+                            LinkTreeItem<WorkGroupPerson>(SaveTreeItem(new People(leaf), localDB), localDB, workGroup);
                         else if (_Entity == Entities.Product.ToString())
-                        {
-                            Products product = SaveTreeItem(new Products(leaf), localDB);
-                            if (!localDB.All<WorkGroupProduct>().Any(w => w.Code == product.Code && w.WorkGroup == workGroup))
-                                localDB.Add(new WorkGroupProduct(product.Code, product, workGroup), true);
-                        }
+                            LinkTreeItem<WorkGroupProduct>(SaveTreeItem(new Products(leaf), localDB), localDB, workGroup);
                         else if (_Entity == Entities.CostCentre.ToString())
-                        {
-                            CostCentres costCentre = SaveTreeItem(new CostCentres(leaf), localDB);
-                            if (!localDB.All<WorkGroupCostCentre>().Any(w => w.Code == costCentre.Code && w.WorkGroup == workGroup))
-                                localDB.Add(new WorkGroupCostCentre(costCentre.Code, costCentre, workGroup), true);
-                        }
+                            LinkTreeItem<WorkGroupCostCentre>(SaveTreeItem(new CostCentres(leaf), localDB), localDB, workGroup);
                         else if (_Entity == Entities.AssetType.ToString())
-                        {
-                            AssetTypes assetType = SaveTreeItem(new AssetTypes(leaf), localDB);
-                            if (!localDB.All<WorkGroupAssetType>().Any(w => w.Code == assetType.Code && w.WorkGroup == workGroup))
-                                localDB.Add(new WorkGroupAssetType(assetType.Code, assetType, workGroup), true);
-                        }
+                            LinkTreeItem<WorkGroupAssetType>(SaveTreeItem(new AssetTypes(leaf), localDB), localDB, workGroup);
                         else if (_Entity == Entities.ProblemType.ToString())
-                        {
-                            ProblemTypes problemType = SaveTreeItem(new ProblemTypes(leaf), localDB);
-                            if (!localDB.All<WorkGroupProblemType>().Any(w => w.Code == problemType.Code && w.WorkGroup == workGroup))
-                                localDB.Add(new WorkGroupProblemType(problemType.Code, problemType, workGroup), true);
-                        }
+                            LinkTreeItem<WorkGroupProblemType>(SaveTreeItem(new ProblemTypes(leaf), localDB), localDB, workGroup);
                         else if (_Entity == Entities.StockItemType.ToString())
                             SaveTreeItem(new StockTypes(leaf), localDB);
                         else if (_Entity == Entities.SupplierType.ToString())
-                        {
-                            Suppliers supplier = SaveTreeItem(new Suppliers(leaf), localDB);
-                            if (!localDB.All<WorkGroupSupplier>().Any(w => w.Code == supplier.Code && w.WorkGroup == workGroup))
-                                localDB.Add(new WorkGroupSupplier(supplier.Code, supplier, workGroup), true);
-                        }
+                            LinkTreeItem<WorkGroupSupplier>(SaveTreeItem(new Suppliers(leaf), localDB), localDB, workGroup);
                     }
                     localTransaction.Commit();
                 }
@@ -394,9 +366,9 @@ namespace PelleRel.Common.Sync
         }
 
         /// <summary>
-        /// Link a stored Folder of a tree to the Work Group, as its Leaves are, unless LocalDB holds the link already.
+        /// Link a stored Folder or Leaf of a tree to the Work Group, unless LocalDB holds the link already.
         /// </summary>
-        /// <param name="_Item">Stored Folder</param>
+        /// <param name="_Item">Stored Folder or Leaf</param>
         /// <param name="_Realm">Realm Instance</param>
         /// <param name="_WorkGroup">Work Group of the user</param>
         private void LinkTreeItem<V>(ISelectableEntity _Item, Realm _Realm, WorkGroup _WorkGroup) where V : RealmObject
