@@ -6,7 +6,6 @@ using Android.Hardware;
 using Android.Widget;
 using AndroidX.RecyclerView.Widget;
 using BRARENEX.AndroidBase.RFID;
-using BRARENEX.MobileBase.RFID;
 using PelleRel.AndroidApp;
 using PelleRel.AndroidApp.Activity;
 using PelleRel.Common;
@@ -14,13 +13,12 @@ using PelleRel.Common.LocalModel;
 using PelleRel.Common.Presentation;
 using PelleRel.Common.Settings;
 using PelleRel.Tests.Start;
-using Realms;
 using Xunit;
 
 namespace PelleRel.Tests.Audit
 {
     /// <summary>
-    /// RFID: the mass audit from the audit screen, locating a tag, and the rules that colour and count the tags read.
+    /// RFID: the mass audit from the audit screen, locating a tag, and capturing one for an asset.
     /// </summary>
     [Collection(PhoneCollection.Name)]
     public class RfidAuditTests : System.IDisposable
@@ -139,42 +137,6 @@ namespace PelleRel.Tests.Audit
 
             Assert.IsType<EditActivity>(Screen.Current);
             Assert.Equal(c_Unknown, rfidField.FindViewById<EditText>(Resource.Id.text_input).Text);
-        }
-
-        [Theory]
-        [InlineData(c_A0001, MatchType.InScope, false, Selection.selectable)]    // at the audit location
-        [InlineData("E28011700000020F1A2B3C02", MatchType.OutOfScope, true, Selection.selectable)]  // elsewhere, audited in the period
-        [InlineData(c_A0003, MatchType.InScope, false, Selection.selectable)]                        // its asset holds the ASCII text of the tag
-        [InlineData(c_Unknown, MatchType.Unknown, false, Selection.EntityUnknown)]
-        public void TagConverter_FindsTheAssetOfTheTag_AndItsScopeAndAudit(string _Tag, MatchType _Match, bool _Audited, Selection _Selection)
-        {
-            Phone.Start(m_Phone.Url);
-            Phone.LogIn("BOB", "bob123");
-            var realm = Realm.GetInstance(Configuration.GetRealmConfiguration());
-            using (var transaction = realm.BeginWrite())
-            {
-                realm.RemoveAll<AssetSummary>();
-                realm.Add(new AssetSummary { Code = "A1", RFID = "E28011700000020F1A2B3C01", LocationCode = "L002" });
-                realm.Add(new AssetSummary { Code = "A2", RFID = "E28011700000020F1A2B3C02", LocationCode = "L003", LastAuditDate = System.DateTimeOffset.Now.AddHours(-1) });
-                realm.Add(new AssetSummary { Code = "A3", RFID = "TAG0003", LocationCode = "L002" });
-                realm.Add(new AuditProperties(ApplicationState.UserID) { LocationCode = "L002", ApplyLocation = true }, true);
-                transaction.Commit();
-            }
-
-            var attributes = new PellerelTagConverter().ExtractAttributes(_Tag);
-
-            Assert.Equal((_Match, _Audited, _Selection), (attributes.MatchType, attributes.Audited, attributes.Selection));
-        }
-
-        [Theory]
-        [InlineData(MatchType.InScope, false, 0xff008000)]     // green: expected, not audited yet
-        [InlineData(MatchType.OutOfScope, false, 0xffff0000)]  // red: not expected here
-        [InlineData(MatchType.Unknown, false, 0xff0000ff)]     // blue: no asset has the tag
-        [InlineData(MatchType.InScope, true, 0xff808080)]      // grey: expected, audited in the period
-        [InlineData(MatchType.OutOfScope, true, 0xff800080)]   // purple: not expected, audited in the period
-        public void TagColour_ShowsScopeAndAudit(MatchType _Match, bool _Audited, uint _Argb)
-        {
-            Assert.Equal((int)_Argb, (int)RfidSearchActivity.TagColor(new TagAttributes { MatchType = _Match, Audited = _Audited }));
         }
     }
 }

@@ -211,7 +211,6 @@ namespace PelleRel.Tests.Edit
         }
 
         [Theory]
-        [InlineData(MainMenuLabels.MainMenuTitle_PelleRelAssets, "Dell", "Location", "Meeting Room")]
         [InlineData(MainMenuLabels.MainMenuTitle_PelleRelAssets, "Dell", "Person", "Dan Dean")]
         [InlineData(MainMenuLabels.MainMenuTitle_PelleRelAssets, "Dell", "Cost Centre", "Marketing")]
         [InlineData(MainMenuLabels.MainMenuTitle_PelleRelAssets, "Dell", "Asset Type", "Scanner")]

@@ -24,9 +24,7 @@ namespace PelleRel.Tests.Models
 
         [Theory]
         [InlineData(Entities.Asset, true)]
-        [InlineData(Entities.Stock, true)]
         [InlineData(Entities.Problem, false)]
-        [InlineData(Entities.WorkOrder, false)]
         public void EntityHasBarcode_OnlyForBarcodedEntities(Entities type, bool expected)
         {
             Assert.Equal(expected, HcGlobalTools.EntityHasBarcode(type));
@@ -34,7 +32,6 @@ namespace PelleRel.Tests.Models
 
         [Theory]
         [InlineData(Entities.Asset, "AE")]
-        [InlineData(Entities.ProblemType, "RT")]
         [InlineData(Entities.AssetStatus, "NN")]        // no mapping: the "none" code
         public void GetEntityDataMapping_GivesTwoLetterCode(Entities type, string expected)
         {

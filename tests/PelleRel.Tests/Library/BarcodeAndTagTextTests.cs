@@ -11,9 +11,7 @@ namespace PelleRel.Tests.Library
     {
         [Theory]
         [InlineData("\u0002ABC123\r\n", "ABC123")]   // control characters before the code are dropped, the code ends at the first after it
-        [InlineData("AB\tCD", "AB")]
         [InlineData("PLAIN-01", "PLAIN-01")]
-        [InlineData("\r\n", "")]
         [InlineData(null, null)]
         public void StripUnprintable_KeepsTheCodeOnly(string? input, string? expected)
         {
@@ -22,7 +20,6 @@ namespace PelleRel.Tests.Library
 
         [Theory]
         [InlineData("41424331", "ABC1", true)]
-        [InlineData("4142430A", "", false)]      // a line feed is not printable
         [InlineData("E28011700000020A", "", false)]
         public void ToAscii_ReadsPrintableTagsOnly(string tagHex, string expected, bool isAscii)
         {

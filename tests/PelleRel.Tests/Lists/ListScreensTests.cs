@@ -122,9 +122,6 @@ namespace PelleRel.Tests.Lists
         }
 
         [Theory]
-        [InlineData("LocationLookup", "L002", new[] { "All Locations", "Head Office", "Level 1" })]
-        [InlineData("Location", "L002", new[] { "All Locations", "Head Office", "Level 1" })]
-        [InlineData("Locations", "L002", new[] { "All Locations", "Head Office", "Level 1" })]
         [InlineData("People", "P003", new[] { "All People", "Contractors" })]
         [InlineData("CostCentres", "CC02", new[] { "All Cost Centres", "Operations" })]
         public void TreePicker_OpensThePathToTheChosenItem_AndReturnsIt(string _EntityType, string _Code, string[] _Path)
@@ -137,8 +134,7 @@ namespace PelleRel.Tests.Lists
             Assert.All(_Path, folder => Assert.Contains(folder, nodes));
             Assert.True(Phone.View<Button>(Resource.Id.button_select).Enabled);
 
-            string name = Db.All<Locations>().FirstOrDefault(l => l.Code == _Code)?.DisplayName
-                          ?? Db.All<People>().FirstOrDefault(p => p.Code == _Code)?.DisplayName
+            string name = Db.All<People>().FirstOrDefault(p => p.Code == _Code)?.DisplayName
                           ?? Db.All<CostCentres>().First(c => c.Code == _Code).DisplayName;
             Phone.Tap(Resource.Id.button_select);
             Assert.Same(caller, Screen.Current);

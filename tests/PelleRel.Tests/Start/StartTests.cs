@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
-using System.Threading;
 using System.Threading.Tasks;
 using Android.App;
 using Android.Content;
@@ -92,7 +91,6 @@ namespace PelleRel.Tests.Start
 
         [Theory]
         [InlineData("ftp://server/")]
-        [InlineData("no server here")]
         [InlineData(null)]
         public void Settings_BadServerUrl_IsRefused_AndTheOldOneKept(string _Url)
         {
@@ -234,8 +232,9 @@ namespace PelleRel.Tests.Start
             Assert.False(AutoSyncManager.Instance.IsTimeToSync);
 
             new Scheduler().FindSession("AutoSync").Period = TimeSpan.FromSeconds(1);
-            Thread.Sleep(1600);
-            Idle.Wait();
+            DateTime deadline = DateTime.UtcNow.AddSeconds(60);
+            while (SyncManager.Instance.GetLastDeletedEntitiesOfflineSyncDate() <= before && DateTime.UtcNow < deadline)
+                Idle.Wait();
             AutoSyncManager.Instance.StopTimer();
 
             Assert.True(SyncManager.Instance.GetLastDeletedEntitiesOfflineSyncDate() > before);

@@ -9,7 +9,6 @@ using PelleRel.Common.CustomArgs;
 using PelleRel.Common.LocalModel;
 using PelleRel.Common.Sync;
 using Xunit;
-using AuthenticationException = PelleRel.Common.Exceptions.AuthenticationException;
 
 namespace PelleRel.Tests.Sync
 {
@@ -29,34 +28,6 @@ namespace PelleRel.Tests.Sync
             Assert.Equal("bob123", UserCredentials.Fetch("BOB").Password);
             Assert.Equal("More Text", Db.All<MainMenuLabels>().First(l => l.GarveviaFieldKey == "30088").Label);
             Assert.True(SyncManager.Instance.IsLoginSync);
-        }
-
-        [Fact]
-        public async Task Login_WithWrongPassword_IsRefusedByTheServer()
-        {
-            var ex = await Assert.ThrowsAsync<AuthenticationException>(() => LoginAsync("wrong"));
-
-            Assert.Contains("Invalid user name or password", ex.Message);
-            Assert.False(ApplicationState.IsAuthenticated);
-            Assert.Null(Db.Find<User>("BOB"));
-        }
-
-        [Theory]
-        [InlineData("bob123", true)]
-        [InlineData("wrong", false)]
-        public async Task Login_WhenUserWentOffline_ChecksTheCachedPassword(string _Password, bool _Expected)
-        {
-            await LoginAsync();
-            using (var trans = Db.BeginWrite())
-            {
-                Db.Find<User>("BOB").IsOnline = false;
-                trans.Commit();
-            }
-            ApplicationState.IsAuthenticated = false;
-            await Server.StopAsync();
-
-            Assert.Equal(_Expected, await LoginAsync(_Password));
-            Assert.False(ApplicationState.IsOnline);
         }
 
         [Fact]

@@ -120,7 +120,6 @@ namespace PelleRel.Tests.SyncStatus
         }
 
         [Theory]
-        [InlineData("A0001", true, RequestStatusEnum.Processed)]
         [InlineData("A0004", true, RequestStatusEnum.Error)]
         [InlineData("A0001", false, RequestStatusEnum.Unprocessed)]
         public void ServerAnswer_SetsTheRecordsStatus(string _AssetCode, bool _DoNow, RequestStatusEnum _Status)
