@@ -149,7 +149,10 @@ namespace PelleRel.Device
         }
 
         /// <summary>The view with the id on the top-most surface that has one.</summary>
-        private static View Find(string _Name) => SurfaceWith(_Name).FindViewById(IdOf(_Name));
+        private static View Find(string _Name) => FindIn(SurfaceWith(_Name), IdOf(_Name));
+
+        /// <summary>The view with the id on the surface: the first shown one (where hidden views share its id), else the first.</summary>
+        private static View FindIn(View _Surface, int _Id) => _Surface.Descendants().FirstOrDefault(v => v.Id == _Id && v.IsShown) ?? _Surface.FindViewById(_Id);
 
         /// <summary>The preference with the key on a settings screen, else null.</summary>
         private static Android.Preferences.Preference Preference(string _Key) =>
@@ -175,14 +178,20 @@ namespace PelleRel.Device
         }
 
         /// <summary>
-        /// `tap ID ROW`: the view ID in row ROW when the rows of a list hold such views (the same layout in every row);
-        /// else row ROW of the list ID; else the ROW-th shown view with the id (numbered as `screen` shows them).
+        /// `tap ID ROW`: tab ROW of the tab bar ID; the view ID in row ROW when the rows of a list hold such views (the same layout in
+        /// every row); else row ROW of the list ID; else the ROW-th shown view with the id (numbered as `screen` shows them).
         /// </summary>
         private static bool TapInRow(string _Name, int _Row, bool _Long)
         {
             View surface = SurfaceWith(_Name);
+            if (FindIn(surface, IdOf(_Name)) is Google.Android.Material.Tabs.TabLayout tabs && tabs.IsShown)
+            {
+                if (_Row < 0 || _Row >= tabs.TabCount) throw new ArgumentException(_Name + " has no tab " + _Row);
+                tabs.TapTab(_Row);
+                return true;
+            }
             if (At(surface, _Name, _Row) is View view) return Touch(view, _Long);
-            var (row, owner, position, _) = Rows(surface.FindViewById(IdOf(_Name))).ElementAtOrDefault(_Row);
+            var (row, owner, position, _) = Rows(FindIn(surface, IdOf(_Name))).ElementAtOrDefault(_Row);
             if (row == null) throw new ArgumentException(_Name + " has no row " + _Row);
             switch (owner)
             {
@@ -207,7 +216,7 @@ namespace PelleRel.Device
                 var row = rows.ElementAtOrDefault(_Row).Row ?? throw new ArgumentException(ResourceNames.ShortName(list.Id) + " has no row " + _Row);
                 return OwnViews(row).FirstOrDefault(v => v.Id == id) ?? throw new ArgumentException("row " + _Row + " has no " + _Name);
             }
-            if (Rows(_Surface.FindViewById(id)) != null) return null;
+            if (Rows(FindIn(_Surface, id)) != null) return null;
             return Shown(_Surface, id).ElementAtOrDefault(_Row) ?? throw new ArgumentException("no " + _Name + " [" + _Row + "] on this screen");
         }
 
@@ -346,6 +355,11 @@ namespace PelleRel.Device
             string name = NameOf(_View);
             var rows = Rows(_View);
             if (name != null) Console.WriteLine(_Indent + Describe(name + Place(_View), _View));
+            if (_View is Google.Android.Material.Tabs.TabLayout tabs)
+            {
+                // its tabs (`tap ID N` selects tab N)
+                foreach (var tab in tabs.Tabs) Console.WriteLine($"{_Indent}    [{tab.Position}] {tab.Text}" + (tab.IsSelected ? " [selected]" : ""));
+            }
             if (rows != null)
             {
                 // a row: its texts, then the inputs and buttons in it (`tap ID ROW` reaches them); rows of a list inside a row follow it, indented
