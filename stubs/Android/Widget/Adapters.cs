@@ -351,6 +351,28 @@ namespace Android.Widget
             if (_Position < 0 || _Position >= Count) throw new ArgumentOutOfRangeException(nameof(_Position));
             SetSelection(_Position);
         }
+
+        /// <summary>What tapping the spinner does: its drop-down opens as a popup of its items (choosing item N is TapRow(N)).</summary>
+        public override bool Tap()
+        {
+            if (!IsShown || !Enabled || Count == 0) return false;
+            Android.App.Screen.Open(new DropDown(this));
+            return true;
+        }
+
+        /// <summary>The open drop-down of a spinner.</summary>
+        private sealed class DropDown : Java.Lang.Object, Android.App.IChoiceList
+        {
+            private readonly AbsSpinner m_Spinner;
+            public DropDown(AbsSpinner _Spinner) { m_Spinner = _Spinner; }
+            public IReadOnlyList<string> Choices => m_Spinner.Rows.Select(Android.App.Screen.TextOf).ToList();
+
+            public void Choose(int _Index)
+            {
+                m_Spinner.TapRow(_Index);
+                Android.App.Screen.Close(this);
+            }
+        }
     }
 
     public class Spinner : AbsSpinner
