@@ -87,7 +87,12 @@ namespace PelleRel.Device
                     }
                 case "key":
                     if (args.Length < 2 || args[^1] != "enter") throw new ArgumentException("usage: key ID [ROW] enter");
-                    OnUi(() => Input(args[0], args.Length > 2 ? args[1] : null).OnEditorAction(Android.Views.InputMethods.ImeAction.Done));
+                    OnUi(() =>
+                    {
+                        // the action key sends the field's action (its imeOptions), else Done
+                        TextView input = Input(args[0], args.Length > 2 ? args[1] : null);
+                        input.OnEditorAction(input.ImeOptions > Android.Views.InputMethods.ImeAction.None ? input.ImeOptions : Android.Views.InputMethods.ImeAction.Done);
+                    });
                     return true;
                 case "menu":
                     Screen.ChooseMenuItem(args[0] == "home" ? Android.Resource.Id.Home : IdOf(args[0]));

@@ -39,6 +39,8 @@ namespace Android.Widget
                 else if (inputType.Contains("textPassword")) InputType = InputTypes.ClassText | InputTypes.TextVariationPassword;
                 else InputType = InputTypes.ClassText;
             }
+            // imeOptions="actionSearch" and the like: the action the keyboard's action key sends
+            if (Enum.TryParse(_Attributes.Android("imeOptions")?.Split('|')[0].Replace("action", ""), true, out ImeAction action)) ImeOptions = action;
         }
 
         #region Text
@@ -145,7 +147,10 @@ namespace Android.Widget
         public event EventHandler<EditorActionEventArgs> EditorAction;
         public void SetOnEditorActionListener(IOnEditorActionListener _Listener) => m_EditorActionListener = _Listener;
 
-        /// <summary>The keyboard's action key (Done, Next, ...): raises EditorAction and the listener; true when handled.</summary>
+        /// <summary>
+        /// The keyboard's action key (Done, Next, ...): raises EditorAction and the listener; true when handled. An action other than
+        /// Done, Next or Previous that they leave unhandled reaches the view as the Enter key (down, then up), as on Android.
+        /// </summary>
         public bool OnEditorAction(ImeAction _Action)
         {
             var keyEvent = new KeyEvent(KeyEventActions.Down, Keycode.Enter);
@@ -157,6 +162,8 @@ namespace Android.Widget
                 handled = args.Handled;
             }
             if (m_EditorActionListener != null) handled |= m_EditorActionListener.OnEditorAction(this, _Action, keyEvent);
+            if (!handled && _Action != ImeAction.Done && _Action != ImeAction.Next && _Action != ImeAction.Previous)
+                handled = DispatchKeyEvent(keyEvent) | DispatchKeyEvent(new KeyEvent(KeyEventActions.Up, Keycode.Enter));
             if (!handled && !SingleLine && InputType.HasFlag(InputTypes.TextFlagMultiLine)) Append("\n");
             return handled;
         }
