@@ -1,10 +1,13 @@
-// Replacement of the Realm database: the in-memory store of one database path, its tables, key index and write transactions.
+// Replacement of the Realm database: the store of one database path (its tables, key index and write transactions), saved to that file at each commit and read back when first opened.
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Text.Json;
+using System.Text.Json.Nodes;
+using System.Text.Json.Serialization;
 using System.Threading;
 
 namespace Realms
@@ -35,12 +38,17 @@ namespace Realms
             public List<ObjectState> States;
         }
 
+        private static readonly JsonSerializerOptions s_Json = new JsonSerializerOptions { NumberHandling = JsonNumberHandling.AllowNamedFloatingPointLiterals };
+
+        private readonly string m_Path;
         private readonly object m_Lock = new object();
         private readonly Dictionary<Type, Table> m_Tables = new Dictionary<Type, Table>();
         private readonly SemaphoreSlim m_Write = new SemaphoreSlim(1, 1);
         private volatile bool m_Active;
         private int m_Owner;
         private Snapshot m_Snapshot;
+
+        private RealmStore(string _Path) { m_Path = _Path; }
 
         public static RealmStore Open(string _Path)
         {
@@ -49,12 +57,13 @@ namespace Realms
             {
                 if (!s_Stores.TryGetValue(path, out var store))
                 {
-                    s_Stores[path] = store = new RealmStore();
-                    // The database file exists as Realm's does; its contents stay in memory.
+                    s_Stores[path] = store = new RealmStore(path);
+                    // The database file exists as Realm's does: what it holds is read back, a new one starts empty.
                     try
                     {
                         Directory.CreateDirectory(Path.GetDirectoryName(path));
-                        if (!File.Exists(path)) File.WriteAllBytes(path, Array.Empty<byte>());
+                        if (File.Exists(path) && new FileInfo(path).Length > 0) store.Load();
+                        else File.WriteAllBytes(path, Array.Empty<byte>());
                     }
                     catch (IOException) { }
                     catch (UnauthorizedAccessException) { }
@@ -88,6 +97,13 @@ namespace Realms
                 m_Snapshot = null;
                 m_Active = false;
                 m_Owner = 0;
+                // the database file keeps what is committed
+                if (_Commit)
+                {
+                    try { Save(); }
+                    catch (IOException) { }
+                    catch (UnauthorizedAccessException) { }
+                }
             }
             m_Write.Release();
         }
@@ -158,6 +174,122 @@ namespace Realms
                 {
                     table.Items.Add(obj);
                     if (info.PrimaryKey != null) table.ByKey[info.KeyOf(obj)] = obj;
+                }
+            }
+        }
+        #endregion
+
+        #region File
+        /// <summary>Writes the stored objects to the database file: per class, each object's stored properties; a link is [class, index].</summary>
+        private void Save()
+        {
+            var places = new Dictionary<RealmObject, (string Type, int Index)>(ReferenceEqualityComparer.Instance);
+            foreach (var pair in m_Tables)
+            {
+                string type = pair.Key.AssemblyQualifiedName;
+                for (int i = 0; i < pair.Value.Items.Count; i++) places[pair.Value.Items[i]] = (type, i);
+            }
+
+            using var stream = File.Create(m_Path);
+            using var writer = new Utf8JsonWriter(stream);
+            void Link(object _Obj)
+            {
+                var obj = _Obj as RealmObject;
+                // an object given to Add with update for a stored key stands for the stored one
+                if (obj != null && !places.ContainsKey(obj) && !obj.m_Removed && Find(obj.GetType(), ModelInfo.Get(obj.GetType()).KeyOf(obj)) is RealmObject stored) obj = stored;
+                if (obj == null || !places.TryGetValue(obj, out var place)) { writer.WriteNullValue(); return; }
+                writer.WriteStartArray();
+                writer.WriteStringValue(place.Type);
+                writer.WriteNumberValue(place.Index);
+                writer.WriteEndArray();
+            }
+
+            writer.WriteStartObject();
+            foreach (var pair in m_Tables)
+            {
+                var info = ModelInfo.Get(pair.Key);
+                writer.WriteStartArray(pair.Key.AssemblyQualifiedName);
+                foreach (var obj in pair.Value.Items)
+                {
+                    writer.WriteStartObject();
+                    foreach (var p in info.Properties)
+                    {
+                        object value;
+                        try { value = p.Property.GetValue(obj); }
+                        catch (TargetInvocationException) { continue; }
+                        writer.WritePropertyName(p.Property.Name);
+                        if (!p.HoldsObjects) WriteValue(writer, value, p.Property.PropertyType);
+                        else if (!p.IsList) Link(value);
+                        else
+                        {
+                            writer.WriteStartArray();
+                            foreach (var item in (IEnumerable)value ?? Array.Empty<object>()) Link(item);
+                            writer.WriteEndArray();
+                        }
+                    }
+                    writer.WriteEndObject();
+                }
+                writer.WriteEndArray();
+            }
+            writer.WriteEndObject();
+        }
+
+        /// <summary>Writes a stored value: the common kinds directly (they are most of the file), the others through the serializer.</summary>
+        private static void WriteValue(Utf8JsonWriter _Writer, object _Value, Type _Type)
+        {
+            switch (_Value)
+            {
+                case null: _Writer.WriteNullValue(); break;
+                case string text: _Writer.WriteStringValue(text); break;
+                case bool flag: _Writer.WriteBooleanValue(flag); break;
+                case int number: _Writer.WriteNumberValue(number); break;
+                case long number: _Writer.WriteNumberValue(number); break;
+                case DateTimeOffset time: _Writer.WriteStringValue(time); break;
+                default: JsonSerializer.Serialize(_Writer, _Value, _Type, s_Json); break;
+            }
+        }
+
+        /// <summary>Reads the objects back from the database file, as Save wrote them, in their order.</summary>
+        private void Load()
+        {
+            var file = JsonNode.Parse(File.ReadAllText(m_Path)).AsObject();
+            var made = file.ToDictionary(t => t.Key, t => t.Value.AsArray().Select(_ => (RealmObject)Activator.CreateInstance(Type.GetType(t.Key, true), true)).ToArray());
+            RealmObject Linked(JsonNode _Link) => _Link is JsonArray link ? made[(string)link[0]][(int)link[1]] : null;
+
+            foreach (var table in file)
+            {
+                var info = ModelInfo.Get(Type.GetType(table.Key, true));
+                var objects = table.Value.AsArray();
+                for (int i = 0; i < objects.Count; i++)
+                {
+                    var obj = made[table.Key][i];
+                    foreach (var p in info.Properties)
+                    {
+                        if (!objects[i].AsObject().TryGetPropertyValue(p.Property.Name, out var node)) continue;
+                        if (!p.IsList)
+                        {
+                            p.Property.SetValue(obj, p.HoldsObjects ? Linked(node) : node?.Deserialize(p.Property.PropertyType, s_Json));
+                            continue;
+                        }
+                        if (node == null) continue;
+                        var list = (IList)p.Property.GetValue(obj);
+                        if (list == null)
+                            p.Property.SetValue(obj, list = (IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(p.ElementType)));
+                        foreach (var item in node.AsArray())
+                            list.Add(p.HoldsObjects ? Linked(item) : item?.Deserialize(p.ElementType, s_Json));
+                    }
+                }
+            }
+
+            lock (m_Lock)
+            {
+                foreach (var objects in made.Values)
+                    foreach (var obj in objects) Add(obj, true, new HashSet<RealmObject>(ReferenceEqualityComparer.Instance));
+                foreach (var objects in made.Values.Where(o => o.Length > 0))
+                {
+                    var items = GetTable(objects[0].GetType()).Items;
+                    items.Clear();
+                    items.AddRange(objects);
                 }
             }
         }
