@@ -449,8 +449,9 @@ namespace Garvevia.Server
         public McPageData<UiWorkOrderSummaryMini> SearchWorkOrders(SeedUser _User, SummaryQuery _Query)
         {
             var people = Trees["People"];
-            var dueBy = _Query.ServiceDate != null && _Query.ServiceDate.RelativeInterval > 0
-                ? DateTime.Today.AddDays(_Query.ServiceDate.RelativeInterval).ToString("yyyy'-'MM'-'dd", CultureInfo.InvariantCulture) : null;
+            // due within the next N days: now <= service date and time <= now + N, as the app's offline filter keeps them
+            var now = DateTime.Now;
+            var days = _Query.ServiceDate != null && _Query.ServiceDate.RelativeInterval > 0 ? _Query.ServiceDate.RelativeInterval : 0;
             var workOrders = Visible(_User, Data.WorkOrders).Where(w =>
                 Contains(_Query.SearchString, w.Code, w.Description)
                 && Matches(w.LocationCode, _Query.Locations, _Query.LocationFolders, Trees["Locations"])
@@ -458,7 +459,8 @@ namespace Garvevia.Server
                 && Matches(w.EngineerCode, _Query.Engineer, _Query.EngineerFolders, people)
                 && Matches(Data.Assets.FirstOrDefault(a => Eq(a.Code, w.AssetCode))?.PersonCode, _Query.AssetPerson)
                 && Matches(w.StatusCode, _Query.Statuses) && Matches(w.PriorityCode, _Query.Priority)
-                && (dueBy == null || string.CompareOrdinal(w.ServiceDate ?? "", dueBy) <= 0));
+                && (days == 0 || DateTime.TryParse($"{w.ServiceDate} {w.ServiceTime}", CultureInfo.InvariantCulture, DateTimeStyles.None, out var due)
+                    && now <= due && due <= now.AddDays(days)));
             var summaries = workOrders.Select(w =>
             {
                 var summary = Copy<UiWorkOrderSummaryMini>(w);
