@@ -275,6 +275,8 @@ namespace AndroidX.ViewPager.Widget
             if (m_Adapter != null && m_CurrentItem >= m_Adapter.Count) m_CurrentItem = Math.Max(0, m_Adapter.Count - 1);
             ShowPages();
             UiThread.Post(ShowPages);
+            // as on Android, a tab bar set up with the pager builds its tabs again when the adapter reports a change
+            if (_Changed) AdapterChanged?.Invoke(this, EventArgs.Empty);
         }
 
         private void ShowPages()
