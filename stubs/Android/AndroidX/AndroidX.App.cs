@@ -17,8 +17,6 @@ namespace AndroidX.Core.App
     public static class ActivityCompat
     {
         public static void RequestPermissions(global::Android.App.Activity _Activity, string[] _Permissions, int _RequestCode) => _Activity.RequestPermissions(_Permissions, _RequestCode);
-        public static bool ShouldShowRequestPermissionRationale(global::Android.App.Activity _Activity, string _Permission) => false;
-        public static void FinishAffinity(global::Android.App.Activity _Activity) => _Activity.FinishAffinity();
     }
 }
 
@@ -34,8 +32,6 @@ namespace AndroidX.Core.Content
         /// <summary>The phone's user has granted every permission.</summary>
         public static Permission CheckSelfPermission(Context _Context, string _Permission) => Permission.Granted;
         public static int GetColor(Context _Context, int _Id) => (_Context?.Resources ?? Android.Content.Res.Resources.App).GetColor(_Id);
-        public static Android.Graphics.Drawables.Drawable GetDrawable(Context _Context, int _Id) => Android.Content.Res.Resources.App.GetDrawable(_Id);
-        public static Android.Content.Res.ColorStateList GetColorStateList(Context _Context, int _Id) => new Android.Content.Res.ColorStateList(new[] { new int[0] }, new[] { GetColor(_Context, _Id) });
     }
 
     public class FileProvider : Java.Lang.Object
@@ -57,20 +53,13 @@ namespace AndroidX.Fragment.App
         internal readonly Android.App.FragmentStore Store;
         internal FragmentManager(Android.App.Activity _Activity) { Store = new Android.App.FragmentStore(_Activity); }
         public FragmentTransaction BeginTransaction() => new FragmentTransaction(Store);
-        public IList<Fragment> Fragments => Store.Fragments.OfType<Fragment>().ToList();
-        public Fragment FindFragmentById(int _Id) => Store.FindById(_Id) as Fragment;
-        public Fragment FindFragmentByTag(string _Tag) => Store.FindByTag(_Tag) as Fragment;
-        public bool ExecutePendingTransactions() => Store.ExecutePending();
-        public void PopBackStack() => UiThread.Post(() => Store.PopBackStack());
         public bool PopBackStackImmediate() => Store.PopBackStack();
-        public int BackStackEntryCount => Store.BackStackEntryCount;
     }
 
     public class FragmentTransaction : Java.Lang.Object
     {
         private readonly Android.App.FragmentStore m_Store;
         private readonly List<Android.App.FragmentStore.Op> m_Ops = new List<Android.App.FragmentStore.Op>();
-        private bool m_BackStack;
         internal FragmentTransaction(Android.App.FragmentStore _Store) { m_Store = _Store; }
         private FragmentTransaction Op(Android.App.FragmentStore.OpKind _Kind, Fragment _Fragment, int _Container = 0, string _Tag = null)
         {
@@ -78,22 +67,10 @@ namespace AndroidX.Fragment.App
             return this;
         }
         public FragmentTransaction Add(int _ContainerId, Fragment _Fragment) => Op(Android.App.FragmentStore.OpKind.Add, _Fragment, _ContainerId);
-        public FragmentTransaction Add(int _ContainerId, Fragment _Fragment, string _Tag) => Op(Android.App.FragmentStore.OpKind.Add, _Fragment, _ContainerId, _Tag);
-        public FragmentTransaction Add(Fragment _Fragment, string _Tag) => Op(Android.App.FragmentStore.OpKind.Add, _Fragment, 0, _Tag);
-        public FragmentTransaction Replace(int _ContainerId, Fragment _Fragment) => Op(Android.App.FragmentStore.OpKind.Replace, _Fragment, _ContainerId);
-        public FragmentTransaction Replace(int _ContainerId, Fragment _Fragment, string _Tag) => Op(Android.App.FragmentStore.OpKind.Replace, _Fragment, _ContainerId, _Tag);
-        public FragmentTransaction Remove(Fragment _Fragment) => Op(Android.App.FragmentStore.OpKind.Remove, _Fragment);
         public FragmentTransaction Hide(Fragment _Fragment) => Op(Android.App.FragmentStore.OpKind.Hide, _Fragment);
         public FragmentTransaction Show(Fragment _Fragment) => Op(Android.App.FragmentStore.OpKind.Show, _Fragment);
-        public FragmentTransaction Detach(Fragment _Fragment) => Op(Android.App.FragmentStore.OpKind.Detach, _Fragment);
-        public FragmentTransaction Attach(Fragment _Fragment) => Op(Android.App.FragmentStore.OpKind.Attach, _Fragment);
-        public FragmentTransaction AddToBackStack(string _Name) { m_BackStack = true; return this; }
         public FragmentTransaction SetCustomAnimations(int _Enter, int _Exit) => this;
-        public FragmentTransaction SetCustomAnimations(int _Enter, int _Exit, int _PopEnter, int _PopExit) => this;
-        public FragmentTransaction SetReorderingAllowed(bool _Allowed) => this;
-        public int Commit() { m_Store.Commit(m_Ops, m_BackStack); return 0; }
-        public int CommitAllowingStateLoss() => Commit();
-        public void CommitNow() => m_Store.CommitNow(m_Ops, m_BackStack);
+        public int Commit() { m_Store.Commit(m_Ops, false); return 0; }
     }
 
     public class Fragment : Java.Lang.Object, Android.App.IFragment
@@ -104,24 +81,9 @@ namespace AndroidX.Fragment.App
 
         public FragmentActivity Activity => m_Core.Activity as FragmentActivity;
         public Context Context => m_Core.Activity;
-        public Bundle Arguments { get => m_Core.Arguments; set => m_Core.Arguments = value; }
-        public FragmentManager FragmentManager => Activity?.SupportFragmentManager;
-        public FragmentManager ParentFragmentManager => Activity?.SupportFragmentManager;
-        public FragmentManager ChildFragmentManager => Activity?.SupportFragmentManager;
-        public int Id => m_Core.ContainerId;
-        public string Tag => m_Core.Tag;
         public bool IsAdded => m_Core.Added;
-        public bool IsHidden => m_Core.Hidden;
-        public bool IsResumed => m_Core.State == Android.App.LifeState.Resumed;
         public bool IsVisible => m_Core.Added && !m_Core.Hidden && m_Core.View != null && m_Core.View.IsShown;
         public View View => m_Core.View;
-        public LayoutInflater LayoutInflater => LayoutInflater.From(m_Core.Activity);
-        public Android.Content.Res.Resources Resources => Android.Content.Res.Resources.App;
-        public bool RetainInstance { get; set; }
-        public Context RequireContext() => Context ?? throw new InvalidOperationException("Fragment not attached");
-        public FragmentActivity RequireActivity() => Activity ?? throw new InvalidOperationException("Fragment not attached");
-        public string GetString(int _ResId) => Android.Content.Res.ResourceNames.String(_ResId);
-        public void SetHasOptionsMenu(bool _HasMenu) { }
 
         public virtual void OnAttach(Context _Context) { }
         public virtual void OnCreate(Bundle _SavedInstanceState) { }
@@ -136,14 +98,7 @@ namespace AndroidX.Fragment.App
         public virtual void OnDestroy() { }
         public virtual void OnDetach() { }
         public virtual void OnHiddenChanged(bool _Hidden) { }
-        public virtual void OnActivityResult(int _RequestCode, int _ResultCode, Intent _Data) { }
-        public virtual void OnRequestPermissionsResult(int _RequestCode, string[] _Permissions, Permission[] _GrantResults) { }
         public virtual void OnConfigurationChanged(Android.Content.Res.Configuration _NewConfig) { }
-
-        public void StartActivity(Intent _Intent) => Screen.Launch(m_Core.Activity, _Intent, -1, null);
-        public void StartActivityForResult(Intent _Intent, int _RequestCode) => Screen.Launch(m_Core.Activity, _Intent, _RequestCode, (r, c, d) => OnActivityResult(r, (int)c, d));
-        public void RequestPermissions(string[] _Permissions, int _RequestCode) =>
-            UiThread.Post(() => OnRequestPermissionsResult(_RequestCode, _Permissions, _Permissions.Select(_ => Permission.Granted).ToArray()));
 
         void Android.App.IFragment.DoAttach(Android.App.Activity _Activity) { m_Core.Activity = _Activity; OnAttach(_Activity); }
         void Android.App.IFragment.DoCreate() => OnCreate(null);
@@ -166,51 +121,12 @@ namespace AndroidX.Fragment.App
         void Android.App.IFragment.DoHiddenChanged(bool _Hidden) => OnHiddenChanged(_Hidden);
     }
 
-    public class DialogFragment : Fragment
-    {
-        private Android.App.Dialog m_Dialog;
-        public DialogFragment() { }
-        public Android.App.Dialog Dialog => m_Dialog;
-        public bool Cancelable { get; set; } = true;
-        public void SetStyle(int _Style, int _Theme) { }
-        public const int StyleNormal = 0;
-        public const int StyleNoTitle = 1;
-
-        public virtual Android.App.Dialog OnCreateDialog(Bundle _SavedInstanceState) => new Android.App.Dialog(Context);
-        public virtual void OnDismiss(IDialogInterface _Dialog) { }
-        public virtual void OnCancel(IDialogInterface _Dialog) { }
-
-        public void Show(FragmentManager _Manager, string _Tag) => _Manager.BeginTransaction().Add(this, _Tag).Commit();
-        public void Dismiss() { m_Dialog?.Dismiss(); FragmentManager?.Store.Remove(this); }
-        public void DismissAllowingStateLoss() => Dismiss();
-
-        internal override View CreateView(LayoutInflater _Inflater, ViewGroup _Container)
-        {
-            m_Dialog = OnCreateDialog(null);
-            var view = OnCreateView(_Inflater, null, null);
-            if (view != null) m_Dialog.SetContentView(view);
-            m_Dialog.SetCancelable(Cancelable);
-            m_Dialog.DismissEvent += (s, e) => { OnDismiss(m_Dialog); FragmentManager?.Store.Remove(this); };
-            m_Dialog.CancelEvent += (s, e) => OnCancel(m_Dialog);
-            return view;
-        }
-
-        internal override void PerformStart() { base.PerformStart(); m_Dialog?.Show(); }
-        internal override void PerformStop() { m_Dialog?.Hide(); base.PerformStop(); }
-    }
-
     /// <summary>Pages of fragments for a ViewPager.</summary>
     public abstract class FragmentStatePagerAdapter : AndroidX.ViewPager.Widget.PagerAdapter
     {
         protected FragmentStatePagerAdapter(FragmentManager _Manager) { Manager = _Manager; }
-        protected FragmentStatePagerAdapter(FragmentManager _Manager, int _Behavior) : this(_Manager) { }
         internal FragmentManager Manager { get; }
         public abstract Fragment GetItem(int _Position);
-    }
-
-    public abstract class FragmentPagerAdapter : FragmentStatePagerAdapter
-    {
-        protected FragmentPagerAdapter(FragmentManager _Manager) : base(_Manager) { }
     }
 }
 
@@ -223,17 +139,9 @@ namespace AndroidX.AppCompat.App
         /// <summary>The title (the toolbar's when the toolbar is the action bar).</summary>
         public string Title { get => Toolbar != null ? Toolbar.Title : m_Title; set { if (Toolbar != null) Toolbar.Title = value; else m_Title = value; } }
         public string Subtitle { get; set; }
-        public bool Shown { get; private set; } = true;
         public bool HomeAsUp { get; private set; }
         public void SetDisplayHomeAsUpEnabled(bool _Enabled) => HomeAsUp = _Enabled;
         public void SetHomeButtonEnabled(bool _Enabled) { }
-        public void SetDisplayShowHomeEnabled(bool _Enabled) { }
-        public void SetDisplayShowTitleEnabled(bool _Enabled) { }
-        public void SetHomeAsUpIndicator(int _ResId) { }
-        public void SetIcon(int _ResId) { }
-        public void SetTitle(int _ResId) => Title = Android.Content.Res.ResourceNames.String(_ResId);
-        public void Show() => Shown = true;
-        public void Hide() => Shown = false;
     }
 
     public class AppCompatActivity : AndroidX.Fragment.App.FragmentActivity
@@ -262,19 +170,6 @@ namespace AndroidX.AppCompat.App
             m_ActionBarMade = true;
             m_ActionBar = _Toolbar == null ? null : new ActionBar { Toolbar = _Toolbar };
         }
-
-        public void SupportInvalidateOptionsMenu() => InvalidateOptionsMenu();
-        public virtual bool OnSupportNavigateUp() { OnBackPressed(); return true; }
-    }
-
-    public class AlertDialog : Android.App.AlertDialog
-    {
-        protected AlertDialog(Context _Context) : base(_Context) { }
-        public new class Builder : Android.App.AlertDialog.Builder
-        {
-            public Builder(Context _Context) : base(_Context) { }
-            public Builder(Context _Context, int _Theme) : base(_Context, _Theme) { }
-        }
     }
 }
 
@@ -282,7 +177,6 @@ namespace AndroidX.AppCompat.Widget
 {
     public class Toolbar : ViewGroup
     {
-        private Menu m_Menu;
         public Toolbar(Context _Context) : base(_Context) { }
         public Toolbar(Context _Context, IAttributeSet _Attributes) : base(_Context, _Attributes)
         {
@@ -293,33 +187,8 @@ namespace AndroidX.AppCompat.Widget
         public string Subtitle { get; set; }
         public int TitleTextColor { get; private set; }
         public void SetTitle(int _ResId) => Title = Android.Content.Res.ResourceNames.String(_ResId);
-        public void SetTitle(string _Title) => Title = _Title;
         public void SetTitleTextColor(int _Color) => TitleTextColor = _Color;
         public void SetTitleTextColor(Android.Graphics.Color _Color) => TitleTextColor = _Color;
-        public void SetSubtitleTextColor(int _Color) { }
-        public void SetNavigationIcon(int _ResId) { }
-        public IMenu Menu => m_Menu ??= new Menu();
-        public void InflateMenu(int _MenuRes) => new MenuInflater().Inflate(_MenuRes, Menu);
-        public event EventHandler NavigationClick;
-        public event EventHandler<MenuItemClickEventArgs> MenuItemClick;
-
-        /// <summary>What tapping a toolbar menu item does.</summary>
-        public bool ChooseMenuItem(int _ItemId)
-        {
-            var item = Menu.FindItem(_ItemId) ?? throw new InvalidOperationException("No toolbar item " + _ItemId);
-            var args = new MenuItemClickEventArgs(true, item);
-            MenuItemClick?.Invoke(this, args);
-            return args.Handled;
-        }
-
-        public void TapNavigation() => NavigationClick?.Invoke(this, EventArgs.Empty);
-
-        public class MenuItemClickEventArgs : EventArgs
-        {
-            public MenuItemClickEventArgs(bool _Handled, IMenuItem _Item) { Handled = _Handled; Item = _Item; }
-            public bool Handled { get; set; }
-            public IMenuItem Item { get; }
-        }
     }
 
     /// <summary>A popup menu anchored to a view; while shown it is on the screen's popup list and the host can pick an item.</summary>
@@ -328,13 +197,11 @@ namespace AndroidX.AppCompat.Widget
         private readonly Menu m_Menu = new Menu();
         public PopupMenu(Context _Context, View _Anchor) { Context = _Context; Anchor = _Anchor; }
         public PopupMenu(Context _Context, View _Anchor, int _Gravity) : this(_Context, _Anchor) { Gravity = _Gravity; }
-        public PopupMenu(Context _Context, View _Anchor, GravityFlags _Gravity) : this(_Context, _Anchor) { Gravity = (int)_Gravity; }
         public Context Context { get; }
         public View Anchor { get; }
         public int Gravity { get; set; }
         public IMenu Menu => m_Menu;
         public MenuInflater MenuInflater => new MenuInflater();
-        public void Inflate(int _MenuRes) => MenuInflater.Inflate(_MenuRes, m_Menu);
         public bool IsShowing { get; private set; }
         public event EventHandler<MenuItemClickEventArgs> MenuItemClick;
         public event EventHandler<DismissEventArgs> DismissEvent;
@@ -382,60 +249,5 @@ namespace AndroidX.AppCompat.Widget
     {
         public AppCompatSpinner(Context _Context) : base(_Context) { }
         public AppCompatSpinner(Context _Context, IAttributeSet _Attributes) : base(_Context, _Attributes) { }
-    }
-
-    public class AppCompatEditText : EditText
-    {
-        public AppCompatEditText(Context _Context) : base(_Context) { }
-        public AppCompatEditText(Context _Context, IAttributeSet _Attributes) : base(_Context, _Attributes) { }
-    }
-
-    public class AppCompatTextView : TextView
-    {
-        public AppCompatTextView(Context _Context) : base(_Context) { }
-        public AppCompatTextView(Context _Context, IAttributeSet _Attributes) : base(_Context, _Attributes) { }
-    }
-
-    public class AppCompatButton : Button
-    {
-        public AppCompatButton(Context _Context) : base(_Context) { }
-        public AppCompatButton(Context _Context, IAttributeSet _Attributes) : base(_Context, _Attributes) { }
-    }
-
-    public class AppCompatImageView : ImageView
-    {
-        public AppCompatImageView(Context _Context) : base(_Context) { }
-        public AppCompatImageView(Context _Context, IAttributeSet _Attributes) : base(_Context, _Attributes) { }
-    }
-
-    public class AppCompatImageButton : ImageButton
-    {
-        public AppCompatImageButton(Context _Context) : base(_Context) { }
-        public AppCompatImageButton(Context _Context, IAttributeSet _Attributes) : base(_Context, _Attributes) { }
-    }
-
-    public class AppCompatAutoCompleteTextView : AutoCompleteTextView
-    {
-        public AppCompatAutoCompleteTextView(Context _Context) : base(_Context) { }
-        public AppCompatAutoCompleteTextView(Context _Context, IAttributeSet _Attributes) : base(_Context, _Attributes) { }
-    }
-
-    public class SwitchCompat : CompoundButton
-    {
-        public SwitchCompat(Context _Context) : base(_Context) { }
-        public SwitchCompat(Context _Context, IAttributeSet _Attributes) : base(_Context, _Attributes) { }
-    }
-
-    public class SearchView : LinearLayout
-    {
-        public SearchView(Context _Context) : base(_Context) { }
-        public SearchView(Context _Context, IAttributeSet _Attributes) : base(_Context, _Attributes) { }
-        public string Query { get; private set; }
-        public string QueryHint { get; set; }
-        public void SetQuery(string _Query, bool _Submit) { Query = _Query; QueryTextChange?.Invoke(this, new QueryTextChangeEventArgs(true, _Query)); if (_Submit) QueryTextSubmit?.Invoke(this, new QueryTextSubmitEventArgs(true, _Query)); }
-        public event EventHandler<QueryTextChangeEventArgs> QueryTextChange;
-        public event EventHandler<QueryTextSubmitEventArgs> QueryTextSubmit;
-        public class QueryTextChangeEventArgs : EventArgs { public QueryTextChangeEventArgs(bool _Handled, string _Text) { Handled = _Handled; NewText = _Text; } public bool Handled { get; set; } public string NewText { get; } }
-        public class QueryTextSubmitEventArgs : EventArgs { public QueryTextSubmitEventArgs(bool _Handled, string _Query) { Handled = _Handled; Query = _Query; } public bool Handled { get; set; } public string Query { get; } }
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for AndroidX RecyclerView, ViewPager and layout widgets (ConstraintLayout, CardView, CoordinatorLayout...): every item is bound through its adapter.
+// Stand-in for AndroidX RecyclerView, ViewPager and ConstraintLayout: every item is bound through its adapter.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -6,7 +6,6 @@ using Android.App;
 using Android.Content;
 using Android.Util;
 using Android.Views;
-using Android.Widget;
 
 namespace AndroidX.RecyclerView.Widget
 {
@@ -160,35 +159,19 @@ namespace AndroidX.RecyclerView.Widget
 
     public class LinearLayoutManager : RecyclerView.LayoutManager
     {
-        public const int Horizontal = 0;
         public const int Vertical = 1;
         public LinearLayoutManager(Context _Context) : this(_Context, Vertical, false) { }
         public LinearLayoutManager(Context _Context, int _Orientation, bool _ReverseLayout) { Orientation = _Orientation; ReverseLayout = _ReverseLayout; }
         public int Orientation { get; set; }
         public bool ReverseLayout { get; set; }
-        public bool StackFromEnd { get; set; }
         public void ScrollToPositionWithOffset(int _Position, int _Offset) { }
-        public int FindFirstVisibleItemPosition() => ItemCount > 0 ? 0 : -1;
-        public int FindFirstCompletelyVisibleItemPosition() => FindFirstVisibleItemPosition();
-        public int FindLastVisibleItemPosition() => ItemCount - 1;
-        public int FindLastCompletelyVisibleItemPosition() => ItemCount - 1;
-    }
-
-    public class GridLayoutManager : LinearLayoutManager
-    {
-        public GridLayoutManager(Context _Context, int _SpanCount) : base(_Context) { SpanCount = _SpanCount; }
-        public int SpanCount { get; set; }
     }
 
     public class DividerItemDecoration : RecyclerView.ItemDecoration
     {
-        public const int Horizontal = 0;
         public const int Vertical = 1;
         public DividerItemDecoration(Context _Context, int _Orientation) { }
-        public void SetDrawable(Android.Graphics.Drawables.Drawable _Drawable) { }
     }
-
-    public class DefaultItemAnimator : RecyclerView.ItemAnimator { }
 }
 
 namespace AndroidX.ViewPager.Widget
@@ -228,18 +211,9 @@ namespace AndroidX.ViewPager.Widget
             }
         }
 
-        public int OffscreenPageLimit { get; set; } = 1;
         public int CurrentItem { get => m_CurrentItem; set => SetCurrentItem(value, false); }
         public event EventHandler<PageSelectedEventArgs> PageSelected;
-        public event EventHandler<PageScrolledEventArgs> PageScrolled;
-        public event EventHandler<PageScrollStateChangedEventArgs> PageScrollStateChanged;
         internal event EventHandler AdapterChanged;
-        private readonly List<IOnPageChangeListener> m_Listeners = new List<IOnPageChangeListener>();
-        public void AddOnPageChangeListener(IOnPageChangeListener _Listener) => m_Listeners.Add(_Listener);
-        public void ClearOnPageChangeListeners() => m_Listeners.Clear();
-
-        /// <summary>The page fragments, in page order.</summary>
-        public IReadOnlyList<AndroidX.Fragment.App.Fragment> Pages => m_Pages;
 
         public void SetCurrentItem(int _Item, bool _SmoothScroll)
         {
@@ -249,7 +223,6 @@ namespace AndroidX.ViewPager.Widget
             ShowPages();
             if (!changed) return;
             PageSelected?.Invoke(this, new PageSelectedEventArgs(_Item));
-            foreach (var listener in m_Listeners.ToList()) listener.OnPageSelected(_Item);
         }
 
         internal void Populate(bool _Changed)
@@ -287,16 +260,7 @@ namespace AndroidX.ViewPager.Widget
             }
         }
 
-        public interface IOnPageChangeListener
-        {
-            void OnPageScrollStateChanged(int _State);
-            void OnPageScrolled(int _Position, float _PositionOffset, int _PositionOffsetPixels);
-            void OnPageSelected(int _Position);
-        }
-
         public class PageSelectedEventArgs : EventArgs { public PageSelectedEventArgs(int _Position) { Position = _Position; } public int Position { get; } }
-        public class PageScrolledEventArgs : EventArgs { }
-        public class PageScrollStateChangedEventArgs : EventArgs { }
     }
 }
 
@@ -306,59 +270,5 @@ namespace AndroidX.ConstraintLayout.Widget
     {
         public ConstraintLayout(Context _Context) : base(_Context) { }
         public ConstraintLayout(Context _Context, IAttributeSet _Attributes) : base(_Context, _Attributes) { }
-    }
-}
-
-namespace AndroidX.CardView.Widget
-{
-    public class CardView : FrameLayout
-    {
-        public CardView(Context _Context) : base(_Context) { }
-        public CardView(Context _Context, IAttributeSet _Attributes) : base(_Context, _Attributes) { }
-        public void SetCardBackgroundColor(Android.Graphics.Color _Color) => SetBackgroundColor(_Color);
-        public float CardElevation { get; set; }
-        public float Radius { get; set; }
-    }
-}
-
-namespace AndroidX.CoordinatorLayout.Widget
-{
-    public class CoordinatorLayout : ViewGroup
-    {
-        public CoordinatorLayout(Context _Context) : base(_Context) { }
-        public CoordinatorLayout(Context _Context, IAttributeSet _Attributes) : base(_Context, _Attributes) { }
-    }
-}
-
-namespace AndroidX.Core.Widget
-{
-    public class NestedScrollView : FrameLayout
-    {
-        public NestedScrollView(Context _Context) : base(_Context) { }
-        public NestedScrollView(Context _Context, IAttributeSet _Attributes) : base(_Context, _Attributes) { }
-        public void ScrollTo(int _X, int _Y) { }
-    }
-}
-
-namespace AndroidX.SwipeRefreshLayout.Widget
-{
-    public class SwipeRefreshLayout : ViewGroup
-    {
-        public SwipeRefreshLayout(Context _Context) : base(_Context) { }
-        public SwipeRefreshLayout(Context _Context, IAttributeSet _Attributes) : base(_Context, _Attributes) { }
-        public bool Refreshing { get; set; }
-        public event EventHandler Refresh;
-        /// <summary>What pulling the list down does.</summary>
-        public void PullToRefresh() { Refreshing = true; Refresh?.Invoke(this, EventArgs.Empty); }
-    }
-}
-
-namespace AndroidX.DrawerLayout.Widget
-{
-    public class DrawerLayout : ViewGroup
-    {
-        public DrawerLayout(Context _Context) : base(_Context) { }
-        public DrawerLayout(Context _Context, IAttributeSet _Attributes) : base(_Context, _Attributes) { }
-        public void CloseDrawers() { }
     }
 }

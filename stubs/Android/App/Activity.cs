@@ -1,6 +1,5 @@
 // Stand-in for Android.App.Activity / Application of Mono.Android: the lifecycle runs as on a phone, driven by the Screen.
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Android.Content;
@@ -15,7 +14,6 @@ namespace Android.App
     {
         private static Context s_Context;
         public Application() { }
-        protected Application(IntPtr _Handle, Android.Runtime.JniHandleOwnership _Transfer) { }
 
         /// <summary>The application context.</summary>
         public static Context Context
@@ -25,7 +23,6 @@ namespace Android.App
         }
 
         public virtual void OnCreate() { }
-        public virtual void OnTerminate() { }
 
         /// <summary>The app's package name (the "package" of AndroidManifest.xml next to the app, else the app's assembly name).</summary>
         internal static string PackageNameValue
@@ -73,27 +70,21 @@ namespace Android.App
         internal Action<int, Result, Intent> ResultTarget { get; set; }
         internal Result ResultCode { get; private set; } = Result.Canceled;
         internal Intent ResultData { get; private set; }
-        internal List<Action> FragmentHosts { get; } = new List<Action>();
         internal event Action<LifeState> StateChanged;
 
         public Intent Intent { get; set; }
         public Window Window { get; }
         public bool IsFinishing { get; internal set; }
-        public bool IsDestroyed => State == LifeState.Destroyed;
-        public Application Application => Application.Context as Application;
         public override Context ApplicationContext => Application.Context;
         public MenuInflater MenuInflater => new MenuInflater(this);
         public LayoutInflater LayoutInflater => LayoutInflater.From(this);
         public View CurrentFocus => Window.CurrentFocus;
         public FragmentManager FragmentManager => m_FragmentManager ??= new FragmentManager(this);
-        public ComponentName ComponentName => new ComponentName(PackageName, GetType().FullName);
 
         /// <summary>The options menu as last built (null before the activity is shown).</summary>
         public Menu OptionsMenu { get; internal set; }
 
         public string Title { get => m_Title ?? GetType().GetCustomAttributes(typeof(ActivityAttribute), true).OfType<ActivityAttribute>().FirstOrDefault()?.Label; set => m_Title = value; }
-        public Java.Lang.ICharSequence TitleFormatted { get => new Java.Lang.String(Title); set => Title = value?.ToString(); }
-        public void SetTitle(int _ResId) => Title = GetString(_ResId);
 
         internal void Enter(LifeState _State) { State = _State; StateChanged?.Invoke(_State); }
         #endregion
@@ -109,13 +100,8 @@ namespace Android.App
         protected virtual void OnStop() { }
         protected virtual void OnDestroy() { }
         protected virtual void OnNewIntent(Intent _Intent) { }
-        protected virtual void OnSaveInstanceState(Bundle _OutState) { }
         protected virtual void OnActivityResult(int _RequestCode, Result _ResultCode, Intent _Data) { }
         public virtual void OnRequestPermissionsResult(int _RequestCode, string[] _Permissions, Permission[] _GrantResults) { }
-        public virtual void OnConfigurationChanged(Android.Content.Res.Configuration _NewConfig) { }
-        public virtual void OnWindowFocusChanged(bool _HasFocus) { }
-        public virtual void OnAttachedToWindow() { }
-        public virtual void OnUserInteraction() { }
 
         public virtual bool OnCreateOptionsMenu(IMenu _Menu) => true;
         public virtual bool OnPrepareOptionsMenu(IMenu _Menu) => true;
@@ -165,18 +151,6 @@ namespace Android.App
             LayoutInflater.Inflate(_LayoutResId, m_Content, true);
         }
 
-        public virtual void SetContentView(View _View)
-        {
-            m_Content.RemoveAllViews();
-            m_Content.AddView(_View);
-        }
-
-        public virtual void SetContentView(View _View, ViewGroup.LayoutParams _Params)
-        {
-            m_Content.RemoveAllViews();
-            m_Content.AddView(_View, _Params);
-        }
-
         public View FindViewById(int _Id) => m_Content.FindViewById(_Id);
         public T FindViewById<T>(int _Id) where T : View => m_Content.FindViewById(_Id) as T;
         #endregion
@@ -184,7 +158,6 @@ namespace Android.App
         #region Navigation
         public override void StartActivity(Intent _Intent) => Screen.Launch(this, _Intent, -1, null);
         public virtual void StartActivityForResult(Intent _Intent, int _RequestCode) => Screen.Launch(this, _Intent, _RequestCode, PerformActivityResult);
-        public void StartActivityForResult(Type _Type, int _RequestCode) => StartActivityForResult(new Intent(this, _Type), _RequestCode);
 
         public void SetResult(Result _ResultCode) { ResultCode = _ResultCode; ResultData = null; }
         public void SetResult(Result _ResultCode, Intent _Data) { ResultCode = _ResultCode; ResultData = _Data; }
@@ -197,21 +170,15 @@ namespace Android.App
             UiThread.Post(() => Screen.Remove(this));
         }
 
-        public void FinishAffinity() { foreach (var activity in Screen.Activities) activity.Finish(); }
         public void OverridePendingTransition(int _EnterAnim, int _ExitAnim) { }
-        public void InvalidateOptionsMenu() => UiThread.Post(() => Screen.BuildMenu(this));
-        public bool MoveTaskToBack(bool _NonRoot) => true;
 
         public void RunOnUiThread(Action _Action)
         {
             if (UiThread.IsCurrent) _Action(); else UiThread.Post(_Action);
         }
-
-        public void RunOnUiThread(Java.Lang.IRunnable _Action) => RunOnUiThread(_Action.Run);
         #endregion
 
         #region Permissions (the phone's user grants every permission asked)
-        public Permission CheckSelfPermission(string _Permission) => Permission.Granted;
         public bool ShouldShowRequestPermissionRationale(string _Permission) => false;
 
         public void RequestPermissions(string[] _Permissions, int _RequestCode)
@@ -221,21 +188,5 @@ namespace Android.App
         #endregion
 
         public override string ToString() => GetType().Name;
-    }
-
-    public class ListActivity : Activity
-    {
-        public IListAdapter ListAdapter { get => ListView?.Adapter; set { if (ListView != null) ListView.Adapter = value; } }
-        public ListView ListView => FindViewById<ListView>(Android.Resource.Id.List);
-    }
-}
-
-namespace Android.Content
-{
-    public class ComponentName : Java.Lang.Object
-    {
-        public ComponentName(string _Package, string _Class) { PackageName = _Package; ClassName = _Class; }
-        public string PackageName { get; }
-        public string ClassName { get; }
     }
 }

@@ -1,7 +1,6 @@
-// Stand-in for Google.Android.Material (Snackbar, TabLayout, TextInputLayout, Chip, FloatingActionButton and layouts).
+// Stand-in for Google.Android.Material (Snackbar, TabLayout, TextInputLayout, Chip, FloatingActionButton).
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using Android.App;
 using Android.Content;
 using Android.Util;
@@ -44,14 +43,11 @@ namespace Google.Android.Material.Snackbar
         }
 
         public static Snackbar Make(View _View, string _Text, int _Duration) => new Snackbar(_View, _Text, _Duration);
-        public static Snackbar Make(View _View, int _ResId, int _Duration) => new Snackbar(_View, global::Android.Content.Res.ResourceNames.String(_ResId), _Duration);
-        public static Snackbar Make(View _View, Java.Lang.ICharSequence _Text, int _Duration) => new Snackbar(_View, _Text?.ToString(), _Duration);
 
         public View Anchor { get; }
         public int Duration { get; set; }
         public View View => m_Layout;
         public string Text => m_Text.Text;
-        public string ActionText => m_Action == null ? null : m_ActionButton.Text;
         public bool IsShown { get; private set; }
 
         public Snackbar SetAction(string _Text, Action<View> _Action)
@@ -62,10 +58,6 @@ namespace Google.Android.Material.Snackbar
             return this;
         }
 
-        public Snackbar SetAction(int _ResId, Action<View> _Action) => SetAction(global::Android.Content.Res.ResourceNames.String(_ResId), _Action);
-        public Snackbar SetActionTextColor(global::Android.Graphics.Color _Color) => this;
-        public Snackbar SetText(string _Text) { m_Text.Text = _Text; return this; }
-
         public void Show()
         {
             IsShown = true;
@@ -73,9 +65,6 @@ namespace Google.Android.Material.Snackbar
         }
 
         public void Dismiss() => IsShown = false;
-
-        /// <summary>What tapping the snackbar's action does.</summary>
-        public void PressAction() => m_ActionButton.PerformClick();
 
         public class SnackbarLayout : SnackbarBaseLayout
         {
@@ -103,33 +92,21 @@ namespace Google.Android.Material.Internal
 
 namespace Google.Android.Material.Chip
 {
-    /// <summary>A chip: checkable, with an optional close icon the host can tap.</summary>
+    /// <summary>A chip: checkable, with an optional close icon.</summary>
     public class Chip : AndroidX.AppCompat.Widget.AppCompatCheckBox
     {
-        private View.IOnClickListener m_CloseListener;
         public Chip(Context _Context) : base(_Context) { }
         public Chip(Context _Context, IAttributeSet _Attributes) : base(_Context, _Attributes) { }
         public bool Checkable { get; set; }
         public bool CloseIconVisible { get; set; }
         public global::Android.Graphics.Drawables.Drawable ChipIcon { get; set; }
         public global::Android.Graphics.Drawables.Drawable CloseIcon { get; set; }
-        public bool ChipIconVisible { get; set; }
-        public void SetOnCloseIconClickListener(View.IOnClickListener _Listener) => m_CloseListener = _Listener;
-        public event EventHandler CloseIconClick;
-        public void SetChipIconResource(int _ResId) => ChipIcon = new global::Android.Graphics.Drawables.Drawable { ResourceId = _ResId };
-        public void SetChipBackgroundColorResource(int _ResId) { }
+        public void SetOnCloseIconClickListener(View.IOnClickListener _Listener) { }
 
         public override bool PerformClick()
         {
             if (Checkable) return base.PerformClick();
             return RaiseClick();
-        }
-
-        /// <summary>What tapping the close icon does.</summary>
-        public void TapCloseIcon()
-        {
-            CloseIconClick?.Invoke(this, EventArgs.Empty);
-            m_CloseListener?.OnClick(this);
         }
     }
 
@@ -137,9 +114,6 @@ namespace Google.Android.Material.Chip
     {
         public ChipGroup(Context _Context) : base(_Context) { }
         public ChipGroup(Context _Context, IAttributeSet _Attributes) : base(_Context, _Attributes) { }
-        public bool SingleSelection { get; set; }
-        public int CheckedChipId => Descendants().OfType<Chip>().FirstOrDefault(c => c.Checked)?.Id ?? -1;
-        public void ClearCheck() { foreach (var chip in Descendants().OfType<Chip>()) chip.Checked = false; }
     }
 }
 
@@ -150,14 +124,6 @@ namespace Google.Android.Material.FloatingActionButton
         public FloatingActionButton(Context _Context) : base(_Context) { }
         public FloatingActionButton(Context _Context, IAttributeSet _Attributes) : base(_Context, _Attributes) { }
         public global::Android.Content.Res.ColorStateList SupportBackgroundTintList { get; set; }
-        public void Show() => Visibility = ViewStates.Visible;
-        public void Hide() => Visibility = ViewStates.Gone;
-    }
-
-    public class ExtendedFloatingActionButton : global::Android.Widget.Button
-    {
-        public ExtendedFloatingActionButton(Context _Context) : base(_Context) { }
-        public ExtendedFloatingActionButton(Context _Context, IAttributeSet _Attributes) : base(_Context, _Attributes) { }
     }
 }
 
@@ -175,29 +141,11 @@ namespace Google.Android.Material.TextField
         }
 
         public string Hint { get; set; }
-        public bool HintEnabled { get; set; } = true;
-        public bool HintAnimationEnabled { get; set; } = true;
         /// <summary>The error shown (setting one turns errors on).</summary>
         public string Error { get => m_Error; set { m_Error = value; if (!string.IsNullOrEmpty(value)) ErrorEnabled = true; } }
         /// <summary>Whether errors show: the first time, the error's line joins the frame (as its second child, below the edit box).</summary>
         public bool ErrorEnabled { get => m_ErrorEnabled; set { m_ErrorEnabled = value; if (value && ChildCount < 2) AddView(new TextView(Context)); } }
         private bool m_ErrorEnabled;
-        public string HelperText { get; set; }
-        public bool HelperTextEnabled { get; set; }
-        public bool CounterEnabled { get; set; }
-        public int CounterMaxLength { get; set; }
-        public bool PasswordVisibilityToggleEnabled { get; set; }
-        public int EndIconMode { get; set; }
-        public EditText EditText => Descendants().OfType<EditText>().FirstOrDefault();
-        public void SetErrorTextColor(global::Android.Content.Res.ColorStateList _Colors) { }
-        public void SetHintTextAppearance(int _Style) { }
-        public void SetEndIconOnClickListener(View.IOnClickListener _Listener) { }
-    }
-
-    public class TextInputEditText : AndroidX.AppCompat.Widget.AppCompatEditText
-    {
-        public TextInputEditText(Context _Context) : base(_Context) { }
-        public TextInputEditText(Context _Context, IAttributeSet _Attributes) : base(_Context, _Attributes) { }
     }
 }
 
@@ -295,52 +243,5 @@ namespace Google.Android.Material.Tabs
         public class TabSelectedEventArgs : EventArgs { public TabSelectedEventArgs(Tab _Tab) { Tab = _Tab; } public Tab Tab { get; } }
         public class TabUnselectedEventArgs : EventArgs { public TabUnselectedEventArgs(Tab _Tab) { Tab = _Tab; } public Tab Tab { get; } }
         public class TabReselectedEventArgs : EventArgs { public TabReselectedEventArgs(Tab _Tab) { Tab = _Tab; } public Tab Tab { get; } }
-    }
-}
-
-namespace Google.Android.Material.AppBar
-{
-    public class AppBarLayout : LinearLayout
-    {
-        public AppBarLayout(Context _Context) : base(_Context) { }
-        public AppBarLayout(Context _Context, IAttributeSet _Attributes) : base(_Context, _Attributes) { }
-    }
-
-    public class CollapsingToolbarLayout : FrameLayout
-    {
-        public CollapsingToolbarLayout(Context _Context) : base(_Context) { }
-        public CollapsingToolbarLayout(Context _Context, IAttributeSet _Attributes) : base(_Context, _Attributes) { }
-    }
-}
-
-namespace Google.Android.Material.Button
-{
-    public class MaterialButton : AndroidX.AppCompat.Widget.AppCompatButton
-    {
-        public MaterialButton(Context _Context) : base(_Context) { }
-        public MaterialButton(Context _Context, IAttributeSet _Attributes) : base(_Context, _Attributes) { }
-    }
-}
-
-namespace Google.Android.Material.Card
-{
-    public class MaterialCardView : AndroidX.CardView.Widget.CardView
-    {
-        public MaterialCardView(Context _Context) : base(_Context) { }
-        public MaterialCardView(Context _Context, IAttributeSet _Attributes) : base(_Context, _Attributes) { }
-    }
-}
-
-namespace Google.Android.Material.BottomSheet
-{
-    public class BottomSheetDialog : Dialog
-    {
-        public BottomSheetDialog(Context _Context) : base(_Context) { }
-        public BottomSheetDialog(Context _Context, int _Theme) : base(_Context, _Theme) { }
-    }
-
-    public class BottomSheetDialogFragment : AndroidX.Fragment.App.DialogFragment
-    {
-        public override Dialog OnCreateDialog(global::Android.OS.Bundle _SavedInstanceState) => new BottomSheetDialog(Context);
     }
 }

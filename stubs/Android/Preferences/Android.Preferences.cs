@@ -19,13 +19,10 @@ namespace Android.Preferences
         public string Summary { get; set; }
         public Drawable Icon { get; set; }
         public bool Enabled { get; set; } = true;
-        public bool Selectable { get; set; } = true;
         public bool Visible { get; set; } = true;
         public bool Persistent { get; set; } = true;
         internal string DefaultValue { get; set; }
         public PreferenceGroup Parent { get; internal set; }
-        public Java.Lang.ICharSequence TitleFormatted => new Java.Lang.String(Title);
-        public Java.Lang.ICharSequence SummaryFormatted => new Java.Lang.String(Summary);
 
         public event EventHandler<PreferenceChangeEventArgs> PreferenceChange;
         public event EventHandler<PreferenceClickEventArgs> PreferenceClick;
@@ -85,11 +82,8 @@ namespace Android.Preferences
         private readonly List<Preference> m_Children = new List<Preference>();
         public PreferenceGroup(Context _Context) : base(_Context) { }
         public IReadOnlyList<Preference> Preferences => m_Children;
-        public int PreferenceCount => m_Children.Count;
-        public Preference GetPreference(int _Index) => m_Children[_Index];
         public bool AddPreference(Preference _Preference) { m_Children.Add(_Preference); _Preference.Parent = this; return true; }
         public bool RemovePreference(Preference _Preference) { _Preference.Parent = null; return m_Children.Remove(_Preference); }
-        public void RemoveAll() => m_Children.Clear();
 
         public Preference FindPreference(string _Key)
         {
@@ -170,7 +164,7 @@ namespace Android.Preferences
     public class SwitchPreference : TwoStatePreference { public SwitchPreference(Context _Context) : base(_Context) { } }
 
     /// <summary>An activity showing preferences from an XML resource.</summary>
-    public class PreferenceActivity : ListActivity
+    public class PreferenceActivity : Activity
     {
         /// <summary>The root of the preferences shown.</summary>
         public PreferenceScreen PreferenceScreen { get; private set; }
@@ -227,10 +221,5 @@ namespace Android.Preferences
             var name = _Reference.Substring(7);
             return (ResourceNames.Value("string-array", name) ?? ResourceNames.Value("array", name) ?? string.Empty).Split('\u0001', StringSplitOptions.RemoveEmptyEntries);
         }
-    }
-
-    public static class PreferenceManager
-    {
-        public static ISharedPreferences GetDefaultSharedPreferences(Context _Context) => _Context.GetSharedPreferences(null, FileCreationMode.Private);
     }
 }

@@ -1,55 +1,29 @@
 // Stand-in for the menus of Mono.Android (IMenu, IMenuItem, MenuInflater reading Resources/menu/<name>.xml).
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using System.Xml.Linq;
 using Android.Content.Res;
 
 namespace Android.Views
 {
     [Flags]
-    public enum ShowAsAction { Never = 0, IfRoom = 1, Always = 2, WithText = 4, CollapseActionView = 8 }
+    public enum ShowAsAction { Never = 0, IfRoom = 1, Always = 2 }
 
     public interface IMenu
     {
-        IMenuItem Add(string _Title);
-        IMenuItem Add(int _GroupId, int _ItemId, int _Order, string _Title);
-        IMenuItem Add(int _GroupId, int _ItemId, int _Order, int _TitleRes);
         IMenuItem FindItem(int _Id);
-        IMenuItem GetItem(int _Index);
-        int Size();
-        void Clear();
-        void RemoveItem(int _Id);
-        void SetGroupVisible(int _Group, bool _Visible);
-        bool HasVisibleItems { get; }
     }
 
-    public interface ISubMenu : IMenu { IMenuItem Item { get; } }
+    public interface ISubMenu : IMenu { }
 
     public interface IMenuItem
     {
         int ItemId { get; }
-        int GroupId { get; }
-        int Order { get; }
         Java.Lang.ICharSequence TitleFormatted { get; }
-        IMenuItem SetTitle(string _Title);
-        IMenuItem SetTitle(int _TitleRes);
-        Android.Graphics.Drawables.Drawable Icon { get; }
         IMenuItem SetIcon(int _IconRes);
-        IMenuItem SetIcon(Android.Graphics.Drawables.Drawable _Icon);
         bool IsVisible { get; }
         IMenuItem SetVisible(bool _Visible);
         bool IsEnabled { get; }
-        IMenuItem SetEnabled(bool _Enabled);
-        bool IsCheckable { get; }
-        IMenuItem SetCheckable(bool _Checkable);
-        bool IsChecked { get; }
-        IMenuItem SetChecked(bool _Checked);
-        void SetShowAsAction(ShowAsAction _Action);
-        View ActionView { get; }
-        IMenuItem SetActionView(View _View);
-        bool HasSubMenu { get; }
-        ISubMenu SubMenu { get; }
     }
 
     /// <summary>A menu (options menu, popup menu): the items in order.</summary>
@@ -59,14 +33,12 @@ namespace Android.Views
 
         /// <summary>The items, in order (visible or not).</summary>
         public IReadOnlyList<IMenuItem> AllItems => Items;
-        public IMenuItem Add(string _Title) => Add(0, 0, 0, _Title);
         public IMenuItem Add(int _GroupId, int _ItemId, int _Order, string _Title)
         {
             var item = new MenuItem(_ItemId, _GroupId, _Order, _Title);
             Items.Add(item);
             return item;
         }
-        public IMenuItem Add(int _GroupId, int _ItemId, int _Order, int _TitleRes) => Add(_GroupId, _ItemId, _Order, ResourceNames.String(_TitleRes));
         public IMenuItem FindItem(int _Id)
         {
             foreach (var item in Items)
@@ -79,10 +51,6 @@ namespace Android.Views
         }
         public IMenuItem GetItem(int _Index) => Items[_Index];
         public int Size() => Items.Count;
-        public void Clear() => Items.Clear();
-        public void RemoveItem(int _Id) => Items.RemoveAll(i => i.ItemId == _Id);
-        public void SetGroupVisible(int _Group, bool _Visible) { foreach (var item in Items.Where(i => i.GroupId == _Group)) item.SetVisible(_Visible); }
-        public bool HasVisibleItems => Items.Any(i => i.IsVisible);
     }
 
     internal sealed class SubMenu : Menu, ISubMenu
@@ -100,11 +68,8 @@ namespace Android.Views
         /// <summary>The title text.</summary>
         public string Title { get; private set; }
         public Java.Lang.ICharSequence TitleFormatted => new Java.Lang.String(Title);
-        public IMenuItem SetTitle(string _Title) { Title = _Title; return this; }
-        public IMenuItem SetTitle(int _TitleRes) { Title = ResourceNames.String(_TitleRes); return this; }
         public Android.Graphics.Drawables.Drawable Icon { get; private set; }
         public IMenuItem SetIcon(int _IconRes) { Icon = new Android.Graphics.Drawables.Drawable { ResourceId = _IconRes }; return this; }
-        public IMenuItem SetIcon(Android.Graphics.Drawables.Drawable _Icon) { Icon = _Icon; return this; }
         public bool IsVisible { get; private set; } = true;
         public IMenuItem SetVisible(bool _Visible) { IsVisible = _Visible; return this; }
         public bool IsEnabled { get; private set; } = true;
@@ -116,9 +81,6 @@ namespace Android.Views
         public void SetShowAsAction(ShowAsAction _Action) { ShowAsAction = _Action; }
         /// <summary>Where the item shows: on the action bar (tapped as it is) or in the overflow menu (prepared as it opens).</summary>
         public ShowAsAction ShowAsAction { get; private set; }
-        public View ActionView { get; private set; }
-        public IMenuItem SetActionView(View _View) { ActionView = _View; return this; }
-        public bool HasSubMenu => SubMenu != null;
         public ISubMenu SubMenu { get; internal set; }
         public override string ToString() => Title;
     }

@@ -16,12 +16,7 @@ namespace Android.Views
     {
         private static View s_Focused;
         private ViewStates m_Visibility = ViewStates.Visible;
-        private Dictionary<int, Java.Lang.Object> m_KeyedTags;
-        private IOnClickListener m_ClickListener;
-        private IOnLongClickListener m_LongClickListener;
         private IOnTouchListener m_TouchListener;
-        private IOnFocusChangeListener m_FocusChangeListener;
-        private IOnKeyListener m_KeyListener;
 
         public View(Context _Context) { Context = _Context; }
         public View(Context _Context, IAttributeSet _Attributes) : this(_Context) { }
@@ -41,16 +36,8 @@ namespace Android.Views
         public bool Focusable { get; set; }
         public bool FocusableInTouchMode { get; set; }
         public bool Clickable { get; set; }
-        public bool LongClickable { get; set; }
         public virtual bool Selected { get; set; }
-        public bool Activated { get; set; }
-        public float Alpha { get; set; } = 1f;
         public float Rotation { get; set; }
-        public float TranslationX { get; set; }
-        public float TranslationY { get; set; }
-        public float ScaleX { get; set; } = 1f;
-        public float ScaleY { get; set; } = 1f;
-        public float Elevation { get; set; }
         public string ContentDescription { get; set; }
         public Drawable Background { get; set; }
         public Android.Content.Res.ColorStateList BackgroundTintList { get; set; }
@@ -63,8 +50,6 @@ namespace Android.Views
         public int PaddingTop { get; private set; }
         public int PaddingRight { get; private set; }
         public int PaddingBottom { get; private set; }
-        public int MinimumHeight { get; set; }
-        public int MinimumWidth { get; set; }
         public Android.Content.Res.Resources Resources => Context?.Resources ?? Android.Content.Res.Resources.App;
         public Android.OS.IBinder WindowToken { get; } = new Token();
         public View RootView { get { View v = this; while (v.Parent is View p) v = p; return v; } }
@@ -75,11 +60,6 @@ namespace Android.Views
         public int Height => Size(LayoutParameters?.Height ?? 0, 48);
         public int MeasuredWidth => Width;
         public int MeasuredHeight => Height;
-        public int Left { get; set; }
-        public int Top { get; set; }
-        public int Right => Left + Width;
-        public int Bottom => Top + Height;
-        public ViewTreeObserver ViewTreeObserver { get; } = new ViewTreeObserver();
         private static int Size(int _Param, int _Default) => _Param > 0 ? _Param : _Default;
 
         private sealed class Token : Android.OS.IBinder { }
@@ -128,8 +108,6 @@ namespace Android.Views
 
         internal virtual View FindViewTraversal(int _Id) => Id == _Id ? this : null;
 
-        public View FindViewWithTag(Java.Lang.Object _Tag) => Descendants().FirstOrDefault(v => Equals(v.Tag?.ToString(), _Tag?.ToString()));
-
         /// <summary>This view and all views below it, depth first.</summary>
         public IEnumerable<View> Descendants()
         {
@@ -141,19 +119,11 @@ namespace Android.Views
             }
         }
 
-        public void SetTag(int _Key, Java.Lang.Object _Tag) => (m_KeyedTags ??= new Dictionary<int, Java.Lang.Object>())[_Key] = _Tag;
-        public Java.Lang.Object GetTag(int _Key) => m_KeyedTags != null && m_KeyedTags.TryGetValue(_Key, out var tag) ? tag : null;
         public void SetVisibility(ViewStates _Visibility) => Visibility = _Visibility;
         public virtual void SetBackgroundColor(Android.Graphics.Color _Color) { BackgroundColor = _Color; Background = new ColorDrawable(_Color); }
-        public void SetBackgroundResource(int _Id) => Background = new Drawable { ResourceId = _Id };
-        public void SetBackgroundDrawable(Drawable _Drawable) => Background = _Drawable;
         public void SetPadding(int _Left, int _Top, int _Right, int _Bottom) { PaddingLeft = _Left; PaddingTop = _Top; PaddingRight = _Right; PaddingBottom = _Bottom; }
-        public void SetMinimumHeight(int _Height) => MinimumHeight = _Height;
-        public void SetMinimumWidth(int _Width) => MinimumWidth = _Width;
         public void Invalidate() { }
-        public void RequestLayout() { }
         public void Measure(int _WidthSpec, int _HeightSpec) { }
-        public void BringToFront() { }
         public ViewPropertyAnimator Animate() => new ViewPropertyAnimator(this);
         public void ClearAnimation() { }
         public Animations.Animation Animation { get; private set; }
@@ -164,10 +134,6 @@ namespace Android.Views
             Animation = _Animation;
             Android.App.UiThread.Post(() => _Animation?.Run());
         }
-
-        public bool Post(Action _Action) { Android.App.UiThread.Post(_Action); return true; }
-        public bool Post(Java.Lang.IRunnable _Action) { Android.App.UiThread.Post(_Action.Run); return true; }
-        public bool PostDelayed(Action _Action, long _Delay) => new Android.OS.Handler().PostDelayed(_Action, _Delay);
 
         public bool RequestFocus()
         {
@@ -194,7 +160,6 @@ namespace Android.Views
         protected virtual void OnFocusChanged(bool _GainFocus)
         {
             FocusChange?.Invoke(this, new FocusChangeEventArgs(_GainFocus));
-            m_FocusChangeListener?.OnFocusChange(this, _GainFocus);
         }
 
         public virtual bool OnTouchEvent(MotionEvent _Event) => false;
@@ -207,24 +172,19 @@ namespace Android.Views
         public event EventHandler<FocusChangeEventArgs> FocusChange;
         public event EventHandler<KeyEventArgs> KeyPress;
 
-        public void SetOnClickListener(IOnClickListener _Listener) { m_ClickListener = _Listener; Clickable = true; }
-        public void SetOnLongClickListener(IOnLongClickListener _Listener) => m_LongClickListener = _Listener;
         public void SetOnTouchListener(IOnTouchListener _Listener) => m_TouchListener = _Listener;
-        public void SetOnFocusChangeListener(IOnFocusChangeListener _Listener) => m_FocusChangeListener = _Listener;
-        public void SetOnKeyListener(IOnKeyListener _Listener) => m_KeyListener = _Listener;
 
-        /// <summary>Click: raises Click and the click listener.</summary>
+        /// <summary>Click: raises Click.</summary>
         public virtual bool PerformClick() => RaiseClick();
 
         internal bool RaiseClick()
         {
-            bool handled = m_ClickListener != null || Click != null;
+            bool handled = Click != null;
             Click?.Invoke(this, EventArgs.Empty);
-            m_ClickListener?.OnClick(this);
             return handled;
         }
 
-        /// <summary>Long click: raises LongClick and the long-click listener.</summary>
+        /// <summary>Long click: raises LongClick.</summary>
         public virtual bool PerformLongClick()
         {
             bool handled = false;
@@ -234,7 +194,6 @@ namespace Android.Views
                 LongClick(this, args);
                 handled = args.Handled;
             }
-            if (m_LongClickListener != null) handled |= m_LongClickListener.OnLongClick(this);
             return handled;
         }
 
@@ -254,7 +213,6 @@ namespace Android.Views
         /// <summary>Delivers a key event to the key handlers; true when consumed.</summary>
         public virtual bool DispatchKeyEvent(KeyEvent _Event)
         {
-            if (m_KeyListener != null && m_KeyListener.OnKey(this, _Event.KeyCode, _Event)) return true;
             if (KeyPress != null)
             {
                 var args = new KeyEventArgs(true, _Event.KeyCode, _Event);
@@ -284,10 +242,7 @@ namespace Android.Views
 
         #region Nested types
         public interface IOnClickListener { void OnClick(View _View); }
-        public interface IOnLongClickListener { bool OnLongClick(View _View); }
         public interface IOnTouchListener { bool OnTouch(View _View, MotionEvent _Event); }
-        public interface IOnFocusChangeListener { void OnFocusChange(View _View, bool _HasFocus); }
-        public interface IOnKeyListener { bool OnKey(View _View, Keycode _KeyCode, KeyEvent _Event); }
 
         public class FocusChangeEventArgs : EventArgs
         {
@@ -319,18 +274,11 @@ namespace Android.Views
         public static class MeasureSpec
         {
             public static int MakeMeasureSpec(int _Size, MeasureSpecMode _Mode) => _Size | (int)_Mode;
-            public static int GetSize(int _Spec) => _Spec & 0x3fffffff;
         }
         #endregion
     }
 
-    public enum MeasureSpecMode { Unspecified = 0, Exactly = 0x40000000, AtMost = int.MinValue }
-
-    public class ViewTreeObserver : Java.Lang.Object
-    {
-        public event EventHandler GlobalLayout;
-        internal void RaiseGlobalLayout() => GlobalLayout?.Invoke(this, EventArgs.Empty);
-    }
+    public enum MeasureSpecMode { Unspecified = 0 }
 
     /// <summary>A view holding child views.</summary>
     public class ViewGroup : View, IViewParent
@@ -346,12 +294,8 @@ namespace Android.Views
         public int ChildCount => m_Children.Count;
         public View GetChildAt(int _Index) => _Index >= 0 && _Index < m_Children.Count ? m_Children[_Index] : null;
         public int IndexOfChild(View _Child) => m_Children.IndexOf(_Child);
-        public bool DescendantFocusability { get; set; }
 
         public virtual void AddView(View _Child) => AddView(_Child, -1);
-        public virtual void AddView(View _Child, LayoutParams _Params) { _Child.LayoutParameters = _Params; AddView(_Child, -1); }
-        public virtual void AddView(View _Child, int _Index, LayoutParams _Params) { _Child.LayoutParameters = _Params; AddView(_Child, _Index); }
-        public virtual void AddView(View _Child, int _Width, int _Height) => AddView(_Child, new LayoutParams(_Width, _Height));
 
         public virtual void AddView(View _Child, int _Index)
         {
@@ -372,8 +316,6 @@ namespace Android.Views
                 _Child.Parent = null;
             }
         }
-
-        public void RemoveViewAt(int _Index) { var child = GetChildAt(_Index); if (child != null) RemoveView(child); }
 
         public virtual void RemoveAllViews()
         {
@@ -397,10 +339,8 @@ namespace Android.Views
         public class LayoutParams : Java.Lang.Object
         {
             public const int MatchParent = -1;
-            public const int FillParent = -1;
             public const int WrapContent = -2;
             public LayoutParams(int _Width, int _Height) { Width = _Width; Height = _Height; }
-            public LayoutParams(LayoutParams _Source) : this(_Source.Width, _Source.Height) { }
             public int Width { get; set; }
             public int Height { get; set; }
         }
@@ -408,13 +348,10 @@ namespace Android.Views
         public class MarginLayoutParams : LayoutParams
         {
             public MarginLayoutParams(int _Width, int _Height) : base(_Width, _Height) { }
-            public MarginLayoutParams(LayoutParams _Source) : base(_Source) { }
             public int LeftMargin { get; set; }
             public int TopMargin { get; set; }
             public int RightMargin { get; set; }
             public int BottomMargin { get; set; }
-            public int MarginStart { get => LeftMargin; set => LeftMargin = value; }
-            public int MarginEnd { get => RightMargin; set => RightMargin = value; }
             public void SetMargins(int _Left, int _Top, int _Right, int _Bottom) { LeftMargin = _Left; TopMargin = _Top; RightMargin = _Right; BottomMargin = _Bottom; }
         }
     }
@@ -422,38 +359,16 @@ namespace Android.Views
     public class ViewPropertyAnimator : Java.Lang.Object
     {
         private readonly View m_View;
-        private Action m_End;
-        internal ViewPropertyAnimator(View _View) { m_View = _View; Android.App.UiThread.Post(() => m_End?.Invoke()); }
+        internal ViewPropertyAnimator(View _View) { m_View = _View; }
         public ViewPropertyAnimator Rotation(float _Value) { m_View.Rotation = _Value; return this; }
-        public ViewPropertyAnimator RotationBy(float _Value) { m_View.Rotation += _Value; return this; }
-        public ViewPropertyAnimator Alpha(float _Value) { m_View.Alpha = _Value; return this; }
-        public ViewPropertyAnimator TranslationX(float _Value) { m_View.TranslationX = _Value; return this; }
-        public ViewPropertyAnimator TranslationY(float _Value) { m_View.TranslationY = _Value; return this; }
-        public ViewPropertyAnimator ScaleX(float _Value) { m_View.ScaleX = _Value; return this; }
-        public ViewPropertyAnimator ScaleY(float _Value) { m_View.ScaleY = _Value; return this; }
-        public ViewPropertyAnimator SetDuration(long _Duration) => this;
-        public ViewPropertyAnimator SetStartDelay(long _Delay) => this;
         public ViewPropertyAnimator SetInterpolator(Animations.IInterpolator _Interpolator) => this;
-        public ViewPropertyAnimator WithEndAction(Java.Lang.IRunnable _Action) { m_End += _Action.Run; return this; }
-        public ViewPropertyAnimator WithEndAction(Action _Action) { m_End += _Action; return this; }
-        public void Start() { }
-        public void Cancel() { m_End = null; }
     }
 
     [Flags]
-    public enum GravityFlags
-    {
-        NoGravity = 0, Top = 48, Bottom = 80, Left = 3, Right = 5, Start = 8388611, End = 8388613,
-        CenterVertical = 16, CenterHorizontal = 1, Center = 17, FillHorizontal = 7, FillVertical = 112, Fill = 119
-    }
+    public enum GravityFlags { Top = 48, Left = 3, Center = 17 }
 
     [Flags]
-    public enum SoftInput { StateUnspecified = 0, StateHidden = 2, StateAlwaysHidden = 3, StateVisible = 4, StateAlwaysVisible = 5, AdjustResize = 16, AdjustPan = 32, AdjustNothing = 48 }
-
-    [Flags]
-    public enum WindowManagerFlags { KeepScreenOn = 128, Fullscreen = 1024, Secure = 8192, DrawsSystemBarBackgrounds = int.MinValue }
-
-    public enum WindowFeatures { NoTitle = 1, ActionBar = 8 }
+    public enum SoftInput { AdjustResize = 16, AdjustPan = 32 }
 
     public class Window : Java.Lang.Object
     {
@@ -462,21 +377,12 @@ namespace Android.Views
         public View DecorView { get; internal set; }
         public SoftInput SoftInputMode { get; private set; }
         public void SetSoftInputMode(SoftInput _Mode) => SoftInputMode = _Mode;
-        public void AddFlags(WindowManagerFlags _Flags) { }
-        public void ClearFlags(WindowManagerFlags _Flags) { }
-        public void SetFlags(WindowManagerFlags _Flags, WindowManagerFlags _Mask) { }
-        public void SetBackgroundDrawable(Drawable _Drawable) { }
-        public void SetBackgroundDrawableResource(int _Id) { }
-        public void SetLayout(int _Width, int _Height) { }
-        public void SetGravity(GravityFlags _Gravity) { }
-        public void SetStatusBarColor(Android.Graphics.Color _Color) { }
-        public bool RequestFeature(WindowFeatures _Feature) => true;
         public View CurrentFocus => View.FocusedView != null && View.FocusedView.RootView == DecorView ? View.FocusedView : null;
     }
 
-    public enum Keycode { Unknown = 0, Back = 4, Num0 = 7, Num9 = 16, DpadUp = 19, DpadDown = 20, DpadCenter = 23, Tab = 61, Space = 62, Enter = 66, Del = 67, Menu = 82, Search = 84, Escape = 111, ButtonL1 = 102, ButtonR1 = 103, F1 = 131 }
+    public enum Keycode { Back = 4, Tab = 61, Enter = 66, Del = 67 }
 
-    public enum KeyEventActions { Down = 0, Up = 1, Multiple = 2 }
+    public enum KeyEventActions { Down = 0, Up = 1 }
 
     public class InputEvent : Java.Lang.Object { }
 
@@ -485,12 +391,9 @@ namespace Android.Views
         public KeyEvent(KeyEventActions _Action, Keycode _Code) { Action = _Action; KeyCode = _Code; }
         public KeyEventActions Action { get; }
         public Keycode KeyCode { get; }
-        public int RepeatCount => 0;
-        public bool IsShiftPressed => false;
-        public int UnicodeChar => 0;
     }
 
-    public enum MotionEventActions { Down = 0, Up = 1, Move = 2, Cancel = 3, Outside = 4 }
+    public enum MotionEventActions { Down = 0, Up = 1 }
 
     public class MotionEvent : InputEvent
     {
@@ -498,12 +401,8 @@ namespace Android.Views
         public static MotionEvent Obtain(long _DownTime, long _EventTime, MotionEventActions _Action, float _X, float _Y, int _MetaState)
             => new MotionEvent { Action = _Action, m_X = _X, m_Y = _Y };
         public MotionEventActions Action { get; private set; }
-        public MotionEventActions ActionMasked => Action;
         public float GetX() => m_X;
         public float GetY() => m_Y;
-        public float RawX => m_X;
-        public float RawY => m_Y;
-        public void Recycle() { }
     }
 
     public class GestureDetector : Java.Lang.Object
@@ -511,7 +410,6 @@ namespace Android.Views
         private readonly IOnGestureListener m_Listener;
         private MotionEvent m_Down;
         public GestureDetector(Context _Context, IOnGestureListener _Listener) { m_Listener = _Listener; }
-        public GestureDetector(IOnGestureListener _Listener) { m_Listener = _Listener; }
 
         public bool OnTouchEvent(MotionEvent _Event)
         {
@@ -540,7 +438,6 @@ namespace Android.Views
     public interface ISurfaceHolder
     {
         void AddCallback(ISurfaceHolderCallback _Callback);
-        void RemoveCallback(ISurfaceHolderCallback _Callback);
     }
 
     public interface ISurfaceHolderCallback
@@ -568,7 +465,6 @@ namespace Android.Views
                     _Callback.SurfaceChanged(this, Android.Graphics.Format.Rgba8888, m_View.Width, m_View.Height);
                 });
             }
-            public void RemoveCallback(ISurfaceHolderCallback _Callback) => Callbacks.Remove(_Callback);
         }
 
         private readonly Holder_ m_Holder;
@@ -579,7 +475,5 @@ namespace Android.Views
 
     public class ContextThemeWrapper : ContextWrapper
     {
-        public ContextThemeWrapper() { }
-        public ContextThemeWrapper(Context _Base, int _Theme) : base(_Base) { }
     }
 }

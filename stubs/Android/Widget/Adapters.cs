@@ -1,4 +1,4 @@
-// Stand-in for the adapters and adapter views of Mono.Android (BaseAdapter, ArrayAdapter, ListView, Spinner): every row is bound.
+// Stand-in for the adapters and adapter views of Mono.Android (BaseAdapter, ArrayAdapter, Spinner): every row is bound.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -9,11 +9,7 @@ using Android.Views;
 
 namespace Android.Database
 {
-    public abstract class DataSetObserver : Java.Lang.Object
-    {
-        public virtual void OnChanged() { }
-        public virtual void OnInvalidated() { }
-    }
+    public abstract class DataSetObserver : Java.Lang.Object { }
 }
 
 namespace Android.Widget
@@ -24,38 +20,23 @@ namespace Android.Widget
         Java.Lang.Object GetItem(int _Position);
         long GetItemId(int _Position);
         View GetView(int _Position, View _ConvertView, ViewGroup _Parent);
-        int GetItemViewType(int _Position);
-        int ViewTypeCount { get; }
-        bool HasStableIds { get; }
-        bool IsEmpty { get; }
         void RegisterDataSetObserver(Android.Database.DataSetObserver _Observer);
         void UnregisterDataSetObserver(Android.Database.DataSetObserver _Observer);
     }
 
-    public interface IListAdapter : IAdapter
-    {
-        bool AreAllItemsEnabled();
-        bool IsEnabled(int _Position);
-    }
+    public interface IListAdapter : IAdapter { }
 
     public interface ISpinnerAdapter : IAdapter
     {
         View GetDropDownView(int _Position, View _ConvertView, ViewGroup _Parent);
     }
 
-    public interface IFilterable { Filter Filter { get; } }
-
-    public abstract class Filter : Java.Lang.Object
-    {
-        public void InvokeFilter(string _Constraint) { }
-    }
+    public interface IFilterable { }
 
     internal sealed class AdapterObserver : Android.Database.DataSetObserver
     {
         private readonly Action m_Changed;
         public AdapterObserver(Action _Changed) { m_Changed = _Changed; }
-        public override void OnChanged() => m_Changed();
-        public override void OnInvalidated() => m_Changed();
     }
 
     public abstract class BaseAdapter : Java.Lang.Object, IListAdapter, ISpinnerAdapter
@@ -67,16 +48,8 @@ namespace Android.Widget
         public abstract long GetItemId(int _Position);
         public abstract View GetView(int _Position, View _ConvertView, ViewGroup _Parent);
         public virtual View GetDropDownView(int _Position, View _ConvertView, ViewGroup _Parent) => GetView(_Position, _ConvertView, _Parent);
-        public virtual int GetItemViewType(int _Position) => 0;
-        public virtual int ViewTypeCount => 1;
-        public virtual bool HasStableIds => false;
-        public virtual bool IsEmpty => Count == 0;
-        public virtual bool AreAllItemsEnabled() => true;
-        public virtual bool IsEnabled(int _Position) => true;
         public void RegisterDataSetObserver(Android.Database.DataSetObserver _Observer) => m_Observers.Add(_Observer);
         public void UnregisterDataSetObserver(Android.Database.DataSetObserver _Observer) => m_Observers.Remove(_Observer);
-        public virtual void NotifyDataSetChanged() { foreach (var o in m_Observers.ToList()) o.OnChanged(); }
-        public virtual void NotifyDataSetInvalidated() { foreach (var o in m_Observers.ToList()) o.OnInvalidated(); }
     }
 
     public abstract class BaseAdapter<T> : BaseAdapter
@@ -103,24 +76,16 @@ namespace Android.Widget
         private int m_DropDownResource;
         internal readonly IList m_Items;
 
-        public ArrayAdapter(Context _Context, int _Resource) : this(_Context, _Resource, 0, new List<object>()) { }
-        public ArrayAdapter(Context _Context, int _Resource, IList _Items) : this(_Context, _Resource, 0, _Items) { }
-        public ArrayAdapter(Context _Context, int _Resource, Java.Lang.Object[] _Items) : this(_Context, _Resource, 0, _Items) { }
         public ArrayAdapter(Context _Context, int _Resource, int _TextViewResourceId, IList _Items)
         {
             m_Context = _Context; m_Resource = _Resource; m_DropDownResource = _Resource; m_TextViewId = _TextViewResourceId;
             m_Items = _Items ?? new List<object>();
         }
 
-        public Context Context => m_Context;
         public override int Count => m_Items.Count;
         public override Java.Lang.Object GetItem(int _Position) => BaseAdapter<object>.Wrap(m_Items[_Position]);
         public override long GetItemId(int _Position) => _Position;
-        public Filter Filter => null;
         public void SetDropDownViewResource(int _Resource) => m_DropDownResource = _Resource;
-        public void Clear() { m_Items.Clear(); NotifyDataSetChanged(); }
-        public void Add(Java.Lang.Object _Item) { m_Items.Add(_Item); NotifyDataSetChanged(); }
-        public void Remove(Java.Lang.Object _Item) { m_Items.Remove(_Item); NotifyDataSetChanged(); }
 
         public override View GetView(int _Position, View _ConvertView, ViewGroup _Parent) => Make(_Position, _ConvertView, _Parent, m_Resource);
         public override View GetDropDownView(int _Position, View _ConvertView, ViewGroup _Parent) => Make(_Position, _ConvertView, _Parent, m_DropDownResource);
@@ -136,17 +101,8 @@ namespace Android.Widget
 
     public class ArrayAdapter<T> : ArrayAdapter
     {
-        public ArrayAdapter(Context _Context, int _Resource) : base(_Context, _Resource) { }
         public ArrayAdapter(Context _Context, int _Resource, T[] _Items) : base(_Context, _Resource, 0, _Items) { }
         public ArrayAdapter(Context _Context, int _Resource, IList<T> _Items) : base(_Context, _Resource, 0, _Items as IList ?? _Items.ToList()) { }
-        public ArrayAdapter(Context _Context, int _Resource, int _TextViewResourceId, IList<T> _Items) : base(_Context, _Resource, _TextViewResourceId, _Items as IList ?? _Items.ToList()) { }
-        public ArrayAdapter(Context _Context, int _Resource, int _TextViewResourceId, T[] _Items) : base(_Context, _Resource, _TextViewResourceId, _Items) { }
-        public new T GetItem(int _Position) => (T)m_Items[_Position];
-        public int GetPosition(T _Item) => m_Items.IndexOf(_Item);
-        public void Add(T _Item) { m_Items.Add(_Item); NotifyDataSetChanged(); }
-        public void AddAll(ICollection<T> _Items) { foreach (var item in _Items) m_Items.Add(item); NotifyDataSetChanged(); }
-        public void Insert(T _Item, int _Index) { m_Items.Insert(_Index, _Item); NotifyDataSetChanged(); }
-        public void Remove(T _Item) { m_Items.Remove(_Item); NotifyDataSetChanged(); }
     }
 
     /// <summary>A view showing adapter items; every item row is bound whenever the adapter or its data changes.</summary>
@@ -267,36 +223,6 @@ namespace Android.Widget
         protected AdapterView(Context _Context, IAttributeSet _Attributes) : base(_Context, _Attributes) { }
         public virtual T Adapter { get => RawAdapter as T; set => RawAdapter = value; }
         public void SetAdapter(T _Adapter) => Adapter = _Adapter;
-    }
-
-    public abstract class AbsListView : AdapterView<IListAdapter>
-    {
-        protected AbsListView(Context _Context) : base(_Context) { }
-        protected AbsListView(Context _Context, IAttributeSet _Attributes) : base(_Context, _Attributes) { }
-        public ChoiceMode ChoiceMode { get; set; }
-        public void SmoothScrollToPosition(int _Position) { }
-        public void SetSelection(int _Position) => SelectedItemPosition = _Position;
-        public void SetItemChecked(int _Position, bool _Value) { if (_Value) SelectedItemPosition = _Position; }
-        public int CheckedItemPosition => SelectedItemPosition;
-    }
-
-    public enum ChoiceMode { None = 0, Single = 1, Multiple = 2 }
-
-    public class ListView : AbsListView
-    {
-        public ListView(Context _Context) : base(_Context) { }
-        public ListView(Context _Context, IAttributeSet _Attributes) : base(_Context, _Attributes) { }
-        public Android.Graphics.Drawables.Drawable Divider { get; set; }
-        public int DividerHeight { get; set; }
-        public void AddHeaderView(View _View) { }
-        public void AddFooterView(View _View) { }
-    }
-
-    public class GridView : AbsListView
-    {
-        public GridView(Context _Context) : base(_Context) { }
-        public GridView(Context _Context, IAttributeSet _Attributes) : base(_Context, _Attributes) { }
-        public int NumColumns { get; set; }
     }
 
     /// <summary>A spinner: its children show the selected item, its rows are the drop-down items; selection changes raise ItemSelected on the UI thread, the first layout included.</summary>

@@ -13,7 +13,6 @@ namespace Android.Widget
     public class CompoundButton : Button
     {
         private bool m_Checked;
-        private IOnCheckedChangeListener m_Listener;
         public CompoundButton(Context _Context) : base(_Context) { }
         public CompoundButton(Context _Context, IAttributeSet _Attributes) : base(_Context, _Attributes) { }
 
@@ -32,16 +31,12 @@ namespace Android.Widget
                 if (m_Checked == value) return;
                 m_Checked = value;
                 CheckedChange?.Invoke(this, new CheckedChangeEventArgs(value));
-                m_Listener?.OnCheckedChanged(this, value);
             }
         }
 
         public void Toggle() => Checked = !Checked;
         public event EventHandler<CheckedChangeEventArgs> CheckedChange;
-        public void SetOnCheckedChangeListener(IOnCheckedChangeListener _Listener) => m_Listener = _Listener;
         public override bool PerformClick() { Toggle(); return RaiseClick(); }
-
-        public interface IOnCheckedChangeListener { void OnCheckedChanged(CompoundButton _Button, bool _IsChecked); }
 
         public class CheckedChangeEventArgs : EventArgs
         {
@@ -54,25 +49,6 @@ namespace Android.Widget
     {
         public CheckBox(Context _Context) : base(_Context) { }
         public CheckBox(Context _Context, IAttributeSet _Attributes) : base(_Context, _Attributes) { }
-    }
-
-    public class RadioButton : CompoundButton
-    {
-        public RadioButton(Context _Context) : base(_Context) { }
-        public RadioButton(Context _Context, IAttributeSet _Attributes) : base(_Context, _Attributes) { }
-        public override bool PerformClick() { if (!Checked) Checked = true; RaiseClick(); return true; }
-    }
-
-    public class Switch : CompoundButton
-    {
-        public Switch(Context _Context) : base(_Context) { }
-        public Switch(Context _Context, IAttributeSet _Attributes) : base(_Context, _Attributes) { }
-    }
-
-    public class ToggleButton : CompoundButton
-    {
-        public ToggleButton(Context _Context) : base(_Context) { }
-        public ToggleButton(Context _Context, IAttributeSet _Attributes) : base(_Context, _Attributes) { }
     }
 
     public class ImageView : View
@@ -90,22 +66,12 @@ namespace Android.Widget
 
         /// <summary>The drawable resource shown (0 when none or a bitmap).</summary>
         public int ImageResource { get; private set; }
-        public Bitmap ImageBitmap { get; private set; }
         public Drawable Drawable { get; private set; }
         public int ColorFilter { get; private set; }
-        public ScaleType ScaleType { get; private set; }
         public void SetImageResource(int _ResId) { ImageResource = _ResId; Drawable = new Drawable { ResourceId = _ResId }; }
-        public void SetImageBitmap(Bitmap _Bitmap) { ImageBitmap = _Bitmap; ImageResource = 0; }
-        public void SetImageDrawable(Drawable _Drawable) { Drawable = _Drawable; ImageResource = _Drawable?.ResourceId ?? 0; }
         public void SetColorFilter(Color _Color) => ColorFilter = _Color;
-        public void SetColorFilter(int _Color) => ColorFilter = _Color;
         public void SetColorFilter(Color _Color, PorterDuff.Mode _Mode) => ColorFilter = _Color;
-        public void SetColorFilter(int _Color, PorterDuff.Mode _Mode) => ColorFilter = _Color;
-        public void ClearColorFilter() => ColorFilter = 0;
-        public void SetScaleType(ScaleType _Type) => ScaleType = _Type;
     }
-
-    public enum ScaleType { Matrix, FitXy, FitStart, FitCenter, FitEnd, Center, CenterCrop, CenterInside }
 
     public class ImageButton : ImageView
     {
@@ -133,16 +99,7 @@ namespace Android.Widget
         public int Min { get; set; }
         public int Progress { get; set; }
         public int SecondaryProgress { get; set; }
-        public Android.Content.Res.ColorStateList ProgressTintList { get; set; }
-        public Drawable ProgressDrawable { get; set; }
         public void SetProgress(int _Progress, bool _Animate) => Progress = _Progress;
-        public void IncrementProgressBy(int _Diff) => Progress += _Diff;
-    }
-
-    public class SeekBar : ProgressBar
-    {
-        public SeekBar(Context _Context) : base(_Context) { }
-        public SeekBar(Context _Context, IAttributeSet _Attributes) : base(_Context, _Attributes) { }
     }
 
     public enum Orientation { Horizontal = 0, Vertical = 1 }
@@ -157,8 +114,6 @@ namespace Android.Widget
         public new class LayoutParams : MarginLayoutParams
         {
             public LayoutParams(int _Width, int _Height) : base(_Width, _Height) { }
-            public LayoutParams(int _Width, int _Height, GravityFlags _Gravity) : base(_Width, _Height) { Gravity = _Gravity; }
-            public GravityFlags Gravity { get; set; }
         }
     }
 
@@ -176,72 +131,38 @@ namespace Android.Widget
 
         public Orientation Orientation { get; set; }
         public GravityFlags Gravity { get; private set; }
-        public float WeightSum { get; set; }
         public void SetGravity(GravityFlags _Gravity) => Gravity = _Gravity;
         internal override ViewGroup.LayoutParams GenerateLayoutParams(int _Width, int _Height) => new LayoutParams(_Width, _Height);
 
         public new class LayoutParams : MarginLayoutParams
         {
             public LayoutParams(int _Width, int _Height) : base(_Width, _Height) { }
-            public LayoutParams(int _Width, int _Height, float _Weight) : base(_Width, _Height) { Weight = _Weight; }
-            public LayoutParams(ViewGroup.LayoutParams _Source) : base(_Source) { }
             public GravityFlags Gravity { get; set; }
             public float Weight { get; set; }
         }
     }
 
-    public enum LayoutRules
-    {
-        LeftOf = 0, RightOf = 1, Above = 2, Below = 3, AlignBaseline = 4, AlignLeft = 5, AlignTop = 6, AlignRight = 7, AlignBottom = 8,
-        AlignParentLeft = 9, AlignParentTop = 10, AlignParentRight = 11, AlignParentBottom = 12, CenterInParent = 13, CenterHorizontal = 14,
-        CenterVertical = 15, StartOf = 16, EndOf = 17, AlignStart = 18, AlignEnd = 19, AlignParentStart = 20, AlignParentEnd = 21
-    }
+    public enum LayoutRules { LeftOf = 0, AlignParentRight = 11, CenterInParent = 13, CenterVertical = 15, AlignParentEnd = 21 }
 
     public class RelativeLayout : ViewGroup
     {
         public RelativeLayout(Context _Context) : base(_Context) { }
         public RelativeLayout(Context _Context, IAttributeSet _Attributes) : base(_Context, _Attributes) { }
         public RelativeLayout(Context _Context, IAttributeSet _Attributes, int _DefStyle) : base(_Context, _Attributes, _DefStyle) { }
-        public GravityFlags Gravity { get; private set; }
-        public void SetGravity(GravityFlags _Gravity) => Gravity = _Gravity;
         internal override ViewGroup.LayoutParams GenerateLayoutParams(int _Width, int _Height) => new LayoutParams(_Width, _Height);
 
         public new class LayoutParams : MarginLayoutParams
         {
             public LayoutParams(int _Width, int _Height) : base(_Width, _Height) { }
-            public LayoutParams(ViewGroup.LayoutParams _Source) : base(_Source) { }
             public Dictionary<LayoutRules, int> Rules { get; } = new Dictionary<LayoutRules, int>();
-            public void AddRule(LayoutRules _Verb) => Rules[_Verb] = -1;
             public void AddRule(LayoutRules _Verb, int _Subject) => Rules[_Verb] = _Subject;
-            public void RemoveRule(LayoutRules _Verb) => Rules.Remove(_Verb);
         }
     }
-
-    public class ScrollView : FrameLayout
-    {
-        public ScrollView(Context _Context) : base(_Context) { }
-        public ScrollView(Context _Context, IAttributeSet _Attributes) : base(_Context, _Attributes) { }
-        public void ScrollTo(int _X, int _Y) { }
-        public void FullScroll(FocusSearchDirection _Direction) { }
-        public void SmoothScrollTo(int _X, int _Y) { }
-    }
-
-    public enum FocusSearchDirection { Up = 33, Down = 130, Left = 17, Right = 66 }
 
     public class HorizontalScrollView : FrameLayout
     {
         public HorizontalScrollView(Context _Context) : base(_Context) { }
         public HorizontalScrollView(Context _Context, IAttributeSet _Attributes) : base(_Context, _Attributes) { }
-        public void ScrollTo(int _X, int _Y) { }
-        public void FullScroll(FocusSearchDirection _Direction) { }
-    }
-
-    public class RadioGroup : LinearLayout
-    {
-        public RadioGroup(Context _Context) : base(_Context) { }
-        public RadioGroup(Context _Context, IAttributeSet _Attributes) : base(_Context, _Attributes) { }
-        public int CheckedRadioButtonId => Descendants().OfType<RadioButton>().FirstOrDefault(r => r.Checked)?.Id ?? -1;
-        public void Check(int _Id) { foreach (var r in Descendants().OfType<RadioButton>()) r.Checked = r.Id == _Id; }
     }
 
     public class TimePicker : FrameLayout
@@ -259,9 +180,6 @@ namespace Android.Widget
         public int Year { get; internal set; } = DateTime.Today.Year;
         public int Month { get; internal set; } = DateTime.Today.Month - 1;
         public int DayOfMonth { get; internal set; } = DateTime.Today.Day;
-        public long MinDate { get; set; }
-        public long MaxDate { get; set; }
-        public DateTime DateTime => new DateTime(Year, Month + 1, DayOfMonth);
         public void UpdateDate(int _Year, int _Month, int _Day) { Year = _Year; Month = _Month; DayOfMonth = _Day; }
     }
 
@@ -273,39 +191,24 @@ namespace Android.Widget
         public Toast(Context _Context) { }
         public string Text { get; private set; }
         public ToastLength Duration { get; set; }
-        public View View { get; set; }
         public static Toast MakeText(Context _Context, string _Text, ToastLength _Length) => new Toast(_Context) { Text = _Text, Duration = _Length };
-        public static Toast MakeText(Context _Context, Java.Lang.ICharSequence _Text, ToastLength _Length) => MakeText(_Context, _Text?.ToString(), _Length);
-        public static Toast MakeText(Context _Context, int _ResId, ToastLength _Length) => MakeText(_Context, Android.Content.Res.ResourceNames.String(_ResId), _Length);
-        public void SetGravity(GravityFlags _Gravity, int _X, int _Y) { }
-        public void SetText(string _Text) => Text = _Text;
         public void Show() => Android.App.Screen.Record(this);
-        public void Cancel() { }
         public override string ToString() => Text;
     }
 
     /// <summary>A floating window with a content view; while shown it is on the screen's popup list.</summary>
     public class PopupWindow : Java.Lang.Object
     {
-        public PopupWindow(Context _Context) { }
         public PopupWindow(View _ContentView, int _Width, int _Height) { ContentView = _ContentView; Width = _Width; Height = _Height; }
-        public PopupWindow(View _ContentView, int _Width, int _Height, bool _Focusable) : this(_ContentView, _Width, _Height) { Focusable = _Focusable; }
         public View ContentView { get; set; }
         public int Width { get; set; }
         public int Height { get; set; }
-        public bool Focusable { get; set; }
-        public bool OutsideTouchable { get; set; }
         public float Elevation { get; set; }
         public InputMethod InputMethodMode { get; set; }
         public SoftInput SoftInputMode { get; set; }
         public bool IsShowing { get; private set; }
         public event EventHandler DismissEvent;
-        public void SetBackgroundDrawable(Drawable _Drawable) { }
-        public void ShowAsDropDown(View _Anchor) => Show();
         public void ShowAsDropDown(View _Anchor, int _X, int _Y) => Show();
-        public void ShowAsDropDown(View _Anchor, int _X, int _Y, GravityFlags _Gravity) => Show();
-        public void ShowAtLocation(View _Parent, GravityFlags _Gravity, int _X, int _Y) => Show();
-        public void Update() { }
         private void Show() { IsShowing = true; Android.App.Screen.Open(this); }
         public void Dismiss()
         {
@@ -324,10 +227,7 @@ namespace Android.Widget
         public Context Context { get; }
         public View AnchorView { get; set; }
         public bool Modal { get; set; }
-        public int Width { get; set; }
-        public int Height { get; set; }
         public bool IsShowing { get; private set; }
-        public IListAdapter Adapter => m_Adapter;
         public void SetAdapter(IListAdapter _Adapter) => m_Adapter = _Adapter;
         public event EventHandler<AdapterView.ItemClickEventArgs> ItemClick;
         public event EventHandler DismissEvent;
