@@ -34,7 +34,6 @@ namespace Android.App
         public View View;
         public LifeState State = LifeState.Initial;
         public Activity Activity;
-        public Bundle Arguments;
         public FragmentStore Store;
     }
 
@@ -66,8 +65,6 @@ namespace Android.App
             if (m_Activity.State == LifeState.Initial) return;
             UiThread.Post(() => ExecutePending());
         }
-
-        public void CommitNow(List<Op> _Ops, bool _AddToBackStack) => Run(_Ops, _AddToBackStack);
 
         public bool ExecutePending()
         {
@@ -142,8 +139,6 @@ namespace Android.App
             foreach (var action in undo) action();
             return true;
         }
-
-        public int BackStackEntryCount => m_BackStack.Count;
 
         private void SetHidden(IFragment _Fragment, bool _Hidden)
         {
@@ -240,9 +235,6 @@ namespace Android.App
             var id = _Attributes.Android("id");
             return store.AddFromLayout(fragment, id == null ? 0 : Android.Content.Res.ResourceNames.Resolve(id), _Attributes.Android("tag"), _Parent);
         }
-
-        public IFragment FindById(int _Id) => m_Fragments.LastOrDefault(f => f.Core.ContainerId == _Id || f.Core.View?.Id == _Id);
-        public IFragment FindByTag(string _Tag) => m_Fragments.LastOrDefault(f => f.Core.Tag == _Tag);
     }
 
     public class FragmentManager : Java.Lang.Object
@@ -251,12 +243,7 @@ namespace Android.App
         internal FragmentManager(Activity _Activity) { Store = new FragmentStore(_Activity); }
         public FragmentTransaction BeginTransaction() => new FragmentTransaction(Store);
         public IList<Fragment> Fragments => Store.Fragments.OfType<Fragment>().ToList();
-        public Fragment FindFragmentById(int _Id) => Store.FindById(_Id) as Fragment;
-        public Fragment FindFragmentByTag(string _Tag) => Store.FindByTag(_Tag) as Fragment;
-        public bool ExecutePendingTransactions() => Store.ExecutePending();
-        public void PopBackStack() => UiThread.Post(() => Store.PopBackStack());
         public bool PopBackStackImmediate() => Store.PopBackStack();
-        public int BackStackEntryCount => Store.BackStackEntryCount;
     }
 
     public class FragmentTransaction : Java.Lang.Object
@@ -270,20 +257,10 @@ namespace Android.App
             m_Ops.Add(new FragmentStore.Op { Kind = _Kind, Fragment = _Fragment, ContainerId = _Container, Tag = _Tag });
             return this;
         }
-        public FragmentTransaction Add(int _ContainerId, Fragment _Fragment) => Op(FragmentStore.OpKind.Add, _Fragment, _ContainerId);
-        public FragmentTransaction Add(int _ContainerId, Fragment _Fragment, string _Tag) => Op(FragmentStore.OpKind.Add, _Fragment, _ContainerId, _Tag);
         public FragmentTransaction Add(Fragment _Fragment, string _Tag) => Op(FragmentStore.OpKind.Add, _Fragment, 0, _Tag);
         public FragmentTransaction Replace(int _ContainerId, Fragment _Fragment) => Op(FragmentStore.OpKind.Replace, _Fragment, _ContainerId);
-        public FragmentTransaction Replace(int _ContainerId, Fragment _Fragment, string _Tag) => Op(FragmentStore.OpKind.Replace, _Fragment, _ContainerId, _Tag);
-        public FragmentTransaction Remove(Fragment _Fragment) => Op(FragmentStore.OpKind.Remove, _Fragment);
-        public FragmentTransaction Hide(Fragment _Fragment) => Op(FragmentStore.OpKind.Hide, _Fragment);
-        public FragmentTransaction Show(Fragment _Fragment) => Op(FragmentStore.OpKind.Show, _Fragment);
         public FragmentTransaction AddToBackStack(string _Name) { m_BackStack = true; return this; }
-        public FragmentTransaction SetCustomAnimations(int _Enter, int _Exit) => this;
-        public FragmentTransaction SetTransition(int _Transition) => this;
         public int Commit() { m_Store.Commit(m_Ops, m_BackStack); return 0; }
-        public int CommitAllowingStateLoss() => Commit();
-        public void CommitNow() => m_Store.CommitNow(m_Ops, m_BackStack);
     }
 
     public class Fragment : Java.Lang.Object, IFragment
@@ -293,20 +270,9 @@ namespace Android.App
         public Fragment() { }
 
         public Activity Activity => m_Core.Activity;
-        public Context Context => m_Core.Activity;
-        public Bundle Arguments { get => m_Core.Arguments; set => m_Core.Arguments = value; }
         public FragmentManager FragmentManager => m_Core.Activity?.FragmentManager;
-        public int Id => m_Core.ContainerId;
-        public string Tag => m_Core.Tag;
         public bool IsAdded => m_Core.Added;
-        public bool IsHidden => m_Core.Hidden;
-        public bool IsResumed => m_Core.State == LifeState.Resumed;
         public bool IsVisible => m_Core.Added && !m_Core.Hidden && m_Core.View != null && m_Core.View.IsShown;
-        public View View => m_Core.View;
-        public Android.Content.Res.Resources Resources => Android.Content.Res.Resources.App;
-        public bool RetainInstance { get; set; }
-        public string GetString(int _ResId) => Android.Content.Res.ResourceNames.String(_ResId);
-        public void SetHasOptionsMenu(bool _HasMenu) { }
 
         public virtual void OnAttach(Context _Context) { }
         public virtual void OnAttach(Activity _Activity) { }
@@ -322,14 +288,7 @@ namespace Android.App
         public virtual void OnDestroy() { }
         public virtual void OnDetach() { }
         public virtual void OnHiddenChanged(bool _Hidden) { }
-        public virtual void OnActivityResult(int _RequestCode, Result _ResultCode, Intent _Data) { }
         public virtual void OnRequestPermissionsResult(int _RequestCode, string[] _Permissions, Permission[] _GrantResults) { }
-        public virtual void OnConfigurationChanged(Android.Content.Res.Configuration _NewConfig) { }
-
-        public void StartActivity(Intent _Intent) => Screen.Launch(Activity, _Intent, -1, null);
-        public void StartActivityForResult(Intent _Intent, int _RequestCode) => Screen.Launch(Activity, _Intent, _RequestCode, OnActivityResult);
-        public void RequestPermissions(string[] _Permissions, int _RequestCode) =>
-            UiThread.Post(() => OnRequestPermissionsResult(_RequestCode, _Permissions, _Permissions.Select(_ => Permission.Granted).ToArray()));
 
         void IFragment.DoAttach(Activity _Activity) { m_Core.Activity = _Activity; OnAttach((Context)_Activity); OnAttach(_Activity); }
         void IFragment.DoCreate() => OnCreate(null);
@@ -357,25 +316,13 @@ namespace Android.App
     {
         private Dialog m_Dialog;
         public DialogFragment() { }
-        public Dialog Dialog => m_Dialog;
         public bool Cancelable { get; set; } = true;
-        public bool ShowsDialog { get; set; } = true;
-        public void SetStyle(DialogFragmentStyle _Style, int _Theme) { }
 
         public virtual Dialog OnCreateDialog(Bundle _SavedInstanceState) => new Dialog(Activity);
         public virtual void OnDismiss(IDialogInterface _Dialog) { }
         public virtual void OnCancel(IDialogInterface _Dialog) { }
 
         public void Show(FragmentManager _Manager, string _Tag) => _Manager.BeginTransaction().Add(this, _Tag).Commit();
-        public int Show(FragmentTransaction _Transaction, string _Tag) => _Transaction.Add(this, _Tag).Commit();
-
-        public void Dismiss()
-        {
-            m_Dialog?.Dismiss();
-            FragmentManager?.Store.Remove(this);
-        }
-
-        public void DismissAllowingStateLoss() => Dismiss();
 
         internal override View CreateView(LayoutInflater _Inflater, ViewGroup _Container)
         {
@@ -391,6 +338,4 @@ namespace Android.App
         internal override void PerformStart() { base.PerformStart(); m_Dialog?.Show(); }
         internal override void PerformStop() { m_Dialog?.Hide(); base.PerformStop(); }
     }
-
-    public enum DialogFragmentStyle { Normal = 0, NoTitle = 1, NoFrame = 2, NoInput = 3 }
 }

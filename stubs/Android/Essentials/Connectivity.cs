@@ -3,7 +3,7 @@ using System;
 
 namespace Xamarin.Essentials
 {
-    public enum NetworkAccess { Unknown = 0, None = 1, Internet = 4 }
+    public enum NetworkAccess { Internet = 4 }
 
     public static class Connectivity
     {

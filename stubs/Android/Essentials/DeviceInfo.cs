@@ -42,7 +42,7 @@ namespace Xamarin.Essentials
         public override string ToString() => m_Name ?? string.Empty;
     }
 
-    public enum DeviceType { Unknown, Physical, Virtual }
+    public enum DeviceType { Physical }
 
     public static class DeviceDisplay
     {
@@ -65,7 +65,7 @@ namespace Xamarin.Essentials
         public DisplayOrientation Orientation { get; }
     }
 
-    public enum DisplayOrientation { Unknown, Portrait, Landscape }
+    public enum DisplayOrientation { Portrait }
 
     public static class AppInfo
     {

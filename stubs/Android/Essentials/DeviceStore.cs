@@ -57,14 +57,6 @@ namespace Xamarin.Essentials
             }
         }
 
-        public bool ContainsKey(string _Key)
-        {
-            lock (m_Lock)
-            {
-                return Load(out _).ContainsKey(_Key);
-            }
-        }
-
         public void Set(string _Key, string _Value)
         {
             lock (m_Lock)

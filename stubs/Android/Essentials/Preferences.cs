@@ -10,20 +10,9 @@ namespace Xamarin.Essentials
     {
         private static readonly DeviceStore s_Store = new DeviceStore("preferences");
 
-        public static bool ContainsKey(string key) => s_Store.ContainsKey(key);
-        public static void Remove(string key) => s_Store.Remove(key);
-        public static void Clear() => s_Store.Clear();
-
         public static string Get(string key, string defaultValue) => s_Store.Get(key) ?? defaultValue;
         public static bool Get(string key, bool defaultValue) => Read(key, defaultValue);
         public static int Get(string key, int defaultValue) => Read(key, defaultValue);
-        public static long Get(string key, long defaultValue) => Read(key, defaultValue);
-        public static double Get(string key, double defaultValue) => Read(key, defaultValue);
-        public static DateTime Get(string key, DateTime defaultValue)
-        {
-            string raw = s_Store.Get(key);
-            return raw != null && DateTime.TryParse(raw, CultureInfo.InvariantCulture, DateTimeStyles.RoundtripKind, out var value) ? value : defaultValue;
-        }
 
         /// <summary>Sets a string; null removes the key.</summary>
         public static void Set(string key, string value)
@@ -35,9 +24,6 @@ namespace Xamarin.Essentials
         }
         public static void Set(string key, bool value) => s_Store.Set(key, value.ToString(CultureInfo.InvariantCulture));
         public static void Set(string key, int value) => s_Store.Set(key, value.ToString(CultureInfo.InvariantCulture));
-        public static void Set(string key, long value) => s_Store.Set(key, value.ToString(CultureInfo.InvariantCulture));
-        public static void Set(string key, double value) => s_Store.Set(key, value.ToString("R", CultureInfo.InvariantCulture));
-        public static void Set(string key, DateTime value) => s_Store.Set(key, value.ToString("o", CultureInfo.InvariantCulture));
 
         private static T Read<T>(string _Key, T _Default) where T : IParsable<T>
         {

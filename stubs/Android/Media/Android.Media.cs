@@ -10,20 +10,12 @@ namespace Android.Media
         private MediaPlayer(int _ResId) { ResourceId = _ResId; }
         public int ResourceId { get; }
         public bool IsPlaying { get; private set; }
-        public bool Looping { get; set; }
         /// <summary>The sound resources played, in order.</summary>
         public static System.Collections.Generic.List<int> Played { get; } = new System.Collections.Generic.List<int>();
         public static MediaPlayer Create(Context _Context, int _ResId) => new MediaPlayer(_ResId);
         public void Start() { IsPlaying = false; lock (Played) Played.Add(ResourceId); Completion?.Invoke(this, EventArgs.Empty); }
-        public void Stop() => IsPlaying = false;
-        public void Pause() => IsPlaying = false;
-        public void Release() { }
-        public void Reset() { }
-        public void SetVolume(float _Left, float _Right) { }
         public event EventHandler Completion;
     }
-
-    public enum Stream { Music = 3, Notification = 5 }
 }
 
 namespace Android.Animation
@@ -31,7 +23,6 @@ namespace Android.Animation
     public class Animator : Java.Lang.Object
     {
         public long Duration { get; protected set; }
-        public virtual Animator SetDuration(long _Duration) { Duration = _Duration; return this; }
         public event EventHandler AnimationStart;
         public event EventHandler AnimationEnd;
         public virtual void Start()
@@ -41,7 +32,6 @@ namespace Android.Animation
             Android.App.UiThread.Post(() => AnimationEnd?.Invoke(this, EventArgs.Empty));
         }
         internal virtual void Run() { }
-        public void Cancel() { }
     }
 
     /// <summary>An animator that moves straight to its end value (Update is raised once with it).</summary>
@@ -49,7 +39,7 @@ namespace Android.Animation
     {
         private int[] m_Values = new int[0];
         public static ValueAnimator OfInt(params int[] _Values) => new ValueAnimator { m_Values = _Values };
-        public new ValueAnimator SetDuration(long _Duration) { Duration = _Duration; return this; }
+        public ValueAnimator SetDuration(long _Duration) { Duration = _Duration; return this; }
         public Java.Lang.Object AnimatedValue { get; private set; }
         public event EventHandler<AnimatorUpdateEventArgs> Update;
         internal override void Run()
@@ -69,9 +59,5 @@ namespace Android.Animation
 
 namespace Android.Bluetooth
 {
-    public class BluetoothAdapter : Java.Lang.Object
-    {
-        public static BluetoothAdapter DefaultAdapter => null;
-        public bool IsEnabled => false;
-    }
+    public class BluetoothAdapter : Java.Lang.Object { }
 }

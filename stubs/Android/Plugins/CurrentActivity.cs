@@ -1,30 +1,9 @@
-// Stand-in for Plugin.CurrentActivity and Plugin.Permissions: the activity on top of the phone's back stack; permissions are granted.
-using Android.App;
+// Stand-in for Plugin.CurrentActivity and Plugin.Permissions: the code imports Plugin.CurrentActivity and calls nothing; permissions are granted.
 using Android.Content.PM;
 
 namespace Plugin.CurrentActivity
 {
-    public static class CrossCurrentActivity
-    {
-        public static ICurrentActivity Current { get; } = new CurrentActivityImplementation();
-    }
-
-    public interface ICurrentActivity
-    {
-        Activity Activity { get; set; }
-    }
-
-    internal sealed class CurrentActivityImplementation : ICurrentActivity
-    {
-        private Activity m_Activity;
-
-        /// <summary>The activity set last, else the activity on top of the back stack.</summary>
-        public Activity Activity
-        {
-            get => m_Activity ?? Screen.Current;
-            set => m_Activity = value;
-        }
-    }
+    public static class CrossCurrentActivity { }
 }
 
 namespace Plugin.Permissions

@@ -4,8 +4,8 @@ namespace Android
     public sealed partial class Resource
     {
         public sealed class Animator { public const int FadeIn = 17498112; public const int FadeOut = 17498113; }
-        public sealed class Attribute { public const int StateEnabled = 16842910; public const int StateChecked = 16842912; }
-        public sealed class Color { public const int Transparent = 17170445; public const int White = 17170443; public const int Black = 17170444; }
+        public sealed class Attribute { public const int StateEnabled = 16842910; }
+        public sealed class Color { public const int Transparent = 17170445; }
         public sealed class Id
         {
             public const int Content = 16908290;
@@ -32,11 +32,6 @@ namespace Android
             public const string Camera = "android.permission.CAMERA";
             public const string ReadExternalStorage = "android.permission.READ_EXTERNAL_STORAGE";
             public const string WriteExternalStorage = "android.permission.WRITE_EXTERNAL_STORAGE";
-            public const string AccessFineLocation = "android.permission.ACCESS_FINE_LOCATION";
-            public const string AccessCoarseLocation = "android.permission.ACCESS_COARSE_LOCATION";
-            public const string Internet = "android.permission.INTERNET";
-            public const string Vibrate = "android.permission.VIBRATE";
-            public const string Bluetooth = "android.permission.BLUETOOTH";
         }
     }
 }

@@ -6,10 +6,7 @@ using System.Reflection;
 
 namespace Android.Runtime
 {
-    public interface IJavaObject : IDisposable
-    {
-        IntPtr Handle { get; }
-    }
+    public interface IJavaObject : IDisposable { }
 
     /// <summary>Names the generated Resource class of an assembly.</summary>
     [AttributeUsage(AttributeTargets.Assembly, AllowMultiple = true)]
@@ -23,24 +20,7 @@ namespace Android.Runtime
     [AttributeUsage(AttributeTargets.All)]
     public sealed class GeneratedEnumAttribute : Attribute { }
 
-    [AttributeUsage(AttributeTargets.All)]
-    public sealed class PreserveAttribute : Attribute
-    {
-        public PreserveAttribute() { }
-        public bool AllMembers { get; set; }
-        public bool Conditional { get; set; }
-    }
-
-    [AttributeUsage(AttributeTargets.All)]
-    public sealed class RegisterAttribute : Attribute
-    {
-        public RegisterAttribute(string _Name) { Name = _Name; }
-        public RegisterAttribute(string _Name, string _Signature, string _Connector) { Name = _Name; }
-        public string Name { get; }
-        public bool DoNotGenerateAcw { get; set; }
-    }
-
-    public enum JniHandleOwnership { DoNotTransfer, TransferLocalRef, TransferGlobalRef }
+    public enum JniHandleOwnership { }
 
     /// <summary>
     /// Finds the application's Resource class and copies its ids, by name, into the

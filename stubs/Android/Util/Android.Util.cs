@@ -5,8 +5,6 @@ using System.Xml.Linq;
 
 namespace Android.Util
 {
-    public enum LogPriority { Verbose = 2, Debug = 3, Info = 4, Warn = 5, Error = 6 }
-
     /// <summary>Writes log lines to the standard error stream.</summary>
     public static class Log
     {
@@ -16,12 +14,7 @@ namespace Android.Util
             if (Enabled) Console.Error.WriteLine($"{_Level}/{_Tag}: {_Message}");
             return 0;
         }
-        public static int Verbose(string _Tag, string _Message) => Write("V", _Tag, _Message);
-        public static int Debug(string _Tag, string _Message) => Write("D", _Tag, _Message);
-        public static int Info(string _Tag, string _Message) => Write("I", _Tag, _Message);
-        public static int Warn(string _Tag, string _Message) => Write("W", _Tag, _Message);
         public static int Error(string _Tag, string _Message) => Write("E", _Tag, _Message);
-        public static int Error(string _Tag, Java.Lang.Exception _Error, string _Message) => Write("E", _Tag, _Message + " " + _Error?.Message);
     }
 
     public class DisplayMetrics : Java.Lang.Object
@@ -29,13 +22,9 @@ namespace Android.Util
         public float Density { get; set; } = 1f;
         public int DensityDpi { get; set; } = 160;
         public float ScaledDensity { get; set; } = 1f;
-        public int WidthPixels { get; set; } = 411;
-        public int HeightPixels { get; set; } = 820;
-        public float Xdpi { get; set; } = 160f;
-        public float Ydpi { get; set; } = 160f;
     }
 
-    public enum ComplexUnitType { Px = 0, Dip = 1, Sp = 2, Pt = 3, In = 4, Mm = 5 }
+    public enum ComplexUnitType { Px = 0, Dip = 1, Sp = 2 }
 
     public class TypedValue : Java.Lang.Object
     {
@@ -55,30 +44,18 @@ namespace Android.Util
         private readonly SortedList<int, Java.Lang.Object> m_Items = new SortedList<int, Java.Lang.Object>();
         public SparseArray() { }
         public void Put(int _Key, Java.Lang.Object _Value) => m_Items[_Key] = _Value;
-        public Java.Lang.Object Get(int _Key) => m_Items.TryGetValue(_Key, out var v) ? v : null;
         public int Size() => m_Items.Count;
-        public int KeyAt(int _Index) => m_Items.Keys[_Index];
         public Java.Lang.Object ValueAt(int _Index) => m_Items.Values[_Index];
     }
 
-    public interface IAttributeSet
-    {
-        int AttributeCount { get; }
-        string GetAttributeValue(string _Namespace, string _Name);
-        string GetAttributeName(int _Index);
-        string GetAttributeValue(int _Index);
-    }
+    public interface IAttributeSet { }
 
     /// <summary>The attributes of one layout element.</summary>
     public sealed class XmlAttributeSet : IAttributeSet
     {
-        private readonly List<XAttribute> m_Attributes;
-        public XmlAttributeSet(XElement _Element) { Element = _Element; m_Attributes = new List<XAttribute>(_Element.Attributes()); }
+        public XmlAttributeSet(XElement _Element) { Element = _Element; }
         public XElement Element { get; }
-        public int AttributeCount => m_Attributes.Count;
         public string GetAttributeValue(string _Namespace, string _Name) => (string)Element.Attribute(XName.Get(_Name, _Namespace ?? string.Empty));
-        public string GetAttributeName(int _Index) => m_Attributes[_Index].Name.LocalName;
-        public string GetAttributeValue(int _Index) => m_Attributes[_Index].Value;
         /// <summary>android:name value.</summary>
         public string Android(string _Name) => GetAttributeValue(Android_Content_Res.AndroidNs.NamespaceName, _Name);
         /// <summary>app:name value.</summary>

@@ -12,27 +12,19 @@ namespace Android.Content.Res
 
         public class NotFoundException : Exception
         {
-            public NotFoundException() { }
             public NotFoundException(string _Message) : base(_Message) { }
         }
 
         public class Theme : Java.Lang.Object { }
 
         public DisplayMetrics DisplayMetrics { get; } = new DisplayMetrics();
-        public Configuration Configuration { get; } = new Configuration();
 
         public string GetString(int _Id) => ResourceNames.String(_Id);
-        public string GetString(int _Id, params Java.Lang.Object[] _Args) => string.Format(GetString(_Id), _Args);
-        public string[] GetStringArray(int _Id) => (ResourceNames.Value("string-array", ResourceNames.ShortName(_Id) ?? "") ?? ResourceNames.Value("array", ResourceNames.ShortName(_Id) ?? "") ?? "").Split('\u0001', StringSplitOptions.RemoveEmptyEntries);
         public Android.Graphics.Color GetColor(int _Id) => new Android.Graphics.Color(ResourceNames.Color(ResourceNames.Value("color", ResourceNames.ShortName(_Id) ?? "") ?? "#000000"));
         public Android.Graphics.Color GetColor(int _Id, Theme _Theme) => GetColor(_Id);
         public float GetDimension(int _Id) => ResourceNames.Dimension(ResourceNames.Value("dimen", ResourceNames.ShortName(_Id) ?? ""));
-        public int GetDimensionPixelSize(int _Id) => (int)Math.Round(GetDimension(_Id));
-        public int GetInteger(int _Id) => int.TryParse(ResourceNames.Value("integer", ResourceNames.ShortName(_Id) ?? ""), out int v) ? v : 0;
-        public bool GetBoolean(int _Id) => ResourceNames.Value("bool", ResourceNames.ShortName(_Id) ?? "") == "true";
         public Drawable GetDrawable(int _Id) => new Drawable { ResourceId = _Id };
         public Drawable GetDrawable(int _Id, Theme _Theme) => GetDrawable(_Id);
-        public string GetResourceEntryName(int _Id) => ResourceNames.ShortName(_Id);
 
         /// <summary>Id of a resource by name and type (e.g. ("ic_error", "drawable", package)); 0 when the app has none.</summary>
         public int GetIdentifier(string _Name, string _DefType, string _DefPackage)
@@ -45,12 +37,7 @@ namespace Android.Content.Res
         }
     }
 
-    public class Configuration : Java.Lang.Object
-    {
-        public Android.Content.PM.ScreenOrientation Orientation { get; set; } = Android.Content.PM.ScreenOrientation.Portrait;
-        public int ScreenWidthDp { get; set; } = 411;
-        public int ScreenHeightDp { get; set; } = 820;
-    }
+    public class Configuration : Java.Lang.Object { }
 
     public class ColorStateList : Java.Lang.Object
     {
@@ -58,6 +45,5 @@ namespace Android.Content.Res
         public int[][] States { get; }
         public int[] Colors { get; }
         public int DefaultColor => Colors != null && Colors.Length > 0 ? Colors[0] : 0;
-        public static ColorStateList ValueOf(Android.Graphics.Color _Color) => new ColorStateList(new[] { new int[0] }, new int[] { _Color });
     }
 }
