@@ -44,7 +44,7 @@ namespace Android.Views.Animations
 
 namespace Android.Views.InputMethods
 {
-    public enum ImeAction { Next = 5, Done = 6 }
+    public enum ImeAction { None = 1, Search = 3, Next = 5, Done = 6, Previous = 7 }
 
     [Flags]
     public enum HideSoftInputFlags { None = 0, ImplicitOnly = 1 }

@@ -141,7 +141,7 @@ namespace PelleRel.Tests.Audit
             OpenAudit(m_Phone.Url, "L003");
 
             Enter("NEW-0001");
-            Assert.Contains("'NEW-0001' does not exists", Screen.TextOf(Screen.CurrentDialog.FindViewById(Resource.Id.dialog_subtitle)));
+            Assert.Contains("'NEW-0001' does not exists", Screen.TextOf(Screen.CurrentDialog.FindViewById<View>(Resource.Id.dialog_subtitle)));
             Phone.Tap(Resource.Id.dialog_option1);
 
             var edit = Assert.IsType<EditActivity>(Screen.Current);

@@ -72,7 +72,7 @@ namespace PelleRel.Tests.Start
         }
 
         public static T View<T>(int _Id) where T : View =>
-            (Screen.CurrentDialog?.FindViewById(_Id) ?? Screen.Current.FindViewById(_Id)) as T;
+            (Screen.CurrentDialog?.FindViewById<View>(_Id) ?? Screen.Current.FindViewById(_Id)) as T;
 
         public static void Act(Action _Action)
         {
