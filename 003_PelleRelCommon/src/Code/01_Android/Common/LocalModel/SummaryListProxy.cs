@@ -90,11 +90,11 @@ namespace PelleRel.Common.LocalModel
                     {
                         //No records fetched, we need to fetch data immediately.
                         Log.Debug("SummaryListProxy - Count: No records loaded, requesting the first page.");
-                        _ = FetchPageAsync(0);
 
                         //Init the total records count to 1.  This ensures the list will call GetAt the 1st time.
                         //The initial value of 1 is only temporary which will be reset in FetchPageAsync.
                         m_TotalRecords = 1;
+                        _ = FetchPageAsync(0);
                     }
                 }
             }
