@@ -247,7 +247,6 @@ namespace AndroidX.AppCompat.Widget
 
     public class AppCompatSpinner : Spinner
     {
-        public AppCompatSpinner(Context _Context) : base(_Context) { }
         public AppCompatSpinner(Context _Context, IAttributeSet _Attributes) : base(_Context, _Attributes) { }
     }
 }

@@ -13,16 +13,10 @@ namespace AndroidX.RecyclerView.Widget
     public class RecyclerView : ViewGroup
     {
         private Adapter m_Adapter;
-        private LayoutManager m_LayoutManager;
         private readonly List<ViewHolder> m_Holders = new List<ViewHolder>();
-        private readonly List<ItemDecoration> m_Decorations = new List<ItemDecoration>();
         private bool m_Binding; // as on Android, a change notice raised while an item binds does not rebind on the spot
 
-        public RecyclerView(Context _Context) : base(_Context) { }
         public RecyclerView(Context _Context, IAttributeSet _Attributes) : base(_Context, _Attributes) { }
-        public RecyclerView(Context _Context, IAttributeSet _Attributes, int _DefStyle) : base(_Context, _Attributes, _DefStyle) { }
-
-        public Adapter GetAdapter() => m_Adapter;
 
         public void SetAdapter(Adapter _Adapter)
         {
@@ -32,27 +26,9 @@ namespace AndroidX.RecyclerView.Widget
             BindAll();
         }
 
-        public void SwapAdapter(Adapter _Adapter, bool _RemoveAndRecycle) => SetAdapter(_Adapter);
-        public LayoutManager GetLayoutManager() => m_LayoutManager;
-        public void SetLayoutManager(LayoutManager _LayoutManager) { m_LayoutManager = _LayoutManager; if (_LayoutManager != null) _LayoutManager.Owner = this; }
-        public void AddItemDecoration(ItemDecoration _Decoration) => m_Decorations.Add(_Decoration);
-        public void RemoveItemDecoration(ItemDecoration _Decoration) => m_Decorations.Remove(_Decoration);
-        public bool HasFixedSize { get; private set; }
-        public void SetHasFixedSize(bool _Fixed) => HasFixedSize = _Fixed;
+        public void SetLayoutManager(LayoutManager _LayoutManager) { }
+        public void AddItemDecoration(ItemDecoration _Decoration) { }
         public bool NestedScrollingEnabled { get; set; }
-        public void SetItemAnimator(ItemAnimator _Animator) { }
-        public void ScrollToPosition(int _Position) { }
-        public void SmoothScrollToPosition(int _Position) { }
-        public ViewHolder FindViewHolderForAdapterPosition(int _Position) => _Position >= 0 && _Position < m_Holders.Count ? m_Holders[_Position] : null;
-        public ViewHolder FindViewHolderForLayoutPosition(int _Position) => FindViewHolderForAdapterPosition(_Position);
-        public int GetChildAdapterPosition(View _Child) => m_Holders.FindIndex(h => h.ItemView == _Child);
-        public ViewHolder GetChildViewHolder(View _Child) => m_Holders.FirstOrDefault(h => h.ItemView == _Child);
-        public event EventHandler<ScrollChangeEventArgs> ScrollChange;
-        public void AddOnScrollListener(OnScrollListener _Listener) { }
-        public void ClearOnScrollListeners() { }
-
-        /// <summary>The bound view holders, one per adapter position.</summary>
-        public IReadOnlyList<ViewHolder> Holders => m_Holders;
 
         /// <summary>The row views, one per adapter position.</summary>
         public IReadOnlyList<View> Rows => m_Holders.Select(h => h.ItemView).ToList();
@@ -91,18 +67,9 @@ namespace AndroidX.RecyclerView.Widget
         private void Bind(ViewHolder _Holder, int _Position)
         {
             _Holder.Position = _Position;
-            _Holder.Owner = this;
             m_Binding = true;
-            try { m_Adapter.OnBindViewHolder(_Holder, _Position, new List<Java.Lang.Object>()); }
+            try { m_Adapter.OnBindViewHolder(_Holder, _Position); }
             finally { m_Binding = false; }
-        }
-
-        public class ScrollChangeEventArgs : EventArgs { }
-
-        public abstract class OnScrollListener : Java.Lang.Object
-        {
-            public virtual void OnScrolled(RecyclerView _RecyclerView, int _Dx, int _Dy) { }
-            public virtual void OnScrollStateChanged(RecyclerView _RecyclerView, int _NewState) { }
         }
 
         public abstract class Adapter : Java.Lang.Object
@@ -112,19 +79,9 @@ namespace AndroidX.RecyclerView.Widget
             public abstract int ItemCount { get; }
             public abstract ViewHolder OnCreateViewHolder(ViewGroup _Parent, int _ViewType);
             public abstract void OnBindViewHolder(ViewHolder _Holder, int _Position);
-            public virtual void OnBindViewHolder(ViewHolder _Holder, int _Position, IList<Java.Lang.Object> _Payloads) => OnBindViewHolder(_Holder, _Position);
             public virtual int GetItemViewType(int _Position) => 0;
-            public virtual long GetItemId(int _Position) => -1;
-            public bool HasStableIds { get; set; }
             public void NotifyDataSetChanged() { foreach (var owner in Owners.ToList()) owner.BindAll(); }
             public void NotifyItemChanged(int _Position) { foreach (var owner in Owners.ToList()) owner.BindOne(_Position); }
-            public void NotifyItemChanged(int _Position, Java.Lang.Object _Payload) => NotifyItemChanged(_Position);
-            public void NotifyItemRangeChanged(int _Start, int _Count) { for (int i = _Start; i < _Start + _Count; i++) NotifyItemChanged(i); }
-            public void NotifyItemInserted(int _Position) => NotifyDataSetChanged();
-            public void NotifyItemRangeInserted(int _Start, int _Count) => NotifyDataSetChanged();
-            public void NotifyItemRemoved(int _Position) => NotifyDataSetChanged();
-            public void NotifyItemRangeRemoved(int _Start, int _Count) => NotifyDataSetChanged();
-            public void NotifyItemMoved(int _From, int _To) => NotifyDataSetChanged();
         }
 
         public abstract class ViewHolder : Java.Lang.Object
@@ -132,29 +89,13 @@ namespace AndroidX.RecyclerView.Widget
             protected ViewHolder(View _ItemView) { ItemView = _ItemView ?? throw new ArgumentNullException(nameof(_ItemView)); }
             public View ItemView { get; }
             internal int Position = -1;
-            internal RecyclerView Owner;
             public int AdapterPosition => Position;
-            public int LayoutPosition => Position;
-            public int BindingAdapterPosition => Position;
-            public int AbsoluteAdapterPosition => Position;
             public int ItemViewType { get; internal set; }
-            public long ItemId => Owner?.GetAdapter()?.GetItemId(Position) ?? -1;
-            public bool IsRecyclable { get; private set; } = true;
-            public void SetIsRecyclable(bool _Recyclable) => IsRecyclable = _Recyclable;
         }
 
-        public abstract class LayoutManager : Java.Lang.Object
-        {
-            internal RecyclerView Owner;
-            public int ItemCount => Owner?.GetAdapter()?.ItemCount ?? 0;
-            public int ChildCount => Owner?.ChildCount ?? 0;
-            public View FindViewByPosition(int _Position) => Owner?.FindViewHolderForAdapterPosition(_Position)?.ItemView;
-            public virtual void ScrollToPosition(int _Position) { }
-        }
+        public abstract class LayoutManager : Java.Lang.Object { }
 
         public abstract class ItemDecoration : Java.Lang.Object { }
-
-        public abstract class ItemAnimator : Java.Lang.Object { }
     }
 
     public class LinearLayoutManager : RecyclerView.LayoutManager

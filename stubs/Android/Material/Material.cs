@@ -151,37 +151,23 @@ namespace Google.Android.Material.TextField
 
 namespace Google.Android.Material.Tabs
 {
-    /// <summary>Tabs, set up from a ViewPager or added in code; the host taps a tab to select it.</summary>
+    /// <summary>Tabs, set up from a ViewPager; the host taps a tab to select it.</summary>
     public class TabLayout : HorizontalScrollView
     {
         public const int ModeScrollable = 0;
-        public const int ModeFixed = 1;
-        public const int GravityFill = 0;
-        public const int GravityCenter = 1;
 
         private readonly List<Tab> m_Tabs = new List<Tab>();
         private AndroidX.ViewPager.Widget.ViewPager m_Pager;
         private int m_Selected = -1;
 
-        public TabLayout(Context _Context) : base(_Context) { }
         public TabLayout(Context _Context, IAttributeSet _Attributes) : base(_Context, _Attributes) { }
 
         public int TabMode { get; set; }
-        public int TabGravity { get; set; }
         public int TabCount => m_Tabs.Count;
-        public int SelectedTabPosition => m_Selected;
         public IReadOnlyList<Tab> Tabs => m_Tabs;
         public Tab GetTabAt(int _Index) => _Index >= 0 && _Index < m_Tabs.Count ? m_Tabs[_Index] : null;
-        public Tab NewTab() => new Tab(this);
-        public void AddTab(Tab _Tab) { _Tab.Position = m_Tabs.Count; m_Tabs.Add(_Tab); if (m_Selected < 0) SelectTab(_Tab); }
-        public void AddTab(Tab _Tab, bool _SetSelected) { _Tab.Position = m_Tabs.Count; m_Tabs.Add(_Tab); if (_SetSelected) SelectTab(_Tab); }
-        public void RemoveAllTabs() { m_Tabs.Clear(); m_Selected = -1; }
-        public void SetSelectedTabIndicatorColor(int _Color) { }
-        public void SetTabTextColors(int _Normal, int _Selected) { }
 
         public event EventHandler<TabSelectedEventArgs> TabSelected;
-        public event EventHandler<TabUnselectedEventArgs> TabUnselected;
-        public event EventHandler<TabReselectedEventArgs> TabReselected;
 
         public void SetupWithViewPager(AndroidX.ViewPager.Widget.ViewPager _Pager)
         {
@@ -199,7 +185,7 @@ namespace Google.Android.Material.Tabs
             if (adapter == null) return;
             for (int i = 0; i < adapter.Count; i++)
             {
-                var tab = NewTab();
+                var tab = new Tab(this);
                 tab.SetText(adapter.GetPageTitleFormatted(i)?.ToString());
                 tab.Position = i;
                 m_Tabs.Add(tab);
@@ -210,11 +196,8 @@ namespace Google.Android.Material.Tabs
         internal void SelectTab(Tab _Tab)
         {
             int index = m_Tabs.IndexOf(_Tab);
-            if (index < 0) return;
-            if (index == m_Selected) { TabReselected?.Invoke(this, new TabReselectedEventArgs(_Tab)); return; }
-            var old = GetTabAt(m_Selected);
+            if (index < 0 || index == m_Selected) return;
             m_Selected = index;
-            if (old != null) TabUnselected?.Invoke(this, new TabUnselectedEventArgs(old));
             TabSelected?.Invoke(this, new TabSelectedEventArgs(_Tab));
             if (m_Pager != null && m_Pager.CurrentItem != index) m_Pager.SetCurrentItem(index, true);
         }
@@ -228,20 +211,11 @@ namespace Google.Android.Material.Tabs
             internal Tab(TabLayout _Parent) { m_Parent = _Parent; }
             public int Position { get; internal set; }
             public string Text { get; private set; }
-            public int Icon { get; private set; }
-            public Java.Lang.Object Tag { get; set; }
-            public View CustomView { get; private set; }
             public bool IsSelected => m_Parent.m_Selected == Position;
             public Tab SetText(string _Text) { Text = _Text; return this; }
-            public Tab SetText(int _ResId) => SetText(global::Android.Content.Res.ResourceNames.String(_ResId));
-            public Tab SetIcon(int _ResId) { Icon = _ResId; return this; }
-            public Tab SetCustomView(View _View) { CustomView = _View; return this; }
-            public Tab SetCustomView(int _LayoutRes) { CustomView = LayoutInflater.From(m_Parent.Context).Inflate(_LayoutRes, null); return this; }
             public void Select() => m_Parent.SelectTab(this);
         }
 
         public class TabSelectedEventArgs : EventArgs { public TabSelectedEventArgs(Tab _Tab) { Tab = _Tab; } public Tab Tab { get; } }
-        public class TabUnselectedEventArgs : EventArgs { public TabUnselectedEventArgs(Tab _Tab) { Tab = _Tab; } public Tab Tab { get; } }
-        public class TabReselectedEventArgs : EventArgs { public TabReselectedEventArgs(Tab _Tab) { Tab = _Tab; } public Tab Tab { get; } }
     }
 }

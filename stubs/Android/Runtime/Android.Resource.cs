@@ -20,8 +20,6 @@ namespace Android
             public const int SimpleSpinnerItem = 17367048;
             public const int SimpleSpinnerDropDownItem = 17367049;
             public const int SimpleDropDownItem1Line = 17367050;
-            public const int SimpleListItemSingleChoice = 17367055;
-            public const int SimpleListItemMultipleChoice = 17367056;
         }
     }
 

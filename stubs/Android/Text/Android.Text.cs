@@ -14,16 +14,7 @@ namespace Android.Text
 
     public interface IEditable : Java.Lang.ICharSequence { }
 
-    public interface ISpannable : Java.Lang.ICharSequence { }
-
     public interface IInputFilter { }
-
-    public interface ITextWatcher
-    {
-        void AfterTextChanged(IEditable _Text);
-        void BeforeTextChanged(Java.Lang.ICharSequence _Text, int _Start, int _Count, int _After);
-        void OnTextChanged(Java.Lang.ICharSequence _Text, int _Start, int _Before, int _Count);
-    }
 
     public class InputFilterLengthFilter : Java.Lang.Object, IInputFilter
     {

@@ -55,9 +55,6 @@ namespace Android.Views
                 case Android.Resource.Layout.SimpleSpinnerDropDownItem:
                 case Android.Resource.Layout.SimpleDropDownItem1Line:
                     return new Android.Widget.TextView(Context) { Id = Android.Resource.Id.Text1 };
-                case Android.Resource.Layout.SimpleListItemSingleChoice:
-                case Android.Resource.Layout.SimpleListItemMultipleChoice:
-                    return new Android.Widget.CheckedTextView(Context) { Id = Android.Resource.Id.Text1 };
                 default:
                     return null;
             }

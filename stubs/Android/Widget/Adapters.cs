@@ -7,21 +7,13 @@ using Android.Content;
 using Android.Util;
 using Android.Views;
 
-namespace Android.Database
-{
-    public abstract class DataSetObserver : Java.Lang.Object { }
-}
-
 namespace Android.Widget
 {
     public interface IAdapter
     {
         int Count { get; }
         Java.Lang.Object GetItem(int _Position);
-        long GetItemId(int _Position);
         View GetView(int _Position, View _ConvertView, ViewGroup _Parent);
-        void RegisterDataSetObserver(Android.Database.DataSetObserver _Observer);
-        void UnregisterDataSetObserver(Android.Database.DataSetObserver _Observer);
     }
 
     public interface IListAdapter : IAdapter { }
@@ -31,32 +23,13 @@ namespace Android.Widget
         View GetDropDownView(int _Position, View _ConvertView, ViewGroup _Parent);
     }
 
-    public interface IFilterable { }
-
-    internal sealed class AdapterObserver : Android.Database.DataSetObserver
-    {
-        private readonly Action m_Changed;
-        public AdapterObserver(Action _Changed) { m_Changed = _Changed; }
-    }
-
     public abstract class BaseAdapter : Java.Lang.Object, IListAdapter, ISpinnerAdapter
     {
-        private readonly List<Android.Database.DataSetObserver> m_Observers = new List<Android.Database.DataSetObserver>();
         protected BaseAdapter() { }
         public abstract int Count { get; }
         public abstract Java.Lang.Object GetItem(int _Position);
-        public abstract long GetItemId(int _Position);
         public abstract View GetView(int _Position, View _ConvertView, ViewGroup _Parent);
         public virtual View GetDropDownView(int _Position, View _ConvertView, ViewGroup _Parent) => GetView(_Position, _ConvertView, _Parent);
-        public void RegisterDataSetObserver(Android.Database.DataSetObserver _Observer) => m_Observers.Add(_Observer);
-        public void UnregisterDataSetObserver(Android.Database.DataSetObserver _Observer) => m_Observers.Remove(_Observer);
-    }
-
-    public abstract class BaseAdapter<T> : BaseAdapter
-    {
-        public abstract T this[int _Position] { get; }
-        public override Java.Lang.Object GetItem(int _Position) => Wrap(this[_Position]);
-        internal static Java.Lang.Object Wrap(object _Item) => _Item as Java.Lang.Object ?? (_Item == null ? null : new JavaObjectWrapper(_Item));
     }
 
     /// <summary>A plain .NET object handed through a Java.Lang.Object slot.</summary>
@@ -68,7 +41,7 @@ namespace Android.Widget
     }
 
     /// <summary>Shows each item's text in the item layout (its TextView with the given id, or the root TextView).</summary>
-    public class ArrayAdapter : BaseAdapter, IFilterable
+    public class ArrayAdapter : BaseAdapter
     {
         protected readonly Context m_Context;
         private readonly int m_Resource;
@@ -83,8 +56,7 @@ namespace Android.Widget
         }
 
         public override int Count => m_Items.Count;
-        public override Java.Lang.Object GetItem(int _Position) => BaseAdapter<object>.Wrap(m_Items[_Position]);
-        public override long GetItemId(int _Position) => _Position;
+        public override Java.Lang.Object GetItem(int _Position) => m_Items[_Position] is object item ? item as Java.Lang.Object ?? new JavaObjectWrapper(item) : null;
         public void SetDropDownViewResource(int _Resource) => m_DropDownResource = _Resource;
 
         public override View GetView(int _Position, View _ConvertView, ViewGroup _Parent) => Make(_Position, _ConvertView, _Parent, m_Resource);
@@ -105,124 +77,58 @@ namespace Android.Widget
         public ArrayAdapter(Context _Context, int _Resource, IList<T> _Items) : base(_Context, _Resource, 0, _Items as IList ?? _Items.ToList()) { }
     }
 
-    /// <summary>A view showing adapter items; every item row is bound whenever the adapter or its data changes.</summary>
+    /// <summary>A view showing adapter items; every item row is bound when the adapter is set.</summary>
     public abstract class AdapterView : ViewGroup
     {
         public const int InvalidPosition = -1;
         private IAdapter m_RawAdapter;
-        private readonly AdapterObserver m_Observer;
         protected readonly List<View> m_Rows = new List<View>();
 
-        protected AdapterView(Context _Context) : base(_Context) { m_Observer = new AdapterObserver(Bind); }
-        protected AdapterView(Context _Context, IAttributeSet _Attributes) : base(_Context, _Attributes) { m_Observer = new AdapterObserver(Bind); }
+        protected AdapterView(Context _Context, IAttributeSet _Attributes) : base(_Context, _Attributes) { }
 
-        public IAdapter RawAdapter
-        {
-            get => m_RawAdapter;
-            set
-            {
-                m_RawAdapter?.UnregisterDataSetObserver(m_Observer);
-                m_RawAdapter = value;
-                m_RawAdapter?.RegisterDataSetObserver(m_Observer);
-                Bind();
-            }
-        }
+        public IAdapter RawAdapter { get => m_RawAdapter; set { m_RawAdapter = value; Bind(); } }
 
         /// <summary>The bound rows, one per adapter item.</summary>
         public IReadOnlyList<View> Rows => m_Rows;
         public int Count => m_RawAdapter?.Count ?? 0;
         public virtual int SelectedItemPosition { get; protected set; } = InvalidPosition;
-        public Java.Lang.Object SelectedItem => SelectedItemPosition >= 0 && SelectedItemPosition < Count ? m_RawAdapter.GetItem(SelectedItemPosition) : null;
-        public long SelectedItemId => SelectedItemPosition >= 0 && SelectedItemPosition < Count ? m_RawAdapter.GetItemId(SelectedItemPosition) : long.MinValue;
         public View SelectedView => SelectedItemPosition >= 0 && SelectedItemPosition < m_Rows.Count ? m_Rows[SelectedItemPosition] : null;
-        public Java.Lang.Object GetItemAtPosition(int _Position) => m_RawAdapter?.GetItem(_Position);
-        public long GetItemIdAtPosition(int _Position) => m_RawAdapter?.GetItemId(_Position) ?? long.MinValue;
-        public int FirstVisiblePosition => 0;
-        public int LastVisiblePosition => Count - 1;
 
-        protected virtual void Bind()
-        {
-            m_Rows.Clear();
-            RemoveAllViews();
-            if (m_RawAdapter == null) return;
-            for (int i = 0; i < m_RawAdapter.Count; i++)
-            {
-                var row = m_RawAdapter.GetView(i, null, this);
-                m_Rows.Add(row);
-                AddView(row);
-            }
-        }
+        protected abstract void Bind();
 
-        public event EventHandler<ItemClickEventArgs> ItemClick;
-        public event EventHandler<ItemLongClickEventArgs> ItemLongClick;
         public event EventHandler<ItemSelectedEventArgs> ItemSelected;
-        public event EventHandler<NothingSelectedEventArgs> NothingSelected;
-
-        public bool PerformItemClick(View _View, int _Position, long _Id)
-        {
-            if (ItemClick == null) return false;
-            ItemClick(this, new ItemClickEventArgs(this, _View, _Position, _Id));
-            return true;
-        }
 
         protected void RaiseItemSelected(int _Position)
         {
-            if (_Position < 0) NothingSelected?.Invoke(this, new NothingSelectedEventArgs(this));
-            else ItemSelected?.Invoke(this, new ItemSelectedEventArgs(this, _Position < m_Rows.Count ? m_Rows[_Position] : null, _Position, m_RawAdapter.GetItemId(_Position)));
+            if (_Position >= 0) ItemSelected?.Invoke(this, new ItemSelectedEventArgs(_Position));
         }
 
-        /// <summary>What tapping row N does (ItemClick).</summary>
-        public virtual void TapRow(int _Position)
-        {
-            if (_Position < 0 || _Position >= Count) throw new ArgumentOutOfRangeException(nameof(_Position));
-            var row = m_Rows[_Position];
-            if (row.Clickable && row.Tap()) return;
-            PerformItemClick(row, _Position, m_RawAdapter.GetItemId(_Position));
-        }
+        /// <summary>What tapping row N does.</summary>
+        public abstract void TapRow(int _Position);
 
-        /// <summary>What long-pressing row N does (ItemLongClick).</summary>
+        /// <summary>What long-pressing row N does.</summary>
         public virtual bool LongTapRow(int _Position)
         {
             if (_Position < 0 || _Position >= Count) throw new ArgumentOutOfRangeException(nameof(_Position));
-            if (ItemLongClick == null) return m_Rows[_Position].LongTap();
-            var args = new ItemLongClickEventArgs(true, this, m_Rows[_Position], _Position, m_RawAdapter.GetItemId(_Position));
-            ItemLongClick(this, args);
-            return args.Handled;
+            return m_Rows[_Position].LongTap();
         }
 
         public class ItemClickEventArgs : EventArgs
         {
-            public ItemClickEventArgs(AdapterView _Parent, View _View, int _Position, long _Id) { Parent = _Parent; View = _View; Position = _Position; Id = _Id; }
-            public AdapterView Parent { get; }
-            public View View { get; }
+            public ItemClickEventArgs(int _Position) { Position = _Position; }
             public int Position { get; }
-            public long Id { get; }
-        }
-
-        public class ItemLongClickEventArgs : ItemClickEventArgs
-        {
-            public ItemLongClickEventArgs(bool _Handled, AdapterView _Parent, View _View, int _Position, long _Id) : base(_Parent, _View, _Position, _Id) { Handled = _Handled; }
-            public bool Handled { get; set; }
         }
 
         public class ItemSelectedEventArgs : ItemClickEventArgs
         {
-            public ItemSelectedEventArgs(AdapterView _Parent, View _View, int _Position, long _Id) : base(_Parent, _View, _Position, _Id) { }
-        }
-
-        public class NothingSelectedEventArgs : EventArgs
-        {
-            public NothingSelectedEventArgs(AdapterView _Parent) { Parent = _Parent; }
-            public AdapterView Parent { get; }
+            public ItemSelectedEventArgs(int _Position) : base(_Position) { }
         }
     }
 
     public abstract class AdapterView<T> : AdapterView where T : class, IAdapter
     {
-        protected AdapterView(Context _Context) : base(_Context) { }
         protected AdapterView(Context _Context, IAttributeSet _Attributes) : base(_Context, _Attributes) { }
         public virtual T Adapter { get => RawAdapter as T; set => RawAdapter = value; }
-        public void SetAdapter(T _Adapter) => Adapter = _Adapter;
     }
 
     /// <summary>A spinner: its children show the selected item, its rows are the drop-down items; selection changes raise ItemSelected on the UI thread, the first layout included.</summary>
@@ -231,7 +137,6 @@ namespace Android.Widget
         private int m_Reported = InvalidPosition;
         private bool m_ReportPosted;
 
-        protected AbsSpinner(Context _Context) : base(_Context) { }
         protected AbsSpinner(Context _Context, IAttributeSet _Attributes) : base(_Context, _Attributes) { }
 
         protected override void Bind()
@@ -247,9 +152,7 @@ namespace Android.Widget
             ReportSelection();
         }
 
-        public void SetSelection(int _Position) => SetSelection(_Position, false);
-
-        public void SetSelection(int _Position, bool _Animate)
+        public void SetSelection(int _Position)
         {
             if (_Position < 0 || _Position >= Count) return;
             SelectedItemPosition = _Position;
@@ -303,8 +206,6 @@ namespace Android.Widget
 
     public class Spinner : AbsSpinner
     {
-        public Spinner(Context _Context) : base(_Context) { }
         public Spinner(Context _Context, IAttributeSet _Attributes) : base(_Context, _Attributes) { }
-        public string Prompt { get; set; }
     }
 }

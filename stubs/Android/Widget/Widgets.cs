@@ -161,7 +161,6 @@ namespace Android.Widget
 
     public class HorizontalScrollView : FrameLayout
     {
-        public HorizontalScrollView(Context _Context) : base(_Context) { }
         public HorizontalScrollView(Context _Context, IAttributeSet _Attributes) : base(_Context, _Attributes) { }
     }
 
@@ -254,7 +253,7 @@ namespace Android.Widget
         public void Choose(int _Index)
         {
             if (m_Adapter == null || _Index < 0 || _Index >= m_Adapter.Count) throw new ArgumentOutOfRangeException(nameof(_Index));
-            ItemClick?.Invoke(this, new AdapterView.ItemClickEventArgs(null, Rows.ElementAtOrDefault(_Index), _Index, m_Adapter.GetItemId(_Index)));
+            ItemClick?.Invoke(this, new AdapterView.ItemClickEventArgs(_Index));
         }
     }
 }

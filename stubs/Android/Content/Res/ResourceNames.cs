@@ -59,8 +59,6 @@ namespace Android.Content.Res
             ["layout/simple_list_item_1"] = Android.Resource.Layout.SimpleListItem1,
             ["layout/simple_spinner_item"] = Android.Resource.Layout.SimpleSpinnerItem,
             ["layout/simple_spinner_dropdown_item"] = Android.Resource.Layout.SimpleSpinnerDropDownItem,
-            ["layout/simple_list_item_single_choice"] = Android.Resource.Layout.SimpleListItemSingleChoice,
-            ["layout/simple_list_item_multiple_choice"] = Android.Resource.Layout.SimpleListItemMultipleChoice,
             ["layout/simple_dropdown_item_1line"] = Android.Resource.Layout.SimpleDropDownItem1Line,
         };
 

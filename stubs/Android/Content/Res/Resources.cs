@@ -41,9 +41,6 @@ namespace Android.Content.Res
 
     public class ColorStateList : Java.Lang.Object
     {
-        public ColorStateList(int[][] _States, int[] _Colors) { States = _States; Colors = _Colors; }
-        public int[][] States { get; }
-        public int[] Colors { get; }
-        public int DefaultColor => Colors != null && Colors.Length > 0 ? Colors[0] : 0;
+        public ColorStateList(int[][] _States, int[] _Colors) { }
     }
 }
