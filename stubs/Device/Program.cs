@@ -1,6 +1,7 @@
 // Stand-in for the phone and its user: starts the app as Android does, acts on it from the commands read on standard input and prints what the phone shows.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -19,6 +20,8 @@ namespace PelleRel.Device
         private static int s_ToastsSeen;
         private static int s_SnackbarsSeen;
         private static int s_ErrorsSeen;
+        private static int s_IntentsSeen;
+        private static int s_SharesSeen;
         private static Dialog s_LastDialog;
         private static object s_LastPopup;
         private static Activity s_LastActivity;
@@ -256,8 +259,10 @@ namespace PelleRel.Device
             int id = IdOf(_Name);
             bool inRow = words.Length == 2 && int.TryParse(words[0], out _) && SurfaceWith(_Name).Descendants().Count(v => v.Id == id && v.IsShown) > 1;
             TextView input = inRow ? Input(_Name, words[0]) : Input(_Name);
-            if (!input.IsShown || !input.Enabled) throw new InvalidOperationException(_Name + " cannot be typed in now");
-            input.Type(inRow ? words[1] : _Text);
+            if (!input.IsShown || !input.Enabled || !input.FocusableInTouchMode) throw new InvalidOperationException(_Name + " cannot be typed in now");
+            // "" is the empty text: the field is emptied
+            string text = inRow ? words[1] : _Text;
+            input.Type(text == "\"\"" ? string.Empty : text);
         }
 
         private static void Answer(string _Answer)
@@ -270,12 +275,27 @@ namespace PelleRel.Device
                 return;
             }
             AlertDialog dialog = Screen.CurrentDialog as AlertDialog ?? throw new InvalidOperationException("no dialog is open");
+            // a date (yyyy-MM-dd) or a time (HH:mm) turns the open picker to it
+            if (dialog is DatePickerDialog datePicker && DateTime.TryParseExact(_Answer, "yyyy-MM-dd", CultureInfo.InvariantCulture, DateTimeStyles.None, out DateTime date))
+            {
+                datePicker.UpdateDate(date.Year, date.Month - 1, date.Day);
+                return;
+            }
+            if (dialog is TimePickerDialog timePicker && DateTime.TryParseExact(_Answer, "HH:mm", CultureInfo.InvariantCulture, DateTimeStyles.None, out DateTime time))
+            {
+                timePicker.TimePicker.Hour = time.Hour;
+                timePicker.TimePicker.Minute = time.Minute;
+                return;
+            }
             switch (_Answer)
             {
+                case "check":
+                    (dialog.ContentView.Descendants().OfType<CompoundButton>().FirstOrDefault() ?? throw new InvalidOperationException("the dialog has no check box")).PerformClick();
+                    break;
                 case "positive": dialog.Press(DialogButtonType.Positive); break;
                 case "negative": dialog.Press(DialogButtonType.Negative); break;
                 case "neutral": dialog.Press(DialogButtonType.Neutral); break;
-                default: throw new ArgumentException("usage: dialog positive|negative|neutral|N");
+                default: throw new ArgumentException("usage: dialog positive|negative|neutral|check|N|yyyy-MM-dd|HH:mm");
             }
         }
 
@@ -308,6 +328,10 @@ namespace PelleRel.Device
             s_ToastsSeen = Screen.Toasts.Count;
             foreach (var snackbar in Screen.Snackbars.Skip(s_SnackbarsSeen)) Console.WriteLine("snackbar: " + snackbar.Text);
             s_SnackbarsSeen = Screen.Snackbars.Count;
+            foreach (var intent in Screen.ExternalIntents.Skip(s_IntentsSeen)) Console.WriteLine("opens: " + intent.Action + " " + intent.DataString);
+            s_IntentsSeen = Screen.ExternalIntents.Count;
+            foreach (var share in Xamarin.Essentials.Share.Requests.Skip(s_SharesSeen)) Console.WriteLine("shares: " + share.File?.FullPath);
+            s_SharesSeen = Xamarin.Essentials.Share.Requests.Count;
             if (Screen.CurrentDialog != s_LastDialog)
             {
                 s_LastDialog = Screen.CurrentDialog;
@@ -486,9 +510,11 @@ namespace PelleRel.Device
                 foreach (var button in alert.Buttons) Console.WriteLine($"  {button.Key.ToString().ToLowerInvariant()}: \"{button.Value}\"");
                 if (alert.Choices.Count > 0) ShowChoices(" ", alert.Choices);
             }
+            if (_Dialog is DatePickerDialog datePicker) Console.WriteLine($"  date: {datePicker.DatePicker.Year:D4}-{datePicker.DatePicker.Month + 1:D2}-{datePicker.DatePicker.DayOfMonth:D2}");
+            if (_Dialog is TimePickerDialog timePicker) Console.WriteLine($"  time: {timePicker.TimePicker.Hour:D2}:{timePicker.TimePicker.Minute:D2}");
             ShowViews(_Dialog.ContentView, "  ");
             foreach (var input in _Dialog.ContentView.Descendants().OfType<TextView>().Where(v => v.Id <= 0 && (v is EditText || v is CompoundButton)))
-                Console.WriteLine($"  ({input.GetType().Name}) \"{input.Text}\"" + ((input as CompoundButton)?.Checked == true ? " [checked]" : ""));
+                Console.WriteLine($"  ({input.GetType().Name}) \"{input.Text}\"" + (input is CompoundButton check ? (check.Checked ? " [checked]" : " [unchecked]") : ""));
         }
 
         private static void ShowChoices(string _Label, IReadOnlyList<string> _Choices)

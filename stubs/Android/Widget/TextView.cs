@@ -161,33 +161,52 @@ namespace Android.Widget
 
     public enum InputMethod { Needed = 1 }
 
-    /// <summary>An edit box with a drop-down of suggestions from its adapter; every suggestion row is bound.</summary>
+    /// <summary>
+    /// An edit box with a drop-down of suggestions from its adapter: once the typed text has the threshold's number of characters,
+    /// the items that start with it (any case) drop down, one bound row each.
+    /// </summary>
     public class AutoCompleteTextView : EditText
     {
+        private const int c_Threshold = 2;
         private IListAdapter m_Adapter;
         private readonly List<View> m_Rows = new List<View>();
+        private readonly List<int> m_Positions = new List<int>();
 
         public AutoCompleteTextView(Context _Context, IAttributeSet _Attributes) : base(_Context, _Attributes) { }
 
         public IListAdapter Adapter { get => m_Adapter; set { m_Adapter = value; Bind(); } }
 
-        /// <summary>The suggestion rows, one per adapter item.</summary>
+        /// <summary>The suggestion rows shown.</summary>
         public IReadOnlyList<View> Rows => m_Rows;
 
         private void Bind()
         {
             m_Rows.Clear();
-            if (m_Adapter == null) return;
-            for (int i = 0; i < m_Adapter.Count; i++) m_Rows.Add(m_Adapter.GetView(i, null, null));
+            m_Positions.Clear();
+            if (m_Adapter == null || Text.Length < c_Threshold) return;
+            for (int i = 0; i < m_Adapter.Count; i++)
+            {
+                if (m_Adapter.GetItem(i)?.ToString()?.StartsWith(Text, StringComparison.OrdinalIgnoreCase) != true) continue;
+                m_Positions.Add(i);
+                m_Rows.Add(m_Adapter.GetView(i, null, null));
+            }
         }
 
         public bool IsPopupShowing { get; private set; }
 
+        /// <summary>What typing does: the text changes, then the matching suggestions drop down.</summary>
+        public override void Type(string _Text)
+        {
+            base.Type(_Text);
+            Bind();
+            IsPopupShowing = m_Rows.Count > 0;
+        }
+
         /// <summary>Choosing suggestion N: the text becomes the item.</summary>
         public void TapRow(int _Position)
         {
-            if (m_Adapter == null || _Position < 0 || _Position >= m_Adapter.Count) throw new ArgumentOutOfRangeException(nameof(_Position));
-            Text = m_Adapter.GetItem(_Position)?.ToString() ?? string.Empty;
+            if (!IsPopupShowing || _Position < 0 || _Position >= m_Positions.Count) throw new ArgumentOutOfRangeException(nameof(_Position));
+            Text = m_Adapter.GetItem(m_Positions[_Position])?.ToString() ?? string.Empty;
             IsPopupShowing = false;
         }
     }

@@ -177,6 +177,23 @@ namespace PelleRel.Tests.Edit
             Assert.Equal("1234", (string)workOrder["Presets"].First(p => (string)p["Code"] == "WQ1")["Data"]);
         }
 
+        [Fact]
+        public void Asset_Edit_APresetAnswerFromAList_IsSavedAndShownAgain()
+        {
+            Open(MainMenuLabels.MainMenuTitle_PelleRelAssets, "Laptop");
+            Phone.Menu(Resource.Id.action_edit);
+
+            Tab("Presets");
+            Phone.Act(() => Row("Colour").Descendants().OfType<Spinner>().Single().TapRow(2));
+            Phone.Menu(Resource.Id.action_save);
+
+            JObject asset = OnServer("api/Assets?miniCode=A0001");
+            Assert.Equal("Silver", (string)asset["Presets"].First(p => (string)p["Code"] == "Q01")["Data"]);
+            Open(MainMenuLabels.MainMenuTitle_PelleRelAssets, "Laptop");
+            Tab("Presets");
+            Assert.Equal("Silver", Screen.TextOf(Row("Colour").Descendants().OfType<Spinner>().Single().SelectedView));
+        }
+
         [Theory]
         [InlineData(MainMenuLabels.MainMenuTitle_PelleRelAssets, "Scanner Zebra", "api/Assets?miniCode=")]
         [InlineData(MainMenuLabels.MainMenuTitle_HelpDeskJobs, "Door jammed", "api/Problems?miniCode=")]

@@ -260,6 +260,21 @@ namespace PelleRel.Tests.StockScreens
         }
 
         [Fact]
+        public async Task StockTake_CountWhereTheStockHasNoItem_LandsAtTheChosenLocation()
+        {
+            Open(MainMenuLabels.MainMenuTitle_StockManagement);
+            Scan("LOC003");
+            Phone.Menu(Resource.Id.menu_properties);
+            Scan("STK002");
+            Assert.Equal(0, Value("Quantity On Hand"));
+            Enter("Quantity", "7");
+            Phone.Menu(Resource.Id.menu_save);
+
+            var stock = await GarveviaApi.Instance.GetMiniStockByBarcode("STK002");
+            Assert.Equal(7, stock.StockItems.Single(i => i.StockAreaCode == "L003").Quantity);
+        }
+
+        [Fact]
         public void StockTake_AdjustmentBelowNothingOnHand_IsRefused()
         {
             Open(MainMenuLabels.MainMenuTitle_StockManagement);

@@ -49,7 +49,7 @@ namespace PelleRel.Common.Presentation
                     else if (updatedField.Value is IListableEntity)
                     {
                         var listableEntity = updatedField.Value as IListableEntity;
-                        value              = listableEntity.Code;
+                        value              = fieldId.Contains("Preset") ? listableEntity.DisplayName : listableEntity.Code;
                     }
                         else if (((FoundationPresentationField)updatedField).FieldType.Equals("FieldType_Date"))
                     {

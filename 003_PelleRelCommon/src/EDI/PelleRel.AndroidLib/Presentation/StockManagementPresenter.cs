@@ -292,6 +292,7 @@ namespace PelleRel.Common.Presentation
                     else
                     {
                         m_UpdatedItems.Remove("Code");
+                        AddToUpdatedItems(c_LocationCode, SourceAreaCode);
                         ActionPopulateQuantityOnHand(0);
                     }
 
