@@ -128,6 +128,10 @@ namespace BRARENEX.AndroidBase.ViewHolders
                     }
                 }
             }
+            else
+            {
+                _E.Handled = false;
+            }
         }
 
         public void BindField(FoundationPresentationField _Field, int _Position)
