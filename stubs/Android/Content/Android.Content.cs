@@ -101,6 +101,7 @@ namespace Android.Content
         public Intent SetAction(string _Action) { Action = _Action; return this; }
         public Intent SetData(Android.Net.Uri _Data) { Data = _Data; return this; }
         public Intent SetType(string _Type) { Type = _Type; return this; }
+        public Intent SetDataAndType(Android.Net.Uri _Data, string _Type) { Data = _Data; Type = _Type; return this; }
         public Intent SetFlags(ActivityFlags _Flags) { Flags = _Flags; return this; }
         public Intent AddCategory(string _Category) { Categories.Add(_Category); return this; }
 
@@ -255,6 +256,7 @@ namespace Android.Provider
         public static class Images { public static class Media { public static Android.Net.Uri ExternalContentUri => Android.Net.Uri.Parse("content://media/external/images/media"); } }
         public static class Video { public static class Media { public static Android.Net.Uri ExternalContentUri => Android.Net.Uri.Parse("content://media/external/video/media"); } }
         public static class Audio { public static class Media { public static Android.Net.Uri ExternalContentUri => Android.Net.Uri.Parse("content://media/external/audio/media"); } }
+        public static class Files { public static Android.Net.Uri GetContentUri(string _VolumeName) => Android.Net.Uri.Parse("content://media/" + _VolumeName + "/file"); }
     }
 
     public static class Settings { }

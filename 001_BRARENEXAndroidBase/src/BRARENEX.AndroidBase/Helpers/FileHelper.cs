@@ -52,8 +52,16 @@ namespace BRARENEX.AndroidBase.Helpers
                 {
 
                     string id = DocumentsContract.GetDocumentId(_Uri);
+                    if (id.StartsWith("raw:"))
+                    {
+                        return id.Substring(4);
+                    }
+                    if (!long.TryParse(id, out long numericId))
+                    {
+                        return GetDataColumn(_Context, _Uri, null, null);
+                    }
                     Android.Net.Uri contentUri = ContentUris.WithAppendedId(
-                            Android.Net.Uri.Parse("content://downloads/public_downloads"), long.Parse(id));
+                            Android.Net.Uri.Parse("content://downloads/public_downloads"), numericId);
 
                     return GetDataColumn(_Context, contentUri, null, null);
                 }
@@ -69,13 +77,17 @@ namespace BRARENEX.AndroidBase.Helpers
                     {
                         contentUri = Android.Provider.MediaStore.Images.Media.ExternalContentUri;
                     }
-                    if ("video".Equals(id))
+                    else if ("video".Equals(id))
                     {
                         contentUri = Android.Provider.MediaStore.Video.Media.ExternalContentUri;
                     }
                     else if ("audio".Equals(id))
                     {
                         contentUri = Android.Provider.MediaStore.Audio.Media.ExternalContentUri;
+                    }
+                    else
+                    {
+                        contentUri = Android.Provider.MediaStore.Files.GetContentUri("external");
                     }
 
                     string selection = "_id=?";
@@ -187,9 +199,8 @@ namespace BRARENEX.AndroidBase.Helpers
 
             Intent intent = new Intent();
 
-            intent.SetType(GetIntentType(sExtension));
             intent.SetAction(Intent.ActionView);
-            intent.SetData(_File);
+            intent.SetDataAndType(_File, GetIntentType(sExtension));
             intent.SetFlags(ActivityFlags.GrantReadUriPermission | ActivityFlags.GrantWriteUriPermission | ActivityFlags.NewTask);
 
             return intent;
