@@ -189,6 +189,7 @@ namespace BRARENEX.AndroidBase.Helpers
         public override void OnAttach(Context context)
         {
             base.OnAttach(context);
+            m_Context = context;
             m_GestureDetector = new GestureDetector(m_Context, this);
         }
        
@@ -226,6 +227,7 @@ namespace BRARENEX.AndroidBase.Helpers
 
                 try
                 {
+                    m_ScannerListening = true;
                     m_CameraSource.Start(m_SurfaceView.Holder);
                 }
                 catch (InvalidOperationException)
