@@ -33,7 +33,9 @@ namespace BRARENEX.AndroidBase.Helpers
         public static bool HasPermissions(Android.App.Activity _Activity, string _PermissionNeeded, int _RequestCode)
         {
 
-            if ((int)Android.OS.Build.VERSION.SdkInt < 23 || string.IsNullOrEmpty(_PermissionNeeded))
+            if ((int)Android.OS.Build.VERSION.SdkInt < 23)
+                return true;
+            if (string.IsNullOrEmpty(_PermissionNeeded))
                 return false;
 
 
