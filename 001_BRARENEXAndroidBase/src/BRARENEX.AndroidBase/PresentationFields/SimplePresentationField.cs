@@ -103,7 +103,11 @@ namespace BRARENEX.MobileBase.PresentationFields
 
         public virtual void SetDateTimeValue(string _DateTimeValue)
         {
-            DateTime.TryParse(_DateTimeValue, out DateTime dateTime);
+            if (!DateTime.TryParseExact(_DateTimeValue, c_ParseDateTimeFormat, CultureInfo.InvariantCulture, DateTimeStyles.None, out DateTime dateTime)
+                && !DateTime.TryParse(_DateTimeValue, out dateTime))
+            {
+                return;
+            }
 
             Value = dateTime;
 
