@@ -445,7 +445,9 @@ namespace BRARENEX.AndroidBase.ViewHolders
 
         private void SetButtonVisibility()
         {
+            m_Check_Box.CheckedChange -= M_Check_Box_CheckedChange;
             m_Check_Box.Checked = m_Field.Checked;
+            m_Check_Box.CheckedChange += M_Check_Box_CheckedChange;
             m_Check_Box.Visibility = (m_Field.IsCheckable && !m_Field.ReadOnly) ? ViewStates.Visible : ViewStates.Gone;
             m_Check_Box.Enabled = m_Field.Enabled;
 
@@ -603,6 +605,8 @@ namespace BRARENEX.AndroidBase.ViewHolders
 
         private void SetInputTypes()
         {
+            m_Max_Length = 0;
+
             if (m_Field.FieldType == null)
                 return;
 
@@ -788,6 +792,7 @@ namespace BRARENEX.AndroidBase.ViewHolders
 
         private void DatePicker_DateSet(object _Sender, DatePickerDialog.DateSetEventArgs _EventArgs)
         {
+            m_Datepickervisible = false;
             m_Field.SetDateValue(_EventArgs.Year, _EventArgs.Month + 1, _EventArgs.DayOfMonth);
             m_Text_Input.Text = m_Field.DisplayValue;
 
