@@ -251,7 +251,7 @@ namespace BRARENEX.AndroidBase.ViewHolders
                     m_Spinner.Background = null;
                 }
             }
-            else
+            else if (m_SavedBackground != null)
             {
                 m_Spinner.Background = m_SavedBackground;
             }
@@ -342,7 +342,7 @@ namespace BRARENEX.AndroidBase.ViewHolders
 
             if (m_CheckBox.Checked)
             {
-                m_Spinner.Enabled = true;
+                m_Spinner.Enabled = !m_Field.ReadOnly;
             }
             else
             {
