@@ -34,6 +34,11 @@ namespace BRARENEX.AndroidBase.ViewHolders
         private MobileBase.PresentationFields.MenuButtonPresentationField m_PresentationField;
 
         /// <summary>
+        /// The default background of the menu button.
+        /// </summary>
+        private Android.Graphics.Drawables.Drawable m_DefaultBackground;
+
+        /// <summary>
         /// Occurs when [button click].
         /// </summary>
         public event EventHandler<MobileBase.PresentationFields.FoundationPresentationField> ButtonClick;
@@ -46,6 +51,7 @@ namespace BRARENEX.AndroidBase.ViewHolders
         {
             m_MenuButton = _ItemView.FindViewById<View>(Resource.Id.menubutton);
             m_MenuButton.Click += M_MenuButton_Click;
+            m_DefaultBackground = m_MenuButton.Background;
             m_Icon = _ItemView.FindViewById<ImageView>(Resource.Id.image_icon);
             m_Caption = _ItemView.FindViewById<TextView>(Resource.Id.text_caption);
         }
@@ -74,6 +80,15 @@ namespace BRARENEX.AndroidBase.ViewHolders
 
             if (String.IsNullOrEmpty(m_PresentationField.BackgroundColorHex))
             {
+                if ((Int32)Build.VERSION.SdkInt >= 26)
+                {
+                    m_MenuButton.BackgroundTintList = null;
+                }
+                else
+                {
+                    m_MenuButton.Background = m_DefaultBackground;
+                }
+
                 return;
             }
 
