@@ -33,7 +33,7 @@ namespace BRARENEX.MobileBase.RFID
         {
             get
             {
-                return RfidTags.Values.Where(t => t.Attributes?.Hidden == false);
+                return RfidTags.Values.Where(t => t.Attributes?.Hidden == false && t.Attributes?.Selection != Selection.unselectable);
             }
         }
         public List<string> TagIds
@@ -178,7 +178,7 @@ namespace BRARENEX.MobileBase.RFID
         {
             foreach (RfidTagViewModel tag in RfidTags.Values)
             {
-                if (tag.Attributes.Hidden == false && tag.Attributes.Selection != Selection.unselectable)
+                if (tag.Attributes?.Hidden == false && tag.Attributes?.Selection != Selection.unselectable)
                 {
                     tag.Selected = _Selected;
                 }
