@@ -29,7 +29,7 @@ namespace BRARENEX.MobileBase.PresentationFields
             public const int c_TextType_SerialNumber = 2;
             public const int c_TextType_Date = 3;
             public const int c_TextType_Person = 4;
-            public const int c_TextType_Location = 4;
+            public const int c_TextType_Location = 5;
 
             public int Type { get; set; }
             public string Text { get; set; }
