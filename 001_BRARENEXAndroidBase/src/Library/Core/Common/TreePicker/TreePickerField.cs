@@ -185,7 +185,7 @@ namespace BRARENEX.MobileBase.TreePicker
 
             if (_Path.Count > 0)
             {
-                return Children.FirstOrDefault(c => c.Code == _Path[0].Code).CascadeOpen(_Path, _Item);
+                return Children.FirstOrDefault(c => c.Code == _Path[0].Code)?.CascadeOpen(_Path, _Item);
             }
 
             return Children.FirstOrDefault(c => c.Code == _Item.Code);
