@@ -23,10 +23,12 @@ namespace BRARENEX.AndroidBase.TreePicker
     private RelativeLayout m_NodeTextLine = null;
     private ImageButton m_ButtonExpand = null;
     private ImageView m_TypeImage = null;
+    private int m_BasePaddingLeft = 0;
 
     public TreePickerViewHolder(View _ItemView, Action<BRARENEX.MobileBase.TreePicker.TreePickerField> _LongClickListener) : base(_ItemView)
     {
       m_NodeTextLine = _ItemView.FindViewById<RelativeLayout>(Resource.Id.node_text_line); ;
+      m_BasePaddingLeft = m_NodeTextLine.PaddingLeft;
       m_TextView = _ItemView.FindViewById<TextView>(Resource.Id.text_view);
       m_ListChildNodes = _ItemView.FindViewById<RecyclerView>(Resource.Id.list_child_nodes);
       m_ButtonExpand = _ItemView.FindViewById<ImageButton>(Resource.Id.button_expand);
@@ -90,9 +92,9 @@ namespace BRARENEX.AndroidBase.TreePicker
 
       m_TypeImage.SetImageResource(m_Field.IsSelectable ? Resource.Drawable.file_white_24 : Resource.Drawable.folder_white_24);
 
-      int depthPadding = m_NodeTextLine.PaddingLeft * m_Field.Depth * 4;
+      int depthPadding = m_BasePaddingLeft * m_Field.Depth * 4;
 
-      m_NodeTextLine.SetPadding(m_NodeTextLine.PaddingLeft + depthPadding, m_NodeTextLine.PaddingTop, m_NodeTextLine.PaddingRight, m_NodeTextLine.PaddingBottom);
+      m_NodeTextLine.SetPadding(m_BasePaddingLeft + depthPadding, m_NodeTextLine.PaddingTop, m_NodeTextLine.PaddingRight, m_NodeTextLine.PaddingBottom);
 
       ShowHideBranch();
       ShowSelected();
