@@ -148,7 +148,7 @@ namespace BRARENEX.MobileBase.PresentationFields
             {
                 return false;
             }
-            return Array.Exists<T>(Items, item => item.Equals(_Item));
+            return Array.Exists<T>(Items, item => item != null && item.Equals(_Item));
         }
     }
 }
