@@ -259,7 +259,7 @@ namespace GalmeVio
                 {
                 var parts = s.Split(new[] { ':' });
                 var sHours = parts[0];
-                var sMins = parts[1];
+                var sMins = parts.Length > 1 ? parts[1] : "";
                 if (!string.IsNullOrEmpty(sHours))
                     {
                     if (int.TryParse(sHours, out int hrs))
@@ -1239,7 +1239,7 @@ namespace GalmeVio
                 {
                 if (isNumeric)
                     {
-                    sql += string.Format(" AND {0} = {1} ", field, val);
+                    sql += string.Format(" AND {0} = {1} ", field, FormatNumberForSql(val));
                     }
                 else
                     {
@@ -1250,7 +1250,7 @@ namespace GalmeVio
                 {
                 if (isNumeric)
                     {
-                    sql += string.Format(" AND NOT {0} = {1} ", field, val);
+                    sql += string.Format(" AND NOT {0} = {1} ", field, FormatNumberForSql(val));
                     }
                 else
                     {
@@ -1261,7 +1261,7 @@ namespace GalmeVio
                 {
                 if (isNumeric)
                     {
-                    sql += string.Format(" AND {0} BETWEEN {1} AND {2}", field, val, val2);
+                    sql += string.Format(" AND {0} BETWEEN {1} AND {2}", field, FormatNumberForSql(val), FormatNumberForSql(val2));
                     }
                 else
                     {
@@ -1272,7 +1272,7 @@ namespace GalmeVio
                 {
                 if (isNumeric)
                     {
-                    sql += string.Format(" AND {0} NOT BETWEEN {1} AND {2}", field, val, val2);
+                    sql += string.Format(" AND {0} NOT BETWEEN {1} AND {2}", field, FormatNumberForSql(val), FormatNumberForSql(val2));
                     }
                 else
                     {
@@ -1287,6 +1287,15 @@ namespace GalmeVio
                 }
 
             return sql;
+            }
+
+        private static string FormatNumberForSql(string value)
+            {
+            if (decimal.TryParse(value, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out decimal d))
+                {
+                return d.ToString(System.Globalization.CultureInfo.InvariantCulture);
+                }
+            throw new Exception("Invalid numeric filter value " + value);
             }
 
         /// <summary>
@@ -1611,7 +1620,7 @@ namespace GalmeVio
                 {
                 s += string.Format("'{0}',", FormatUiTextForSql(item));
                 }
-            s = s.Substring(0, s.Length - 1) + ")";
+            s = (list.Any() ? s.Substring(0, s.Length - 1) : s + "NULL") + ")";
 
             var l = new List<ExpressionNode>()
                         {
@@ -1633,7 +1642,7 @@ namespace GalmeVio
                 {
                 s += string.Format("'{0}',", FormatUiTextForSql(item));
                 }
-            s = s.Substring(0, s.Length - 1) + ")";
+            s = (list.Any() ? s.Substring(0, s.Length - 1) : s + "NULL") + ")";
 
             var l = new List<ExpressionNode>()
                         {
@@ -1759,7 +1768,7 @@ namespace GalmeVio
                 {
                 s += string.Format("'{0}',", FormatUiTextForSql(item));
                 }
-            s = s.Substring(0, s.Length - 1) + ")";
+            s = (list.Any() ? s.Substring(0, s.Length - 1) : s + "NULL") + ")";
 
             var l = new List<ExpressionNode>()
                         {
