@@ -967,8 +967,12 @@ namespace GalmeVio.Model
                         if (filter.value2 != null && filter.value2.ToString().Length > 0)
                         {
                             var date2 = (DateTime)filter.value2;
-                            if (minDate != DateTime.MinValue && minDate <= date2)
+                            if (minDate <= date2)
+                            {
+                                if (minDate == DateTime.MinValue)
+                                    val = "'{0}'".FormatWith(minDate.ToString("yyyy-MM-dd"));
                                 val3 = "'{0}'".FormatWith(date2.ToString("yyyy-MM-dd"));
+                            }
                             else
                             {
                                 val = "'{0}'".FormatWith(date2.ToString("yyyy-MM-dd"));
