@@ -43,7 +43,7 @@ namespace GalmeVio.Extensions
                     M += H * 60;
                 }
 
-                timeSpent = M + S;
+                timeSpent = M + S / 60;
             }
 
             return timeSpent;
