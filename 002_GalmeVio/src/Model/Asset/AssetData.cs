@@ -710,7 +710,7 @@ namespace GalmeVio.Model
         public DateTime? ReturnTime { get; set; }
 
         [DataMapping("S_DefOwner")]
-        [BulkUpdate("Person", "Person", "selectlist")]
+        [BulkUpdate("DefPersonName", "Person", "selectlist")]
         public string DefPersonCode { get; set; }
 
         [DataMapping("S_DefPersonName")]
