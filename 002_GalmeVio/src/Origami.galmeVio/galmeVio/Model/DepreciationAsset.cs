@@ -72,7 +72,7 @@ namespace GalmeVio.Model
         [DataMapping("C_AeDisposalStatusCode")]
         public string AssetDisposalStatusCode { get; set; }
 
-        [DataMapping("C_AeDisposalStatusCode")]
+        [DataMapping("S_AeDisposalStatusName")]
         public string AssetDisposalStatusName { get; set; }
 
         [DataMapping("C_AeStatusCode")]
