@@ -69,7 +69,7 @@ namespace GalmeVio.Model
         [DataMapping("D_LastQtyChangeDate"), PreferredUiDisplay("selectdate")]
         public DateTime? LastQtyChangeDate { get; set; }
 
-        [DataMapping("T_LastChangeTime"), PreferredUiDisplay("selecttime")]
+        [DataMapping("T_LastQtyChangeTime"), PreferredUiDisplay("selecttime")]
         public DateTime? LastQtyChangeTime { get; set; }
 
         [DataMapping("F_MinQuantity")]
