@@ -14,7 +14,7 @@ namespace GalmeVio.Model
         {
             this.IsLoaded = false;
 
-            if (File.Exists(captionsUri.ToString()) && File.Exists(entitySchemaUri.ToString())) 
+            if (File.Exists(PathOf(captionsUri)) && File.Exists(PathOf(entitySchemaUri))) 
             {
                 ZapText();
                 LoadDisplayNames();
@@ -25,6 +25,10 @@ namespace GalmeVio.Model
         }
 
         public bool IsLoaded { get; }
+        private static string PathOf(Uri uri) 
+        {
+            return uri.IsAbsoluteUri && uri.IsFile ? uri.LocalPath : uri.ToString();
+        }
         private Dictionary<string, string> LoadEntityFieldCaptions() 
         {
             Dictionary<string, string> retVal = new Dictionary<string, string>();
