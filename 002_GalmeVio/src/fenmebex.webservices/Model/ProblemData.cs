@@ -401,7 +401,7 @@ namespace GalmeVio.Model
 
 
         [DataMapping("S_AeCCParentFolderCode")]
-        [ChildModel("AssetTypeFolder")]
+        [ChildModel("CostCentreFolder")]
         [PreferredUiDisplay("selectFolderCode")]
         public string AssetCostCentreParentFolderCode { get; set; }
 
