@@ -389,7 +389,7 @@ namespace PelleRel.AndroidApp.Activity
 													  bool  _IsShowCheckbox,
 													  string _CheckboxText)
 		{
-			Log.Debug(string.Format($"SettingsActivity NotifyShowDialogAsync _DialogMessage={_DialogMessage}"));
+			Log.Debug($"SettingsActivity NotifyShowDialogAsync _DialogMessage={_DialogMessage}");
 
 			DisplayCustomDialog.CheckedChanged += (_Sender, _Args) =>
 			{
@@ -411,7 +411,7 @@ namespace PelleRel.AndroidApp.Activity
 
 		public void NotifyShowMessage(string _Message)
 		{
-			Log.Debug(string.Format($"SettingsActivity NotifyShowMessage _Message={_Message}"));
+			Log.Debug($"SettingsActivity NotifyShowMessage _Message={_Message}");
 
 			RunOnUiThread(() =>
 				{
@@ -446,7 +446,7 @@ namespace PelleRel.AndroidApp.Activity
 
 		public void NotifyServerUrlChange(bool _IsChanged, string _Message)
 		{
-			Log.Debug(string.Format($"{nameof(SettingsActivity)} {nameof(NotifyServerUrlChange)} _IsChanged={_IsChanged} _Message={_Message}"));
+			Log.Debug($"{nameof(SettingsActivity)} {nameof(NotifyServerUrlChange)} _IsChanged={_IsChanged} _Message={_Message}");
 
 			m_ServerURL.Icon = _IsChanged ? Resources.GetDrawable(Resource.Drawable.cics_default_tick)
 										  : Resources.GetDrawable(Resource.Drawable.cics_default_cross);
