@@ -738,15 +738,15 @@ namespace PelleRel.Common.Presentation
 
             if (!string.IsNullOrEmpty(locationCode))
             {
-                criteria.Add(x => x.LocationCode.Equals(locationCode, StringComparison.OrdinalIgnoreCase));
+                criteria.Add(x => string.Equals(x.LocationCode, locationCode, StringComparison.OrdinalIgnoreCase));
             }
             if (!string.IsNullOrEmpty(personCode))
             {
-                criteria.Add(x => x.PersonCode.Equals(personCode, StringComparison.OrdinalIgnoreCase));
+                criteria.Add(x => string.Equals(x.PersonCode, personCode, StringComparison.OrdinalIgnoreCase));
             }
             if (!string.IsNullOrEmpty(costCentreCode))
             {
-                criteria.Add(x => x.CostCentreCode.Equals(costCentreCode, StringComparison.OrdinalIgnoreCase));
+                criteria.Add(x => string.Equals(x.CostCentreCode, costCentreCode, StringComparison.OrdinalIgnoreCase));
             }
             criteria.Add(x => !String.IsNullOrEmpty(x.RFID));
             Expression<Func<Asset, bool>> lastExpression = null;
