@@ -56,6 +56,7 @@ namespace Android.App
         private FragmentManager m_FragmentManager;
         private bool m_BackTracking;
         private string m_Title;
+        private bool m_SurfacesDestroyed;
 
         public Activity()
         {
@@ -136,9 +137,21 @@ namespace Android.App
         internal void PerformCreate(Bundle _State) { OnCreate(_State); Enter(LifeState.Created); OnPostCreate(_State); }
         internal void PerformStart() { OnStart(); Enter(LifeState.Started); }
         internal void PerformRestart() => OnRestart();
-        internal void PerformResume() { OnResume(); Enter(LifeState.Resumed); OnPostResume(); }
+        internal void PerformResume()
+        {
+            OnResume(); Enter(LifeState.Resumed); OnPostResume();
+            if (m_SurfacesDestroyed) foreach (var surface in Surfaces()) surface.CreateSurface();
+            m_SurfacesDestroyed = false;
+        }
         internal void PerformPause() { OnPause(); Enter(LifeState.Paused); }
-        internal void PerformStop() { OnStop(); Enter(LifeState.Stopped); }
+        /// <summary>Stops the activity; its window is no longer shown, so its surfaces are destroyed until it resumes, as on a phone.</summary>
+        internal void PerformStop()
+        {
+            OnStop(); Enter(LifeState.Stopped);
+            foreach (var surface in Surfaces()) surface.DestroySurface();
+            m_SurfacesDestroyed = true;
+        }
+        private System.Collections.Generic.List<SurfaceView> Surfaces() => Window.DecorView.Descendants().OfType<SurfaceView>().ToList();
         internal void PerformDestroy() { OnDestroy(); Enter(LifeState.Destroyed); }
         internal void PerformNewIntent(Intent _Intent) => OnNewIntent(_Intent);
         internal void PerformActivityResult(int _RequestCode, Result _ResultCode, Intent _Data) => OnActivityResult(_RequestCode, _ResultCode, _Data);

@@ -447,7 +447,7 @@ namespace Android.Views
         void SurfaceDestroyed(ISurfaceHolder _Holder);
     }
 
-    /// <summary>A drawing surface: its callbacks hear "created" and "changed" once it is in a window.</summary>
+    /// <summary>A drawing surface: its callbacks hear "created" and "changed" once it is in a window, "destroyed" when its activity stops.</summary>
     public class SurfaceView : View
     {
         private sealed class Holder_ : ISurfaceHolder
@@ -465,12 +465,26 @@ namespace Android.Views
                     _Callback.SurfaceChanged(this, Android.Graphics.Format.Rgba8888, m_View.Width, m_View.Height);
                 });
             }
+            public void Created()
+            {
+                foreach (var callback in Callbacks.ToList())
+                {
+                    callback.SurfaceCreated(this);
+                    callback.SurfaceChanged(this, Android.Graphics.Format.Rgba8888, m_View.Width, m_View.Height);
+                }
+            }
+            public void Destroyed()
+            {
+                foreach (var callback in Callbacks.ToList()) callback.SurfaceDestroyed(this);
+            }
         }
 
         private readonly Holder_ m_Holder;
         public SurfaceView(Context _Context) : base(_Context) { m_Holder = new Holder_(this); }
         public SurfaceView(Context _Context, IAttributeSet _Attributes) : base(_Context, _Attributes) { m_Holder = new Holder_(this); }
         public ISurfaceHolder Holder => m_Holder;
+        internal void CreateSurface() => m_Holder.Created();
+        internal void DestroySurface() => m_Holder.Destroyed();
     }
 
     public class ContextThemeWrapper : ContextWrapper

@@ -375,18 +375,25 @@ namespace PelleRel.AndroidApp.Activity
             bool searchResult = false;
             try
             {
-                m_TaskCompletionSourceProcessScanned = new TaskCompletionSource<bool>();
+                var taskCompletionSource = new TaskCompletionSource<bool>();
+                m_TaskCompletionSourceProcessScanned = taskCompletionSource;
 
                 RunOnUiThread(async () => {
-                    m_ProgressAreaRelativeLayout.Visibility = ViewStates.Visible;
-                    m_ProgressTextView.Text = "Searching for barcode '" + _Barcode + "'";
+                    try
+                    {
+                        m_ProgressAreaRelativeLayout.Visibility = ViewStates.Visible;
+                        m_ProgressTextView.Text = "Searching for barcode '" + _Barcode + "'";
 
-                    searchResult = await m_Presenter.ActionSearch(_Barcode);
-
+                        searchResult = await m_Presenter.ActionSearch(_Barcode);
+                        taskCompletionSource.SetResult(searchResult);
+                    }
+                    catch (Exception ex)
+                    {
+                        taskCompletionSource.SetException(ex);
+                    }
                 });
-                m_TaskCompletionSourceProcessScanned.SetResult(searchResult);
 
-                await m_TaskCompletionSourceProcessScanned.Task;
+                await taskCompletionSource.Task;
             }
             finally
             {
