@@ -277,7 +277,7 @@ namespace PelleRel.Common.Presentation
         public string GetSnackbarMessage(bool _Cleared)
         {
             Log.Debug("SyncLogPresenter GetSnackbarMessage");
-            return _Cleared ? Labeller.Get(MainMenuLabels.SyncLogError) : Labeller.Get(MainMenuLabels.SyncLogSuccess);
+            return _Cleared ? Labeller.Get(MainMenuLabels.SyncLogSuccess) : Labeller.Get(MainMenuLabels.SyncLogError);
 		}		
 	}
 }
