@@ -247,6 +247,8 @@ namespace PelleRel.Common.Presentation
 
         private async void FieldOnValueChanged(object _Sender, EventArgs _E)
         {
+            try
+            {
             if (m_IsInitialised)
             {
                 var field = ((BasePresentationField)_Sender);
@@ -552,6 +554,14 @@ namespace PelleRel.Common.Presentation
                 AddToUpdatedItems(fieldId, value);
                 if (DetailSet.PresentationFields.Contains(field))
                     m_View.NotifyIndexOfDataSetChanged(DetailSet.PresentationFields.IndexOf(field));
+            }
+            }
+            catch (Exception e)
+            {
+                Diagnostics.Log.Debug(e.Message);
+
+                m_View.NotifyDismissProgressDialog();
+                m_View.ShowSnackBar(e.Message);
             }
         }
 
