@@ -127,7 +127,7 @@ namespace PelleRel.Common.LocalModel
             FolderCode = _UiAssetTypeMini.FolderCode ?? string.Empty;
             ParentCode = FolderCode;
             Parent = _Realm.All<AssetTypes>().FirstOrDefault(x => x.Code == this.ParentCode && x.IsFolder == true);
-            HierarchyKey = !IsRootFolder ? Parent.HierarchyKey + "-" + Code : (Code ?? "");
+            HierarchyKey = !IsRootFolder && Parent != null ? Parent.HierarchyKey + "-" + Code : (Code ?? "");
         }
 
         public AssetTypes(UIFolder _UIFolder)
@@ -186,7 +186,7 @@ namespace PelleRel.Common.LocalModel
             FolderCode = folderCode ?? string.Empty;
             ParentCode = folderCode ?? string.Empty;
             Parent = _Realm.All<AssetTypes>().FirstOrDefault(x => x.Code == this.ParentCode && x.IsFolder == true);
-            HierarchyKey = !IsRootFolder ? Parent.HierarchyKey + "-" + Code : (Code ?? "");
+            HierarchyKey = !IsRootFolder && Parent != null ? Parent.HierarchyKey + "-" + Code : (Code ?? "");
             _UiEntityUpdate.Items.TryGetValue("Description", out string description);
             Description = description ?? string.Empty;
             _UiEntityUpdate.Items.TryGetValue("EstimatedLife", out string estimatedlife);
