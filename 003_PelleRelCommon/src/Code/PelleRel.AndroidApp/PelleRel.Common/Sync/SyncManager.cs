@@ -89,6 +89,13 @@ namespace PelleRel.Common.Sync
 
                 if (_UiEntityUpdate.EntityType == G.Entities.APPROVAL.ToString() || _UiEntityUpdate.EntityType == G.Entities.PROBLEMACTION.ToString())
                     entity = realm.Find<T>(!string.IsNullOrEmpty(_UiEntityUpdate.ActionCode) ? _UiEntityUpdate.ActionCode : _UiEntityUpdate.PhoneCode);
+                else if (_UiEntityUpdate.EntityType == G.Entities.ASSETBOM.ToString())
+                {
+                    _UiEntityUpdate.Items.TryGetValue("Code", out string bomCode);
+                    entity = realm.Find<T>(bomCode);
+                }
+                else if (typeof(T) == typeof(StockItem) && _UiEntityUpdate.Items.TryGetValue("Code", out string stockItemCode))
+                    entity = realm.Find<T>(stockItemCode);
                 else
                     entity = realm.Find<T>(!string.IsNullOrEmpty(_UiEntityUpdate.EntityCode) ? _UiEntityUpdate.EntityCode : _UiEntityUpdate.PhoneCode);
             }
