@@ -75,7 +75,7 @@ namespace PelleRel.Common.LocalModel
             FolderCode = folderCode;
             ParentCode = folderCode;
             Parent = _Realm.All<People>().FirstOrDefault(x => x.Code == ParentCode && x.IsFolder);
-            HierarchyKey = IsRootFolder ? (Code ?? "") : Parent.HierarchyKey + "-" + Code;
+            HierarchyKey = IsRootFolder || Parent == null ? (Code ?? "") : Parent.HierarchyKey + "-" + Code;
             _UiEntityUpdate.Items.TryGetValue("Description", out string description);
             Description = description;
             _UiEntityUpdate.Items.TryGetValue("Barcode", out string barcode);
