@@ -16,13 +16,13 @@ namespace PelleRel.Common.LocalModel
             {
                 if (parameters[i].Contains(" "))
                 {
-                    val = parameters[i].Replace(" ", "+");
+                    val = Uri.EscapeDataString(parameters[i]).Replace("%20", "+");
                 }
                 else
                 {
-                    val = parameters[i];
+                    val = Uri.EscapeDataString(parameters[i]);
                 }
-                parms.Append(safeQuestionMark + parameters.AllKeys[i] + "=" + val);
+                parms.Append(safeQuestionMark + Uri.EscapeDataString(parameters.AllKeys[i] ?? "") + "=" + val);
                 safeQuestionMark = "&";
             }
             return uri + parms;
