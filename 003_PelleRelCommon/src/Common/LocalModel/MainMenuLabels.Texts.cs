@@ -187,8 +187,8 @@ namespace PelleRel.Common.LocalModel
 			_Realm.Add(new MainMenuLabels((Ids)SyncFrame_LastSyncFail, "TBA", "Some items could not be synced."), true);
 			_Realm.Add(new MainMenuLabels((Ids)SyncFrame_NotConnected, "TBA", "Not connected"), true);
 			_Realm.Add(new MainMenuLabels((Ids)SyncFrame_Offline, "TBA", "Operating in offline mode."), true);
-			_Realm.Add(new MainMenuLabels((Ids)SyncLogError, "TBA", "Sync log cleared"), true);
-			_Realm.Add(new MainMenuLabels((Ids)SyncLogSuccess, "TBA", "Sync log could not be cleared!"), true);
+			_Realm.Add(new MainMenuLabels((Ids)SyncLogError, "TBA", "Sync log could not be cleared!"), true);
+			_Realm.Add(new MainMenuLabels((Ids)SyncLogSuccess, "TBA", "Sync log cleared"), true);
 			_Realm.Add(new MainMenuLabels((Ids)Image_Too_Large_Please_upload_file_using_desktop_Hcm_Web_App, "TBA", "Image too large, please upload the file using the desktop web app."), true);
 			_Realm.Add(new MainMenuLabels((Ids)(int)IDs.PleaseEnterOrSelect, "TBA", "Please enter or select a value."), true);
 			_Realm.Add(new MainMenuLabels((Ids)(int)IDs.YouAreAboutToMakeChanges, "TBA", "You are about to make changes"), true);
