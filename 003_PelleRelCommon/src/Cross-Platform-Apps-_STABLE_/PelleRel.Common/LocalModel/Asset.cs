@@ -246,12 +246,10 @@ namespace PelleRel.Common.LocalModel
 			Longitude = _longitude;
 
 			_UiEntityUpdate.Items.TryGetValue(nameof(UserDate1), out string userDate1);
-			_ = DateTimeOffset.TryParse(userDate1, out DateTimeOffset _userDate1);
-			UserDate1 = _userDate1;
+			if (DateTimeOffset.TryParse(userDate1, out DateTimeOffset _userDate1)) { UserDate1 = _userDate1; }
 
 			_UiEntityUpdate.Items.TryGetValue(nameof(UserDate2), out string userDate2);
-			_ = DateTimeOffset.TryParse(userDate2, out DateTimeOffset _userDate2);
-			UserDate2 = _userDate2;
+			if (DateTimeOffset.TryParse(userDate2, out DateTimeOffset _userDate2)) { UserDate2 = _userDate2; }
 
 			_UiEntityUpdate.Items.TryGetValue(nameof(UserKey1), out string userKey1);
 			UserKey1 = userKey1;
@@ -461,8 +459,10 @@ namespace PelleRel.Common.LocalModel
 			}
 
 			_UiEntityUpdate.Items.TryGetValue("IsRFIDAscii", out string isRFIDAscii);
-			_ = bool.TryParse(isRFIDAscii, out bool _isRFIDAscii);
-			IsRFIDASCII = _isRFIDAscii;
+			if (bool.TryParse(isRFIDAscii, out bool _isRFIDAscii))
+			{
+				IsRFIDASCII = _isRFIDAscii;
+			}
 		}
 	}
 }
