@@ -15,6 +15,7 @@ namespace Android.Media
         public static MediaPlayer Create(Context _Context, int _ResId) => new MediaPlayer(_ResId);
         public void Start() { IsPlaying = false; lock (Played) Played.Add(ResourceId); Completion?.Invoke(this, EventArgs.Empty); }
         public event EventHandler Completion;
+        public void Release() { }
     }
 }
 

@@ -213,6 +213,7 @@ namespace PelleRel.AndroidApp.Activity
         {
             Log.Debug($"{GetType().Name} {nameof(NavigateToTreePicker)} _IsPositive:{_IsPositive}");
             var mediaPlayer = MediaPlayer.Create(this, _IsPositive ? R.Raw.MessageBeep : R.Raw.ErrorBeep);
+            if (mediaPlayer != null) mediaPlayer.Completion += (_Sender, _Args) => mediaPlayer.Release();
             mediaPlayer?.Start();
         }
         #endregion
