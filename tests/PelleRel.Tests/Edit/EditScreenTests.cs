@@ -276,6 +276,20 @@ namespace PelleRel.Tests.Edit
             Assert.Equal("Pending", Screen.TextOf(Views(Resource.Id.sync_status_icon_text).Single()));
         }
 
+        [Fact]
+        public void Offline_AWorkOrderEdit_KeepsTheAssetItLeavesOut()
+        {
+            Open(MainMenuLabels.MainMenuTitle_Maintenance, "printer service");
+            Phone.Menu(Resource.Id.action_edit);
+            ApplicationState.IsOnline = false;
+            Type("Description", "Printer service and clean");
+            Phone.Menu(Resource.Id.action_save);
+
+            WorkOrder workOrder = Db.Find<WorkOrder>("WO0002");
+            Assert.Equal("Printer service and clean", workOrder.Description);
+            Assert.Equal("A0003", workOrder.AssetCode);
+        }
+
         [Theory]
         [InlineData("BC0002", "Office Chair")]
         [InlineData("BC0004", "outside your work group")]

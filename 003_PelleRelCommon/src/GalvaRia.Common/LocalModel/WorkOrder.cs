@@ -866,9 +866,11 @@ namespace PelleRel.Common.LocalModel
             if (serviceDateTime.Year != 1)
                 ServiceDateTime = serviceDateTime;
 
-            _UiEntityUpdate.Items.TryGetValue("AssetCode", out string assetCode);
-            AssetCode = assetCode ?? string.Empty;
-            AssetBarcode = _Realm.Find<Asset>(AssetCode)?.Barcode ?? string.Empty;
+            if (_UiEntityUpdate.Items.TryGetValue("AssetCode", out string assetCode))
+            {
+                AssetCode = assetCode ?? string.Empty;
+                AssetBarcode = _Realm.Find<Asset>(AssetCode)?.Barcode ?? string.Empty;
+            }
 
             _UiEntityUpdate.Items.TryGetValue("LocationCode", out string locationCode);
             if (!string.IsNullOrEmpty(locationCode))
