@@ -65,6 +65,29 @@ namespace PelleRel.Tests.Sync
         }
 
         [Fact]
+        public async Task BulkLoginFetch_ReportsCompleteOnlyOnceTheTreesAreStored()
+        {
+            await LoginAsync();
+            var stored = new TaskCompletionSource<bool>();
+            SyncEventHandler onComplete = (s, e) =>
+            {
+                if (e.GetEntity() == SyncEntityTypes.loginfetch)
+                    stored.TrySetResult(Db.All<Locations>().ToList().Any(l => l.Code == "L002" && l.HierarchyKey == "LROOT-LF1-LF11-L002"));
+            };
+            SyncManager.Instance.FetchComplete += onComplete;
+            try
+            {
+                await SyncManager.Instance.BulkLoginFetch();
+
+                Assert.True(await stored.Task.WaitAsync(TimeSpan.FromSeconds(30)));
+            }
+            finally
+            {
+                SyncManager.Instance.FetchComplete -= onComplete;
+            }
+        }
+
+        [Fact]
         public async Task BulkOfflineFetch_DownloadsEveryPartWithoutAFailedCall()
         {
             await LoginAsync();

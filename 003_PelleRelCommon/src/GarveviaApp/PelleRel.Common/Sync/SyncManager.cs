@@ -184,7 +184,7 @@ namespace PelleRel.Common.Sync
                     throw new SyncException("Sync Cancel Requested");
                 }
 
-                Task.WhenAll(new[] {
+                await Task.WhenAll(new[] {
                                         FetchLeavesAsync
                                         (
                                         _Entity,
@@ -202,8 +202,9 @@ namespace PelleRel.Common.Sync
                                     }
                 ).ContinueWith(async a =>
                 {
+                    await a;
                     await LinkFoldersWithLeavesRoutine(_Entity);
-                });
+                }).Unwrap();
 
 
             }
@@ -489,7 +490,7 @@ namespace PelleRel.Common.Sync
 
             try
             {
-                Task.WaitAll(tasks.ToArray());
+                await Task.WhenAll(tasks);
 
                 if (!IsSyncCancelRequested)
                 {
