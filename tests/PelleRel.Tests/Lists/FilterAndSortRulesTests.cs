@@ -118,9 +118,20 @@ namespace PelleRel.Tests.Lists
             await LoginAsync();
             var proxy = new AssetSummaryListProxy();
 
-            SortProvider.SelectedItem = proxy.SortProvider.AvailableItems[_Item];
+            proxy.SortProvider.SelectedItem = proxy.SortProvider.AvailableItems[_Item];
 
             Assert.Equal(_Expected, proxy.SortProvider.GetOrderByClause());
+        }
+
+        [Fact]
+        public async Task GetOrderByClause_KeepsTheListsOwnSelection_WhenAnotherListOpens()
+        {
+            await LoginAsync();
+            var assets = new AssetSummaryListProxy();
+
+            new WorkOrderSummaryListProxy();
+
+            Assert.Equal("ORDER BY D_CreateDate DESC", assets.SortProvider.GetOrderByClause());
         }
     }
 }

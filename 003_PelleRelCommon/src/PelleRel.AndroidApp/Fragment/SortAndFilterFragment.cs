@@ -84,7 +84,7 @@ namespace PelleRel.AndroidApp.Fragment
             ArrayAdapter<SortPresentationItem> sortItemsAdapter = new ArrayAdapter<SortPresentationItem>( m_Sort_By_Spinner.Context, Resource.Layout.support_simple_spinner_dropdown_item, m_SummaryListProxy.SortProvider.AvailableItems );
             sortItemsAdapter.SetDropDownViewResource( Resource.Layout.support_simple_spinner_dropdown_item );
             m_Sort_By_Spinner.Adapter = sortItemsAdapter;
-            m_Sort_By_Spinner.SetSelection( Array.IndexOf( m_SummaryListProxy.SortProvider.AvailableItems, SortProvider.SelectedItem ) );
+            m_Sort_By_Spinner.SetSelection( Array.IndexOf( m_SummaryListProxy.SortProvider.AvailableItems, m_SummaryListProxy.SortProvider.SelectedItem ) );
             PrepareLists();
             m_FilterVerticalLayout = m_View.FindViewById<LinearLayout>( Resource.Id.verticalLayout );
             m_FilterViews = new List<FilterView>();
@@ -435,7 +435,7 @@ namespace PelleRel.AndroidApp.Fragment
         void Spinner_ItemSelected( object _Sender, AdapterView.ItemSelectedEventArgs _EventArgs )
         {
             SortPresentationItem sortPresentationItem =  m_SummaryListProxy.SortProvider.AvailableItems[_EventArgs.Position];
-            SortProvider.SelectedItem = sortPresentationItem;
+            m_SummaryListProxy.SortProvider.SelectedItem = sortPresentationItem;
         }
 
         void ApplyButton_Click( object _Sender, EventArgs _E )

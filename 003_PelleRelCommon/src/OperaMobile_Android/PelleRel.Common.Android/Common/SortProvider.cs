@@ -16,7 +16,7 @@ namespace PelleRel.Common
 
         public SortPresentationItem[] AvailableItems { get; }
 
-        public static SortPresentationItem SelectedItem { get; set; }
+        public SortPresentationItem SelectedItem { get; set; }
 
         public bool IsApplied { get { return SelectedItem != null; } }
 
