@@ -346,15 +346,15 @@ namespace PelleRel.AndroidApp.Activity
             Chip chip = _View as Chip;
 
             //Repopulate relevant field
-            if (chip.Tag.Equals("LocationCode"))
+            if (chip.Tag?.ToString() == "LocationCode")
             {
                 PropertyPresentationFields.UpdateLocationPropertyAndNotifyFieldChanged(string.Empty);
             }
-            else if (chip.Tag.Equals("PersonCode"))
+            else if (chip.Tag?.ToString() == "PersonCode")
             {
                 PropertyPresentationFields.UpdatePersonPropertyAndNotifyFieldChanged(string.Empty);
             }
-            else if (chip.Tag.Equals("CostCentreCode"))
+            else if (chip.Tag?.ToString() == "CostCentreCode")
             {
                 PropertyPresentationFields.UpdateCostCentrePropertyAndNotifyFieldChanged(string.Empty);
             }
