@@ -38,6 +38,7 @@ namespace PelleRel.Common.Presentation
 
                             var _Problem = m_Realm.Find<LocalModel.Problem>(_ProblemAction.EntityCode ?? m_EntityCode);
                             var _ProblemType = m_Realm.All<ProblemTypes>().FirstOrDefault(x => x.Code == _Problem.ProblemTypeCode);
+                            var _ActionTypeGroupCode = _ProblemType?.ActionTypeGroupCode;
 
                             foreach (var _ProblemActionType in _ProblemActionTypeAll)
                             {
@@ -53,7 +54,7 @@ namespace PelleRel.Common.Presentation
 
                             if (_Field is ListableEntityPresentationField<ProblemActionTypes>)
                                 (_Field as ListableEntityPresentationField<ProblemActionTypes>).Filter = _ProblemActionType => 
-                                      _ProblemActionType.ActionTypeGroupCode.Equals(_ProblemType.ActionTypeGroupCode);
+                                      _ProblemActionType.ActionTypeGroupCode.Equals(_ActionTypeGroupCode);
                             
 
                             break;
