@@ -199,7 +199,7 @@ namespace PelleRel.Common.Sync
                     foreach (var action in problemActionsList)
                     {
                         var problem = realm.Find<Problem>(action.EntityCode);
-                        var existingActions = new List<ProblemActions>(problem.Actions);
+                        var existingActions = new List<ProblemActions>(problem?.Actions ?? Enumerable.Empty<ProblemActions>());
                         var existingProblemAction = existingActions.Find(p => p.Code == action.Code);
                         if (existingProblemAction != null)
                         {
@@ -281,7 +281,7 @@ namespace PelleRel.Common.Sync
                     foreach (var action in workOrderActionsList)
                     {
                         var workOrder = realm.Find<WorkOrder>(action.EntityCode);
-                        var existingActions = new List<WorkOrderActions>(workOrder.Actions);
+                        var existingActions = new List<WorkOrderActions>(workOrder?.Actions ?? Enumerable.Empty<WorkOrderActions>());
                         var existingWorkOrderAction = existingActions.Find(p => p.Code == action.Code);
                         if (existingWorkOrderAction != null)
                         {
