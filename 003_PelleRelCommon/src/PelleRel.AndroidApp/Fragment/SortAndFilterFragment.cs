@@ -182,22 +182,22 @@ namespace PelleRel.AndroidApp.Fragment
                         if ( filterSet.EntityType.Equals( "Priority" ) || filterSet.EntityType.Equals( Entities.Priority.ToString() ) ) 
                         {
                             int index = m_ListPriority.IndexOf( filterPresentationItem.DisplayValue );
-                            m_ListPriorityChecked[index] = true;
+                            if ( index >= 0 ) m_ListPriorityChecked[index] = true;
                         }
                         else if ( filterSet.EntityType.Equals( Entities.WorkOrderStatuses.ToString() ) ) 
                         {
                             int index = m_ListWorkOrderStatuses.IndexOf( filterPresentationItem.DisplayValue );
-                            m_ListWorkOrderStatusesChecked[index] = true;
+                            if ( index >= 0 ) m_ListWorkOrderStatusesChecked[index] = true;
                         }
                         else if ( filterSet.EntityType.Equals( Entities.ProblemStatuses.ToString() ) )
                         {
                             int index = m_ListProblemStatuses.IndexOf( filterPresentationItem.DisplayValue );
-                            m_ListProblemStatusesChecked[index] = true;
+                            if ( index >= 0 ) m_ListProblemStatusesChecked[index] = true;
                         }
                         else if ( filterSet.EntityType.Equals( Entities.ProblemEscalation.ToString() ) )
                         {
                             int index = m_ListEscalation.IndexOf( filterPresentationItem.DisplayValue );
-                            m_ListEscalationChecked[index] = true;
+                            if ( index >= 0 ) m_ListEscalationChecked[index] = true;
                         }
 
                         NotifyFilterAdded( filterSet, pos++ );
@@ -348,22 +348,22 @@ namespace PelleRel.AndroidApp.Fragment
             if ( sender.FilterSet.EntityType.Equals("Priority") )
             {
                 int index = m_ListPriority.IndexOf(_Item.DisplayValue);
-                m_ListPriorityChecked[index] = false;
+                if ( index >= 0 ) m_ListPriorityChecked[index] = false;
             }
             else if ( sender.FilterSet.EntityType.Equals( Entities.WorkOrderStatuses.ToString() ) )
             {
                 int index = m_ListWorkOrderStatuses.IndexOf( _Item.DisplayValue );
-                m_ListWorkOrderStatusesChecked[index] = false;
+                if ( index >= 0 ) m_ListWorkOrderStatusesChecked[index] = false;
             }
             else if ( sender.FilterSet.EntityType.Equals( Entities.ProblemStatuses.ToString() ) )
             {
                 int index = m_ListProblemStatuses.IndexOf( _Item.DisplayValue );
-                m_ListProblemStatusesChecked[index] = false;
+                if ( index >= 0 ) m_ListProblemStatusesChecked[index] = false;
             }
             else if ( sender.FilterSet.EntityType.Equals( Entities.ProblemEscalation.ToString() ) )
             {
                 int index = m_ListEscalation.IndexOf( _Item.DisplayValue );
-                m_ListEscalationChecked[index] = false;
+                if ( index >= 0 ) m_ListEscalationChecked[index] = false;
             }
         }
 
