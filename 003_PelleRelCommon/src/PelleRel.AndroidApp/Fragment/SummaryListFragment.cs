@@ -14,6 +14,10 @@ namespace PelleRel.AndroidApp.Fragment
         private LinearLayoutManager  m_LayoutManager;
         private View                 m_View;
 
+        public SummaryListFragment()
+        {
+        }
+
         public SummaryListFragment( RecyclerView.Adapter _SummaryListAdapter, FragmentActivity _Activity )
         {
             m_SummaryListAdapter = _SummaryListAdapter;
