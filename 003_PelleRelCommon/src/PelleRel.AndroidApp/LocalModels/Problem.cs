@@ -247,11 +247,9 @@ namespace PelleRel.Common.LocalModel
             MoreText = moreText ?? string.Empty;
 
             _UiEntityUpdate.Items.TryGetValue(nameof(UserDate1), out var userDate1);
-            DateTimeOffset.TryParse(userDate1, out var parsedUserDate1);
-            UserDate1 = parsedUserDate1;
+            if (DateTimeOffset.TryParse(userDate1, out var parsedUserDate1)) UserDate1 = parsedUserDate1;
             _UiEntityUpdate.Items.TryGetValue(nameof(UserDate2), out var userDate2);
-            DateTimeOffset.TryParse(userDate2, out var parsedUserDate2);
-            UserDate2 = parsedUserDate2;
+            if (DateTimeOffset.TryParse(userDate2, out var parsedUserDate2)) UserDate2 = parsedUserDate2;
 
             _UiEntityUpdate.Items.TryGetValue(nameof(UserKey1), out var userKey1);
             if (!string.IsNullOrEmpty(userKey1))
@@ -420,11 +418,9 @@ namespace PelleRel.Common.LocalModel
             }
 
             _UiEntityUpdate.Items.TryGetValue(nameof(UserDate1), out var userDate1);
-            DateTimeOffset.TryParse(userDate1, out var parsedUserDate1);
-            UserDate1 = parsedUserDate1;
+            if (DateTimeOffset.TryParse(userDate1, out var parsedUserDate1)) UserDate1 = parsedUserDate1;
             _UiEntityUpdate.Items.TryGetValue(nameof(UserDate2), out var userDate2);
-            DateTimeOffset.TryParse(userDate2, out var parsedUserDate2);
-            UserDate2 = parsedUserDate2;
+            if (DateTimeOffset.TryParse(userDate2, out var parsedUserDate2)) UserDate2 = parsedUserDate2;
 
             _UiEntityUpdate.Items.TryGetValue(nameof(UserKey1), out var userKey1);
             if (!string.IsNullOrEmpty(userKey1))
