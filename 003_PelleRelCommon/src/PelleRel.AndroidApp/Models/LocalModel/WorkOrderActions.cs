@@ -217,19 +217,22 @@ namespace PelleRel.Common.LocalModel
             _UiEntityUpdate.Items.TryGetValue("AdditionalPartsCost", out AdditionalPartsCost);
             double AdditionalPartsCostD;
             double.TryParse(AdditionalPartsCost, System.Globalization.NumberStyles.Currency, null, out AdditionalPartsCostD);
-            this.AdditionalPartsCost = AdditionalPartsCostD;
+            if (!string.IsNullOrEmpty(AdditionalPartsCost))
+                this.AdditionalPartsCost = AdditionalPartsCostD;
 
             string PartsCost;
             _UiEntityUpdate.Items.TryGetValue("PartsCost", out PartsCost);
             double PartsCostD;
             double.TryParse(PartsCost, System.Globalization.NumberStyles.Currency, null, out PartsCostD);
-            this.PartsCost = PartsCostD;
+            if (!string.IsNullOrEmpty(PartsCost))
+                this.PartsCost = PartsCostD;
 
             string LabourCost;
             _UiEntityUpdate.Items.TryGetValue("LabourCost", out LabourCost);
             double LabourCostD;
             double.TryParse(LabourCost, System.Globalization.NumberStyles.Currency, null, out LabourCostD);
-            this.LabourCost = LabourCostD;
+            if (!string.IsNullOrEmpty(LabourCost))
+                this.LabourCost = LabourCostD;
 
             string TimeSpentHours;
             _UiEntityUpdate.Items.TryGetValue("TimeSpentHours", out TimeSpentHours);
