@@ -223,6 +223,10 @@ namespace PelleRel.Common.Presentation
 
                         await SyncManager.Instance.BulkOfflineFetch();//fetch offline data
                     }
+                    else
+                    {
+                        throw new AuthenticationException("Login failed. Please check your password.");
+                    }
                 }
                 catch (AuthenticationException ae)
                 {
