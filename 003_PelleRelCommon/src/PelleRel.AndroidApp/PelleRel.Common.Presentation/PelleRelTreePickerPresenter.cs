@@ -33,12 +33,21 @@ namespace PelleRel.Common.Presentation
 			// get the latest deleted information
 			var lastdeleteddate = SyncManager.Instance.GetLastDeletedEntitiesOfflineSyncDate().Year == 1 ? "" : SyncManager.Instance.GetLastDeletedEntitiesOfflineSyncDate().ToString("yyyy'-'MM'-'dd HH:mm:ss");
 
-			await SyncManager.Instance.FetchAllDeletedEntitiesAsyncLimitedBySemaphore(lastdeleteddate, "");
-			await SyncManager.Instance.FetchAllFoldersAndLeavesAsyncLimitedBySemaphore();
+			try
+			{
+				await SyncManager.Instance.FetchAllDeletedEntitiesAsyncLimitedBySemaphore(lastdeleteddate, "");
+				await SyncManager.Instance.FetchAllFoldersAndLeavesAsyncLimitedBySemaphore();
 
-			base.ActionRefreshClicked();
-
-			m_View.NotifyDismissProgressDialog();
+				base.ActionRefreshClicked();
+			}
+			catch (System.Exception ex)
+			{
+				Diagnostics.Log.Exception(ex);
+			}
+			finally
+			{
+				m_View.NotifyDismissProgressDialog();
+			}
 		}
 	}
 }
