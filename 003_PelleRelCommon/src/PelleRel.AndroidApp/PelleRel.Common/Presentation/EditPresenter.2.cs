@@ -427,7 +427,7 @@ namespace PelleRel.Common.Presentation
 
                 if (FieldIdCode.Equals(_PresetCode) && isStandardPreset)
                 {
-                    value = currentGlobalValue;
+                    value = currentGlobalValue ?? "";
                     break;
                 }
 
@@ -455,7 +455,7 @@ namespace PelleRel.Common.Presentation
 
                 if (FieldIdCode.Equals(_PresetCode) & isGlobalPreset)
                 {
-                    value = currentGlobalValue;
+                    value = currentGlobalValue ?? "";
                     break;
                 }
             }
