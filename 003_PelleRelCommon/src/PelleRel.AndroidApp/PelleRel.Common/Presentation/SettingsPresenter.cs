@@ -132,8 +132,9 @@ namespace PelleRel.Common.Presentation
                     {
                         Log.Debug($"{nameof(SettingsPresenter)} {"GarveviaWebApiException"} {exp.HttpStatusCode}");
                         Log.Debug($"SettingsPresenter GarveviaWebApiException found something - then maybe this is a valid Pellerel Server - but too old to work with Pellerel X");
-                        if (result != null)
-                            result.IsPellerelServerUpgradeRequired = true;
+                        if (result == null)
+                            result = new TestConnectResult { IsPellerelServer = true };
+                        result.IsPellerelServerUpgradeRequired = true;
                     }
                     else if (exp.HttpStatusCode == HttpStatusCode.NotFound)//404
                     {//could be wrong url or not a valid pellerel
@@ -605,6 +606,13 @@ namespace PelleRel.Common.Presentation
                 }
 
                 var result = await ActionClearDataAsync();
+                if (!result)
+                {
+                    m_View.NotifyServerUrlChange(false, "");
+                    //setting back the previous host
+                    ActionSetPreviousUrl(prevURL);
+                    return;
+                }
                 Log.Debug($"SettingsPresenter ActionServerUrlChanged  Clearing Application State after testing new URL");
 
                 ActionClearApplicationState();
