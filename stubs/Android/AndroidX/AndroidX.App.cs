@@ -67,6 +67,7 @@ namespace AndroidX.Fragment.App
             return this;
         }
         public FragmentTransaction Add(int _ContainerId, Fragment _Fragment) => Op(Android.App.FragmentStore.OpKind.Add, _Fragment, _ContainerId);
+        public FragmentTransaction Replace(int _ContainerId, Fragment _Fragment) => Op(Android.App.FragmentStore.OpKind.Replace, _Fragment, _ContainerId);
         public FragmentTransaction Hide(Fragment _Fragment) => Op(Android.App.FragmentStore.OpKind.Hide, _Fragment);
         public FragmentTransaction Show(Fragment _Fragment) => Op(Android.App.FragmentStore.OpKind.Show, _Fragment);
         public FragmentTransaction SetCustomAnimations(int _Enter, int _Exit) => this;

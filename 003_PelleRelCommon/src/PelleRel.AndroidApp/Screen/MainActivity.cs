@@ -64,7 +64,7 @@ namespace PelleRel.AndroidApp.Activity
             m_MenuButtonAdapter.ItemClick += MenuButtonAdapter_ItemClick;
 
             m_Fragment = new PresentationFieldFragment(m_MenuButtonAdapter, true, false);
-            SupportFragmentManager.BeginTransaction().Add(Resource.Id.activity_main_detailcontainer, m_Fragment).Commit();
+            SupportFragmentManager.BeginTransaction().Replace(Resource.Id.activity_main_detailcontainer, m_Fragment).Commit();
 
             m_SyncBar.Click += (_Sender, _E) => m_Presenter.ActionNavigateToSyncStatus();
         }
