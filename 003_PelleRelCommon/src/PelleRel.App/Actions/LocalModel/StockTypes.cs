@@ -25,7 +25,7 @@ namespace PelleRel.Common.LocalModel
 			Parent = _Realm.All<StockTypes>().FirstOrDefault(x => x.Code == ParentCode &&
 			                                                      x.IsFolder);
 
-			HierarchyKey = IsRootFolder ?
+			HierarchyKey = IsRootFolder || Parent == null ?
 
 				Code ?? "" :
 
@@ -89,7 +89,7 @@ namespace PelleRel.Common.LocalModel
 			Parent = _Realm.All<StockTypes>().FirstOrDefault(x => x.Code == ParentCode &&
 			                                                      x.IsFolder);
 
-			HierarchyKey = IsRootFolder ?
+			HierarchyKey = IsRootFolder || Parent == null ?
 
 				Code ?? "" :
 
