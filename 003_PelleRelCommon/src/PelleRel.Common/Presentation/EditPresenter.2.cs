@@ -199,6 +199,7 @@ namespace PelleRel.Common.Presentation
                         }
 
 
+                        stockAreaCodeField.FieldId = "StockAreaCode";
                         stockAreaCodeField.IsPinnable = true;
                         stockAreaCodeField.IsMandatory = true;
                         stockAreaCodeField.BarcodeCaptureSelected += Field_BarcodeCaptureSelected;
