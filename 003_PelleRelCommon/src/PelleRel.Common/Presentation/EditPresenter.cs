@@ -309,7 +309,7 @@ namespace PelleRel.Common.Presentation
 			{
 				var realm = Realm.GetInstance(Configuration.GetRealmConfiguration());
 				AuditProperties v_Auditor = realm.Find<AuditProperties>(ApplicationState.UserID);
-				if (!string.IsNullOrEmpty(v_Auditor.LocationCode))
+				if (!string.IsNullOrEmpty(v_Auditor?.LocationCode))
 				{
 					SelectableEntityPresentationField locationField = DetailSet.PresentationFields.Find(q => q.FieldId == "LocationCode") as SelectableEntityPresentationField;
 					locationField.SelectItem(v_Auditor.LocationCode, true);		
@@ -367,7 +367,7 @@ namespace PelleRel.Common.Presentation
 				var realm = Realm.GetInstance(Configuration.GetRealmConfiguration());
 				AuditProperties v_Auditor =  realm.Find<AuditProperties>(
 					ApplicationState.UserID);
-				if (!string.IsNullOrEmpty(v_Auditor.PersonCode))
+				if (!string.IsNullOrEmpty(v_Auditor?.PersonCode))
 				{
 					SelectableEntityPresentationField stockField = DetailSet.PresentationFields.Find(q => q.FieldId == "PersonCode") as SelectableEntityPresentationField;
 					stockField.SelectItem(v_Auditor.PersonCode, true);
@@ -404,7 +404,7 @@ namespace PelleRel.Common.Presentation
 					List<AssetStatus> assets = m_Realm.All<AssetStatus>().ToList();
 					assets.Sort();
 					AssetStatus firstAssetStatus = assets.FirstOrDefault(x => x.Code != ApplicationState.UserSecurity.DisposedAssetStatusCode);
-					status = firstAssetStatus.Code;
+					status = firstAssetStatus?.Code ?? string.Empty;
 					break;
 				case Entities.Problem:
 					List<ProblemStatuses> problems = m_Realm.All<ProblemStatuses>().ToList();
@@ -429,7 +429,7 @@ namespace PelleRel.Common.Presentation
 			ListableEntityPresentationField conditionField = DetailSet.PresentationFields.Find(q => q.FieldId == "ConditionCode") as ListableEntityPresentationField;
 
 			var conditions = m_Realm.All<Conditions>().FirstOrDefault(s => s.Order == 1);
-			conditionField.SelectItem(conditions.Code);
+			conditionField?.SelectItem(conditions?.Code ?? string.Empty);
 		}
 		
 		public void ActionPopulateServiceDateTime()
