@@ -452,10 +452,20 @@ namespace PelleRel.Common.Sync
                     {
                         IsSyncBusy = false;
                         IsLoginSync = false;
+                        if (bge.IsFaulted || bge.IsCanceled)
+                        {
+                            Exception ex = bge.Exception?.GetBaseException();
+                            if (ex != null) Log.Exception(ex);
+                            bool cancelled = bge.IsCanceled || (ex != null && ex.Message.ToLower().Contains("cancel"));
+                            FetchFailed?.Invoke(this,
+                                new SyncEventArgs(cancelled ? "Fetch Cancelled!" : "Fetch Failed!", ex,
+                                    SyncEntityTypes.loginfetch));
+                            return;
+                        }
                         FetchComplete?.Invoke(this,
                             new SyncEventArgs("Login Fetch Complete!", SyncEntityTypes.loginfetch));
                     },
-                    System.Threading.Tasks.TaskContinuationOptions.OnlyOnRanToCompletion);
+                    System.Threading.Tasks.TaskContinuationOptions.None);
 
             }
             catch (Exception e)
