@@ -340,14 +340,29 @@ namespace PelleRel.Common.Presentation
                     }
                     break;
                 case c_ButtonClearCache:
-                    bool dataCleared = await ActionClearDataAsync();
-                    if (!dataCleared)
+                    try
                     {
-                        m_View.ShowMessage("No Changes Made!");
+                        bool dataCleared = await ActionClearDataAsync();
+                        if (!dataCleared)
+                        {
+                            m_View.ShowMessage("No Changes Made!");
+                        }
+                    }
+                    catch (Exception e)
+                    {
+                        m_View.ShowMessage(e.InnerException?.Message ?? e.Message);
                     }
                     break;
                 case c_ButtonExportData:
-                    ActionExportData();
+                    try
+                    {
+                        await ActionExportData();
+                    }
+                    catch (Exception e)
+                    {
+                        Log.Exception(e);
+                        m_View.ShowMessage(e.InnerException?.Message ?? e.Message);
+                    }
                     break;
             }
         }
