@@ -345,6 +345,8 @@ namespace PelleRel.Common.Sync
         {
             var realm = Realm.GetInstance(Configuration.GetRealmConfiguration());
             var workGroup = realm.Find<WorkGroup>(ApplicationState.WorkGroupCode);
+            if (workGroup == null)
+                return new List<T>().AsQueryable();
 
             var filteredList = new List<T>();
             switch (Presentation.EditPresenter.EntityKind(_Entity))
