@@ -203,6 +203,7 @@ namespace PelleRel.AndroidApp.Activity
                 var lIntent = new Intent();
 
                 lIntent.PutStringArrayListExtra("Tags", Tags);
+                lIntent.PutExtra("Tag", Tag);
 
                 return lIntent;
             }
