@@ -281,6 +281,10 @@ namespace PelleRel.Common.Presentation {
                 {
                     m_View.ShowSnackBar(Labeller.Get<MainMenuLabels>(MainMenuLabels.Image_Too_Large_Please_upload_file_using_desktop_Hcm_Web_App));
                 }
+                else
+                {
+                    m_View.ShowSnackBar(Labeller.Get<MainMenuLabels>(MainMenuLabels.Could_not_Upload_Image));
+                }
             }
             catch (Exception) {
                 m_View.ShowSnackBar(Labeller.Get<MainMenuLabels>(MainMenuLabels.Could_not_Upload_Image));
