@@ -177,7 +177,7 @@ namespace PelleRel.Common.Presentation
                             var statusCode = asset.StatusCode;
                             if (string.IsNullOrEmpty(statusCode))
                             {
-                                statusCode = m_Realm.All<AssetStatus>().FirstOrDefault(s => s.Order == 1).Code;
+                                statusCode = m_Realm.All<AssetStatus>().FirstOrDefault(s => s.Order == 1)?.Code ?? string.Empty;
                             }
 
                             field = new ListableEntityPresentationField<AssetStatus>(Configuration.GetRealmConfiguration(), statusCode);
