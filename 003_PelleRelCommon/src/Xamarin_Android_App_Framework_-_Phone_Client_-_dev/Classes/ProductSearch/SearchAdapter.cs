@@ -49,12 +49,12 @@ namespace PelleRel.AndroidApp
 
             if (int.TryParse(searchterm, out int n))
             {
-                mnData = realm.All<Products>().Where(x => x.Description.ToLower().Contains(searchterm.ToLower())
+                mnData = realm.All<Products>().Where(x => x.Description.Contains(searchterm, StringComparison.OrdinalIgnoreCase)
                                                     || x.Code.StartsWith(searchterm) || x.Barcode.StartsWith(searchterm)).ToList();
             }
             else
             {
-                mnData = realm.All<Products>().Where(x => x.Description.ToLower().Contains(searchterm.ToLower())
+                mnData = realm.All<Products>().Where(x => x.Description.Contains(searchterm, StringComparison.OrdinalIgnoreCase)
                                                 || x.Barcode.StartsWith(searchterm)).ToList();
             }
             SearchFilter = searchterm;
@@ -70,7 +70,7 @@ namespace PelleRel.AndroidApp
             return holder;
         }
 
-        public override void OnBindViewHolder(RecyclerView.ViewHolder holder, int position)
+        public override async void OnBindViewHolder(RecyclerView.ViewHolder holder, int position)
         {
             ((ResultsHolder)holder).ProductCode.TextFormatted = SetHighlightedText(((ResultsHolder)holder).ProductCode, mnData[position].Code);
             ((ResultsHolder)holder).ProductCode.LongClick += ProductCode_LongClick;
@@ -100,10 +100,11 @@ namespace PelleRel.AndroidApp
 
             string PresetClass = mnData[position].PresetClassCode;
             X_ProductDefinition x_ProductDefinition = X_ProductDefinition_List.Where(x => x.PresetClassCode.Equals(PresetClass)).FirstOrDefault();
-            ((ResultsHolder)holder).PresetClassCode.TextFormatted = SetHighlightedText(((ResultsHolder)holder).PresetClassCode, x_ProductDefinition.Description);
+            ((ResultsHolder)holder).PresetClassCode.TextFormatted = SetHighlightedText(((ResultsHolder)holder).PresetClassCode, x_ProductDefinition?.Description ?? string.Empty);
             ((ResultsHolder)holder).PresetClassCode.LongClick += PresetClassCode_LongClick;
 
             string productImageBlobId = (string)(mnData[position]?.JobContexts?.FirstOrDefault(x => x.Contains("Image")));
+            ((ResultsHolder)holder).ProductImage.SetImageBitmap(null);
             if (productImageBlobId != null)
             {
                 // get image from Api
@@ -113,9 +114,11 @@ namespace PelleRel.AndroidApp
                 {
                     Task<Response<AmazonResult>> blobGetTask = BlobCache.GetImage(productImageBlobId);
                     
-                    blobGetTask.Wait();
+                    await blobGetTask;
                     
                     result = blobGetTask.Result.Body;
+                    if (holder.AdapterPosition != position)
+                        return;
                 }
                 if (result != null)
                 {
