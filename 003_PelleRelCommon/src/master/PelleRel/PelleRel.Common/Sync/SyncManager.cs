@@ -49,7 +49,8 @@ namespace PelleRel.Common.Sync
                     {
                         var localUpdate = UpdateEntityStatus(update, realm);
                         SaveEntity(update, realm);
-                        realm.Add(localUpdate, true);
+                        if (localUpdate != null)
+                            realm.Add(localUpdate, true);
                     }
                     trans.Commit();
                 }
