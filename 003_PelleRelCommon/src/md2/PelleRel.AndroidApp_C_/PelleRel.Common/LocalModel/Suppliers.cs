@@ -44,7 +44,7 @@ namespace PelleRel.Common.LocalModel
             FolderCode = _UIFolderLeaf.FolderCode;
             ParentCode = FolderCode;
             Parent = _Realm.All<Suppliers>().FirstOrDefault(x => x.Code == ParentCode && x.IsFolder);
-            HierarchyKey = IsRootFolder ? (Code ?? "") : Parent.HierarchyKey + "-" + Code;
+            HierarchyKey = IsRootFolder || Parent == null ? (Code ?? "") : Parent.HierarchyKey + "-" + Code;
             ActionTypeGroupCode = _UIFolderLeaf.ForeignKey;
         }
 
@@ -95,7 +95,7 @@ namespace PelleRel.Common.LocalModel
             FolderCode = folderCode;
             ParentCode = folderCode;
             Parent = _Realm.All<Suppliers>().FirstOrDefault(x => x.Code == ParentCode && x.IsFolder);
-            HierarchyKey = IsRootFolder ? (Code ?? "") : Parent.HierarchyKey + "-" + Code;
+            HierarchyKey = IsRootFolder || Parent == null ? (Code ?? "") : Parent.HierarchyKey + "-" + Code;
             _UiEntityUpdate.Items.TryGetValue("Description", out string description);
             Description = description;
             _UiEntityUpdate.Items.TryGetValue("Barcode", out string barcode);

@@ -29,7 +29,7 @@ namespace PelleRel.Common.LocalModel
 
             ParentCode = FolderCode;
             Parent = (_Realm.All<ProblemTypes>().FirstOrDefault(x => (x.Code == this.ParentCode) && (x.IsFolder == true)));
-            HierarchyKey = (IsRootFolder == false) ? Parent.HierarchyKey + "-" + Code : Code ?? "";
+            HierarchyKey = (IsRootFolder == false && Parent != null) ? Parent.HierarchyKey + "-" + Code : Code ?? "";
             ActionTypeGroupCode = _UIFolderLeaf.ForeignKey;
         }
 
@@ -86,7 +86,7 @@ namespace PelleRel.Common.LocalModel
             ParentCode = _FolderCode ?? string.Empty;
 
             Parent = (_Realm.All<ProblemTypes>().FirstOrDefault(x => (x.Code == this.ParentCode) && (x.IsFolder == true)));
-            HierarchyKey = (IsRootFolder == false) ? Parent.HierarchyKey + "-" + Code : Code ?? "";
+            HierarchyKey = (IsRootFolder == false && Parent != null) ? Parent.HierarchyKey + "-" + Code : Code ?? "";
 
             _UiEntityUpdate.Items.TryGetValue("Description", out string _Description); Description = _Description ?? string.Empty;
             _UiEntityUpdate.Items.TryGetValue("PresetClassCode", out string _PresetClassCode); PresetClassCode = _PresetClassCode ?? string.Empty;
