@@ -582,13 +582,23 @@ namespace PelleRel.AndroidApp.Activity
         public void PlayBarcodeScannedSound()
         {
             Log.Debug("AssetAuditActivity PlayBarcodeScannedSound");
-            RunOnUiThread(() => { MediaPlayer.Create(this, Resource.Raw.beep)?.Start(); });
+            RunOnUiThread(() =>
+            {
+                var player = MediaPlayer.Create(this, Resource.Raw.beep);
+                if (player != null) player.Completion += (_Sender, _Args) => player.Release();
+                player?.Start();
+            });
         }
 
         public void PlayBarcodeNotFoundSound()
         {
             Log.Debug("AssetAuditActivity PlayBarcodeNotFoundSound");
-            RunOnUiThread(() => { MediaPlayer.Create(this, Resource.Raw.beepnegative)?.Start(); });
+            RunOnUiThread(() =>
+            {
+                var player = MediaPlayer.Create(this, Resource.Raw.beepnegative);
+                if (player != null) player.Completion += (_Sender, _Args) => player.Release();
+                player?.Start();
+            });
         }
 
         public void PromptMessage(string _Message, Constants.MessageType _MessageType)

@@ -213,6 +213,7 @@ namespace PelleRel.AndroidApp.Activity
         public void PlaySound(bool _IsPositive)
         {
             var _Player = Android.Media.MediaPlayer.Create(this, _IsPositive ? Resource.Raw.accept : Resource.Raw.deny);
+            if (_Player != null) _Player.Completion += (_Sender, _Args) => _Player.Release();
 
             _Player?.Start();
         }

@@ -118,13 +118,17 @@ namespace BRARENEX.AndroidBase.ViewHolders
                 {
                     if (m_Field.SelectItemByBarcode(m_Text_Input.Text, true))
                     {
-                        MediaPlayer.Create(m_Context, Resource.Raw.audit_scan_positive).Start();
+                        var player = MediaPlayer.Create(m_Context, Resource.Raw.audit_scan_positive);
+                        player.Completion += (_Player, _Args) => player.Release();
+                        player.Start();
                     }
                     else
                     {
                         m_Field.ErrorMessage = "Could not find entity.";
                         m_Text_Input.ClearFocus();
-                        MediaPlayer.Create(m_Context, Resource.Raw.audit_scan_negative).Start();
+                        var player = MediaPlayer.Create(m_Context, Resource.Raw.audit_scan_negative);
+                        player.Completion += (_Player, _Args) => player.Release();
+                        player.Start();
                     }
                 }
             }

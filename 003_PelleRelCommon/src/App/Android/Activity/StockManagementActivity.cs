@@ -637,6 +637,7 @@ namespace PelleRel.AndroidApp.Activity
             RunOnUiThread(() =>
             {
                 var player = MediaPlayer.Create(this, Resource.Raw.beep);
+                player.Completion += (_Sender, _Args) => player.Release();
                 player.Start();
             });
         }
@@ -647,6 +648,7 @@ namespace PelleRel.AndroidApp.Activity
             RunOnUiThread(() =>
                 {
                     var player = MediaPlayer.Create(this, Resource.Raw.barcode_not_found);
+                    player.Completion += (_Sender, _Args) => player.Release();
                     player.Start();
                 });
         }

@@ -774,6 +774,7 @@ namespace PelleRel.AndroidApp.Activity
         public void PlaySound ( bool _IsPositive )
         {
             var _Sound = MediaPlayer.Create ( this, _IsPositive ? Resource.Raw.beep_2 : Resource.Raw.beep_3 );
+            if ( _Sound != null ) _Sound.Completion += ( _Sender, _Args ) => _Sound.Release ();
             _Sound?.Start ();
         }
 

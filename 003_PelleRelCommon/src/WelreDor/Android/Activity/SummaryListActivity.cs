@@ -264,6 +264,7 @@ namespace PelleRel.AndroidApp.Activity
          RunOnUiThread(() =>
                        { 
                           MediaPlayer mediaPlayer = MediaPlayer.Create(this, Resource.Raw.Blip);
+                          mediaPlayer.Completion += (_Sender, _Args) => mediaPlayer.Release();
                           mediaPlayer.Start();
                        });
       }
