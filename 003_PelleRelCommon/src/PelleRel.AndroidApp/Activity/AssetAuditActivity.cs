@@ -346,15 +346,15 @@ namespace PelleRel.AndroidApp.Activity
             Chip chip = _View as Chip;
 
             //Repopulate relevant field
-            if (chip.Tag.Equals("LocationCode"))
+            if (chip.Tag?.ToString() == "LocationCode")
             {
                 PropertyPresentationFields.UpdateLocationPropertyAndNotifyFieldChanged(string.Empty);
             }
-            else if (chip.Tag.Equals("PersonCode"))
+            else if (chip.Tag?.ToString() == "PersonCode")
             {
                 PropertyPresentationFields.UpdatePersonPropertyAndNotifyFieldChanged(string.Empty);
             }
-            else if (chip.Tag.Equals("CostCentreCode"))
+            else if (chip.Tag?.ToString() == "CostCentreCode")
             {
                 PropertyPresentationFields.UpdateCostCentrePropertyAndNotifyFieldChanged(string.Empty);
             }
@@ -582,13 +582,23 @@ namespace PelleRel.AndroidApp.Activity
         public void PlayBarcodeScannedSound()
         {
             Log.Debug("AssetAuditActivity PlayBarcodeScannedSound");
-            RunOnUiThread(() => { MediaPlayer.Create(this, Resource.Raw.beep)?.Start(); });
+            RunOnUiThread(() =>
+            {
+                var player = MediaPlayer.Create(this, Resource.Raw.beep);
+                if (player != null) player.Completion += (_Sender, _Args) => player.Release();
+                player?.Start();
+            });
         }
 
         public void PlayBarcodeNotFoundSound()
         {
             Log.Debug("AssetAuditActivity PlayBarcodeNotFoundSound");
-            RunOnUiThread(() => { MediaPlayer.Create(this, Resource.Raw.beepnegative)?.Start(); });
+            RunOnUiThread(() =>
+            {
+                var player = MediaPlayer.Create(this, Resource.Raw.beepnegative);
+                if (player != null) player.Completion += (_Sender, _Args) => player.Release();
+                player?.Start();
+            });
         }
 
         public void PromptMessage(string _Message, Constants.MessageType _MessageType)

@@ -84,7 +84,7 @@ namespace PelleRel.AndroidApp.Fragment
             ArrayAdapter<SortPresentationItem> sortItemsAdapter = new ArrayAdapter<SortPresentationItem>( m_Sort_By_Spinner.Context, Resource.Layout.support_simple_spinner_dropdown_item, m_SummaryListProxy.SortProvider.AvailableItems );
             sortItemsAdapter.SetDropDownViewResource( Resource.Layout.support_simple_spinner_dropdown_item );
             m_Sort_By_Spinner.Adapter = sortItemsAdapter;
-            m_Sort_By_Spinner.SetSelection( Array.IndexOf( m_SummaryListProxy.SortProvider.AvailableItems, SortProvider.SelectedItem ) );
+            m_Sort_By_Spinner.SetSelection( Array.IndexOf( m_SummaryListProxy.SortProvider.AvailableItems, m_SummaryListProxy.SortProvider.SelectedItem ) );
             PrepareLists();
             m_FilterVerticalLayout = m_View.FindViewById<LinearLayout>( Resource.Id.verticalLayout );
             m_FilterViews = new List<FilterView>();
@@ -182,22 +182,22 @@ namespace PelleRel.AndroidApp.Fragment
                         if ( filterSet.EntityType.Equals( "Priority" ) || filterSet.EntityType.Equals( Entities.Priority.ToString() ) ) 
                         {
                             int index = m_ListPriority.IndexOf( filterPresentationItem.DisplayValue );
-                            m_ListPriorityChecked[index] = true;
+                            if ( index >= 0 ) m_ListPriorityChecked[index] = true;
                         }
                         else if ( filterSet.EntityType.Equals( Entities.WorkOrderStatuses.ToString() ) ) 
                         {
                             int index = m_ListWorkOrderStatuses.IndexOf( filterPresentationItem.DisplayValue );
-                            m_ListWorkOrderStatusesChecked[index] = true;
+                            if ( index >= 0 ) m_ListWorkOrderStatusesChecked[index] = true;
                         }
                         else if ( filterSet.EntityType.Equals( Entities.ProblemStatuses.ToString() ) )
                         {
                             int index = m_ListProblemStatuses.IndexOf( filterPresentationItem.DisplayValue );
-                            m_ListProblemStatusesChecked[index] = true;
+                            if ( index >= 0 ) m_ListProblemStatusesChecked[index] = true;
                         }
                         else if ( filterSet.EntityType.Equals( Entities.ProblemEscalation.ToString() ) )
                         {
                             int index = m_ListEscalation.IndexOf( filterPresentationItem.DisplayValue );
-                            m_ListEscalationChecked[index] = true;
+                            if ( index >= 0 ) m_ListEscalationChecked[index] = true;
                         }
 
                         NotifyFilterAdded( filterSet, pos++ );
@@ -348,22 +348,22 @@ namespace PelleRel.AndroidApp.Fragment
             if ( sender.FilterSet.EntityType.Equals("Priority") )
             {
                 int index = m_ListPriority.IndexOf(_Item.DisplayValue);
-                m_ListPriorityChecked[index] = false;
+                if ( index >= 0 ) m_ListPriorityChecked[index] = false;
             }
             else if ( sender.FilterSet.EntityType.Equals( Entities.WorkOrderStatuses.ToString() ) )
             {
                 int index = m_ListWorkOrderStatuses.IndexOf( _Item.DisplayValue );
-                m_ListWorkOrderStatusesChecked[index] = false;
+                if ( index >= 0 ) m_ListWorkOrderStatusesChecked[index] = false;
             }
             else if ( sender.FilterSet.EntityType.Equals( Entities.ProblemStatuses.ToString() ) )
             {
                 int index = m_ListProblemStatuses.IndexOf( _Item.DisplayValue );
-                m_ListProblemStatusesChecked[index] = false;
+                if ( index >= 0 ) m_ListProblemStatusesChecked[index] = false;
             }
             else if ( sender.FilterSet.EntityType.Equals( Entities.ProblemEscalation.ToString() ) )
             {
                 int index = m_ListEscalation.IndexOf( _Item.DisplayValue );
-                m_ListEscalationChecked[index] = false;
+                if ( index >= 0 ) m_ListEscalationChecked[index] = false;
             }
         }
 
@@ -435,7 +435,7 @@ namespace PelleRel.AndroidApp.Fragment
         void Spinner_ItemSelected( object _Sender, AdapterView.ItemSelectedEventArgs _EventArgs )
         {
             SortPresentationItem sortPresentationItem =  m_SummaryListProxy.SortProvider.AvailableItems[_EventArgs.Position];
-            SortProvider.SelectedItem = sortPresentationItem;
+            m_SummaryListProxy.SortProvider.SelectedItem = sortPresentationItem;
         }
 
         void ApplyButton_Click( object _Sender, EventArgs _E )
