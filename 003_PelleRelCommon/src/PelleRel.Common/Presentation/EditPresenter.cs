@@ -1,474 +1,485 @@
+using BRARENEX.MobileBase.PresentationFields;
+using PelleRel.Common.LocalModel;
+using PelleRel.Common.Settings;
+using PelleRel.Common.Utils;
+using PelleRel.Common.Views;
+using PelleRel.Common.Sync;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using BRARENEX.MobileBase.Interface;
-using BRARENEX.MobileBase.PresentationFields;
-using GalmeVio;
-using static GalmeVio.G;
 using Realms;
 using PelleRel.Common.Diagnostics;
-using PelleRel.Common.Interfaces;
-using PelleRel.Common.LocalModel;
-using PelleRel.Common.Utils;
-using PelleRel.Common.Views;
 using Xamarin.Essentials;
+
+using GalmeVio;
+using Android.App;
+using BRARENEX.MobileBase.Interface;
 
 namespace PelleRel.Common.Presentation
 {
-	public partial class EditPresenter
-	{
-		#region Private
+    public partial class EditPresenter
+    {
+        public bool ReadOnly { get; set; }
+        readonly IEditView m_View;
+        string m_EntityCode;
+        readonly string m_ActionCode;
+        readonly string m_EntityBarcode;
+        readonly string m_EntityRfid;
+        string m_EntityType;
+        readonly string m_FolderCode;
+        string m_EntityDescription;
 
-		private void SetFieldProperties(BasePresentationField _Field, IFieldConfig _FieldConfig)
-		{
+        readonly Dictionary<string, string> m_UpdatedItems;
+        readonly Dictionary<string, string> m_UpdatedBarcode;
+        readonly Realm m_Realm;
+        private bool m_IsInitialised;
+        private Location m_Location = null;
 
-			Log.Debug($"EditPresenter SetFieldProperties ID : {_FieldConfig?.FieldId} ");
-			Log.Debug("FieldType: " + _FieldConfig?.FieldType);
-			Log.Debug(string.Format("IsRequired: {0}", _FieldConfig?.IsRequired));
-			Log.Debug($"Enabled: {OperationMode}");
-			Log.Debug("DisplayValue: " + _Field?.DisplayValue);
-			Log.Debug(string.Format("HasError: {0}", _Field?.HasError));
-			Log.Debug("ErrorMessage: " + _Field?.ErrorMessage);
-			
-			_Field.FieldId = _FieldConfig.FieldId;
-			_Field.FieldType = _FieldConfig.FieldType;
-			_Field.IsMandatory = _FieldConfig.IsRequired;
-			_Field.IsPinnable = IsPinnable;
-			_Field.Enabled = OperationMode == Constants.OperationMode.Create;
-			if (!_Field.ReadOnly)
-			{
-				_Field.ReadOnly = OperationMode == Constants.OperationMode.Create ? _FieldConfig.ReadOnlyOnNew : _FieldConfig.ReadOnlyOnEdit;
-			}
-			Log.Debug($"...ReadOnly: {_Field.ReadOnly}");
-			_Field.ValueChanged += Field_ValueChanged;	
-			
-			if (_Field.FieldType == "FieldType_Text" || _Field.FieldType == "FieldType_SelectableEntity")
-			{
-				_Field.BarcodeCaptureSelected += Field_BarcodeCaptureSelected;
-				_Field.BarcodeCaptured += Field_BarcodeCaptured;							
-			}
-		}
-		
-		private void Field_BarcodeCaptured(object _Sender, BarcodeCapturedEventArgs _E)
-		{
-			Log.Debug($"EditPresenter Field_BarcodeCaptured Field = {_E.Field.Label}");
-			ActionProcessScannedBarcode(_E.Barcode, _E.Field);
-		}
-		
-		private void ActionField_ActionListItemSelected(object _Sender, EventArgs _E)
-		{
-			Log.Debug("EditPresenter ActionField_ActionListItemSelected  ");
-			ActionPresentationField l_ActionPresentationField = ( ActionPresentationField)_Sender;
-			
-			string l_ToEntityType = (m_TypeEntities == Entities.Problem) 
-				? Entities.ACTION_PROBLEMS.ToString() 
-				: Entities.ACTION_WORK_ORDERS.ToString();	
-			
-			m_View.NavigateToActionEdit(m_EntityCode, l_ActionPresentationField.Code, l_ToEntityType, l_ActionPresentationField.Description);
-		}
-		
-		protected List<BasePresentationField> CreatePresetFields(IPresetClasses _PresetClass, IList<PresetAnswer> _PresetAnswers)
-		{
-			Log.Debug("EditPresenter CreatePresetFields  ");
-			var l_Fields = new List<BasePresentationField>();
-			
-			if (_PresetClass != null && _PresetClass.PresetQuestions.Count > 0)
-			{
-				foreach (var presetQuestion in _PresetClass.PresetQuestions.OrderBy(q=>q.DisplaySequence))
-				{
-					var answer = _PresetAnswers.FirstOrDefault(a => a.Code == presetQuestion.Code);
-					
-					BasePresentationField l_Field = null;
-					
-					if (presetQuestion.DataType == "eUnicodeTextField" && presetQuestion.StandardList != null)
-					{
-						if (presetQuestion.IsRestrictedToStdList && presetQuestion.StandardList != null)
-						{
-							if (presetQuestion.StandardList.StandardListItems != null)
-							{
-								var stdListItem = presetQuestion.StandardList.StandardListItems.FirstOrDefault(s => s.Data == answer?.Data);
-								l_Field = new ListableEntityPresentationField<StandardListItem>(Configuration.GetRealmConfiguration(), stdListItem);
-							}
-							l_Field.FieldType = "FieldType_List";
-							((ListableEntityPresentationField) l_Field).List.Clear();
-							((ListableEntityPresentationField) l_Field).List.AddRange(presetQuestion.StandardList.StandardListItems);
-							((ListableEntityPresentationField) l_Field).List.Insert(0, new ListableEntityPresentationField.BlankListItem(c_None));
-						}
-						else
-						{
-							l_Field = new SimplePresentationField(answer != null ? answer.Data : presetQuestion.DefaultText);
-							l_Field.FieldType = "FieldType_Text";
-							((SimplePresentationField) l_Field).SuggestedValues = new string[presetQuestion.StandardList.StandardListItems.Count];
-							for (int j = 0; j < presetQuestion.StandardList.StandardListItems.Count; j++)
-							{
-								((SimplePresentationField) l_Field).SuggestedValues[j] = presetQuestion.StandardList.StandardListItems[j].Data;
-							}
-						}
-					}
-					else
-					{
-						l_Field = new SimplePresentationField(answer != null ? answer.Data : presetQuestion.DefaultText);
-						
-						switch (presetQuestion.DataType)
-						{
-							case "eLongField":
-							case "eDoubleField":
-								l_Field.FieldType = "FieldType_Number";
-								((SimplePresentationField) l_Field).DecimalPrecision = ApplicationState.UserSecurity.DecimalPrecision;
-								break;
-							case "eDateField":
-								l_Field.FieldType = "FieldType_Date";
-								break;
-							case "eTimeField":
-								l_Field.FieldType = "FieldType_Time";
-								break;
-							case "eCurrencyField":
-								l_Field.FieldType = "FieldType_Currency";
-								((SimplePresentationField) l_Field).CurrencyPrecision = ApplicationState.UserSecurity.CurrencyPrecision;
-								break;
-							case "eUnicodeTextField":
-							case "ePeriodField":
-							default:
-								l_Field.FieldType = "FieldType_Text";
-								break;
-						}
-					}
-					var fieldId = _PresetClass.IsGlobal ? "GlobalPreset_" + presetQuestion.Code : "Preset_" + presetQuestion.Code;
-					l_Field.FieldId = fieldId;
-					l_Field.Label = presetQuestion.Data;
-					l_Field.IsMandatory = false;
-					l_Field.IsPinnable = false;
-					l_Field.ReadOnly = presetQuestion.IsReadOnly;
-					l_Field.Enabled = (OperationMode == Constants.OperationMode.Create);
-					l_Field.ValueChanged += Field_ValueChanged;
-					l_Field.BarcodeCaptureSelected += Field_BarcodeCaptureSelected;
+        private ISelectableEntity m_SavedSelectable;
 
-					l_Fields.Add(l_Field);
-				}
-				
-				l_Fields[0].GroupLabel = _PresetClass.IsGlobal ? "Global Presets" : _PresetClass.Data + " Presets";
-			}
-			return l_Fields;
-		}
+        private const string UserDefinedFieldStringKey = "UserKey";
+        private const string UserDefinedFieldDateKey = "UserDate";
+        private const string UserDefinedFieldCurrencyKey = "UserCurrency";
 
-		#endregion
-		#region Actions
-		
-		public void AddToUpdatedItems(string _Key, string Value)
-		{
-			if (m_UpdatedItems.ContainsKey(_Key))
-			{
-				m_UpdatedItems[_Key] = Value;
-			}
-			else
-			{
-				m_UpdatedItems.Add(_Key, Value);
-			}
-		}
-		
-		public string GetToolbarTitle()
-		{
-			Log.Debug("EditPresenter GetToolbarTitle  _EntityType: " + m_EntityType);
-			if (OperationMode != Constants.OperationMode.Create)
-			{
-				return m_EntityDescription;
-			}
+        public PresentationSet DetailSet { get; set; }
+        public PresentationSet PresetSet { get; set; }
+        public PresentationSet AttachmentSet { get; set; }
+        public PresentationSet NotesSet { get; set; }
+        public PresentationSet SafetySet { get; set; }
+        public PresentationSet ServiceSet { get; set; }
+        public PresentationSet ActionsSet { get; set; }
 
-			switch (m_TypeEntities)
-			{
-				case Entities.Asset:
-					return "New Asset";
-				case Entities.Problem:
-					return "New Problem";
-				case Entities.WorkOrder:
-					return "New Work Order";
-				case Entities.WorkOrderAction:
-				case Entities.ProblemAction:
-					return "New Action";
-				case Entities.Location:
-					return "New Location";
-				case Entities.People:
-					return "New Person";
-				case Entities.AssetType:
-					return "New Asset Type";
-				case Entities.Product:
-					return "New Product";
-				case Entities.CostCentre:
-					return "New Cost Centre";
-				case Entities.Supplier:
-					return "New Supplier";
-				case Entities.ProblemType:
-					return "New Problem Type";
-				case Entities.StockType:
-					return "New Stock Type";
-				case Entities.Stock:
-					return "New Stock";
-				default:
-					return string.Empty;
-			}
-				
-		}
-		
-		// Set all fields (regardless of original editable state) to editable
-		public void ActionEdit()
-		{
-			Log.Debug("EditPresenter ActionEdit  ");
-			ChangeFieldsEditableStateTo(true);
+        GalmeVio.G.Entities m_TypeEntities => EntityKind(GalmeVio.HcGlobalTools.GetEntityTypeFromName(m_EntityType));
 
-			// Show "You can now edit" message
-			m_View.ShowSnackBar("You can now edit!");
-		}
+        /// <summary>
+        /// The entity type under its first name: the screens and lists spell an entity type in several ways (Asset, Assets, ASSET, AssetMini, enp_Asset ...)
+        /// </summary>
+        /// <param name="_Type">The entity type as spelt by the caller</param>
+        public static GalmeVio.G.Entities EntityKind(GalmeVio.G.Entities _Type)
+        {
+            switch (_Type)
+            {
+                case GalmeVio.G.Entities.ASSET: case GalmeVio.G.Entities.Assets: case GalmeVio.G.Entities.AssetMini: case GalmeVio.G.Entities.enp_Asset: return GalmeVio.G.Entities.Asset;
+                case GalmeVio.G.Entities.PROBLEM: case GalmeVio.G.Entities.Problems: return GalmeVio.G.Entities.Problem;
+                case GalmeVio.G.Entities.WORKORDER: case GalmeVio.G.Entities.WORK_ORDER: case GalmeVio.G.Entities.WorkOrders: return GalmeVio.G.Entities.WorkOrder;
+                case GalmeVio.G.Entities.ACTION_PROBLEMS: case GalmeVio.G.Entities.PROBLEMACTION: case GalmeVio.G.Entities.PROBLEM_ACTIONS: case GalmeVio.G.Entities.ProblemActions: case GalmeVio.G.Entities.enp_ProblemAction: return GalmeVio.G.Entities.ProblemAction;
+                case GalmeVio.G.Entities.ACTION_WORK_ORDERS: case GalmeVio.G.Entities.WORK_ORDER_ACTIONS: case GalmeVio.G.Entities.WorkOrderActions: case GalmeVio.G.Entities.enp_WorkOrderAction: return GalmeVio.G.Entities.WorkOrderAction;
+                case GalmeVio.G.Entities.LOCATION: case GalmeVio.G.Entities.LocationMini: case GalmeVio.G.Entities.Locations: return GalmeVio.G.Entities.Location;
+                case GalmeVio.G.Entities.PERSON: case GalmeVio.G.Entities.Person: case GalmeVio.G.Entities.PersonMini: case GalmeVio.G.Entities.Peoples: case GalmeVio.G.Entities.Persons: return GalmeVio.G.Entities.People;
+                case GalmeVio.G.Entities.COST_CENTRE: case GalmeVio.G.Entities.CostCentreMini: case GalmeVio.G.Entities.CostCentres: return GalmeVio.G.Entities.CostCentre;
+                case GalmeVio.G.Entities.PRODUCT: case GalmeVio.G.Entities.ProductMini: case GalmeVio.G.Entities.Products: return GalmeVio.G.Entities.Product;
+                case GalmeVio.G.Entities.SUPPLIER: case GalmeVio.G.Entities.SupplierMini: case GalmeVio.G.Entities.Suppliers: return GalmeVio.G.Entities.Supplier;
+                case GalmeVio.G.Entities.ASSET_TYPE: case GalmeVio.G.Entities.AssetTypes: return GalmeVio.G.Entities.AssetType;
+                case GalmeVio.G.Entities.PROBLEM_TYPE: case GalmeVio.G.Entities.ProblemTypes: return GalmeVio.G.Entities.ProblemType;
+                case GalmeVio.G.Entities.STOCK: case GalmeVio.G.Entities.StockMini: case GalmeVio.G.Entities.Stocks: return GalmeVio.G.Entities.Stock;
+                case GalmeVio.G.Entities.STOCK_TYPE: case GalmeVio.G.Entities.StockTypes: return GalmeVio.G.Entities.StockType;
+                case GalmeVio.G.Entities.STOCK_ITEM: case GalmeVio.G.Entities.StockItems: return GalmeVio.G.Entities.StockItem;
+                default: return _Type;
+            }
+        }
 
-		public void ActionPopulateDefaultActionFields()
-		{
-			Log.Debug("EditPresenter ActionPopulateDefaultActionFields  ");
-			var now = DateTime.Now;
-
-			SimplePresentationField actionDateField = DetailSet.PresentationFields.Find(q => q.FieldId == "ActionDate") as SimplePresentationField;
-			SimplePresentationField actionTimeField = DetailSet.PresentationFields.Find(q => q.FieldId == "ActionTime") as SimplePresentationField;
-
-			if (actionDateField != null && actionDateField.Value == null)
-			{
-				actionDateField.SetDateValue(now.Year, now.Month, now.Day);
-			}
-
-			if (actionTimeField != null && actionTimeField.Value == null)
-			{
-				actionTimeField.SetTimeValue(now.Hour, now.Minute);
-			}
-
-			ActionPopulateEngineer();
-		}
-
-		
-		public void PopulateDefaultValueForFieldsIfNeeded()
-		{
-			var entityType = m_TypeEntities;
-			if (entityType == Entities.Asset)
-			{					
-				m_View.ActionSetFloatingActionButtonThreeVisibility(false);
-			}
-
-			if (OperationMode != Constants.OperationMode.Create) return;
-
-			m_View.ActionSetFloatingActionButtonVisibility(false);
-
-			switch (entityType)
-			{
-				case Entities.WorkOrder:
-					ActionPopulateDefaultWorkOrderFields();
-					break;
-				case Entities.Problem:
-					ActionPopulateDefaultProblemFields();
-					break;
-				case Entities.Asset:
-					ActionPopulateDefaultAssetFields();
-					break;
-				case Entities.Stock:
-					ActionPopulateDefaultStockCaptureFields();
-					break;
-				case Entities.Supplier:
-					ActionPopulateDefaultSupplierFields();
-					break;
-				case Entities.ProblemAction:
-				case Entities.WorkOrderAction:
-					ActionPopulateDefaultActionFields();
-					break;
-				case Entities.Location:
-					ActionPopulateDefaultLocationFields();
-					break;
-			}
-		}
-
-		public void ActionPopulateEngineer()
-		{
-			Log.Debug("EditPresenter ActionPopulateEngineer  ");
-			SelectableEntityPresentationField engineerField = DetailSet.PresentationFields.Find(q => q.FieldId == "EngineerCode") as SelectableEntityPresentationField;
-
-			if (engineerField != null && engineerField.Value == null)
-			{
-				engineerField.SelectItem(ApplicationState.UserCode, true);
-			}
-		}
-		
-		public void ActionPopulateCaller()
-		{
-			Log.Debug("EditPresenter ActionPopulateCaller  ");
-			SelectableEntityPresentationField engineerField = DetailSet.PresentationFields.Find(q => q.FieldId == "CallerCode") as SelectableEntityPresentationField;
-
-			if (engineerField != null && engineerField.Value == null)
-			{
-				engineerField.SelectItem(ApplicationState.UserCode, true);
-			}
-		}
-		
-		public async void ActionPopulateLocationUsingAuditProperties()
-		{
-			Log.Debug("EditPresenter ActionPopulateLocationUsingAuditProperties  ");
-			if (IsNewAuditAsset)
-			{
-				var realm = Realm.GetInstance(Configuration.GetRealmConfiguration());
-				AuditProperties v_Auditor = realm.Find<AuditProperties>(ApplicationState.UserID);
-				if (!string.IsNullOrEmpty(v_Auditor?.LocationCode))
-				{
-					SelectableEntityPresentationField locationField = DetailSet.PresentationFields.Find(q => q.FieldId == "LocationCode") as SelectableEntityPresentationField;
-					locationField.SelectItem(v_Auditor.LocationCode, true);		
-				}
-			}
-		}
-		
-		public async void ActionPopulateLocationUsingStockManagementProperties()
-		{
-			Log.Debug("EditPresenter ActionPopulateLocationUsingStockManagementProperties  ");
-			if (IsNewAuditAsset)
-			{
-				var realm = Realm.GetInstance(Configuration.GetRealmConfiguration());
-				StockManagementProperties v_Properties = realm.Find<StockManagementProperties>(ApplicationState.UserID);
-				if (!string.IsNullOrEmpty(v_Properties?.LocationCode))
-				{
-					SelectableEntityPresentationField stockField = DetailSet.PresentationFields.Find(q => q.FieldId == "StockAreaCode") as SelectableEntityPresentationField;
-					stockField.SelectItem(v_Properties.LocationCode, true);				
-				}
-			}
-		}
-		
-		public async void ActionPopulateGpsCoOrdinates()
-		{
-			try
-			{
-				m_Location = await GetCurrentLocationAsync();
-				if (m_Location != null)
-				{
-                    SimplePresentationField latitudeField = DetailSet.PresentationFields.Find(q => q.FieldId == "Latitude") as SimplePresentationField;
-                    SimplePresentationField longitudeField = DetailSet.PresentationFields.Find(q => q.FieldId == "Longitude") as SimplePresentationField;
-
-                    if (latitudeField != null && latitudeField.Value == null)
+        public Constants.OperationMode OperationMode
+        {
+            get
+            {
+                if (m_TypeEntities == GalmeVio.G.Entities.ProblemAction
+                    || m_TypeEntities == GalmeVio.G.Entities.WorkOrderAction)
+                {
+                    if (string.IsNullOrEmpty(m_ActionCode))
                     {
-                        latitudeField.UpdateDisplayValue(m_Location.Latitude.ToString());
-                    }
-
-                    if (longitudeField != null && longitudeField.Value == null)
-                    {
-                        longitudeField.UpdateDisplayValue(m_Location.Longitude.ToString());
+                        return Constants.OperationMode.Create;
                     }
                 }
-			}
-			catch (Exception v_Exception)
-			{
-				Log.Error("EditPresenter ActionPopulateGpsCoOrdinates  Error: " + v_Exception.Message);
-			}
-		}
-		
-		public void ActionPopulatePerson()
-		{
-			Log.Debug("EditPresenter ActionPopulatePerson ");
-			if (IsNewAuditAsset)
-			{
-				var realm = Realm.GetInstance(Configuration.GetRealmConfiguration());
-				AuditProperties v_Auditor =  realm.Find<AuditProperties>(
-					ApplicationState.UserID);
-				if (!string.IsNullOrEmpty(v_Auditor?.PersonCode))
-				{
-					SelectableEntityPresentationField stockField = DetailSet.PresentationFields.Find(q => q.FieldId == "PersonCode") as SelectableEntityPresentationField;
-					stockField.SelectItem(v_Auditor.PersonCode, true);
-				}
-			}
-		}
-		
-		public void ActionPopulateCostCentre()
-		{
-			Log.Debug("EditPresenter ActionPopulateCostCentre ");
-			if (IsNewAuditAsset)
-			{
-				var realm = Realm.GetInstance(Configuration.GetRealmConfiguration());
-				AuditProperties v_Auditor =  realm.Find<AuditProperties>(
-					ApplicationState.UserID);
-				if (!string.IsNullOrEmpty(v_Auditor.CostCentreCode))
-				{
-					SelectableEntityPresentationField stockField = DetailSet.PresentationFields.Find(q => q.FieldId == "CostCentreCode") as SelectableEntityPresentationField;
-					stockField.SelectItem(v_Auditor.CostCentreCode, true);
-				}
-			}
-		}
-		
-		public void ActionPopulateStatus()
-		{
-			Log.Debug("EditPresenter ActionPopulateStatus  ");
-			ListableEntityPresentationField statusField = DetailSet.PresentationFields.Find(q => q.FieldId == "StatusCode") as ListableEntityPresentationField;
+                if (string.IsNullOrEmpty(m_EntityCode))
+                {
+                    return Constants.OperationMode.Create;
+                }
+                return Constants.OperationMode.View;
+            }
+        }
 
+        public bool IsPinnable
+        {
+            get
+            {
+                if (AppSettings.Instance.AssetCapture)
+                {
+                    if (m_TypeEntities == GalmeVio.G.Entities.Asset)
+                    {
+                        if (OperationMode == Constants.OperationMode.Create)
+                        {
+                            if (string.IsNullOrEmpty(m_EntityBarcode))
+                            {
+                                return string.IsNullOrEmpty(m_EntityRfid);
+                            }
+                        }
+                    }
+                }
+                return false;
+            }
+        }
 
-			var status = string.Empty ;
-			switch (m_TypeEntities)
-			{
-				case Entities.Asset:
-					List<AssetStatus> assets = m_Realm.All<AssetStatus>().ToList();
-					assets.Sort();
-					AssetStatus firstAssetStatus = assets.FirstOrDefault(x => x.Code != ApplicationState.UserSecurity.DisposedAssetStatusCode);
-					status = firstAssetStatus?.Code ?? string.Empty;
-					break;
-				case Entities.Problem:
-					List<ProblemStatuses> problems = m_Realm.All<ProblemStatuses>().ToList();
-					problems.Sort();
-					ProblemStatuses firstProblemStatus = problems.FirstOrDefault(x =>
-						x.Code != "C" && x.Code != "I");
-					status = firstProblemStatus?.Code ?? string.Empty;
-					break;
-				case Entities.WorkOrder:
-					List<WorkOrderStatuses> Work_Order = m_Realm.All<WorkOrderStatuses>().ToList();
-					Work_Order.Sort();
-					WorkOrderStatuses firstWorkOrderStatus = Work_Order.FirstOrDefault(x => x.Code != "C" && x.Code != "I");
-					status = firstWorkOrderStatus?.Code ?? string.Empty;
-					break;
-			}
-			statusField?.SelectItem(status);
-		}
-		
-		public void ActionPopulateCondition()
-		{
-			Log.Debug("EditPresenter ActionPopulateCondition  ");
-			ListableEntityPresentationField conditionField = DetailSet.PresentationFields.Find(q => q.FieldId == "ConditionCode") as ListableEntityPresentationField;
+        public EditPresenter(IEditView _View, string _EntityCode, string _EntityBarcode, string _FolderCode, string _EntityType, string _ActionCode, bool _IsNewAuditAsset = false, string _EntityRfid = "")
+        {
+            Log.Debug("EditPresenter - ctor EntityType: " + _EntityType + " EntityCode: " + _EntityCode + " EntityBarcode: " + _EntityBarcode + " ActionCode: " + _ActionCode);
+            m_View = _View;
+            m_EntityCode = _EntityCode;
+            m_EntityBarcode = _EntityBarcode;
+            m_EntityRfid = _EntityRfid;
+            m_EntityType = _EntityType;
+            m_FolderCode = _FolderCode;
+            m_ActionCode = _ActionCode;
+            IsNewAuditAsset = _IsNewAuditAsset;
 
-			var conditions = m_Realm.All<Conditions>().FirstOrDefault(s => s.Order == 1);
-			conditionField?.SelectItem(conditions?.Code ?? string.Empty);
-		}
-		
-		public void ActionPopulateServiceDateTime()
-		{
-			Log.Debug("EditPresenter ActionPopulateServiceDateTime  ");
-			DateTime now = DateTime.Now;
+            m_UpdatedItems = new Dictionary<string, string>();
+            m_UpdatedBarcode = new Dictionary<string, string>();
 
-			SimplePresentationField serviceDateField = DetailSet.PresentationFields.Find(q => q.FieldId == "ServiceDate") as SimplePresentationField;
-			SimplePresentationField serviceTimeField = DetailSet.PresentationFields.Find(q => q.FieldId == "ServiceTime") as SimplePresentationField;
+            m_Realm = Realm.GetInstance(Configuration.GetRealmConfiguration());
 
-			if (serviceDateField != null && serviceDateField.Value == null)
-			{
-				serviceDateField.SetDateValue(now.Year, now.Month, now.Day);
-			}
+            Log.Debug($"{nameof(EditPresenter)} - ctor {nameof(OperationMode)} {OperationMode}");
 
-			if (serviceTimeField != null && serviceTimeField.Value == null)
-			{
-				serviceTimeField.SetTimeValue(now.Hour, now.Minute);
-			}
-		}
+            InitialiseFields();
+        }
 
-		public void ActionPopulateRequiredDateTime()
-		{
-			Log.Debug("EditPresenter ActionPopulateRequiredDateTime  ");
-			DateTime now = DateTime.Now;
+        public bool IsNewAuditAsset { get; set; }
+        public void ActionCreateAction()
+        {
+            Log.Debug("EditPresenter ActionCreateAction m_EntityType: " + m_EntityType);
+            if (string.IsNullOrEmpty(m_EntityType)) return;
 
-			SimplePresentationField requiredDateField = DetailSet.PresentationFields.Find(q => q.FieldId == "RequiredDate") as SimplePresentationField;
-			SimplePresentationField requiredTimeField = DetailSet.PresentationFields.Find(q => q.FieldId == "TimeRequired") as SimplePresentationField;
+            GalmeVio.G.Entities typeEnum;
+            if (m_EntityType.Equals("FieldType_SelectableEntity"))
+            {
+                typeEnum = GalmeVio.G.Entities.Location;
+            }
+            else
+            {
+                typeEnum = m_TypeEntities;
+            }
 
-			if (requiredDateField != null && requiredDateField.Value == null)
-			{
-				requiredDateField.SetDateValue(now.Year, now.Month, now.Day);
-			}
+            var actionEntity = typeEnum == GalmeVio.G.Entities.WorkOrder
+                ? GalmeVio.G.Entities.WorkOrderActions.ToString()
+                : GalmeVio.G.Entities.ProblemActions.ToString();
 
-			if (requiredTimeField != null && requiredTimeField.Value == null)
-			{
-				requiredTimeField.SetTimeValue(now.Hour, now.Minute);
-			}
-		}
-		#endregion
-	}
+            m_View.CreateAction(m_EntityCode, m_ActionCode, actionEntity);
+        }
+
+        public const string c_None = "None";
+
+        protected void InitialiseFields()
+        {
+            Log.Debug("EditPresenter InitialiseFields  ");
+
+            if (DetailSet == null)
+            {
+                DetailSet = new PresentationSet("Details", false);
+                DetailSet.SetType = "setTypeDetails";
+            }
+            else
+            {
+                DetailSet.PresentationFields.Clear();
+            }
+            if (AttachmentSet == null)
+            {
+                AttachmentSet = new PresentationSet("Attachments", false);
+                AttachmentSet.SetType = "setTypeAttachments";
+            }
+            else
+            {
+                AttachmentSet.PresentationFields.Clear();
+            }
+            if (NotesSet == null)
+            {
+                NotesSet = new PresentationSet("MoreText", false);
+                NotesSet.SetType = "setTypeNotes";
+            }
+            else
+            {
+                NotesSet.PresentationFields.Clear();
+            }
+            if (SafetySet == null)
+            {
+                SafetySet = new PresentationSet("Safety", false);
+                SafetySet.SetType = "setTypeNotes";
+            }
+            else
+            {
+                SafetySet.PresentationFields.Clear();
+            }
+            if (ServiceSet == null)
+            {
+                ServiceSet = new PresentationSet("Service", false);
+                ServiceSet.SetType = "setTypeNotes";
+            }
+            else
+            {
+                ServiceSet.PresentationFields.Clear();
+            }
+
+            if (PresetSet == null)
+            {
+                PresetSet = new PresentationSet("Presets", false);
+                PresetSet.SetType = "setTypePresets";
+            }
+            else
+            {
+                PresetSet.PresentationFields.Clear();
+            }
+
+            if (ActionsSet == null)
+            {
+                ActionsSet = new PresentationSet("Actions", false);
+                ActionsSet.SetType = "setTypeActions";
+            }
+            else
+            {
+                ActionsSet.PresentationFields.Clear();
+            }
+
+            if (m_TypeEntities == GalmeVio.G.Entities.Asset)
+            {
+                InitialiseAssetFields();
+            }
+            else if (m_TypeEntities == GalmeVio.G.Entities.AssetType)
+            {
+                InitialiseAssetTypeFields();
+            }
+            else if (m_TypeEntities == GalmeVio.G.Entities.Location)
+            {
+                InitialiseLocationFields();
+            }
+            else if (m_TypeEntities == GalmeVio.G.Entities.Problem)
+            {
+                InitialiseProblemFields();
+            }
+            else if (m_TypeEntities == GalmeVio.G.Entities.WorkOrder)
+            {
+                InitialiseWorkOrderFields();
+            }
+            else if (m_TypeEntities == GalmeVio.G.Entities.WorkOrderAction)
+            {
+                InitialiseWorkOrderActionFields();
+            }
+            else if (m_TypeEntities == GalmeVio.G.Entities.ProblemAction)
+            {
+                InitialiseProblemActionFields();
+            }
+            else if (m_TypeEntities == GalmeVio.G.Entities.People)
+            {
+                InitialisePeopleFields();
+            }
+            else if (m_TypeEntities == GalmeVio.G.Entities.Product)
+            {
+                InitialiseProductFields();
+            }
+            else if (m_TypeEntities == GalmeVio.G.Entities.CostCentre)
+            {
+                InitialiseCostCentreFields();
+            }
+            else if (m_TypeEntities == GalmeVio.G.Entities.Supplier)
+            {
+                InitialiseSupplierFields();
+            }
+            else if (m_TypeEntities == GalmeVio.G.Entities.ProblemType)
+            {
+                InitialiseProblemTypeFields();
+            }
+            else if (m_TypeEntities == GalmeVio.G.Entities.Stock)
+            {
+                InitialiseStockFields();
+            }
+
+            m_IsInitialised = true;
+        }
+
+        /// <summary>
+        /// Initialize fields for ProblemType
+        /// </summary>
+        protected void InitialiseProblemTypeFields()
+        {
+            Log.Debug("EditPresenter InitialiseProblemTypeFields");
+            ProblemTypes problemType = m_Realm.All<ProblemTypes>().FirstOrDefault(x => x.Code == m_EntityCode) ?? new ProblemTypes();
+
+            m_EntityDescription = problemType.Description;
+
+            if (OperationMode != Constants.OperationMode.Create)
+            {
+                problemType = new ProblemTypes();
+                problemType.FolderCode = m_FolderCode;
+            }
+
+            m_UpdatedItems.Add(nameof(ProblemTypes.FolderCode), m_FolderCode);
+
+            if (problemType != null)
+            {
+                IQueryable<ProblemTypesFieldConfig> theConfig = m_Realm.All<ProblemTypesFieldConfig>();
+
+                foreach (ProblemTypesFieldConfig fieldConfig in theConfig.OrderBy(f => f.Order))
+                {
+                    BasePresentationField thePresentationField = null;
+                    if (fieldConfig.DisplayOnNew)
+                    {
+                        switch (fieldConfig.Id)
+                        {
+                            case ProblemTypesFieldConfig.Ids.description:
+                                thePresentationField = new SimplePresentationField { IsMandatory = true };
+                                break;
+                            case ProblemTypesFieldConfig.Ids.presetclassname:
+                                {
+                                    ListableEntityPresentationField<ProblemPresetClasses> oField = new ListableEntityPresentationField<ProblemPresetClasses>(
+                                        Configuration.GetRealmConfiguration(),
+                                        problemType.PresetClassCode);
+                                    oField.ValueChanged += ProblemTypePresetClass_ValueChanged;
+                                    thePresentationField = oField;
+                                    break;
+                                }
+                        }
+                    }
+
+                    if (thePresentationField != null)
+                    {
+                        SetFieldProperties(thePresentationField, fieldConfig);
+
+                        thePresentationField.Label = Labeller.Get<ProblemTypesFieldConfig>((int)fieldConfig.Id);
+                        DetailSet.PresentationFields.Add(thePresentationField);
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// Initialize fields for Product
+        /// </summary>
+        protected void InitialiseProductFields()
+        {
+            Log.Debug("EditPresenter InitialiseProductFields");
+            Products product = new Products();
+
+            if (OperationMode != Constants.OperationMode.Create)
+            {
+                product = new Products();
+                product.FolderCode = m_FolderCode;
+            }
+            else
+            {
+                product = new Products();
+            }
+
+            m_UpdatedItems.Add(nameof(Products.FolderCode), m_FolderCode);
+
+            if (product != null)
+            {
+                IQueryable<ProductsFieldConfig> theConfig = m_Realm.All<ProductsFieldConfig>();
+
+                foreach (ProductsFieldConfig fieldConfig in theConfig.OrderBy(f => f.Order))
+                {
+                    BasePresentationField thePresentationField = null;
+                    if (fieldConfig.DisplayOnNew)
+                    {
+                        switch (fieldConfig.Id)
+                        {
+                            case ProductsFieldConfig.Ids.assettypename:
+                                {
+                                    SelectableEntityPresentationField<AssetTypes> oField = new SelectableEntityPresentationField<AssetTypes>(
+                                        Configuration.GetRealmConfiguration(),
+                                        product.AssetTypeCode, false);
+                                    oField.EntityType = GalmeVio.G.Entities.AssetTypes.ToString();
+                                    oField.PickerSelected += PickerSelected;
+                                    oField.IsMandatory = true;
+                                    oField.GetCustomSuggestItems += (_Value, _Field) =>
+                                    {
+                                        return SyncManager.Instance.GetFilteredSelectableEntityList<AssetTypes>(_Value,
+                                            GalmeVio.G.Entities.AssetTypes);
+                                    };
+                                    thePresentationField = oField;
+                                    break;
+
+                                }
+                            case ProductsFieldConfig.Ids.description:
+                                thePresentationField = new SimplePresentationField { IsMandatory = true };
+                                break;
+                            case ProductsFieldConfig.Ids.barcode:
+                                thePresentationField = new SimplePresentationField();
+                                break;
+                        }
+                    }
+
+                    if (thePresentationField != null)
+                    {
+                        SetFieldProperties(thePresentationField, fieldConfig);
+
+                        thePresentationField.Label = Labeller.Get<ProductsFieldConfig>((int)fieldConfig.Id);
+                        DetailSet.PresentationFields.Add(thePresentationField);
+                    }
+                }
+            }
+
+        }
+        /// <summary>
+        /// Initialize fields for AssetType
+        /// </summary>
+        protected void InitialiseAssetTypeFields()
+        {
+            Log.Debug("EditPresenter InitialiseAssetTypeFields");
+            AssetTypes assetType = null;
+
+            if (OperationMode != Constants.OperationMode.Create)
+            {
+                assetType = new AssetTypes();
+            }
+            else
+            {
+                assetType = new AssetTypes();
+            }
+
+            m_UpdatedItems.Add(nameof(AssetTypes.FolderCode), m_FolderCode);
+
+            if (assetType != null)
+            {
+
+                IQueryable<AssetTypeFieldConfig> theConfig = m_Realm.All<AssetTypeFieldConfig>();
+
+                foreach (AssetTypeFieldConfig fieldConfig in theConfig.OrderBy(f => f.Order))
+                {
+                    BasePresentationField thePresentationField = null;
+                    if (fieldConfig.DisplayOnNew)
+                    {
+                        switch (fieldConfig.Id)
+                        {
+                            case AssetTypeFieldConfig.Ids.description:
+                                thePresentationField = new SimplePresentationField { IsMandatory = true };
+                                break;
+                            case AssetTypeFieldConfig.Ids.estimatedlife:
+                                thePresentationField = new SimplePresentationField();
+                                break;
+                        }
+                    }
+
+                    if (thePresentationField != null)
+                    {
+                        SetFieldProperties(thePresentationField, fieldConfig);
+
+                        thePresentationField.Label = Labeller.Get<AssetTypeFieldConfig>((int)fieldConfig.Id);
+                        DetailSet.PresentationFields.Add(thePresentationField);
+                    }
+                }
+            }
+        }
+        #region METHODS FOR EVIDENCE - CFM
+
+        /// <summary>
+        /// Return true if is an user defined field
+        /// </summary>
+        /// <param name="Id"></param>
+        private bool IsUserDefinedField(string Id)
+        {
+            if (Id.Contains(UserDefinedFieldStringKey) || Id.Contains(UserDefinedFieldDateKey) || Id.Contains(UserDefinedFieldCurrencyKey))
+            {
+                return true;
+            }
+            return false;
+        }
+
+        #endregion
+    }
 }
