@@ -1,6 +1,0 @@
-namespace PelleRel.Common.Presentation
-{
-	public partial class EditPresenter
-	{
-	}
-}
