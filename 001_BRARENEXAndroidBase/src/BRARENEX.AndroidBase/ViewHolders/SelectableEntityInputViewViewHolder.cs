@@ -354,11 +354,11 @@ namespace BRARENEX.AndroidBase.ViewHolders
             }
         }
 
-        private void SelectableItemAdapter_SelectItem(object _Sender, IListableEntity _EventArgs)
+        private void SelectableItemAdapter_SelectItem(object _Sender, IListableEntity _Item)
         {
             ExplicitFocuschange = true;
             
-            m_Field.SelectItem(_EventArgs.Code, true);
+            m_Field.SelectItem(_Item.Code, true);
             m_Text_Input.ClearFocus();
            
             Slideout_Background_ColorChange();
@@ -403,9 +403,9 @@ namespace BRARENEX.AndroidBase.ViewHolders
             m_PopupFooter.Text = null;
             m_PopupFooterLayout.Visibility = ViewStates.Gone;
 
-            string _No_Match_Message;
-            m_Field.PopulateTypeAhead(_TypeAhead, out _No_Match_Message);
-            m_PopupHeader.Text = _No_Match_Message;
+            string _Header;
+            m_Field.PopulateTypeAhead(_TypeAhead, out _Header);
+            m_PopupHeader.Text = _Header;
 
             if (m_Field.List.Count > 0)
             {
@@ -477,7 +477,7 @@ namespace BRARENEX.AndroidBase.ViewHolders
             m_Field.OnBarcodeCaptureSelected(m_Position);
             
             GoogleMobileVisionFragment _Google_Mobile_Vision_Fragment = new GoogleMobileVisionFragment(m_Context);
-            _Google_Mobile_Vision_Fragment.BarcodeScanned += (object e, Barcode _Barcode) =>
+            _Google_Mobile_Vision_Fragment.BarcodeScanned += (object _ScanSender, Barcode _Barcode) =>
             {
                 MainThread.BeginInvokeOnMainThread(() =>
                 {
@@ -520,23 +520,23 @@ namespace BRARENEX.AndroidBase.ViewHolders
 
         private void SetMargins(bool _IsOpen)
         {
-            RelativeLayout.LayoutParams _LayourParams = new RelativeLayout.LayoutParams(ViewGroup.LayoutParams.MatchParent, ViewGroup.LayoutParams.WrapContent);
+            RelativeLayout.LayoutParams _LayoutParams = new RelativeLayout.LayoutParams(ViewGroup.LayoutParams.MatchParent, ViewGroup.LayoutParams.WrapContent);
             if (_IsOpen)
             {
-                _LayourParams.SetMargins(80, 0, 180, 0);
-                m_Text_Input_Layout.LayoutParameters = _LayourParams;
+                _LayoutParams.SetMargins(80, 0, 180, 0);
+                m_Text_Input_Layout.LayoutParameters = _LayoutParams;
             }
             else
             {
                 if (m_Field.IsPinnable)
                 {
-                    _LayourParams.SetMargins(0, 0, 180, 0);
-                    m_Text_Input_Layout.LayoutParameters = _LayourParams;
+                    _LayoutParams.SetMargins(0, 0, 180, 0);
+                    m_Text_Input_Layout.LayoutParameters = _LayoutParams;
                 }
                 else
                 {
-                    _LayourParams.SetMargins(0, 0, 0, 0);
-                    m_Text_Input_Layout.LayoutParameters = _LayourParams;
+                    _LayoutParams.SetMargins(0, 0, 0, 0);
+                    m_Text_Input_Layout.LayoutParameters = _LayoutParams;
                 }
 
             }
@@ -567,7 +567,7 @@ namespace BRARENEX.AndroidBase.ViewHolders
                 m_PresentationFieldHidden.Visibility = ViewStates.Visible;
                 _Animator.Start();
                 _Animator.SetDuration(150);
-                _Animator.AnimationEnd += (object IntentSender, EventArgs arg) =>
+                _Animator.AnimationEnd += (object _Sender, EventArgs arg) =>
                 {
                     m_PresentationFieldLayout.Visibility = ViewStates.Gone;
                 };
@@ -579,7 +579,7 @@ namespace BRARENEX.AndroidBase.ViewHolders
                 var _Animator = SlideAnimator(_PresentationFieldLayoutWidth, 0);
                 _Animator.SetDuration(150);
                 _Animator.Start();
-                _Animator.AnimationEnd += (object IntentSender, EventArgs arg) =>
+                _Animator.AnimationEnd += (object _Sender, EventArgs arg) =>
                 {
                     m_PresentationFieldHidden.Visibility = ViewStates.Gone;
                 };
