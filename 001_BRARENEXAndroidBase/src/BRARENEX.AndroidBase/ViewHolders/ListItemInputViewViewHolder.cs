@@ -282,8 +282,8 @@ namespace BRARENEX.AndroidBase.ViewHolders
 
         private void SetBarcodeButtonPositionDynamically()
         {
-            int l_HalfSizeInPixels = (int)TypedValue.ApplyDimension(ComplexUnitType.Dip, 36, Resources.System.DisplayMetrics);
-            RelativeLayout.LayoutParams l_BarcodeLayoutParameters = new RelativeLayout.LayoutParams(l_HalfSizeInPixels, l_HalfSizeInPixels);
+            int l_SizeInPixels = (int)TypedValue.ApplyDimension(ComplexUnitType.Dip, 36, Resources.System.DisplayMetrics);
+            RelativeLayout.LayoutParams l_BarcodeLayoutParameters = new RelativeLayout.LayoutParams(l_SizeInPixels, l_SizeInPixels);
             l_BarcodeLayoutParameters.AddRule(LayoutRules.CenterInParent, 1);
             if (m_Image_Down.Visibility == ViewStates.Visible)
             {
@@ -389,10 +389,10 @@ namespace BRARENEX.AndroidBase.ViewHolders
         {
             if (m_PresentationFieldHidden.Visibility == ViewStates.Gone)
             {
-                Int32 l_Width = View.MeasureSpec.MakeMeasureSpec(0, MeasureSpecMode.Unspecified);
-                Int32 l_Height = View.MeasureSpec.MakeMeasureSpec(0, MeasureSpecMode.Unspecified);
+                Int32 l_WidthSpec = View.MeasureSpec.MakeMeasureSpec(0, MeasureSpecMode.Unspecified);
+                Int32 l_HeightSpec = View.MeasureSpec.MakeMeasureSpec(0, MeasureSpecMode.Unspecified);
 
-                m_PresentationFieldHidden.Measure(l_Width, l_Height);
+                m_PresentationFieldHidden.Measure(l_WidthSpec, l_HeightSpec);
 
                 ValueAnimator l_ValueAnimator = this.SlideAnimator(m_PresentationFieldHidden.MeasuredWidth, m_PresentationFieldLayout.MeasuredWidth);
 
@@ -401,7 +401,7 @@ namespace BRARENEX.AndroidBase.ViewHolders
                 l_ValueAnimator.Start();
                 l_ValueAnimator.SetDuration(150);
 
-                l_ValueAnimator.AnimationEnd += (_IntentSender, arg) =>
+                l_ValueAnimator.AnimationEnd += (_Sender, arg) =>
                 {
                     m_PresentationFieldLayout.Visibility = ViewStates.Gone;
                 };
@@ -417,7 +417,7 @@ namespace BRARENEX.AndroidBase.ViewHolders
                 l_ValueAnimator.SetDuration(150);
                 l_ValueAnimator.Start();
 
-                l_ValueAnimator.AnimationEnd += (_IntentSender, arg) =>
+                l_ValueAnimator.AnimationEnd += (_Sender, arg) =>
                 {
                     m_PresentationFieldHidden.Visibility = ViewStates.Gone;
                 };
