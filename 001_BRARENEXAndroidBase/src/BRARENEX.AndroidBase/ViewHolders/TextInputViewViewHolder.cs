@@ -201,10 +201,10 @@ namespace BRARENEX.AndroidBase.ViewHolders
 
             if (Is_Ascii)
             {
-                var s = m_Text_Input.Text.ToHex();
-                if (!string.IsNullOrEmpty(s))
+                var _HexText = m_Text_Input.Text.ToHex();
+                if (!string.IsNullOrEmpty(_HexText))
                 {
-                    m_Text_Input.Text = s;
+                    m_Text_Input.Text = _HexText;
                     m_Button_Ascii.SetColorFilter(Color.LightGray);
                     Is_Ascii = false;
                 }
@@ -505,8 +505,8 @@ namespace BRARENEX.AndroidBase.ViewHolders
                     break;
 
                 case "FieldType_Rfid":
-                    var _Ascii = m_Field.Value?.ToString();
-                    Is_Ascii = m_Field.DisplayValue != _Ascii;
+                    var _HexValue = m_Field.Value?.ToString();
+                    Is_Ascii = m_Field.DisplayValue != _HexValue;
                     m_Text_Input.Text = m_Field.DisplayValue;
                     m_Button_Ascii.SetColorFilter(Is_Ascii ? Color.Black : Color.LightGray);
                     break;
@@ -650,18 +650,18 @@ namespace BRARENEX.AndroidBase.ViewHolders
 
         private void Button_Pick_Click(object _Sender, EventArgs _EventArgs)
         {
-            var _lpw = new ListPopupWindow(m_Text_Input.Context);
+            var _PopupWindow = new ListPopupWindow(m_Text_Input.Context);
             var _adapter = new ArrayAdapter<string>(m_Text_Input.Context, Resource.Layout.view_spinner_item, m_Field.SuggestedValues);
-            _lpw.SetAdapter(_adapter);
-            _lpw.AnchorView = m_Text_Input;
-            _lpw.Modal = true;
-            _lpw.ItemClick += (_ListPopupWindow, _ItemClickEventArgs) =>
+            _PopupWindow.SetAdapter(_adapter);
+            _PopupWindow.AnchorView = m_Text_Input;
+            _PopupWindow.Modal = true;
+            _PopupWindow.ItemClick += (_ListPopupWindow, _ItemClickEventArgs) =>
             {
                 m_Text_Input.Text = m_Field.SuggestedValues[_ItemClickEventArgs.Position];
                 m_Field.UpdateDisplayValue(m_Text_Input.Text);
-                _lpw.Dismiss();
+                _PopupWindow.Dismiss();
             };
-            _lpw.Show();
+            _PopupWindow.Show();
         }
 
         private void Text_input_FocusChange(object _Sender, View.FocusChangeEventArgs _EventArgs)
