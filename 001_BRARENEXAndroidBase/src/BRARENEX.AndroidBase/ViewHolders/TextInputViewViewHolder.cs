@@ -683,7 +683,7 @@ namespace BRARENEX.AndroidBase.ViewHolders
             }
             else
             {
-                _InputMethodManager.HideSoftInputFromWindow(m_ItemView.WindowToken, 0);
+                _InputMethodManager.HideSoftInputFromWindow(m_ItemView.WindowToken, HideSoftInputFlags.None);
                 if (m_Field.FieldType != "FieldType_Rfid")
                     m_Field.UpdateDisplayValue(m_Text_Input.Text);
             }
@@ -880,7 +880,7 @@ namespace BRARENEX.AndroidBase.ViewHolders
 
         private void SetMargins(bool _IsOpen)
         {
-            RelativeLayout.LayoutParams _LayoutParameters = new RelativeLayout.LayoutParams(-1, -2);
+            RelativeLayout.LayoutParams _LayoutParameters = new RelativeLayout.LayoutParams(ViewGroup.LayoutParams.MatchParent, ViewGroup.LayoutParams.WrapContent);
 
             if (_IsOpen)
             {
@@ -905,7 +905,7 @@ namespace BRARENEX.AndroidBase.ViewHolders
 
         public void OnClick(IDialogInterface _Dialog, int _Which)
         {
-            m_InputMethodManager?.HideSoftInputFromWindow(m_Input.WindowToken, 0);
+            m_InputMethodManager?.HideSoftInputFromWindow(m_Input.WindowToken, HideSoftInputFlags.None);
 
             if (_Which != -1)
                 return;
