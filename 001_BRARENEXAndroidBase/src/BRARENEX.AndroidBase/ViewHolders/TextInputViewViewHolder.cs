@@ -234,8 +234,8 @@ namespace BRARENEX.AndroidBase.ViewHolders
 
             switch (m_Field.FieldType)
             {
-                case "FieldType_Date":
-                case "FieldType_DateTime":
+                case FoundationPresentationField.m_FieldType_Date:
+                case FoundationPresentationField.m_FieldType_DateTime:
                     var _DatePicker = new DatePickerDialog(m_Context);
                     _DatePicker.DateSet += DatePicker_DateSet;
                     _DatePicker.CancelEvent += DatePickerOnCancelEvent;
@@ -253,7 +253,7 @@ namespace BRARENEX.AndroidBase.ViewHolders
                     m_Datepickervisible = true;
                     break;
 
-                case "FieldType_Time":
+                case FoundationPresentationField.m_FieldType_Time:
                     ShowTimePicker();
                     break;
             }
@@ -271,7 +271,7 @@ namespace BRARENEX.AndroidBase.ViewHolders
             m_Position = _Position;
             m_Button_Barcode.Visibility = ViewStates.Gone;
 
-            Is_Rfid = !string.IsNullOrEmpty(m_Field.FieldType) && m_Field.FieldType == "FieldType_Rfid";
+            Is_Rfid = !string.IsNullOrEmpty(m_Field.FieldType) && m_Field.FieldType == FoundationPresentationField.m_FieldType_Rfid;
 
             SetContentDescription();
 
@@ -396,9 +396,9 @@ namespace BRARENEX.AndroidBase.ViewHolders
         {
             switch (_FieldType)
             {
-                case "FieldType_Date":
-                case "FieldType_DateTime":
-                case "FieldType_Time":
+                case FoundationPresentationField.m_FieldType_Date:
+                case FoundationPresentationField.m_FieldType_DateTime:
+                case FoundationPresentationField.m_FieldType_Time:
                     m_PresentationFieldLayout.Background = BackgroundDrawable(m_Field.ReadOnly, m_Field.Enabled);
                     break;
                 default:
@@ -460,12 +460,12 @@ namespace BRARENEX.AndroidBase.ViewHolders
 
             switch (m_Field.FieldType)
             {
-                case "FieldTypeSecondaryText":
+                case FoundationPresentationField.m_FieldType_SecondaryText:
                     m_Field.ReadOnly = !m_Field.Checked && m_Field.IsCheckable;
                     m_Check_Box.Visibility = m_Field.IsCheckable ? ViewStates.Invisible : ViewStates.Gone;
                     break;
 
-                case "FieldType_Text":
+                case FoundationPresentationField.m_FieldType_Text:
                     switch (m_Field.ShowBarcode)
                     {
                         case ShowBarcode.None:
@@ -489,7 +489,7 @@ namespace BRARENEX.AndroidBase.ViewHolders
         {
             switch (m_Field.FieldType)
             {
-                case "FieldType_Currency":
+                case FoundationPresentationField.m_FieldType_Currency:
                     var _Format = CurrencyFormatMask + m_Field.CurrencyPrecision.ToString();
                     decimal _CurrencyValue;
                     decimal.TryParse(m_Field.DisplayValue, NumberStyles.AllowLeadingWhite | NumberStyles.AllowTrailingWhite | NumberStyles.AllowLeadingSign | NumberStyles.AllowTrailingSign | NumberStyles.AllowDecimalPoint | NumberStyles.AllowThousands | NumberStyles.AllowCurrencySymbol, null, out _CurrencyValue);
@@ -504,14 +504,14 @@ namespace BRARENEX.AndroidBase.ViewHolders
 
                     break;
 
-                case "FieldType_Rfid":
+                case FoundationPresentationField.m_FieldType_Rfid:
                     var _HexValue = m_Field.Value?.ToString();
                     Is_Ascii = m_Field.DisplayValue != _HexValue;
                     m_Text_Input.Text = m_Field.DisplayValue;
                     m_Button_Ascii.SetColorFilter(Is_Ascii ? Color.Black : Color.LightGray);
                     break;
 
-                case "FieldType_Number":
+                case FoundationPresentationField.m_FieldType_Number:
                     var _NumberFormat = DoubleFormatMask + m_Field.DecimalPrecision.ToString();
                     double _NumberValue;
                     double.TryParse(m_Field.DisplayValue, NumberStyles.AllowLeadingWhite | NumberStyles.AllowTrailingWhite | NumberStyles.AllowLeadingSign | NumberStyles.AllowTrailingSign | NumberStyles.AllowDecimalPoint | NumberStyles.AllowThousands, null, out _NumberValue);
@@ -610,7 +610,7 @@ namespace BRARENEX.AndroidBase.ViewHolders
             if (m_Field.FieldType == null)
                 return;
 
-            if (m_Field.FieldType == "FieldType_Number")
+            if (m_Field.FieldType == FoundationPresentationField.m_FieldType_Number)
             {
                 if (m_Field.DecimalPrecision > 0)
                     m_Text_Input.InputType = InputTypes.ClassNumber | InputTypes.NumberFlagDecimal | InputTypes.NumberFlagSigned;
@@ -618,7 +618,7 @@ namespace BRARENEX.AndroidBase.ViewHolders
                     m_Text_Input.InputType = InputTypes.ClassNumber;
             }
 
-            if (m_Field.FieldType == "FieldType_Currency")
+            if (m_Field.FieldType == FoundationPresentationField.m_FieldType_Currency)
             {
                 if (m_Field.CurrencyPrecision > 0)
                     m_Text_Input.InputType = InputTypes.ClassNumber | InputTypes.NumberFlagDecimal | InputTypes.NumberFlagSigned;
@@ -626,13 +626,13 @@ namespace BRARENEX.AndroidBase.ViewHolders
                     m_Text_Input.InputType = InputTypes.ClassNumber;
             }
 
-            if (m_Field.FieldType == "FieldType_Code")
+            if (m_Field.FieldType == FoundationPresentationField.m_FieldType_Code)
             {
                 m_Text_Input.InputType = InputTypes.ClassText | InputTypes.TextFlagCapCharacters;
                 m_Max_Length = 20;
             }
 
-            if ((m_Field.FieldType == "FieldType_Date") || (m_Field.FieldType == "FieldType_DateTime"))
+            if ((m_Field.FieldType == FoundationPresentationField.m_FieldType_Date) || (m_Field.FieldType == FoundationPresentationField.m_FieldType_DateTime))
             {
                 m_Text_Input.Clickable = true;
                 m_Text_Input.Focusable = false;
@@ -640,7 +640,7 @@ namespace BRARENEX.AndroidBase.ViewHolders
                 m_Datepickervisible = false;
             }
 
-            if (m_Field.FieldType == "FieldType_Time")
+            if (m_Field.FieldType == FoundationPresentationField.m_FieldType_Time)
             {
                 m_Text_Input.Clickable = true;
                 m_Text_Input.Focusable = false;
@@ -684,7 +684,7 @@ namespace BRARENEX.AndroidBase.ViewHolders
             else
             {
                 _InputMethodManager.HideSoftInputFromWindow(m_ItemView.WindowToken, HideSoftInputFlags.None);
-                if (m_Field.FieldType != "FieldType_Rfid")
+                if (m_Field.FieldType != FoundationPresentationField.m_FieldType_Rfid)
                     m_Field.UpdateDisplayValue(m_Text_Input.Text);
             }
 
@@ -693,7 +693,7 @@ namespace BRARENEX.AndroidBase.ViewHolders
                 return;
             }
 
-            if (m_Field.FieldType == "FieldType_Currency")
+            if (m_Field.FieldType == FoundationPresentationField.m_FieldType_Currency)
             {
                 if (_EventArgs.HasFocus)
                 {
@@ -723,7 +723,7 @@ namespace BRARENEX.AndroidBase.ViewHolders
                 }
             }
 
-            else if (m_Field.FieldType == "FieldType_Rfid")
+            else if (m_Field.FieldType == FoundationPresentationField.m_FieldType_Rfid)
             {
                 if (!_EventArgs.HasFocus)
                 {
@@ -732,7 +732,7 @@ namespace BRARENEX.AndroidBase.ViewHolders
             }
             
 
-            else if (m_Field.FieldType == "FieldType_Number")
+            else if (m_Field.FieldType == FoundationPresentationField.m_FieldType_Number)
             {
                 var _Format = DoubleFormatMask + m_Field.DecimalPrecision.ToString();
                 try
@@ -749,7 +749,7 @@ namespace BRARENEX.AndroidBase.ViewHolders
 
         private void SetBarcodeButtonVisibilityDependingOnFocus(bool _HasFocus)
         {
-            if (m_Field.FieldType != "FieldType_Text")
+            if (m_Field.FieldType != FoundationPresentationField.m_FieldType_Text)
                 return;
 
             if (_HasFocus)
@@ -796,7 +796,7 @@ namespace BRARENEX.AndroidBase.ViewHolders
             m_Field.SetDateValue(_EventArgs.Year, _EventArgs.Month + 1, _EventArgs.DayOfMonth);
             m_Text_Input.Text = m_Field.DisplayValue;
 
-            if (m_Field.FieldType == "FieldType_DateTime")
+            if (m_Field.FieldType == FoundationPresentationField.m_FieldType_DateTime)
                 ShowTimePicker(); //Hande two pickers for datetime selection
         }
 
