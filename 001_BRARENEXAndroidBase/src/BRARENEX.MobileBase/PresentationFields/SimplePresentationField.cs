@@ -64,11 +64,11 @@ namespace BRARENEX.MobileBase.PresentationFields
 
         public void UpdateRfidValue(string _DisplayValue, bool _IsAscii = false)
         {
-            string checkValue = _IsAscii ? _DisplayValue.ToHex() : _DisplayValue;
+            string tagIdHex = _IsAscii ? _DisplayValue.ToHex() : _DisplayValue;
 
-            if (DisplayValue != _DisplayValue || Value?.ToString() != checkValue)
+            if (DisplayValue != _DisplayValue || Value?.ToString() != tagIdHex)
             {
-                Value = checkValue;
+                Value = tagIdHex;
                 DisplayValue = _DisplayValue;
 
                 OnValueChanged();
