@@ -63,11 +63,11 @@ namespace BRARENEX.MobileBase.PresentationFields
                 ItemCode = _ItemCode;
 
                 var realmInstance = Realm.GetInstance(m_RealmConfiguration);
-                ISelectableEntity item = (ISelectableEntity)realmInstance.All<T>().FirstOrDefault(x => x.Code.Equals(ItemCode));
+                ISelectableEntity item = realmInstance.All<T>().FirstOrDefault(x => x.Code.Equals(ItemCode));
 
                 if (item == null && int.TryParse(ItemCode, out int id))
                 {
-                    item = (ISelectableEntity)realmInstance.Find<T>(id);
+                    item = realmInstance.Find<T>(id);
                 }
 
                 if (item == null)
