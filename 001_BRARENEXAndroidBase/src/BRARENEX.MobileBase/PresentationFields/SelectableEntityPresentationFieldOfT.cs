@@ -146,8 +146,7 @@ namespace BRARENEX.MobileBase.PresentationFields
                 items = items.Where(i => !i.IsFolder);
             }
 
-            items = items.ToList().Where(i => (i.IsSelectable && i.Description != null && i.Description.Contains(_SearchValue, StringComparison.OrdinalIgnoreCase)) || (i.Barcode != null && i.Barcode.Contains(_SearchValue, StringComparison.OrdinalIgnoreCase))).AsQueryable();
-            return items;
+            return items.ToList().Where(i => (i.IsSelectable && i.Description != null && i.Description.Contains(_SearchValue, StringComparison.OrdinalIgnoreCase)) || (i.Barcode != null && i.Barcode.Contains(_SearchValue, StringComparison.OrdinalIgnoreCase))).AsQueryable();
         }
     }
 }
