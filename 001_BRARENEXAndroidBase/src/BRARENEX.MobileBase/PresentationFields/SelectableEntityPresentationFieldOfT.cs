@@ -128,7 +128,7 @@ namespace BRARENEX.MobileBase.PresentationFields
             {
                 List.Add(item);
 
-                if (List.Count >= 15)
+                if (List.Count >= c_MaxTypeaheadItemCount)
                 {
                     break;
                 }
