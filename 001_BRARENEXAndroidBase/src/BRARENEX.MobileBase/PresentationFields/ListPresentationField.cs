@@ -67,8 +67,7 @@ namespace BRARENEX.MobileBase.PresentationFields
             {
                 if (value is T)
                 {
-                    var Item = (T)value;
-                    m_CurrentItem = Item;
+                    m_CurrentItem = (T)value;
                 }
                 else
                 {
@@ -84,8 +83,7 @@ namespace BRARENEX.MobileBase.PresentationFields
                 {
                     if (this.Value is T)
                     {
-                        var Value = (T)(this.Value);
-                        return Value;
+                        return (T)(this.Value);
                     }
                     return DefaultValue;
                 }
@@ -117,8 +115,7 @@ namespace BRARENEX.MobileBase.PresentationFields
         {
             if (_Item is T)
             {
-                var SelectedItem = (T)_Item;
-                SelectItem(SelectedItem);
+                SelectItem((T)_Item);
             }
         }
 
@@ -142,7 +139,7 @@ namespace BRARENEX.MobileBase.PresentationFields
         {
             if (_Item == null)
             {
-                return false; ;
+                return false;
             }
             if (_Item.Equals(default(T)))
             {
