@@ -167,7 +167,7 @@ namespace BRARENEX.MobileBase.PresentationFields
         {
             if (Value != (object)DefaultValue)
             {
-                Value = (object)DefaultValue;
+                Value = DefaultValue;
                 if (_InvokeValueChanged)
                 {
                     this.OnValueChanged();
