@@ -348,16 +348,16 @@ namespace BRARENEX.AndroidBase.Helpers
             if (!m_ScannerListening)
                 return;
 
-            SparseArray qrCodes = _Detections.DetectedItems;
+            SparseArray barcodes = _Detections.DetectedItems;
 
-            if (qrCodes.Size() == 0)
+            if (barcodes.Size() == 0)
                 return;
 
-            Barcode code = (Barcode)qrCodes.ValueAt(0);
+            Barcode code = (Barcode)barcodes.ValueAt(0);
             string sBarcode = MobileBase.BarcodeHelper.StripUnprintable(code.RawValue);
             m_LastScannedValue = sBarcode;
 
-            OnBarcodeScanned(qrCodes, code);
+            OnBarcodeScanned(barcodes, code);
 
         }
 
