@@ -354,8 +354,7 @@ namespace BRARENEX.AndroidBase.Helpers
                 return;
 
             Barcode code = (Barcode)barcodes.ValueAt(0);
-            string sBarcode = MobileBase.BarcodeHelper.StripUnprintable(code.RawValue);
-            m_LastScannedValue = sBarcode;
+            m_LastScannedValue = MobileBase.BarcodeHelper.StripUnprintable(code.RawValue);
 
             OnBarcodeScanned(barcodes, code);
 
