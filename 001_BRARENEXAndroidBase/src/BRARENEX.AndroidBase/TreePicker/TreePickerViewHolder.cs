@@ -27,7 +27,7 @@ namespace BRARENEX.AndroidBase.TreePicker
 
     public TreePickerViewHolder(View _ItemView, Action<BRARENEX.MobileBase.TreePicker.TreePickerField> _LongClickListener) : base(_ItemView)
     {
-      m_NodeTextLine = _ItemView.FindViewById<RelativeLayout>(Resource.Id.node_text_line); ;
+      m_NodeTextLine = _ItemView.FindViewById<RelativeLayout>(Resource.Id.node_text_line);
       m_BasePaddingLeft = m_NodeTextLine.PaddingLeft;
       m_TextView = _ItemView.FindViewById<TextView>(Resource.Id.text_view);
       m_ListChildNodes = _ItemView.FindViewById<RecyclerView>(Resource.Id.list_child_nodes);
@@ -133,7 +133,7 @@ namespace BRARENEX.AndroidBase.TreePicker
           }
 
           //Check if there is an open folder on this level, if there is scroll to that location
-          TreePickerField field = System.Linq.Enumerable.FirstOrDefault(m_Field.Children.Where(f => f.IsOpen));
+          TreePickerField field = m_Field.Children.FirstOrDefault(f => f.IsOpen);
           if (field != null)
           {
             int openIndex = m_Field.Children.IndexOf(field);
