@@ -60,9 +60,9 @@ namespace BRARENEX.MobileBase.TreePicker
             }
         }
 
-        private void closeChildren(TreePickerField _ParentEntity)
+        private void closeChildren(TreePickerField _ParentField)
         {
-            foreach (TreePickerField folder in _ParentEntity.Children)
+            foreach (TreePickerField folder in _ParentField.Children)
             {
                 if (folder.IsOpen)
                 {
