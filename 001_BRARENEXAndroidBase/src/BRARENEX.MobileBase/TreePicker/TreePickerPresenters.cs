@@ -47,26 +47,26 @@ namespace BRARENEX.MobileBase.TreePicker
             }
         }
 
-        public void SelectionChanged(TreePickerField _EntitySelectionField)
+        public void SelectionChanged(TreePickerField _Field)
         {
-            if (_EntitySelectionField != null)
+            if (_Field != null)
             {
-                if (_EntitySelectionField.IsSelected)
+                if (_Field.IsSelected)
                 {
-                    if (SelectedTreePickerField != null && SelectedTreePickerField.Code != _EntitySelectionField.Code)
+                    if (SelectedTreePickerField != null && SelectedTreePickerField.Code != _Field.Code)
                     {
                         SelectedTreePickerField.IsSelected = false;
                     }
-                    SelectedTreePickerField = _EntitySelectionField;
+                    SelectedTreePickerField = _Field;
                 }
 
-                if (!_EntitySelectionField.IsSelected && SelectedTreePickerField != null && _EntitySelectionField.Code == SelectedTreePickerField.Code)
+                if (!_Field.IsSelected && SelectedTreePickerField != null && _Field.Code == SelectedTreePickerField.Code)
                 {
                     SelectedTreePickerField = null;
                 }
-                else if (_EntitySelectionField.IsFolder)
+                else if (_Field.IsFolder)
                 {
-                    SelectedTreePickerField = _EntitySelectionField;
+                    SelectedTreePickerField = _Field;
                 }
 
                 m_View.NotifySelectionChanged(SelectedTreePickerField);
