@@ -109,13 +109,13 @@ namespace BRARENEX.AndroidBase.Helpers
         /// Initializes a new instance of the <see cref="FloatingButtonFragment"/> class.
         /// </summary>
         /// <param name="_Context">The context.</param>
-        /// <param name="_IntColor">Color of the int.</param>
+        /// <param name="_ColorResourceId">The color resource id.</param>
         /// <param name="_Icon">The icon.</param>
-        public FloatingButtonFragment(int _Icon, int _IntColor, Context _Context)
+        public FloatingButtonFragment(int _Icon, int _ColorResourceId, Context _Context)
         {
 
             FloatingActionButtonIcon = _Icon;
-            m_Color = ContextCompat.GetColor(_Context, _IntColor);
+            m_Color = ContextCompat.GetColor(_Context, _ColorResourceId);
             m_Context = _Context;
             IsSpeedDial = false;
 
@@ -129,8 +129,8 @@ namespace BRARENEX.AndroidBase.Helpers
         /// <param name="_FabAction3Icon">The fab action3 icon.</param>
         /// <param name="_Context">The context.</param>
         /// <param name="_IsSpeedDial">if set to <c>true</c> [is speed dial].</param>
-        /// <param name="_IntColor">Color of the int.</param>
-        public FloatingButtonFragment(int _FloatingActionButtonIcon, int _FabAction1Icon, int _FabAction2Icon, int _FabAction3Icon, Context _Context, bool _IsSpeedDial, int _IntColor)
+        /// <param name="_ColorResourceId">The color resource id.</param>
+        public FloatingButtonFragment(int _FloatingActionButtonIcon, int _FabAction1Icon, int _FabAction2Icon, int _FabAction3Icon, Context _Context, bool _IsSpeedDial, int _ColorResourceId)
         {
 
             FloatingActionButtonIcon = _FloatingActionButtonIcon;
@@ -139,7 +139,7 @@ namespace BRARENEX.AndroidBase.Helpers
             FabAction3Icon = _FabAction3Icon;
             m_Context = _Context;
             IsSpeedDial = _IsSpeedDial;
-            m_Color = ContextCompat.GetColor(_Context, _IntColor);
+            m_Color = ContextCompat.GetColor(_Context, _ColorResourceId);
         }
         #endregion
 
@@ -317,16 +317,16 @@ namespace BRARENEX.AndroidBase.Helpers
         /// <param name="_Color">Color of the int.</param>
         public void SetButtonBackgroundTint(int _Color)
         {
-            int[] s = { 16842910 };
+            int[] enabledState = { 16842910 };
 
-            int[][] statesList = new int[][] { s };
+            int[][] statesList = new int[][] { enabledState };
 
             int[] colorList = { new Android.Graphics.Color(_Color) };
-            ColorStateList myList = new ColorStateList(statesList, colorList);
+            ColorStateList tintList = new ColorStateList(statesList, colorList);
             if ((int)Android.OS.Build.VERSION.SdkInt >= 21)
-                m_FloatingActionButton.BackgroundTintList = myList;
+                m_FloatingActionButton.BackgroundTintList = tintList;
             else
-                m_FloatingActionButton.SupportBackgroundTintList = myList;
+                m_FloatingActionButton.SupportBackgroundTintList = tintList;
 
         }
 
