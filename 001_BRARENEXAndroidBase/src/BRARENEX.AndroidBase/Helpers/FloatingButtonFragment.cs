@@ -317,7 +317,7 @@ namespace BRARENEX.AndroidBase.Helpers
         /// <param name="_Color">Color of the int.</param>
         public void SetButtonBackgroundTint(int _Color)
         {
-            int[] enabledState = { 16842910 };
+            int[] enabledState = { Android.Resource.Attribute.StateEnabled };
 
             int[][] statesList = new int[][] { enabledState };
 
