@@ -321,7 +321,7 @@ namespace BRARENEX.AndroidBase.Helpers
 
             int[][] statesList = new int[][] { enabledState };
 
-            int[] colorList = { new Android.Graphics.Color(_Color) };
+            int[] colorList = { _Color };
             ColorStateList tintList = new ColorStateList(statesList, colorList);
             if ((int)Android.OS.Build.VERSION.SdkInt >= 21)
                 m_FloatingActionButton.BackgroundTintList = tintList;
