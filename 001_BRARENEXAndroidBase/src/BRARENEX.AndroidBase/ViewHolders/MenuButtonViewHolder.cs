@@ -102,7 +102,7 @@ namespace BRARENEX.AndroidBase.ViewHolders
 
                 Int32[] l_BackgroundColors = new Int32[]
                 {
-                    (Int32)new Android.Graphics.Color((Int32)Color.ParseColor(m_PresentationField.BackgroundColorHex)),
+                    (Int32)Color.ParseColor(m_PresentationField.BackgroundColorHex),
                     (Int32)Android.Graphics.Color.LightGray
                 };
 
@@ -113,7 +113,7 @@ namespace BRARENEX.AndroidBase.ViewHolders
                 return;
             }
 
-            m_MenuButton.SetBackgroundColor(m_MenuButton.Enabled ? new Android.Graphics.Color((Int32)Color.ParseColor(m_PresentationField.BackgroundColorHex)) : Android.Graphics.Color.LightGray);
+            m_MenuButton.SetBackgroundColor(m_MenuButton.Enabled ? Color.ParseColor(m_PresentationField.BackgroundColorHex) : Android.Graphics.Color.LightGray);
         }
     }
 }
