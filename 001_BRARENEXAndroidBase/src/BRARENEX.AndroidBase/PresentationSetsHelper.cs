@@ -48,7 +48,7 @@ namespace BRARENEX.AndroidBase
 
         public override int GetItemPosition(Java.Lang.Object _Item)
         {
-            return -2;
+            return PositionNone;
         }
 
         public int GetIcon(int _Position)
