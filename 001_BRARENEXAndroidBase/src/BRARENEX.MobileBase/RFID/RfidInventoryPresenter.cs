@@ -250,8 +250,8 @@ namespace BRARENEX.MobileBase.RFID
                     LastSeen = DateTime.Now,
                     Attributes = TagConverter?.ExtractAttributes(_TagId)
                 };
-                newTag.TagSelected += Value_TagSelected;
-                newTag.TagLongPressed += Value_TagLongPressed;
+                newTag.TagSelected += RfidTag_TagSelected;
+                newTag.TagLongPressed += RfidTag_TagLongPressed;
             }
 
             RfidTags.AddOrUpdate(_TagId, newTag, (_Key, _OldTag) =>
@@ -264,12 +264,12 @@ namespace BRARENEX.MobileBase.RFID
             View.NotifyTagReceived(RfidTags[_TagId]);
         }
 
-        private void Value_TagSelected(object _Sender, EventArgs _E)
+        private void RfidTag_TagSelected(object _Sender, EventArgs _E)
         {
             TagSelected?.Invoke(_Sender, _E);
         }
 
-        private void Value_TagLongPressed(Object _Sender, EventArgs _E)
+        private void RfidTag_TagLongPressed(Object _Sender, EventArgs _E)
         {
             TagLongPressed?.Invoke(_Sender, _E);
         }
