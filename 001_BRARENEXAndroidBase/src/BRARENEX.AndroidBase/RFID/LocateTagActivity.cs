@@ -85,7 +85,7 @@ namespace BRARENEX.AndroidBase.RFID
       m_TrackedAssetDescription.Visibility = string.IsNullOrEmpty(data.Description) ? ViewStates.Gone : ViewStates.Visible;
 
       m_TagStatus = FindViewById<TextView>(Resource.Id.text_status);
-      m_TagStatus.Text = "Ready.";
+      m_TagStatus.Text = RfidTagLocatorPresenter.c_Ready;
 
       m_TagRange = FindViewById<TextView>(Resource.Id.text_rangeText);
       m_TagRange.Text = "";
@@ -118,7 +118,7 @@ namespace BRARENEX.AndroidBase.RFID
 
     private void M_ButtonReconnect_Click(object _Sender, EventArgs _E)
     {
-      m_TagStatus.Text = "Trying to connect";
+      m_TagStatus.Text = RfidTagLocatorPresenter.c_TryingToConnect;
       m_Presenter.ActionAttemptToConnectDevice();
     }
 
@@ -149,12 +149,12 @@ namespace BRARENEX.AndroidBase.RFID
         if (_Status == ConnectionStatus.Connected)
         {
           m_ButtonReconnect.Visibility = ViewStates.Gone;
-          m_TagStatus.Text = "Ready to scan.";
+          m_TagStatus.Text = RfidTagLocatorPresenter.c_ReadyToScan;
         }
         else if (_Status == ConnectionStatus.Disconnected)
         {
           m_ButtonReconnect.Visibility = ViewStates.Visible;
-          m_TagStatus.Text = "Disconnected";
+          m_TagStatus.Text = RfidTagLocatorPresenter.c_Disconnected;
         }
       });
     }
@@ -163,7 +163,7 @@ namespace BRARENEX.AndroidBase.RFID
     {
       this.RunOnUiThread(() =>
       {
-        m_TagStatus.Text = _Scanning ? "Locating..." : "Ready.";
+        m_TagStatus.Text = _Scanning ? RfidTagLocatorPresenter.c_Locating : RfidTagLocatorPresenter.c_Ready;
       });
     }
 
