@@ -5,6 +5,7 @@ using Android.Net;
 using Android.OS;
 using Android.Provider;
 using Android.Webkit;
+using BRARENEX.MobileBase.Media;
 using Java.IO;
 using Xamarin.Essentials;
 
@@ -218,62 +219,62 @@ namespace BRARENEX.AndroidBase.Helpers
 
             switch (_Extension)
             {
-                case ".doc":
-                case ".docx":
+                case MediaHelper.c_FileType_DOC:
+                case MediaHelper.c_FileType_DOCX:
                     sIntentType = "application/msword";
                     break;
-                case ".ppt":
-                case ".pptx":
+                case MediaHelper.c_FileType_PPT:
+                case MediaHelper.c_FileType_PPTX:
                     sIntentType = "application/vnd.ms-powerpoint";
                     break;
-                case ".xls":
-                case ".xlsx":
+                case MediaHelper.c_FileType_XLS:
+                case MediaHelper.c_FileType_XLSX:
                     sIntentType = "application/vnd.ms-excel";
                     break;
-                case ".pdf":
+                case MediaHelper.c_FileType_PDF:
                     sIntentType = "application/pdf";
                     break;
-                case ".rtf":
+                case MediaHelper.c_FileType_RTF:
                     sIntentType = "text/richtext";
                     break;
-                case ".odt":
+                case MediaHelper.c_FileType_ODT:
                     sIntentType = "application/vnd.oasis.opendocument.text";
                     break;
-                case ".odp":
+                case MediaHelper.c_FileType_ODP:
                     sIntentType = "application/vnd.oasis.opendocument.presentation";
                     break;
-                case ".ods":
+                case MediaHelper.c_FileType_ODS:
                     sIntentType = "application/vnd.oasis.opendocument.spreadsheet";
                     break;
-                case ".gif":
-                case ".jpg":
-                case ".jpeg":
-                case ".png":
+                case MediaHelper.c_FileType_GIF:
+                case MediaHelper.c_FileType_JPG:
+                case MediaHelper.c_FileType_JPEG:
+                case MediaHelper.c_FileType_PNG:
                     sIntentType = "image/*";
                     break;
-                case ".txt":
-                case ".csv":
+                case MediaHelper.c_FileType_TXT:
+                case MediaHelper.c_FileType_CSV:
                     sIntentType = "text/*";
                     break;
-                case ".3gp":
-                case ".avi":
-                case ".mpe":
-                case ".mp4":
-                case ".mpeg":
-                case ".mpg":
-                case ".mov":
-                case ".ogg":
-                case ".wmv":
+                case MediaHelper.c_FileType_3GP:
+                case MediaHelper.c_FileType_AVI:
+                case MediaHelper.c_FileType_MPE:
+                case MediaHelper.c_FileType_MP4:
+                case MediaHelper.c_FileType_MPEG:
+                case MediaHelper.c_FileType_MPG:
+                case MediaHelper.c_FileType_MOV:
+                case MediaHelper.c_FileType_OGG:
+                case MediaHelper.c_FileType_WMV:
                     sIntentType = "video/*";
                     break;
-                case ".mp3":
-                case ".wav":
+                case MediaHelper.c_FileType_MP3:
+                case MediaHelper.c_FileType_WAV:
                     sIntentType = "audio/*";
                     break;
-                case ".zip":
+                case MediaHelper.c_FileType_ZIP:
                     sIntentType = "application/zip";
                     break;
-                case ".rar":
+                case MediaHelper.c_FileType_RAR:
                     sIntentType = "application/x-rar-compressed";
                     break;
                 default:
