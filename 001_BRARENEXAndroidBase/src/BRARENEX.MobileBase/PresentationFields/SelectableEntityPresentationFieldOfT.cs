@@ -63,11 +63,11 @@ namespace BRARENEX.MobileBase.PresentationFields
                 ItemCode = _ItemCode;
 
                 var realmInstance = Realm.GetInstance(m_RealmConfiguration);
-                ISelectableEntity item = (ISelectableEntity)realmInstance.All<T>().FirstOrDefault(x => x.Code.Equals(ItemCode));
+                ISelectableEntity item = realmInstance.All<T>().FirstOrDefault(x => x.Code.Equals(ItemCode));
 
                 if (item == null && int.TryParse(ItemCode, out int id))
                 {
-                    item = (ISelectableEntity)realmInstance.Find<T>(id);
+                    item = realmInstance.Find<T>(id);
                 }
 
                 if (item == null)
@@ -128,7 +128,7 @@ namespace BRARENEX.MobileBase.PresentationFields
             {
                 List.Add(item);
 
-                if (List.Count >= 15)
+                if (List.Count >= c_MaxTypeaheadItemCount)
                 {
                     break;
                 }
@@ -146,8 +146,7 @@ namespace BRARENEX.MobileBase.PresentationFields
                 items = items.Where(i => !i.IsFolder);
             }
 
-            items = items.ToList().Where(i => (i.IsSelectable && i.Description != null && i.Description.Contains(_SearchValue, StringComparison.OrdinalIgnoreCase)) || (i.Barcode != null && i.Barcode.Contains(_SearchValue, StringComparison.OrdinalIgnoreCase))).AsQueryable();
-            return items;
+            return items.ToList().Where(i => (i.IsSelectable && i.Description != null && i.Description.Contains(_SearchValue, StringComparison.OrdinalIgnoreCase)) || (i.Barcode != null && i.Barcode.Contains(_SearchValue, StringComparison.OrdinalIgnoreCase))).AsQueryable();
         }
     }
 }
