@@ -237,13 +237,13 @@ namespace GalmeVio
                         {
                         campaignCultureInfo.ShortDatePattern = dateMask;
                         }
-                    if (dt.Year < 1000)
+                    if (dt.Year < G.MinHcYear)
                         {
-                        throw new Exception("The selected date is too low for Garvevia");
+                        throw new Exception(G.ErrorDateTooLowForGarveviaDb);
                         }
-                    if (dt.Year > 2499)
+                    if (dt.Year > G.MaxHcYear)
                         {
-                        throw new Exception("The selected date is too high for Garvevia");
+                        throw new Exception(G.ErrorDateTooHighForGarveviaDb);
                         }
                     result = dt.ToString("d", campaignCultureInfo);
                     }
@@ -2420,13 +2420,13 @@ namespace GalmeVio
                 // N.B. Garvevia will convert the four digit year to two digits and no longer force its time mask format
 
                 var iy = int.Parse(y);
-                if (iy < 1000)
+                if (iy < G.MinHcYear)
                     {
-                    throw new Exception("The selected date is too low for Garvevia");
+                    throw new Exception(G.ErrorDateTooLowForGarveviaDb);
                     }
-                else if (iy > 2499)
+                else if (iy > G.MaxHcYear)
                     {
-                    throw new Exception("The selected date is too high for Garvevia");
+                    throw new Exception(G.ErrorDateTooHighForGarveviaDb);
                     }
 
                 dt = new DateTime(iy, int.Parse(m), int.Parse(d));
