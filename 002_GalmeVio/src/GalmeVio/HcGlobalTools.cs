@@ -663,109 +663,109 @@ namespace GalmeVio
             {
             var type = G.Entities.None;
 
-            if (uiSelectType == 0 || uiSelectType == 17)
+            if (uiSelectType == GarveviaConstants.cNoList || uiSelectType == GarveviaConstants.cCodeDescriptionList)
                 {
                 return type;
                 }
 
             // specific assets
-            if (uiSelectType == 50 || uiSelectType == 1)
+            if (uiSelectType == GarveviaConstants.cAssetNameList || uiSelectType == GarveviaConstants.cAssetList)
                 {
                 type = G.Entities.Asset;
                 }
-            else if (uiSelectType == 24 || uiSelectType == 34)
+            else if (uiSelectType == GarveviaConstants.cProblemList || uiSelectType == GarveviaConstants.cProblemNameList)
                 {
                 type = G.Entities.Problem;
                 }
-            else if (uiSelectType == 68 || uiSelectType == 69)
+            else if (uiSelectType == GarveviaConstants.cStockList || uiSelectType == GarveviaConstants.cStockNameList)
                 {
                 type = G.Entities.Stock;
                 }
-            else if (uiSelectType == 26 || uiSelectType == 58)
+            else if (uiSelectType == GarveviaConstants.cWorkOrderList || uiSelectType == GarveviaConstants.cWorkOrderNameList)
                 {
                 type = G.Entities.WorkOrder;
                 }
-            else if (uiSelectType == 7 || uiSelectType == 43)
+            else if (uiSelectType == GarveviaConstants.cAssetTypeList || uiSelectType == GarveviaConstants.cAssetTypeNameList)
                 {
                 type = G.Entities.AssetType;
                 }
-            else if (uiSelectType == 22 || uiSelectType == 47)
+            else if (uiSelectType == GarveviaConstants.cAssetTypeFolderList || uiSelectType == GarveviaConstants.cAssetTypeFolderNameList)
                 {
                 type = G.Entities.AssetTypeFolder;
                 }
-            else if (uiSelectType == 10 || uiSelectType == 39)
+            else if (uiSelectType == GarveviaConstants.cCostCentreList || uiSelectType == GarveviaConstants.cCostCentreNameList)
                 {
                 type = G.Entities.CostCentre;
                 }
-            else if (uiSelectType == 20 || uiSelectType == 40)
+            else if (uiSelectType == GarveviaConstants.cCostCentreFolderList || uiSelectType == GarveviaConstants.cCostCentreFolderNameList)
                 {
                 type = G.Entities.CostCentreFolder;
                 }
-            else if (uiSelectType == 9 || uiSelectType == 37)
+            else if (uiSelectType == GarveviaConstants.cLocationList || uiSelectType == GarveviaConstants.cLocationNameList)
                 {
                 type = G.Entities.Location;
                 }
-            else if (uiSelectType == 19 || uiSelectType == 38)
+            else if (uiSelectType == GarveviaConstants.cLocationFolderList || uiSelectType == GarveviaConstants.cLocationFolderNameList)
                 {
                 type = G.Entities.LocationFolder;
                 }
-            else if (uiSelectType == 12 || uiSelectType == 41)
+            else if (uiSelectType == GarveviaConstants.cPeopleList || uiSelectType == GarveviaConstants.cPeopleNameList)
                 {
                 type = G.Entities.People;
                 }
-            else if (uiSelectType == 21 || uiSelectType == 42)
+            else if (uiSelectType == GarveviaConstants.cPeopleFolderList || uiSelectType == GarveviaConstants.cPeopleFolderNameList)
                 {
                 type = G.Entities.PersonFolder;
                 }
-            else if (uiSelectType == 27 || uiSelectType == 59)
+            else if (uiSelectType == GarveviaConstants.cProductList || uiSelectType == GarveviaConstants.cProductNameList)
                 {
                 type = G.Entities.Product;
                 }
-            else if (uiSelectType == 62 || uiSelectType == 63)
+            else if (uiSelectType == GarveviaConstants.cProductFolderList || uiSelectType == GarveviaConstants.cProductFolderNameList)
                 {
                 type = G.Entities.ProductFolder;
                 }
-            else if (uiSelectType == 11 || uiSelectType == 35)
+            else if (uiSelectType == GarveviaConstants.cSupplierList || uiSelectType == GarveviaConstants.cSupplierNameList)
                 {
                 type = G.Entities.Supplier;
                 }
-            else if (uiSelectType == 18 || uiSelectType == 36)
+            else if (uiSelectType == GarveviaConstants.cSupplierFolderList || uiSelectType == GarveviaConstants.cSupplierFolderNameList)
                 {
                 type = G.Entities.SupplierFolder;
                 }
-            else if (uiSelectType == 8 || uiSelectType == 48)
+            else if (uiSelectType == GarveviaConstants.cProblemTypeList || uiSelectType == GarveviaConstants.cProblemTypeNameList)
                 {
                 type = G.Entities.ProblemType;
                 }
-            else if (uiSelectType == 23 || uiSelectType == 51)
+            else if (uiSelectType == GarveviaConstants.cProblemTypeFolderList || uiSelectType == GarveviaConstants.cProblemTypeFolderNameList)
                 {
                 type = G.Entities.ProblemTypeFolder;
                 }
-            else if (uiSelectType == 64 || uiSelectType == 65)
+            else if (uiSelectType == GarveviaConstants.cStockTypeList || uiSelectType == GarveviaConstants.cStockTypeNameList)
                 {
                 type = G.Entities.StockType;
                 }
-            else if (uiSelectType == 66 || uiSelectType == 67)
+            else if (uiSelectType == GarveviaConstants.cStockTypeFolderList || uiSelectType == GarveviaConstants.cStockTypeFolderNameList)
                 {
                 type = G.Entities.StockTypeFolder;
                 }
-            else if (uiSelectType == 13 || uiSelectType == 56)
+            else if (uiSelectType == GarveviaConstants.cServiceTableList || uiSelectType == GarveviaConstants.cServiceTableNameList)
                 {
                 type = G.Entities.AssetServiceLevel;
                 }
-            else if (uiSelectType == 15 || uiSelectType == 16)
+            else if (uiSelectType == GarveviaConstants.cProjectList || uiSelectType == GarveviaConstants.cProjectNameList)
                 {
                 type = G.Entities.WorkOrderProject;
                 }
-            else if (uiSelectType == 28 || uiSelectType == 44)
+            else if (uiSelectType == GarveviaConstants.cAssetClassList || uiSelectType == GarveviaConstants.cAssetClassNameList)
                 {
                 type = G.Entities.AssetClasses;
                 }
-            else if (uiSelectType == 33 || uiSelectType == 49)
+            else if (uiSelectType == GarveviaConstants.cProblemClassList || uiSelectType == GarveviaConstants.cProblemClassNameList)
                 {
                 type = G.Entities.ProblemPresetClasses;
                 }
-            else if (uiSelectType == 71 || uiSelectType == 72)
+            else if (uiSelectType == GarveviaConstants.cWorkOrderClassList || uiSelectType == GarveviaConstants.cWorkOrderClassNameList)
                 {
                 type = G.Entities.WorkOrderPresetClasses;
                 }
