@@ -287,7 +287,7 @@ namespace GalmeVio
             {
             if (value != null)
                 {
-                var result = "12:00:00 PM";
+                var result = G.DefaultTime;
                 if (DateTime.TryParse(value.ToString(), out DateTime dt))
                     {
                     if (dt.Hour < 12)
@@ -341,7 +341,7 @@ namespace GalmeVio
             {
             if (string.IsNullOrEmpty(s))
                 {
-                return "0000:00";
+                return G.DefaultTimePeriodValue;
                 }
             if (int.TryParse(s, out int period))
                 {
@@ -352,8 +352,8 @@ namespace GalmeVio
 
         public static string FormatTimePeriodObjForUi(object o)
             {
-            if (o == null) return "0000:00";
-            if (string.IsNullOrEmpty(o.ToString())) return "0000:00";
+            if (o == null) return G.DefaultTimePeriodValue;
+            if (string.IsNullOrEmpty(o.ToString())) return G.DefaultTimePeriodValue;
             var result = 0;
             if (int.TryParse(o.ToString(), out result))
                 {
@@ -1873,7 +1873,7 @@ namespace GalmeVio
             string s;
             if (i <= 0)
                 {
-                s = "0000:00"; // might be a carriage return if we let it go through with "12:00:00 PM";
+                s = G.DefaultTimePeriodValue; // might be a carriage return if we let it go through with "12:00:00 PM";
                 }
             else
                 {
@@ -2180,7 +2180,7 @@ namespace GalmeVio
             string s;
             if (i <= 0)
                 {
-                s = "12:00:00 PM";
+                s = G.DefaultTime;
                 }
             else
                 {
