@@ -2229,7 +2229,7 @@ namespace GalmeVio
         /// </summary>
         public static string GetDate(object date)
             {
-            return GetStringDateTime(string.Format("{0}", date), "yyyy-MM-dd");
+            return GetStringDateTime(string.Format("{0}", date), G.GarveviaDateFormat);
             }
 
         /// <summary>
@@ -2237,7 +2237,7 @@ namespace GalmeVio
         /// </summary>
         public static string GetTime(object time)
             {
-            return GetStringDateTime(string.Format("{0}", time), "HH:mm:ss");
+            return GetStringDateTime(string.Format("{0}", time), G.GarveviaTimeFormat);
             }
 
         public static DateTime? SetDate(string dateString)
