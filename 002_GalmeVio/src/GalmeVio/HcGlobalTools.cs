@@ -806,7 +806,7 @@ namespace GalmeVio
                 Property = "Code",
                 Value = ""
                 });
-            dismiss.SearchOrderByExpression = "ORDER BY S_Code";
+            dismiss.SearchOrderByExpression = G.DefaultOrderByClause;
             return dismiss;
             }
 
@@ -1525,7 +1525,7 @@ namespace GalmeVio
         public static string GetFolderLeafSqlOrderBy(G.Entities type, string orderByFieldName)
             {
             // get the standard list table's key, barcode, description, folder expected return signature
-            var orderByClause = "ORDER BY S_Code";
+            var orderByClause = G.DefaultOrderByClause;
             if (orderByFieldName.ToLower().Equals("code"))
                 {
                 if (type == G.Entities.AssetType || type == G.Entities.ProblemType || type == G.Entities.StockType)
@@ -1543,7 +1543,7 @@ namespace GalmeVio
                 }
             else if (orderByFieldName.ToLower().Equals("description"))
                 {
-                orderByClause = "ORDER BY S_Description, S_Code";
+                orderByClause = G.OrderByClauseGeneric;
                 if (type == G.Entities.AssetType || type == G.Entities.ProblemType || type == G.Entities.StockType)
                     {
                     orderByClause = "ORDER BY S_Type, S_Description, S_Code";
@@ -1555,10 +1555,10 @@ namespace GalmeVio
         public static string GetNonFolderLeafSqlOrderBy(G.Entities type, string orderByFieldName)
             {
             // get the standard list table's key, barcode, description, folder expected return signature
-            var orderByClause = "ORDER BY S_Code";
+            var orderByClause = G.DefaultOrderByClause;
             if (orderByFieldName.ToLower().Equals("code"))
                 {
-                orderByClause = "ORDER BY S_Code";
+                orderByClause = G.DefaultOrderByClause;
                 }
             else if (orderByFieldName.ToLower().Equals("barcode"))
                 {
@@ -1566,7 +1566,7 @@ namespace GalmeVio
                 }
             else if (orderByFieldName.ToLower().Equals("description"))
                 {
-                orderByClause = "ORDER BY S_Description, S_Code";
+                orderByClause = G.OrderByClauseGeneric;
                 }
             return orderByClause;
             }
