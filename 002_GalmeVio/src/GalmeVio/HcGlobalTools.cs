@@ -1499,7 +1499,7 @@ namespace GalmeVio
             {
             get
                 {
-                var path = System.Environment.GetEnvironmentVariable("HCPATH");
+                var path = System.Environment.GetEnvironmentVariable(G.GarveviaPathEnvironmentKeyName);
                 if (string.IsNullOrEmpty(path))
                     {
                     throw new Exception("HCPath has no value");
@@ -2574,8 +2574,8 @@ namespace GalmeVio
 
         public static string GetGarveviaDsn()
             {
-            var dirPath = GetEnvironmentVariable("HCPATH");
-            var filePath = Path.Combine(dirPath, "GARVEVIA.INI");
+            var dirPath = GetEnvironmentVariable(G.GarveviaPathEnvironmentKeyName);
+            var filePath = Path.Combine(dirPath, G.DefaultIniFileName);
             if (File.Exists(filePath))
                 {
                 // file exists fetch the DSN
@@ -2596,8 +2596,8 @@ namespace GalmeVio
         public static string GetGarveviaDbDomain()
             {
             G.HcDomainString = "";
-            var dirPath = System.Environment.GetEnvironmentVariable("HCPATH");
-            var filePath = Path.Combine(dirPath, "GARVEVIA.INI");
+            var dirPath = System.Environment.GetEnvironmentVariable(G.GarveviaPathEnvironmentKeyName);
+            var filePath = Path.Combine(dirPath, G.DefaultIniFileName);
             if (File.Exists(filePath))
                 {
                 // file exists fetch the HUID
@@ -2616,7 +2616,7 @@ namespace GalmeVio
                     }
                 else
                     {
-                    G.HcDomainString = "hcappid.";
+                    G.HcDomainString = G.DbDomainDefault;
                     }
                 }
             return G.HcDomainString;
