@@ -1502,7 +1502,7 @@ namespace GalmeVio
                 var path = System.Environment.GetEnvironmentVariable(G.GarveviaPathEnvironmentKeyName);
                 if (string.IsNullOrEmpty(path))
                     {
-                    throw new Exception("HCPath has no value");
+                    throw new Exception(G.HcPathHasNoValueMsg);
                     }
                 return path;
                 }
@@ -2569,7 +2569,7 @@ namespace GalmeVio
                 {
                 return System.Environment.GetEnvironmentVariable(envVariableName);
                 }
-            throw new Exception("ALWAYS: Error Missing Lookup Code  " + envVariableName);
+            throw new Exception(G.MissinglookupCodeError + envVariableName);
             }
 
         public static string GetGarveviaDsn()
