@@ -2447,7 +2447,7 @@ namespace GalmeVio
                     {
                     if (string.IsNullOrEmpty(culture))
                         {
-                        culture = "EN-au";
+                        culture = G.DefaultCultureName;
                         }
 
                     var campaignCultureInfo = new System.Globalization.CultureInfo(culture, false).DateTimeFormat;
@@ -2455,7 +2455,7 @@ namespace GalmeVio
                     // override the full-replace mask
                     if (string.IsNullOrEmpty(dateMask))
                         {
-                        dateMask = "dd/MM/yyyy";
+                        dateMask = G.DefaultDateMask;
                         }
                     campaignCultureInfo.ShortDatePattern = dateMask;
                     result = dtparse.ToString("d", campaignCultureInfo);
