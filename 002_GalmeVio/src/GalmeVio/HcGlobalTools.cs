@@ -230,12 +230,12 @@ namespace GalmeVio
                     }
                 if (DateTime.TryParse(value.ToString(), out DateTime dt))
                     {
-                    var campaignCultureInfo = new System.Globalization.CultureInfo(culture, false).DateTimeFormat;
+                    var dateFormatInfo = new System.Globalization.CultureInfo(culture, false).DateTimeFormat;
 
                     // override the full-replace mask
                     if (dateMask.Length > 0)
                         {
-                        campaignCultureInfo.ShortDatePattern = dateMask;
+                        dateFormatInfo.ShortDatePattern = dateMask;
                         }
                     if (dt.Year < G.MinHcYear)
                         {
@@ -245,7 +245,7 @@ namespace GalmeVio
                         {
                         throw new Exception(G.ErrorDateTooHighForGarveviaDb);
                         }
-                    result = dt.ToString("d", campaignCultureInfo);
+                    result = dt.ToString("d", dateFormatInfo);
                     }
                 }
             return result;
@@ -2450,15 +2450,15 @@ namespace GalmeVio
                         culture = G.DefaultCultureName;
                         }
 
-                    var campaignCultureInfo = new System.Globalization.CultureInfo(culture, false).DateTimeFormat;
+                    var dateFormatInfo = new System.Globalization.CultureInfo(culture, false).DateTimeFormat;
 
                     // override the full-replace mask
                     if (string.IsNullOrEmpty(dateMask))
                         {
                         dateMask = G.DefaultDateMask;
                         }
-                    campaignCultureInfo.ShortDatePattern = dateMask;
-                    result = dtparse.ToString("d", campaignCultureInfo);
+                    dateFormatInfo.ShortDatePattern = dateMask;
+                    result = dtparse.ToString("d", dateFormatInfo);
                     }
                 }
             return result;
