@@ -799,15 +799,15 @@ namespace GalmeVio
         public static EntitySearch CreateDefaultEntitySearch(G.Entities type)
             {
             var d = DateTime.Now.AddDays(-2);
-            var dismiss = new EntitySearch() { DataType = type, DateCreated = d };
-            dismiss.SearchFilterExpression.Add(new ListFilterItem()
+            var search = new EntitySearch() { DataType = type, DateCreated = d };
+            search.SearchFilterExpression.Add(new ListFilterItem()
                 {
                 Operator = G.FilterOperators.Contains.ToString(),
                 Property = "Code",
                 Value = ""
                 });
-            dismiss.SearchOrderByExpression = G.DefaultOrderByClause;
-            return dismiss;
+            search.SearchOrderByExpression = G.DefaultOrderByClause;
+            return search;
             }
 
         public static void GetOrderBySettingsFromSchema(string orderByMapField, List<SearchFilterExtended> schema, out bool isAllowOrderBy, out string orderbyfield)
@@ -1704,18 +1704,18 @@ namespace GalmeVio
         /// </summary>
         public static List<string> NormaliseStringListFilter(List<string> list)
             {
-            var dismiss = new List<string>();
+            var nonEmptyItems = new List<string>();
             if (list != null && list.Any())
                 {
                 foreach (var item in list)
                     {
                     if (!string.IsNullOrEmpty(item))
                         {
-                        dismiss.Add(item);
+                        nonEmptyItems.Add(item);
                         }
                     }
                 }
-            return dismiss;
+            return nonEmptyItems;
             }
 
         public static List<ExpressionNode> CreateWhereInSqlInClause(string tableName, string fieldName, string entityFieldName, List<string> list)
