@@ -445,88 +445,88 @@ namespace GalmeVio
 
         public static G.Entities GetDropListType(G.Entities type, string mapField)
             {
-            var stype = G.Entities.None;
+            var dropListType = G.Entities.None;
 
             if (string.IsNullOrEmpty(mapField))
                 {
-                return stype;
+                return dropListType;
                 }
 
             if (mapField.Equals("C_AeStatusCode"))
                 {
-                stype = G.Entities.AssetStatus;
+                dropListType = G.Entities.AssetStatus;
                 }
             else if (mapField.Equals("C_Status") || mapField.Equals("S_StatusName"))
                 {
                 if (type == G.Entities.Asset)
                     {
-                    stype = G.Entities.AssetStatus;
+                    dropListType = G.Entities.AssetStatus;
                     }
                 else if (type == G.Entities.Problem)
                     {
-                    stype = G.Entities.ProblemStatus;
+                    dropListType = G.Entities.ProblemStatus;
                     }
                 else if (type == G.Entities.WorkOrder)
                     {
-                    stype = G.Entities.WorkOrderStatus;
+                    dropListType = G.Entities.WorkOrderStatus;
                     }
                 }
             else if (mapField.Equals("C_Depreciation"))
                 {
-                stype = G.Entities.AssetDepreciateStatus;
+                dropListType = G.Entities.AssetDepreciateStatus;
                 }
             else if (mapField.Equals("C_DisposalStatus") || mapField.Equals("C_AeDisposalStatusCode"))
                 {
-                stype = G.Entities.AssetDisposeStatus;
+                dropListType = G.Entities.AssetDisposeStatus;
                 }
             else if (mapField.Equals("C_FinanceFlag") || mapField.Equals("C_AeFinanceFlagCode"))
                 {
-                stype = G.Entities.AssetFinancialStatus;
+                dropListType = G.Entities.AssetFinancialStatus;
                 }
             else if (mapField.Equals("C_LeasePeriod"))
                 {
-                stype = G.Entities.LeasePeriod;
+                dropListType = G.Entities.LeasePeriod;
                 }
             else if (mapField.Equals("C_Maintenance"))
                 {
-                stype = G.Entities.AssetMaintCondition;
+                dropListType = G.Entities.AssetMaintCondition;
                 }
             else if (mapField.Equals("C_MaintPeriod"))
                 {
-                stype = G.Entities.Maintenance;
+                dropListType = G.Entities.Maintenance;
                 }
             else if (mapField.Equals("S_Condition") || mapField.Equals("S_ConditionName"))
                 {
-                stype = G.Entities.AssetMaintCondition;
+                dropListType = G.Entities.AssetMaintCondition;
                 }
             else if (mapField.Equals("C_EscalationStatus") || mapField.Equals("S_Escalation") || mapField.Equals("S_EscalationName"))
                 {
-                stype = G.Entities.ProblemEscalationStatus;
+                dropListType = G.Entities.ProblemEscalationStatus;
                 }
             else if (mapField.Equals("S_Priority"))
                 {
-                stype = G.Entities.ProblemPriority;
+                dropListType = G.Entities.ProblemPriority;
                 }
             else if (mapField.Equals("S_Category"))
                 {
-                stype = G.Entities.WorkOrderCategory;
+                dropListType = G.Entities.WorkOrderCategory;
                 }
             else if (mapField.Equals("S_LocationFloorCode") || mapField.Equals("S_LocationFloorName"))
                 {
-                stype = G.Entities.LocationFloor;
+                dropListType = G.Entities.LocationFloor;
                 }
             else if (mapField.Equals("S_Type"))
                 {
                 if (type == G.Entities.StockItem)
                     {
-                    stype = G.Entities.StockType;
+                    dropListType = G.Entities.StockType;
                     }
                 else if (type == G.Entities.Problem)
                     {
-                    stype = G.Entities.ProblemType;
+                    dropListType = G.Entities.ProblemType;
                     }
                 }
-            return stype;
+            return dropListType;
             }
 
         /// <summary>
@@ -611,9 +611,9 @@ namespace GalmeVio
         /// </summary>
         public static List<ShortListItem> GetTranslatedFilters(Type type, Dictionary<int, string> operText)
             {
-            var f = new FilterOptions();
-            var filters = f.GetFilters(type);
-            var pr = new List<ShortListItem>();
+            var filterOptions = new FilterOptions();
+            var filters = filterOptions.GetFilters(type);
+            var translatedFilters = new List<ShortListItem>();
 
             foreach (var filter in filters)
                 {
@@ -626,31 +626,31 @@ namespace GalmeVio
                     {
                     try
                         {
-                        var fe = (G.FilterOperators)Enum.Parse(typeof(G.FilterOperators), key);
-                        if (fe == G.FilterOperators.Equal) description = operText[30215];
-                        else if (fe == G.FilterOperators.NotEqual) description = operText[30216];
-                        else if (fe == G.FilterOperators.GreaterThanEqual) description = operText[30217];
-                        else if (fe == G.FilterOperators.LessThanEqual) description = operText[30218];
-                        else if (fe == G.FilterOperators.LessThan) description = operText[30219];
-                        else if (fe == G.FilterOperators.GreaterThan) description = operText[30220];
-                        else if (fe == G.FilterOperators.Contains) description = operText[30221];
-                        else if (fe == G.FilterOperators.Exactly) description = operText[30222];
-                        else if (fe == G.FilterOperators.NotContains) description = operText[30223];
-                        else if (fe == G.FilterOperators.DateIsEqualTo) description = operText[30224];
-                        else if (fe == G.FilterOperators.DateIsNotEqualTo) description = operText[30225];
-                        else if (fe == G.FilterOperators.IsWithinTheRange) description = operText[30226];
-                        else if (fe == G.FilterOperators.IsOutsideTheRange) description = operText[30227];
-                        else if (fe == G.FilterOperators.DateIsWithinTheRelativeRange) description = operText[30228];
-                        else if (fe == G.FilterOperators.DateIsOutsideTheRelativeRange) description = operText[30229];
+                        var filterOperator = (G.FilterOperators)Enum.Parse(typeof(G.FilterOperators), key);
+                        if (filterOperator == G.FilterOperators.Equal) description = operText[30215];
+                        else if (filterOperator == G.FilterOperators.NotEqual) description = operText[30216];
+                        else if (filterOperator == G.FilterOperators.GreaterThanEqual) description = operText[30217];
+                        else if (filterOperator == G.FilterOperators.LessThanEqual) description = operText[30218];
+                        else if (filterOperator == G.FilterOperators.LessThan) description = operText[30219];
+                        else if (filterOperator == G.FilterOperators.GreaterThan) description = operText[30220];
+                        else if (filterOperator == G.FilterOperators.Contains) description = operText[30221];
+                        else if (filterOperator == G.FilterOperators.Exactly) description = operText[30222];
+                        else if (filterOperator == G.FilterOperators.NotContains) description = operText[30223];
+                        else if (filterOperator == G.FilterOperators.DateIsEqualTo) description = operText[30224];
+                        else if (filterOperator == G.FilterOperators.DateIsNotEqualTo) description = operText[30225];
+                        else if (filterOperator == G.FilterOperators.IsWithinTheRange) description = operText[30226];
+                        else if (filterOperator == G.FilterOperators.IsOutsideTheRange) description = operText[30227];
+                        else if (filterOperator == G.FilterOperators.DateIsWithinTheRelativeRange) description = operText[30228];
+                        else if (filterOperator == G.FilterOperators.DateIsOutsideTheRelativeRange) description = operText[30229];
                         }
                     catch
                         {
                         description = "Error: finding operator";
                         }
                     }
-                pr.Add(new ShortListItem() { Code = key, Description = description });
+                translatedFilters.Add(new ShortListItem() { Code = key, Description = description });
                 }
-            return pr;
+            return translatedFilters;
             }
 
         public static bool HasSimpleFilter(G.Entities type)
