@@ -1664,8 +1664,8 @@ namespace GalmeVio
                 for (int i = 0; i < _HexValue.Length; i += 2)
                     {
                     // turn a two-character substring into an ASCII character.
-                    string hs = _HexValue.Substring(i, 2);
-                    var uintValue = Convert.ToUInt32(hs, 16);
+                    string hexPair = _HexValue.Substring(i, 2);
+                    var uintValue = Convert.ToUInt32(hexPair, 16);
 
                     // make sure we have a visible glyph that we can use as unicode fallback
                     if (uintValue >= 32 && uintValue < 127)
@@ -2029,8 +2029,8 @@ namespace GalmeVio
                 }
 
             var dt = default(DateTime);
-            var cal = new System.Globalization.CultureInfo(uiCultureName);
-            if (DateTime.TryParse(value.ToString(), cal, System.Globalization.DateTimeStyles.None, out dt))
+            var uiCulture = new System.Globalization.CultureInfo(uiCultureName);
+            if (DateTime.TryParse(value.ToString(), uiCulture, System.Globalization.DateTimeStyles.None, out dt))
                 {
                 return dt;
                 }
@@ -2147,19 +2147,19 @@ namespace GalmeVio
         /// </summary>
         public static string GetStringDateTime(string rawString, string desiredFormat)
             {
-            string pd = null;
+            string formatted = null;
             try
                 {
                 if (!string.IsNullOrEmpty(rawString))
                     {
-                    pd = DateTime.Parse(rawString).ToString(desiredFormat);
+                    formatted = DateTime.Parse(rawString).ToString(desiredFormat);
                     }
                 }
             catch
                 {
                 }
 
-            return pd;
+            return formatted;
             }
 
         /// <summary>
@@ -2734,9 +2734,9 @@ namespace GalmeVio
             return defaultValue;
             }
 
-        public static string GetDefaultOperator(G.FilterOperators filerOperator)
+        public static string GetDefaultOperator(G.FilterOperators filterOperator)
             {
-            switch (filerOperator)
+            switch (filterOperator)
                 {
                 case G.FilterOperators.Equal: return " {0} = {1} ";
                 case G.FilterOperators.NotEqual: return " NOT {0} = {1} ";
@@ -2857,7 +2857,7 @@ namespace GalmeVio
                 // N.B. - description query for global presets  - it's already an ordered list
 
                 // order by the list
-                var ou = l.OrderBy(li => li.Description).ToList();
+                var orderedAnswers = l.OrderBy(li => li.Description).ToList();
 
                 // response
                 var answer = new UIPresetResponse()
@@ -2866,7 +2866,7 @@ namespace GalmeVio
                     IsRestricted = preset.IsRestrictedToStdList,
                     Data = preset.Answer,
                     DefaultText = preset.DefaultText,
-                    StandardAnswers = ou
+                    StandardAnswers = orderedAnswers
                     };
 
                 // specific data types - from the question extend we use the upper-case hungarian enum value as our TypedDataChar response
