@@ -945,8 +945,7 @@ namespace GalmeVio
                 return "";
                 }
 
-            var step1 = fieldName.Substring(0, 1);
-            return step1;
+            return fieldName.Substring(0, 1);
             }
 
         /// <summary>
@@ -1083,8 +1082,7 @@ namespace GalmeVio
             {
             var presetKey = "";
 
-            var d = '_';
-            var parts = property.Split(new[] { d });
+            var parts = property.Split(new[] { '_' });
 
             if (parts.Count() == 2)
                 {
@@ -1695,8 +1693,7 @@ namespace GalmeVio
             var asciiBytes = Encoding.Convert(unicode, ascii, unicodeBytes);
             var asciiChars = new char[ascii.GetCharCount(asciiBytes, 0, asciiBytes.Length)];
             ascii.GetChars(asciiBytes, 0, asciiBytes.Length, asciiChars, 0);
-            var ascii2 = new string(asciiChars);
-            return ascii2;
+            return new string(asciiChars);
             }
 
         /// <summary>
