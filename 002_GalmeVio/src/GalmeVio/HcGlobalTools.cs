@@ -2372,7 +2372,7 @@ namespace GalmeVio
                 }
             else
                 {
-                // 20200730 need to send SQL server the year-month-day format for the garvevia datetime datatype
+                // need to send SQL server the year-month-day format for the garvevia datetime datatype
                 if (string.IsNullOrEmpty(dateMask))
                     {
                     dateMask = Thread.CurrentThread.CurrentCulture.DateTimeFormat.ShortDatePattern;
