@@ -24,7 +24,7 @@ namespace GalmeVio.Model
         public string GarveviaDatabaseVersion { get; set; }
         
         /// <summary>
-        /// AAJ9 - Database version number (4000, 4010, 4011, 4012 etc).
+        /// Database version number (4000, 4010, 4011, 4012 etc).
         /// </summary>
         public int DatabaseVersion { get; set; }
         

@@ -163,17 +163,17 @@ namespace GalmeVio.Model
         }
 
         /// <summary>
-        /// SC3466: The item code.
+        /// The item code.
         /// </summary>
         public string Code;
         
         /// <summary>
-        /// SC3466: The item barcode.
+        /// The item barcode.
         /// </summary>
         public string Barcode;
         
         /// <summary>
-        /// SC3466: The item description.
+        /// The item description.
         /// </summary>
         public string Description;
     }
