@@ -71,12 +71,12 @@ namespace GalmeVio.Model
                                         .FirstOrDefault(m => m.Name == lookupPropertyName);
                 if (lookupPropertyInfo != null)
                 {
-                    var dcf = lookupPropertyInfo.GetCustomAttributes(true)
+                    var dataMapping = lookupPropertyInfo.GetCustomAttributes(true)
                                                      .FirstOrDefault(
                                                             m => m.GetType() ==
                                                                  typeof(DataMapping)) as DataMapping;
-                    if (dcf != null)
-                        childPropertyQueryFieldName = dcf.ShortName;
+                    if (dataMapping != null)
+                        childPropertyQueryFieldName = dataMapping.ShortName;
                 }
             }
             return ((!String.IsNullOrEmpty(childPropertyName)) && (!String.IsNullOrEmpty(childPropertyQueryFieldName)));
@@ -760,10 +760,10 @@ namespace GalmeVio.Model
                         }
                         else
                         {
-                            if (GetEntityCodeField(prop, type, out var chldProp, out var chldField))
+                            if (GetEntityCodeField(prop, type, out _, out var childField))
                             {
                                 val = Item.Code?.ToString() ?? "";
-                                fieldName = chldField;
+                                fieldName = childField;
                             }
                         }
                     }
@@ -819,15 +819,15 @@ namespace GalmeVio.Model
                     else if (fieldName.StartsWith("M") || fieldName.StartsWith("I") ||
                              fieldName.StartsWith("F") || fieldName.StartsWith("L"))
                     {
-                        var doit1 = false;
-                        var doit2 = false;
+                        var hasValue = false;
+                        var hasValue2 = false;
                         if (filter.value == null)
                         {
                             filter.value = 0;
                         }
                         else
                         {
-                            doit1 = true;
+                            hasValue = true;
                         }
                         if (filter.value2 == null)
                         {
@@ -835,20 +835,20 @@ namespace GalmeVio.Model
                         }
                         else
                         {
-                            doit2 = true;
+                            hasValue2 = true;
                         }
                         if (fieldName.StartsWith("M") || fieldName.StartsWith("F"))
                         {
-                            if (doit1 && double.TryParse(filter.value.ToString(), out var numValue))
+                            if (hasValue && double.TryParse(filter.value.ToString(), out var numValue))
                                 filter.value = numValue;
-                            if (doit2 && double.TryParse(filter.value2.ToString(), out numValue))
+                            if (hasValue2 && double.TryParse(filter.value2.ToString(), out numValue))
                                 filter.value2 = numValue;
                         }
                         else if (fieldName.StartsWith("I") || fieldName.StartsWith("L"))
                         {
-                            if (doit1 && Int64.TryParse(filter.value.ToString(), out var numValue))
+                            if (hasValue && Int64.TryParse(filter.value.ToString(), out var numValue))
                                 filter.value = numValue;
-                            if (doit2 && Int64.TryParse(filter.value2.ToString(), out numValue))
+                            if (hasValue2 && Int64.TryParse(filter.value2.ToString(), out numValue))
                                 filter.value2 = numValue;
                         }
                     }
