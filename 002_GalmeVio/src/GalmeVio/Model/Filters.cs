@@ -875,8 +875,8 @@ namespace GalmeVio.Model
                         }
                         else
                         { // standardise for non-within operators
-                            filter.value = "12:00:00 PM";
-                            filter.value2 = "12:00:00 PM";
+                            filter.value = G.DefaultTime;
+                            filter.value2 = G.DefaultTime;
                         }
                     }
                     else if (fieldName.StartsWith("P"))
@@ -912,7 +912,7 @@ namespace GalmeVio.Model
                     if (filter.value != null && filter.value.ToString().Length > 0)
                     {
                         minDate = (DateTime)filter.value;
-                        val = "'{0}'".FormatWith(minDate.ToString("yyyy-MM-dd"));
+                        val = "'{0}'".FormatWith(minDate.ToString(G.GarveviaDateFormat));
                     }
                     else
                     {
@@ -970,13 +970,13 @@ namespace GalmeVio.Model
                             if (minDate <= date2)
                             {
                                 if (minDate == DateTime.MinValue)
-                                    val = "'{0}'".FormatWith(minDate.ToString("yyyy-MM-dd"));
-                                val3 = "'{0}'".FormatWith(date2.ToString("yyyy-MM-dd"));
+                                    val = "'{0}'".FormatWith(minDate.ToString(G.GarveviaDateFormat));
+                                val3 = "'{0}'".FormatWith(date2.ToString(G.GarveviaDateFormat));
                             }
                             else
                             {
-                                val = "'{0}'".FormatWith(date2.ToString("yyyy-MM-dd"));
-                                val3 = "'{0}'".FormatWith(minDate.ToString("yyyy-MM-dd"));
+                                val = "'{0}'".FormatWith(date2.ToString(G.GarveviaDateFormat));
+                                val3 = "'{0}'".FormatWith(minDate.ToString(G.GarveviaDateFormat));
                             }
                         }
                         if (filter.Operator == G.FilterOperators.IsWithinTheRange || filter.Operator == G.FilterOperators.DateIsWithinTheRelativeRange)
