@@ -1036,10 +1036,10 @@ namespace GalmeVio.Model
         public static string GetMappedNameOrderByClause(string fieldMapName, string sortDirection)
         {
             if (string.IsNullOrEmpty(fieldMapName))
-                fieldMapName = "S_Code";
+                fieldMapName = G.DefaultOrderByMapField;
             if (string.IsNullOrEmpty(sortDirection))
-                sortDirection = "ASC";
-            sortDirection = sortDirection.Trim().Equals("DESC", StringComparison.OrdinalIgnoreCase) ? "DESC" : "ASC";
+                sortDirection = G.SortASC;
+            sortDirection = sortDirection.Trim().Equals(G.SortDESC, StringComparison.OrdinalIgnoreCase) ? G.SortDESC : G.SortASC;
             var sortClause = string.Format("ORDER BY {0} {1}", fieldMapName, sortDirection);
             return sortClause;
         }
