@@ -1040,8 +1040,7 @@ namespace GalmeVio.Model
             if (string.IsNullOrEmpty(sortDirection))
                 sortDirection = G.SortASC;
             sortDirection = sortDirection.Trim().Equals(G.SortDESC, StringComparison.OrdinalIgnoreCase) ? G.SortDESC : G.SortASC;
-            var sortClause = string.Format("ORDER BY {0} {1}", fieldMapName, sortDirection);
-            return sortClause;
+            return string.Format("ORDER BY {0} {1}", fieldMapName, sortDirection);
         }
 
         public static void CompileDateFilter(Type type, GalmeVio.Domain.IDateFilter filter, out DateTime? data1, out DateTime? data2, out string lastError)
