@@ -1043,15 +1043,15 @@ namespace GalmeVio.Model
             return string.Format("ORDER BY {0} {1}", fieldMapName, sortDirection);
         }
 
-        public static void CompileDateFilter(Type type, GalmeVio.Domain.IDateFilter filter, out DateTime? data1, out DateTime? data2, out string lastError)
+        public static void CompileDateFilter(Type type, GalmeVio.Domain.IDateFilter filter, out DateTime? rangeDate1, out DateTime? rangeDate2, out string lastError)
         {
-            data1 = null;
-            data2 = null;
+            rangeDate1 = null;
+            rangeDate2 = null;
             lastError = "";
-            var IntegerValue = filter.RelativeInterval;
+            var relativeInterval = filter.RelativeInterval;
             if (filter.Operator == G.MatchScope.eWithinRelative || filter.Operator == G.MatchScope.eOutsideRelative)
             {
-                if (IntegerValue == 0)
+                if (relativeInterval == 0)
                 {
                     lastError = "Relative Range Date Filter requires a non-zero filter";
                 }
@@ -1063,45 +1063,45 @@ namespace GalmeVio.Model
                     {
                         if (filter.RelativeType == G.RelativeDateType.eDays)
                         {
-                            date2 = date1.AddDays(IntegerValue);
+                            date2 = date1.AddDays(relativeInterval);
                         }
                         else if (filter.RelativeType == G.RelativeDateType.eWeeks)
                         {
-                            var tm = 7 * IntegerValue;
-                            date2 = date1.AddDays(tm);
+                            var days = 7 * relativeInterval;
+                            date2 = date1.AddDays(days);
                         }
                         else if (filter.RelativeType == G.RelativeDateType.eMonths)
                         {
-                            date2 = date1.AddMonths(IntegerValue);
+                            date2 = date1.AddMonths(relativeInterval);
                         }
                         else if (filter.RelativeType == G.RelativeDateType.eYears)
                         {
-                            date2 = date1.AddYears(IntegerValue);
+                            date2 = date1.AddYears(relativeInterval);
                         }
                     }
                     else
                     {
-                        var tm = IntegerValue * -1;
+                        var negatedInterval = relativeInterval * -1;
                         if (filter.RelativeType == G.RelativeDateType.eDays)
                         {
-                            date2 = date1.AddDays(tm);
+                            date2 = date1.AddDays(negatedInterval);
                         }
                         else if (filter.RelativeType == G.RelativeDateType.eWeeks)
                         {
-                            tm = 7 * tm;
-                            date2 = date1.AddDays(tm);
+                            negatedInterval = 7 * negatedInterval;
+                            date2 = date1.AddDays(negatedInterval);
                         }
                         else if (filter.RelativeType == G.RelativeDateType.eMonths)
                         {
-                            date2 = date1.AddMonths(tm);
+                            date2 = date1.AddMonths(negatedInterval);
                         }
                         else if (filter.RelativeType == G.RelativeDateType.eYears)
                         {
-                            date2 = date1.AddYears(tm);
+                            date2 = date1.AddYears(negatedInterval);
                         }
                     }
-                    data1 = date1.ParseHcDate();
-                    data2 = date2.ParseHcDate();
+                    rangeDate1 = date1.ParseHcDate();
+                    rangeDate2 = date2.ParseHcDate();
                 }
             }
             else
