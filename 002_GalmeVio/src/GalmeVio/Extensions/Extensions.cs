@@ -13,10 +13,10 @@ namespace GalmeVio.Extensions
             var timeSpent = 0;
             if (!string.IsNullOrEmpty(timeSpentString))
             {
-                int M = 0;
+                int minutes = 0;
 
-                int H = 0;
-                int S = 0;
+                int hours = 0;
+                int seconds = 0;
 
                 timeSpentString = timeSpentString.ToLower().Replace(" am", "");
                 timeSpentString = timeSpentString.ToLower().Replace(" pm", "");
@@ -24,26 +24,26 @@ namespace GalmeVio.Extensions
                 var timeMatch = timeSpentString.Split(new char[] { ':' }, StringSplitOptions.RemoveEmptyEntries);
                 if (timeMatch.Length == 1)
                 {
-                    int.TryParse(timeMatch[0], out H);
+                    int.TryParse(timeMatch[0], out hours);
                 }
                 else if (timeMatch.Length == 2)
                 {
-                    int.TryParse(timeMatch[0], out H);
-                    int.TryParse(timeMatch[1], out M);
+                    int.TryParse(timeMatch[0], out hours);
+                    int.TryParse(timeMatch[1], out minutes);
                 }
                 else if (timeMatch.Length == 3)
                 {
-                    int.TryParse(timeMatch[0], out H);
-                    int.TryParse(timeMatch[1], out M);
-                    int.TryParse(timeMatch[2], out S);
+                    int.TryParse(timeMatch[0], out hours);
+                    int.TryParse(timeMatch[1], out minutes);
+                    int.TryParse(timeMatch[2], out seconds);
                 }
 
-                if (H > 0)
+                if (hours > 0)
                 {
-                    M += H * 60;
+                    minutes += hours * 60;
                 }
 
-                timeSpent = M + S / 60;
+                timeSpent = minutes + seconds / 60;
             }
 
             return timeSpent;
