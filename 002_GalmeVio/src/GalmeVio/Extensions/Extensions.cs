@@ -94,11 +94,11 @@ namespace GalmeVio.Extensions
                 }
                 catch (ArgumentException ex)
                 {
-                    throw new Exception(("Converting '{0}' to type '{1}'").FormatWith(target, typeof(T)), ex);
+                    throw new Exception(G.ConvertErrorMsg.FormatWith(target, typeof(T)), ex);
                 }
             }
 
-            throw new Exception(("Converting '{0}' to type '{1}'").FormatWith(target, typeof(T)));
+            throw new Exception(G.ConvertErrorMsg.FormatWith(target, typeof(T)));
         }
 
         public static string FormatWith(this string target, params object[] args)
