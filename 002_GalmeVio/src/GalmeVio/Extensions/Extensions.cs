@@ -234,8 +234,7 @@ namespace GalmeVio.Extensions
             else if (!string.IsNullOrEmpty(value.ToString().Trim()))
             {
                 char[] strArray = value.ToString().ToCharArray();
-                var @char = strArray[0];
-                return @char;
+                return strArray[0];
             }
             else
                 return ' ';
@@ -251,8 +250,7 @@ namespace GalmeVio.Extensions
             {
                 try
                 {
-                    var d = decimal.Parse(value.ToString(), System.Globalization.NumberStyles.Currency);
-                    return d;
+                    return decimal.Parse(value.ToString(), System.Globalization.NumberStyles.Currency);
                 }
                 catch { }
 
