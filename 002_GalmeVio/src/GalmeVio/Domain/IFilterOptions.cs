@@ -5,7 +5,7 @@ namespace GalmeVio.Domain
 {
     public interface IFilterOptions
     {
-        void AddFilter(Type type, G.FilterOperators filterOpterator);
+        void AddFilter(Type type, G.FilterOperators filterOperator);
         List<G.FilterOperators> GetFilters(Type type);
 
     }
