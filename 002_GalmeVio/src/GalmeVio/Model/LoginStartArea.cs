@@ -21,8 +21,7 @@ namespace GalmeVio.Model
                 return Area.MainMenu;
             }
 
-            var retval = Area.MainMenu;
-            return retval;
+            return Area.MainMenu;
         }
 
         /// <summary>
