@@ -110,9 +110,8 @@ namespace GalmeVio.Model
                 if (fieldName.Equals("#SearchMoreText"))
                 {
                 }
-                if (filter.value is ModelSelection value)
+                if (filter.value is ModelSelection Item)
                 {
-                    var Item = value;
                     val = Item.Description ?? "";
                     if (!string.IsNullOrEmpty(Item.Code?.ToString() ?? ""))
                     {
