@@ -230,22 +230,22 @@ namespace GalmeVio
                     }
                 if (DateTime.TryParse(value.ToString(), out DateTime dt))
                     {
-                    var campaignCultureInfo = new System.Globalization.CultureInfo(culture, false).DateTimeFormat;
+                    var dateFormatInfo = new System.Globalization.CultureInfo(culture, false).DateTimeFormat;
 
                     // override the full-replace mask
                     if (dateMask.Length > 0)
                         {
-                        campaignCultureInfo.ShortDatePattern = dateMask;
+                        dateFormatInfo.ShortDatePattern = dateMask;
                         }
-                    if (dt.Year < 1000)
+                    if (dt.Year < G.MinHcYear)
                         {
-                        throw new Exception("The selected date is too low for Garvevia");
+                        throw new Exception(G.ErrorDateTooLowForGarveviaDb);
                         }
-                    if (dt.Year > 2499)
+                    if (dt.Year > G.MaxHcYear)
                         {
-                        throw new Exception("The selected date is too high for Garvevia");
+                        throw new Exception(G.ErrorDateTooHighForGarveviaDb);
                         }
-                    result = dt.ToString("d", campaignCultureInfo);
+                    result = dt.ToString("d", dateFormatInfo);
                     }
                 }
             return result;
@@ -287,7 +287,7 @@ namespace GalmeVio
             {
             if (value != null)
                 {
-                var result = "12:00:00 PM";
+                var result = G.DefaultTime;
                 if (DateTime.TryParse(value.ToString(), out DateTime dt))
                     {
                     if (dt.Hour < 12)
@@ -341,7 +341,7 @@ namespace GalmeVio
             {
             if (string.IsNullOrEmpty(s))
                 {
-                return "0000:00";
+                return G.DefaultTimePeriodValue;
                 }
             if (int.TryParse(s, out int period))
                 {
@@ -352,8 +352,8 @@ namespace GalmeVio
 
         public static string FormatTimePeriodObjForUi(object o)
             {
-            if (o == null) return "0000:00";
-            if (string.IsNullOrEmpty(o.ToString())) return "0000:00";
+            if (o == null) return G.DefaultTimePeriodValue;
+            if (string.IsNullOrEmpty(o.ToString())) return G.DefaultTimePeriodValue;
             var result = 0;
             if (int.TryParse(o.ToString(), out result))
                 {
@@ -445,88 +445,88 @@ namespace GalmeVio
 
         public static G.Entities GetDropListType(G.Entities type, string mapField)
             {
-            var stype = G.Entities.None;
+            var dropListType = G.Entities.None;
 
             if (string.IsNullOrEmpty(mapField))
                 {
-                return stype;
+                return dropListType;
                 }
 
             if (mapField.Equals("C_AeStatusCode"))
                 {
-                stype = G.Entities.AssetStatus;
+                dropListType = G.Entities.AssetStatus;
                 }
             else if (mapField.Equals("C_Status") || mapField.Equals("S_StatusName"))
                 {
                 if (type == G.Entities.Asset)
                     {
-                    stype = G.Entities.AssetStatus;
+                    dropListType = G.Entities.AssetStatus;
                     }
                 else if (type == G.Entities.Problem)
                     {
-                    stype = G.Entities.ProblemStatus;
+                    dropListType = G.Entities.ProblemStatus;
                     }
                 else if (type == G.Entities.WorkOrder)
                     {
-                    stype = G.Entities.WorkOrderStatus;
+                    dropListType = G.Entities.WorkOrderStatus;
                     }
                 }
             else if (mapField.Equals("C_Depreciation"))
                 {
-                stype = G.Entities.AssetDepreciateStatus;
+                dropListType = G.Entities.AssetDepreciateStatus;
                 }
             else if (mapField.Equals("C_DisposalStatus") || mapField.Equals("C_AeDisposalStatusCode"))
                 {
-                stype = G.Entities.AssetDisposeStatus;
+                dropListType = G.Entities.AssetDisposeStatus;
                 }
             else if (mapField.Equals("C_FinanceFlag") || mapField.Equals("C_AeFinanceFlagCode"))
                 {
-                stype = G.Entities.AssetFinancialStatus;
+                dropListType = G.Entities.AssetFinancialStatus;
                 }
             else if (mapField.Equals("C_LeasePeriod"))
                 {
-                stype = G.Entities.LeasePeriod;
+                dropListType = G.Entities.LeasePeriod;
                 }
             else if (mapField.Equals("C_Maintenance"))
                 {
-                stype = G.Entities.AssetMaintCondition;
+                dropListType = G.Entities.AssetMaintCondition;
                 }
             else if (mapField.Equals("C_MaintPeriod"))
                 {
-                stype = G.Entities.Maintenance;
+                dropListType = G.Entities.Maintenance;
                 }
             else if (mapField.Equals("S_Condition") || mapField.Equals("S_ConditionName"))
                 {
-                stype = G.Entities.AssetMaintCondition;
+                dropListType = G.Entities.AssetMaintCondition;
                 }
             else if (mapField.Equals("C_EscalationStatus") || mapField.Equals("S_Escalation") || mapField.Equals("S_EscalationName"))
                 {
-                stype = G.Entities.ProblemEscalationStatus;
+                dropListType = G.Entities.ProblemEscalationStatus;
                 }
             else if (mapField.Equals("S_Priority"))
                 {
-                stype = G.Entities.ProblemPriority;
+                dropListType = G.Entities.ProblemPriority;
                 }
             else if (mapField.Equals("S_Category"))
                 {
-                stype = G.Entities.WorkOrderCategory;
+                dropListType = G.Entities.WorkOrderCategory;
                 }
             else if (mapField.Equals("S_LocationFloorCode") || mapField.Equals("S_LocationFloorName"))
                 {
-                stype = G.Entities.LocationFloor;
+                dropListType = G.Entities.LocationFloor;
                 }
             else if (mapField.Equals("S_Type"))
                 {
                 if (type == G.Entities.StockItem)
                     {
-                    stype = G.Entities.StockType;
+                    dropListType = G.Entities.StockType;
                     }
                 else if (type == G.Entities.Problem)
                     {
-                    stype = G.Entities.ProblemType;
+                    dropListType = G.Entities.ProblemType;
                     }
                 }
-            return stype;
+            return dropListType;
             }
 
         /// <summary>
@@ -611,9 +611,9 @@ namespace GalmeVio
         /// </summary>
         public static List<ShortListItem> GetTranslatedFilters(Type type, Dictionary<int, string> operText)
             {
-            var f = new FilterOptions();
-            var filters = f.GetFilters(type);
-            var pr = new List<ShortListItem>();
+            var filterOptions = new FilterOptions();
+            var filters = filterOptions.GetFilters(type);
+            var translatedFilters = new List<ShortListItem>();
 
             foreach (var filter in filters)
                 {
@@ -626,31 +626,31 @@ namespace GalmeVio
                     {
                     try
                         {
-                        var fe = (G.FilterOperators)Enum.Parse(typeof(G.FilterOperators), key);
-                        if (fe == G.FilterOperators.Equal) description = operText[30215];
-                        else if (fe == G.FilterOperators.NotEqual) description = operText[30216];
-                        else if (fe == G.FilterOperators.GreaterThanEqual) description = operText[30217];
-                        else if (fe == G.FilterOperators.LessThanEqual) description = operText[30218];
-                        else if (fe == G.FilterOperators.LessThan) description = operText[30219];
-                        else if (fe == G.FilterOperators.GreaterThan) description = operText[30220];
-                        else if (fe == G.FilterOperators.Contains) description = operText[30221];
-                        else if (fe == G.FilterOperators.Exactly) description = operText[30222];
-                        else if (fe == G.FilterOperators.NotContains) description = operText[30223];
-                        else if (fe == G.FilterOperators.DateIsEqualTo) description = operText[30224];
-                        else if (fe == G.FilterOperators.DateIsNotEqualTo) description = operText[30225];
-                        else if (fe == G.FilterOperators.IsWithinTheRange) description = operText[30226];
-                        else if (fe == G.FilterOperators.IsOutsideTheRange) description = operText[30227];
-                        else if (fe == G.FilterOperators.DateIsWithinTheRelativeRange) description = operText[30228];
-                        else if (fe == G.FilterOperators.DateIsOutsideTheRelativeRange) description = operText[30229];
+                        var filterOperator = (G.FilterOperators)Enum.Parse(typeof(G.FilterOperators), key);
+                        if (filterOperator == G.FilterOperators.Equal) description = operText[30215];
+                        else if (filterOperator == G.FilterOperators.NotEqual) description = operText[30216];
+                        else if (filterOperator == G.FilterOperators.GreaterThanEqual) description = operText[30217];
+                        else if (filterOperator == G.FilterOperators.LessThanEqual) description = operText[30218];
+                        else if (filterOperator == G.FilterOperators.LessThan) description = operText[30219];
+                        else if (filterOperator == G.FilterOperators.GreaterThan) description = operText[30220];
+                        else if (filterOperator == G.FilterOperators.Contains) description = operText[30221];
+                        else if (filterOperator == G.FilterOperators.Exactly) description = operText[30222];
+                        else if (filterOperator == G.FilterOperators.NotContains) description = operText[30223];
+                        else if (filterOperator == G.FilterOperators.DateIsEqualTo) description = operText[30224];
+                        else if (filterOperator == G.FilterOperators.DateIsNotEqualTo) description = operText[30225];
+                        else if (filterOperator == G.FilterOperators.IsWithinTheRange) description = operText[30226];
+                        else if (filterOperator == G.FilterOperators.IsOutsideTheRange) description = operText[30227];
+                        else if (filterOperator == G.FilterOperators.DateIsWithinTheRelativeRange) description = operText[30228];
+                        else if (filterOperator == G.FilterOperators.DateIsOutsideTheRelativeRange) description = operText[30229];
                         }
                     catch
                         {
                         description = "Error: finding operator";
                         }
                     }
-                pr.Add(new ShortListItem() { Code = key, Description = description });
+                translatedFilters.Add(new ShortListItem() { Code = key, Description = description });
                 }
-            return pr;
+            return translatedFilters;
             }
 
         public static bool HasSimpleFilter(G.Entities type)
@@ -663,109 +663,109 @@ namespace GalmeVio
             {
             var type = G.Entities.None;
 
-            if (uiSelectType == 0 || uiSelectType == 17)
+            if (uiSelectType == GarveviaConstants.cNoList || uiSelectType == GarveviaConstants.cCodeDescriptionList)
                 {
                 return type;
                 }
 
             // specific assets
-            if (uiSelectType == 50 || uiSelectType == 1)
+            if (uiSelectType == GarveviaConstants.cAssetNameList || uiSelectType == GarveviaConstants.cAssetList)
                 {
                 type = G.Entities.Asset;
                 }
-            else if (uiSelectType == 24 || uiSelectType == 34)
+            else if (uiSelectType == GarveviaConstants.cProblemList || uiSelectType == GarveviaConstants.cProblemNameList)
                 {
                 type = G.Entities.Problem;
                 }
-            else if (uiSelectType == 68 || uiSelectType == 69)
+            else if (uiSelectType == GarveviaConstants.cStockList || uiSelectType == GarveviaConstants.cStockNameList)
                 {
                 type = G.Entities.Stock;
                 }
-            else if (uiSelectType == 26 || uiSelectType == 58)
+            else if (uiSelectType == GarveviaConstants.cWorkOrderList || uiSelectType == GarveviaConstants.cWorkOrderNameList)
                 {
                 type = G.Entities.WorkOrder;
                 }
-            else if (uiSelectType == 7 || uiSelectType == 43)
+            else if (uiSelectType == GarveviaConstants.cAssetTypeList || uiSelectType == GarveviaConstants.cAssetTypeNameList)
                 {
                 type = G.Entities.AssetType;
                 }
-            else if (uiSelectType == 22 || uiSelectType == 47)
+            else if (uiSelectType == GarveviaConstants.cAssetTypeFolderList || uiSelectType == GarveviaConstants.cAssetTypeFolderNameList)
                 {
                 type = G.Entities.AssetTypeFolder;
                 }
-            else if (uiSelectType == 10 || uiSelectType == 39)
+            else if (uiSelectType == GarveviaConstants.cCostCentreList || uiSelectType == GarveviaConstants.cCostCentreNameList)
                 {
                 type = G.Entities.CostCentre;
                 }
-            else if (uiSelectType == 20 || uiSelectType == 40)
+            else if (uiSelectType == GarveviaConstants.cCostCentreFolderList || uiSelectType == GarveviaConstants.cCostCentreFolderNameList)
                 {
                 type = G.Entities.CostCentreFolder;
                 }
-            else if (uiSelectType == 9 || uiSelectType == 37)
+            else if (uiSelectType == GarveviaConstants.cLocationList || uiSelectType == GarveviaConstants.cLocationNameList)
                 {
                 type = G.Entities.Location;
                 }
-            else if (uiSelectType == 19 || uiSelectType == 38)
+            else if (uiSelectType == GarveviaConstants.cLocationFolderList || uiSelectType == GarveviaConstants.cLocationFolderNameList)
                 {
                 type = G.Entities.LocationFolder;
                 }
-            else if (uiSelectType == 12 || uiSelectType == 41)
+            else if (uiSelectType == GarveviaConstants.cPeopleList || uiSelectType == GarveviaConstants.cPeopleNameList)
                 {
                 type = G.Entities.People;
                 }
-            else if (uiSelectType == 21 || uiSelectType == 42)
+            else if (uiSelectType == GarveviaConstants.cPeopleFolderList || uiSelectType == GarveviaConstants.cPeopleFolderNameList)
                 {
                 type = G.Entities.PersonFolder;
                 }
-            else if (uiSelectType == 27 || uiSelectType == 59)
+            else if (uiSelectType == GarveviaConstants.cProductList || uiSelectType == GarveviaConstants.cProductNameList)
                 {
                 type = G.Entities.Product;
                 }
-            else if (uiSelectType == 62 || uiSelectType == 63)
+            else if (uiSelectType == GarveviaConstants.cProductFolderList || uiSelectType == GarveviaConstants.cProductFolderNameList)
                 {
                 type = G.Entities.ProductFolder;
                 }
-            else if (uiSelectType == 11 || uiSelectType == 35)
+            else if (uiSelectType == GarveviaConstants.cSupplierList || uiSelectType == GarveviaConstants.cSupplierNameList)
                 {
                 type = G.Entities.Supplier;
                 }
-            else if (uiSelectType == 18 || uiSelectType == 36)
+            else if (uiSelectType == GarveviaConstants.cSupplierFolderList || uiSelectType == GarveviaConstants.cSupplierFolderNameList)
                 {
                 type = G.Entities.SupplierFolder;
                 }
-            else if (uiSelectType == 8 || uiSelectType == 48)
+            else if (uiSelectType == GarveviaConstants.cProblemTypeList || uiSelectType == GarveviaConstants.cProblemTypeNameList)
                 {
                 type = G.Entities.ProblemType;
                 }
-            else if (uiSelectType == 23 || uiSelectType == 51)
+            else if (uiSelectType == GarveviaConstants.cProblemTypeFolderList || uiSelectType == GarveviaConstants.cProblemTypeFolderNameList)
                 {
                 type = G.Entities.ProblemTypeFolder;
                 }
-            else if (uiSelectType == 64 || uiSelectType == 65)
+            else if (uiSelectType == GarveviaConstants.cStockTypeList || uiSelectType == GarveviaConstants.cStockTypeNameList)
                 {
                 type = G.Entities.StockType;
                 }
-            else if (uiSelectType == 66 || uiSelectType == 67)
+            else if (uiSelectType == GarveviaConstants.cStockTypeFolderList || uiSelectType == GarveviaConstants.cStockTypeFolderNameList)
                 {
                 type = G.Entities.StockTypeFolder;
                 }
-            else if (uiSelectType == 13 || uiSelectType == 56)
+            else if (uiSelectType == GarveviaConstants.cServiceTableList || uiSelectType == GarveviaConstants.cServiceTableNameList)
                 {
                 type = G.Entities.AssetServiceLevel;
                 }
-            else if (uiSelectType == 15 || uiSelectType == 16)
+            else if (uiSelectType == GarveviaConstants.cProjectList || uiSelectType == GarveviaConstants.cProjectNameList)
                 {
                 type = G.Entities.WorkOrderProject;
                 }
-            else if (uiSelectType == 28 || uiSelectType == 44)
+            else if (uiSelectType == GarveviaConstants.cAssetClassList || uiSelectType == GarveviaConstants.cAssetClassNameList)
                 {
                 type = G.Entities.AssetClasses;
                 }
-            else if (uiSelectType == 33 || uiSelectType == 49)
+            else if (uiSelectType == GarveviaConstants.cProblemClassList || uiSelectType == GarveviaConstants.cProblemClassNameList)
                 {
                 type = G.Entities.ProblemPresetClasses;
                 }
-            else if (uiSelectType == 71 || uiSelectType == 72)
+            else if (uiSelectType == GarveviaConstants.cWorkOrderClassList || uiSelectType == GarveviaConstants.cWorkOrderClassNameList)
                 {
                 type = G.Entities.WorkOrderPresetClasses;
                 }
@@ -799,15 +799,15 @@ namespace GalmeVio
         public static EntitySearch CreateDefaultEntitySearch(G.Entities type)
             {
             var d = DateTime.Now.AddDays(-2);
-            var dismiss = new EntitySearch() { DataType = type, DateCreated = d };
-            dismiss.SearchFilterExpression.Add(new ListFilterItem()
+            var search = new EntitySearch() { DataType = type, DateCreated = d };
+            search.SearchFilterExpression.Add(new ListFilterItem()
                 {
                 Operator = G.FilterOperators.Contains.ToString(),
                 Property = "Code",
                 Value = ""
                 });
-            dismiss.SearchOrderByExpression = "ORDER BY S_Code";
-            return dismiss;
+            search.SearchOrderByExpression = G.DefaultOrderByClause;
+            return search;
             }
 
         public static void GetOrderBySettingsFromSchema(string orderByMapField, List<SearchFilterExtended> schema, out bool isAllowOrderBy, out string orderbyfield)
@@ -945,8 +945,7 @@ namespace GalmeVio
                 return "";
                 }
 
-            var step1 = fieldName.Substring(0, 1);
-            return step1;
+            return fieldName.Substring(0, 1);
             }
 
         /// <summary>
@@ -1083,8 +1082,7 @@ namespace GalmeVio
             {
             var presetKey = "";
 
-            var d = '_';
-            var parts = property.Split(new[] { d });
+            var parts = property.Split(new[] { '_' });
 
             if (parts.Count() == 2)
                 {
@@ -1499,10 +1497,10 @@ namespace GalmeVio
             {
             get
                 {
-                var path = System.Environment.GetEnvironmentVariable("HCPATH");
+                var path = System.Environment.GetEnvironmentVariable(G.GarveviaPathEnvironmentKeyName);
                 if (string.IsNullOrEmpty(path))
                     {
-                    throw new Exception("HCPath has no value");
+                    throw new Exception(G.HcPathHasNoValueMsg);
                     }
                 return path;
                 }
@@ -1525,7 +1523,7 @@ namespace GalmeVio
         public static string GetFolderLeafSqlOrderBy(G.Entities type, string orderByFieldName)
             {
             // get the standard list table's key, barcode, description, folder expected return signature
-            var orderByClause = "ORDER BY S_Code";
+            var orderByClause = G.DefaultOrderByClause;
             if (orderByFieldName.ToLower().Equals("code"))
                 {
                 if (type == G.Entities.AssetType || type == G.Entities.ProblemType || type == G.Entities.StockType)
@@ -1543,7 +1541,7 @@ namespace GalmeVio
                 }
             else if (orderByFieldName.ToLower().Equals("description"))
                 {
-                orderByClause = "ORDER BY S_Description, S_Code";
+                orderByClause = G.OrderByClauseGeneric;
                 if (type == G.Entities.AssetType || type == G.Entities.ProblemType || type == G.Entities.StockType)
                     {
                     orderByClause = "ORDER BY S_Type, S_Description, S_Code";
@@ -1555,10 +1553,10 @@ namespace GalmeVio
         public static string GetNonFolderLeafSqlOrderBy(G.Entities type, string orderByFieldName)
             {
             // get the standard list table's key, barcode, description, folder expected return signature
-            var orderByClause = "ORDER BY S_Code";
+            var orderByClause = G.DefaultOrderByClause;
             if (orderByFieldName.ToLower().Equals("code"))
                 {
-                orderByClause = "ORDER BY S_Code";
+                orderByClause = G.DefaultOrderByClause;
                 }
             else if (orderByFieldName.ToLower().Equals("barcode"))
                 {
@@ -1566,7 +1564,7 @@ namespace GalmeVio
                 }
             else if (orderByFieldName.ToLower().Equals("description"))
                 {
-                orderByClause = "ORDER BY S_Description, S_Code";
+                orderByClause = G.OrderByClauseGeneric;
                 }
             return orderByClause;
             }
@@ -1664,8 +1662,8 @@ namespace GalmeVio
                 for (int i = 0; i < _HexValue.Length; i += 2)
                     {
                     // turn a two-character substring into an ASCII character.
-                    string hs = _HexValue.Substring(i, 2);
-                    var uintValue = Convert.ToUInt32(hs, 16);
+                    string hexPair = _HexValue.Substring(i, 2);
+                    var uintValue = Convert.ToUInt32(hexPair, 16);
 
                     // make sure we have a visible glyph that we can use as unicode fallback
                     if (uintValue >= 32 && uintValue < 127)
@@ -1695,8 +1693,7 @@ namespace GalmeVio
             var asciiBytes = Encoding.Convert(unicode, ascii, unicodeBytes);
             var asciiChars = new char[ascii.GetCharCount(asciiBytes, 0, asciiBytes.Length)];
             ascii.GetChars(asciiBytes, 0, asciiBytes.Length, asciiChars, 0);
-            var ascii2 = new string(asciiChars);
-            return ascii2;
+            return new string(asciiChars);
             }
 
         /// <summary>
@@ -1704,18 +1701,18 @@ namespace GalmeVio
         /// </summary>
         public static List<string> NormaliseStringListFilter(List<string> list)
             {
-            var dismiss = new List<string>();
+            var nonEmptyItems = new List<string>();
             if (list != null && list.Any())
                 {
                 foreach (var item in list)
                     {
                     if (!string.IsNullOrEmpty(item))
                         {
-                        dismiss.Add(item);
+                        nonEmptyItems.Add(item);
                         }
                     }
                 }
-            return dismiss;
+            return nonEmptyItems;
             }
 
         public static List<ExpressionNode> CreateWhereInSqlInClause(string tableName, string fieldName, string entityFieldName, List<string> list)
@@ -1873,7 +1870,7 @@ namespace GalmeVio
             string s;
             if (i <= 0)
                 {
-                s = "0000:00"; // might be a carriage return if we let it go through with "12:00:00 PM";
+                s = G.DefaultTimePeriodValue; // might be a carriage return if we let it go through with "12:00:00 PM";
                 }
             else
                 {
@@ -2029,8 +2026,8 @@ namespace GalmeVio
                 }
 
             var dt = default(DateTime);
-            var cal = new System.Globalization.CultureInfo(uiCultureName);
-            if (DateTime.TryParse(value.ToString(), cal, System.Globalization.DateTimeStyles.None, out dt))
+            var uiCulture = new System.Globalization.CultureInfo(uiCultureName);
+            if (DateTime.TryParse(value.ToString(), uiCulture, System.Globalization.DateTimeStyles.None, out dt))
                 {
                 return dt;
                 }
@@ -2147,19 +2144,19 @@ namespace GalmeVio
         /// </summary>
         public static string GetStringDateTime(string rawString, string desiredFormat)
             {
-            string pd = null;
+            string formatted = null;
             try
                 {
                 if (!string.IsNullOrEmpty(rawString))
                     {
-                    pd = DateTime.Parse(rawString).ToString(desiredFormat);
+                    formatted = DateTime.Parse(rawString).ToString(desiredFormat);
                     }
                 }
             catch
                 {
                 }
 
-            return pd;
+            return formatted;
             }
 
         /// <summary>
@@ -2180,7 +2177,7 @@ namespace GalmeVio
             string s;
             if (i <= 0)
                 {
-                s = "12:00:00 PM";
+                s = G.DefaultTime;
                 }
             else
                 {
@@ -2229,7 +2226,7 @@ namespace GalmeVio
         /// </summary>
         public static string GetDate(object date)
             {
-            return GetStringDateTime(string.Format("{0}", date), "yyyy-MM-dd");
+            return GetStringDateTime(string.Format("{0}", date), G.GarveviaDateFormat);
             }
 
         /// <summary>
@@ -2237,7 +2234,7 @@ namespace GalmeVio
         /// </summary>
         public static string GetTime(object time)
             {
-            return GetStringDateTime(string.Format("{0}", time), "HH:mm:ss");
+            return GetStringDateTime(string.Format("{0}", time), G.GarveviaTimeFormat);
             }
 
         public static DateTime? SetDate(string dateString)
@@ -2375,7 +2372,7 @@ namespace GalmeVio
                 }
             else
                 {
-                // 20200730 need to send SQL server the year-month-day format for the garvevia datetime datatype
+                // need to send SQL server the year-month-day format for the garvevia datetime datatype
                 if (string.IsNullOrEmpty(dateMask))
                     {
                     dateMask = Thread.CurrentThread.CurrentCulture.DateTimeFormat.ShortDatePattern;
@@ -2420,13 +2417,13 @@ namespace GalmeVio
                 // N.B. Garvevia will convert the four digit year to two digits and no longer force its time mask format
 
                 var iy = int.Parse(y);
-                if (iy < 1000)
+                if (iy < G.MinHcYear)
                     {
-                    throw new Exception("The selected date is too low for Garvevia");
+                    throw new Exception(G.ErrorDateTooLowForGarveviaDb);
                     }
-                else if (iy > 2499)
+                else if (iy > G.MaxHcYear)
                     {
-                    throw new Exception("The selected date is too high for Garvevia");
+                    throw new Exception(G.ErrorDateTooHighForGarveviaDb);
                     }
 
                 dt = new DateTime(iy, int.Parse(m), int.Parse(d));
@@ -2447,18 +2444,18 @@ namespace GalmeVio
                     {
                     if (string.IsNullOrEmpty(culture))
                         {
-                        culture = "EN-au";
+                        culture = G.DefaultCultureName;
                         }
 
-                    var campaignCultureInfo = new System.Globalization.CultureInfo(culture, false).DateTimeFormat;
+                    var dateFormatInfo = new System.Globalization.CultureInfo(culture, false).DateTimeFormat;
 
                     // override the full-replace mask
                     if (string.IsNullOrEmpty(dateMask))
                         {
-                        dateMask = "dd/MM/yyyy";
+                        dateMask = G.DefaultDateMask;
                         }
-                    campaignCultureInfo.ShortDatePattern = dateMask;
-                    result = dtparse.ToString("d", campaignCultureInfo);
+                    dateFormatInfo.ShortDatePattern = dateMask;
+                    result = dtparse.ToString("d", dateFormatInfo);
                     }
                 }
             return result;
@@ -2569,13 +2566,13 @@ namespace GalmeVio
                 {
                 return System.Environment.GetEnvironmentVariable(envVariableName);
                 }
-            throw new Exception("ALWAYS: Error Missing Lookup Code  " + envVariableName);
+            throw new Exception(G.MissinglookupCodeError + envVariableName);
             }
 
         public static string GetGarveviaDsn()
             {
-            var dirPath = GetEnvironmentVariable("HCPATH");
-            var filePath = Path.Combine(dirPath, "GARVEVIA.INI");
+            var dirPath = GetEnvironmentVariable(G.GarveviaPathEnvironmentKeyName);
+            var filePath = Path.Combine(dirPath, G.DefaultIniFileName);
             if (File.Exists(filePath))
                 {
                 // file exists fetch the DSN
@@ -2596,8 +2593,8 @@ namespace GalmeVio
         public static string GetGarveviaDbDomain()
             {
             G.HcDomainString = "";
-            var dirPath = System.Environment.GetEnvironmentVariable("HCPATH");
-            var filePath = Path.Combine(dirPath, "GARVEVIA.INI");
+            var dirPath = System.Environment.GetEnvironmentVariable(G.GarveviaPathEnvironmentKeyName);
+            var filePath = Path.Combine(dirPath, G.DefaultIniFileName);
             if (File.Exists(filePath))
                 {
                 // file exists fetch the HUID
@@ -2616,7 +2613,7 @@ namespace GalmeVio
                     }
                 else
                     {
-                    G.HcDomainString = "hcappid.";
+                    G.HcDomainString = G.DbDomainDefault;
                     }
                 }
             return G.HcDomainString;
@@ -2734,9 +2731,9 @@ namespace GalmeVio
             return defaultValue;
             }
 
-        public static string GetDefaultOperator(G.FilterOperators filerOperator)
+        public static string GetDefaultOperator(G.FilterOperators filterOperator)
             {
-            switch (filerOperator)
+            switch (filterOperator)
                 {
                 case G.FilterOperators.Equal: return " {0} = {1} ";
                 case G.FilterOperators.NotEqual: return " NOT {0} = {1} ";
@@ -2857,7 +2854,7 @@ namespace GalmeVio
                 // N.B. - description query for global presets  - it's already an ordered list
 
                 // order by the list
-                var ou = l.OrderBy(li => li.Description).ToList();
+                var orderedAnswers = l.OrderBy(li => li.Description).ToList();
 
                 // response
                 var answer = new UIPresetResponse()
@@ -2866,7 +2863,7 @@ namespace GalmeVio
                     IsRestricted = preset.IsRestrictedToStdList,
                     Data = preset.Answer,
                     DefaultText = preset.DefaultText,
-                    StandardAnswers = ou
+                    StandardAnswers = orderedAnswers
                     };
 
                 // specific data types - from the question extend we use the upper-case hungarian enum value as our TypedDataChar response

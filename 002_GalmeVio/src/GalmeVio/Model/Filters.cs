@@ -71,12 +71,12 @@ namespace GalmeVio.Model
                                         .FirstOrDefault(m => m.Name == lookupPropertyName);
                 if (lookupPropertyInfo != null)
                 {
-                    var dcf = lookupPropertyInfo.GetCustomAttributes(true)
+                    var dataMapping = lookupPropertyInfo.GetCustomAttributes(true)
                                                      .FirstOrDefault(
                                                             m => m.GetType() ==
                                                                  typeof(DataMapping)) as DataMapping;
-                    if (dcf != null)
-                        childPropertyQueryFieldName = dcf.ShortName;
+                    if (dataMapping != null)
+                        childPropertyQueryFieldName = dataMapping.ShortName;
                 }
             }
             return ((!String.IsNullOrEmpty(childPropertyName)) && (!String.IsNullOrEmpty(childPropertyQueryFieldName)));
@@ -110,9 +110,8 @@ namespace GalmeVio.Model
                 if (fieldName.Equals("#SearchMoreText"))
                 {
                 }
-                if (filter.value is ModelSelection value)
+                if (filter.value is ModelSelection Item)
                 {
-                    var Item = value;
                     val = Item.Description ?? "";
                     if (!string.IsNullOrEmpty(Item.Code?.ToString() ?? ""))
                     {
@@ -760,10 +759,10 @@ namespace GalmeVio.Model
                         }
                         else
                         {
-                            if (GetEntityCodeField(prop, type, out var chldProp, out var chldField))
+                            if (GetEntityCodeField(prop, type, out _, out var childField))
                             {
                                 val = Item.Code?.ToString() ?? "";
-                                fieldName = chldField;
+                                fieldName = childField;
                             }
                         }
                     }
@@ -819,15 +818,15 @@ namespace GalmeVio.Model
                     else if (fieldName.StartsWith("M") || fieldName.StartsWith("I") ||
                              fieldName.StartsWith("F") || fieldName.StartsWith("L"))
                     {
-                        var doit1 = false;
-                        var doit2 = false;
+                        var hasValue = false;
+                        var hasValue2 = false;
                         if (filter.value == null)
                         {
                             filter.value = 0;
                         }
                         else
                         {
-                            doit1 = true;
+                            hasValue = true;
                         }
                         if (filter.value2 == null)
                         {
@@ -835,20 +834,20 @@ namespace GalmeVio.Model
                         }
                         else
                         {
-                            doit2 = true;
+                            hasValue2 = true;
                         }
                         if (fieldName.StartsWith("M") || fieldName.StartsWith("F"))
                         {
-                            if (doit1 && double.TryParse(filter.value.ToString(), out var numValue))
+                            if (hasValue && double.TryParse(filter.value.ToString(), out var numValue))
                                 filter.value = numValue;
-                            if (doit2 && double.TryParse(filter.value2.ToString(), out numValue))
+                            if (hasValue2 && double.TryParse(filter.value2.ToString(), out numValue))
                                 filter.value2 = numValue;
                         }
                         else if (fieldName.StartsWith("I") || fieldName.StartsWith("L"))
                         {
-                            if (doit1 && Int64.TryParse(filter.value.ToString(), out var numValue))
+                            if (hasValue && Int64.TryParse(filter.value.ToString(), out var numValue))
                                 filter.value = numValue;
-                            if (doit2 && Int64.TryParse(filter.value2.ToString(), out numValue))
+                            if (hasValue2 && Int64.TryParse(filter.value2.ToString(), out numValue))
                                 filter.value2 = numValue;
                         }
                     }
@@ -875,8 +874,8 @@ namespace GalmeVio.Model
                         }
                         else
                         { // standardise for non-within operators
-                            filter.value = "12:00:00 PM";
-                            filter.value2 = "12:00:00 PM";
+                            filter.value = G.DefaultTime;
+                            filter.value2 = G.DefaultTime;
                         }
                     }
                     else if (fieldName.StartsWith("P"))
@@ -912,7 +911,7 @@ namespace GalmeVio.Model
                     if (filter.value != null && filter.value.ToString().Length > 0)
                     {
                         minDate = (DateTime)filter.value;
-                        val = "'{0}'".FormatWith(minDate.ToString("yyyy-MM-dd"));
+                        val = "'{0}'".FormatWith(minDate.ToString(G.GarveviaDateFormat));
                     }
                     else
                     {
@@ -970,13 +969,13 @@ namespace GalmeVio.Model
                             if (minDate <= date2)
                             {
                                 if (minDate == DateTime.MinValue)
-                                    val = "'{0}'".FormatWith(minDate.ToString("yyyy-MM-dd"));
-                                val3 = "'{0}'".FormatWith(date2.ToString("yyyy-MM-dd"));
+                                    val = "'{0}'".FormatWith(minDate.ToString(G.GarveviaDateFormat));
+                                val3 = "'{0}'".FormatWith(date2.ToString(G.GarveviaDateFormat));
                             }
                             else
                             {
-                                val = "'{0}'".FormatWith(date2.ToString("yyyy-MM-dd"));
-                                val3 = "'{0}'".FormatWith(minDate.ToString("yyyy-MM-dd"));
+                                val = "'{0}'".FormatWith(date2.ToString(G.GarveviaDateFormat));
+                                val3 = "'{0}'".FormatWith(minDate.ToString(G.GarveviaDateFormat));
                             }
                         }
                         if (filter.Operator == G.FilterOperators.IsWithinTheRange || filter.Operator == G.FilterOperators.DateIsWithinTheRelativeRange)
@@ -1036,23 +1035,22 @@ namespace GalmeVio.Model
         public static string GetMappedNameOrderByClause(string fieldMapName, string sortDirection)
         {
             if (string.IsNullOrEmpty(fieldMapName))
-                fieldMapName = "S_Code";
+                fieldMapName = G.DefaultOrderByMapField;
             if (string.IsNullOrEmpty(sortDirection))
-                sortDirection = "ASC";
-            sortDirection = sortDirection.Trim().Equals("DESC", StringComparison.OrdinalIgnoreCase) ? "DESC" : "ASC";
-            var sortClause = string.Format("ORDER BY {0} {1}", fieldMapName, sortDirection);
-            return sortClause;
+                sortDirection = G.SortASC;
+            sortDirection = sortDirection.Trim().Equals(G.SortDESC, StringComparison.OrdinalIgnoreCase) ? G.SortDESC : G.SortASC;
+            return string.Format("ORDER BY {0} {1}", fieldMapName, sortDirection);
         }
 
-        public static void CompileDateFilter(Type type, GalmeVio.Domain.IDateFilter filter, out DateTime? data1, out DateTime? data2, out string lastError)
+        public static void CompileDateFilter(Type type, GalmeVio.Domain.IDateFilter filter, out DateTime? rangeDate1, out DateTime? rangeDate2, out string lastError)
         {
-            data1 = null;
-            data2 = null;
+            rangeDate1 = null;
+            rangeDate2 = null;
             lastError = "";
-            var IntegerValue = filter.RelativeInterval;
+            var relativeInterval = filter.RelativeInterval;
             if (filter.Operator == G.MatchScope.eWithinRelative || filter.Operator == G.MatchScope.eOutsideRelative)
             {
-                if (IntegerValue == 0)
+                if (relativeInterval == 0)
                 {
                     lastError = "Relative Range Date Filter requires a non-zero filter";
                 }
@@ -1064,45 +1062,45 @@ namespace GalmeVio.Model
                     {
                         if (filter.RelativeType == G.RelativeDateType.eDays)
                         {
-                            date2 = date1.AddDays(IntegerValue);
+                            date2 = date1.AddDays(relativeInterval);
                         }
                         else if (filter.RelativeType == G.RelativeDateType.eWeeks)
                         {
-                            var tm = 7 * IntegerValue;
-                            date2 = date1.AddDays(tm);
+                            var days = 7 * relativeInterval;
+                            date2 = date1.AddDays(days);
                         }
                         else if (filter.RelativeType == G.RelativeDateType.eMonths)
                         {
-                            date2 = date1.AddMonths(IntegerValue);
+                            date2 = date1.AddMonths(relativeInterval);
                         }
                         else if (filter.RelativeType == G.RelativeDateType.eYears)
                         {
-                            date2 = date1.AddYears(IntegerValue);
+                            date2 = date1.AddYears(relativeInterval);
                         }
                     }
                     else
                     {
-                        var tm = IntegerValue * -1;
+                        var negatedInterval = relativeInterval * -1;
                         if (filter.RelativeType == G.RelativeDateType.eDays)
                         {
-                            date2 = date1.AddDays(tm);
+                            date2 = date1.AddDays(negatedInterval);
                         }
                         else if (filter.RelativeType == G.RelativeDateType.eWeeks)
                         {
-                            tm = 7 * tm;
-                            date2 = date1.AddDays(tm);
+                            negatedInterval = 7 * negatedInterval;
+                            date2 = date1.AddDays(negatedInterval);
                         }
                         else if (filter.RelativeType == G.RelativeDateType.eMonths)
                         {
-                            date2 = date1.AddMonths(tm);
+                            date2 = date1.AddMonths(negatedInterval);
                         }
                         else if (filter.RelativeType == G.RelativeDateType.eYears)
                         {
-                            date2 = date1.AddYears(tm);
+                            date2 = date1.AddYears(negatedInterval);
                         }
                     }
-                    data1 = date1.ParseHcDate();
-                    data2 = date2.ParseHcDate();
+                    rangeDate1 = date1.ParseHcDate();
+                    rangeDate2 = date2.ParseHcDate();
                 }
             }
             else
