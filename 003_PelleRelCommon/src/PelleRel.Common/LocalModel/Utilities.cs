@@ -35,11 +35,11 @@ namespace PelleRel.Common.LocalModel
                 .ToArray());
         }
 
-        public static System.Drawing.Color ParseGarveviaColour(string ixdezoColourString)
+        public static System.Drawing.Color ParseGarveviaColour(string colourString)
         {
-            if (ixdezoColourString != null)
+            if (colourString != null)
             {
-                string[] rgb = ixdezoColourString.TrimStart('(').TrimEnd(')').Split(',');
+                string[] rgb = colourString.TrimStart('(').TrimEnd(')').Split(',');
                 if (rgb.Length == 3)
                 {
                     return System.Drawing.Color.FromArgb(int.Parse(rgb[0]), int.Parse(rgb[1]), int.Parse(rgb[2]));
