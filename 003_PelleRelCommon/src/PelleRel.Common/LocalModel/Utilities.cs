@@ -9,8 +9,8 @@ namespace PelleRel.Common.LocalModel
     {
         public static string AttachParameters(string uri, NameValueCollection parameters)
         {
-            var parms = new StringBuilder();
-            string safeQuestionMark = "?";
+            var query = new StringBuilder();
+            string separator = "?";
             string val = "";
             for (int i = 0; i < parameters.Count; i++)
             {
@@ -22,10 +22,10 @@ namespace PelleRel.Common.LocalModel
                 {
                     val = Uri.EscapeDataString(parameters[i]);
                 }
-                parms.Append(safeQuestionMark + Uri.EscapeDataString(parameters.AllKeys[i] ?? "") + "=" + val);
-                safeQuestionMark = "&";
+                query.Append(separator + Uri.EscapeDataString(parameters.AllKeys[i] ?? "") + "=" + val);
+                separator = "&";
             }
-            return uri + parms;
+            return uri + query;
         }
 
         public static string RemoveWhitespace(this string input)
