@@ -14,8 +14,8 @@ public interface IAssetAuditView
     /// <summary>
     /// Method to notify the view that an audit request is started
     /// </summary>
-    /// <param name="_FprBarcode">The barcode being audited</param>
-    void NotifyAuditRequestStarted(string _FprBarcode);
+    /// <param name="_ForBarcode">The barcode being audited</param>
+    void NotifyAuditRequestStarted(string _ForBarcode);
 
     /// <summary>
     /// Method to notify the view that the audit request has ended
