@@ -55,19 +55,19 @@ namespace PelleRel.Common.Presentation
 
             var result = new TestConnectResult();
             //test smiCat Server is reachable
-            var august2020MSim = await GarveviaApi.Instance.GetTestConnection();
-            if (august2020MSim != null && august2020MSim.Any())
+            var apiDescriptions = await GarveviaApi.Instance.GetTestConnection();
+            if (apiDescriptions != null && apiDescriptions.Any())
             {
                 result.IsPellerelServer = true;
                 
                 //next check is this is an sPelleRel Server post 
-                string findThis = "HcSoftwareVersion".ToLower();
+                string versionApiName = "HcSoftwareVersion".ToLower();
                 //the server version
 
-                foreach (var apiDescription in august2020MSim)
+                foreach (var apiDescription in apiDescriptions)
                 {
-                    string apiSmall = apiDescription.ToLower();
-                    if (apiSmall.Contains(findThis))
+                    string lowerApiDescription = apiDescription.ToLower();
+                    if (lowerApiDescription.Contains(versionApiName))
                     {
                         result.IsPellerelXPostRelease1 = true;
                         result.HcVersion = apiDescription;
