@@ -100,12 +100,12 @@ namespace PelleRel.Common.Presentation
 
                 if (isAccepted)
                 {
-                    TestConnectResult resAccepted = await CerticateAccepted();
+                    TestConnectResult resAccepted = await CertificateAccepted();
                     return resAccepted;
                 }
                 else
                 {
-                    CerticateRejected();
+                    CertificateRejected();
                     return result;
                 }
             }
@@ -151,7 +151,7 @@ namespace PelleRel.Common.Presentation
             }
         }
 
-        public async Task<TestConnectResult> CerticateAccepted()
+        public async Task<TestConnectResult> CertificateAccepted()
         {
             Log.Debug($"SettingsPresenter CerticateAccepted");
 
@@ -160,7 +160,7 @@ namespace PelleRel.Common.Presentation
             return result;
         }
 
-        public void CerticateRejected()
+        public void CertificateRejected()
         {
             Log.Debug($"SettingsPresenter CerticateRejected");
         }
