@@ -100,8 +100,7 @@ namespace PelleRel.Common.Presentation
 
                 if (isAccepted)
                 {
-                    TestConnectResult resAccepted = await CertificateAccepted();
-                    return resAccepted;
+                    return await CertificateAccepted();
                 }
                 else
                 {
@@ -119,7 +118,7 @@ namespace PelleRel.Common.Presentation
                 //check pellerel server is reachable else The resource cannot be found
                 try
                 {
-                    UIVersion uIVersion = await GarveviaWebApi.Instance.GetHcVersion();
+                    await GarveviaWebApi.Instance.GetHcVersion();
                     //does not error on old pellerel so
                     //the url responds < 17.2.39 - so it is either :
                     // pellerel server thatneeds upgrading or invalid url
