@@ -141,9 +141,9 @@ namespace PelleRel.Common.Presentation
                         Log.Debug($"SettingsPresenter GarveviaWebApiException the server does not even have version end-point ie its not a valid pellerel server");
                     }
                 }
-                catch (Exception exq)
+                catch (Exception ex)
                 {
-                    Log.Debug($"SettingsPresenter GetHcVersion Exception " + exq.Message);
+                    Log.Debug($"SettingsPresenter GetHcVersion Exception " + ex.Message);
                 }
 
                 return result;
