@@ -477,7 +477,7 @@ namespace PelleRel.Common.Presentation
             //If the users wants to send the Realm Database
             if (IsDialogCheckboxChecked)
             {
-                var databaseFile = logsDir + "hc.mobile.pellerel.realm";
+                var databaseFile = logsDir + Configuration.c_DatabaseFileName;
                 File.Copy(Configuration.GetRealmConfiguration().DatabasePath, databaseFile, true);
 
                 //delete all exsiting zips to clear for use
