@@ -370,7 +370,7 @@ namespace PelleRel.Common.Presentation
         private async Task ActionExportData()
         {
             Log.Debug($"{nameof(SyncStatusPresenter)} {nameof(ActionExportData)}");
-            var fileName = $"Export_{ApplicationState.UserID}_{DateTime.Now.Ticks}.micatx";
+            var fileName = $"Export_{ApplicationState.UserID}_{DateTime.Now.Ticks}{DisconnectedPresenter.c_PelleRelXFileExtension}";
             string exportDirectory = $"{MediaHelper.GetAppCachePath()}Exported_{ApplicationState.UserID}_{DateTime.Now.Ticks}{Path.AltDirectorySeparatorChar}";
             if (!Directory.Exists(exportDirectory))
             {
@@ -425,7 +425,7 @@ namespace PelleRel.Common.Presentation
                 File.Delete(exportPath);
             }
             MediaHelper.CreateZip(exportPath, exportDirectory, AppSettings.CompressionLevel, "EXPORT_ZIP_PASSWORD_PLACEHOLDER");
-            MediaHelper.ChangeFileExtension(exportPath, ".micatx");
+            MediaHelper.ChangeFileExtension(exportPath, DisconnectedPresenter.c_PelleRelXFileExtension);
             await MediaHelper.ShareFile(exportPath, "*/*");
         }
 
