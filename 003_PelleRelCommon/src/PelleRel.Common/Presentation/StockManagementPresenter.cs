@@ -106,9 +106,9 @@ namespace PelleRel.Common.Presentation
         {
             Log.Debug("StockTransferPresenter - InitialiseStockManagementAuditFields");
 
-            var stockManagemenetFields = m_Realm.All<StockManagementFieldConfig>();
+            var stockManagementFields = m_Realm.All<StockManagementFieldConfig>();
 
-            foreach (var fieldConfig in stockManagemenetFields.OrderBy(f => f.Order))
+            foreach (var fieldConfig in stockManagementFields.OrderBy(f => f.Order))
             {
                 BasePresentationField field = null;
 
@@ -145,9 +145,9 @@ namespace PelleRel.Common.Presentation
         {
             Log.Debug("StockTransferPresenter - InitialiseStockManagementAdjustmentFields");
 
-            var stockManagemenetFields = m_Realm.All<StockManagementFieldConfig>();
+            var stockManagementFields = m_Realm.All<StockManagementFieldConfig>();
 
-            foreach (var fieldConfig in stockManagemenetFields.OrderBy(f => f.Order))
+            foreach (var fieldConfig in stockManagementFields.OrderBy(f => f.Order))
             {
                 BasePresentationField field = null;
 
