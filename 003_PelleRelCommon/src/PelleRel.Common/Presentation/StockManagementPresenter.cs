@@ -251,13 +251,13 @@ namespace PelleRel.Common.Presentation
                 var fieldID = basePresentationField.FieldId;
 
                 var value = string.Empty;
-                if (basePresentationField.Value is ISelectableEntity sufs)
+                if (basePresentationField.Value is ISelectableEntity selectableEntity)
                 {
-                    value = sufs.Code;
+                    value = selectableEntity.Code;
                 }
-                else if (basePresentationField.Value is IListableEntity ile)
+                else if (basePresentationField.Value is IListableEntity listableEntity)
                 {
-                    value = ile.Code;
+                    value = listableEntity.Code;
                 }
                 else
                 {
