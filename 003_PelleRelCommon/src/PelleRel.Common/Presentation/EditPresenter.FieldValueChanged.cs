@@ -210,14 +210,14 @@ namespace PelleRel.Common.Presentation
                     else if (((FoundationPresentationField)updatedField).FieldId.Equals("StockTypeCode") && !string.IsNullOrEmpty(value))
                     {
                         var stockType               = m_Realm.All<StockTypes>().FirstOrDefault(s => s.Code == value && !s.IsFolder);
-                        var quantityPresentatinoSet = DetailSet.PresentationFields.Find(q => q.FieldId == "Quantity") as SimplePresentationField;
+                        var quantityField = DetailSet.PresentationFields.Find(q => q.FieldId == "Quantity") as SimplePresentationField;
 
                         if (stockType != null)
                         {
-                            quantityPresentatinoSet.DecimalPrecision =
+                            quantityField.DecimalPrecision =
                                 (stockType.IsUseIntegers) ? 0 : ApplicationState.UserSecurity.DecimalPrecision;
 
-                            m_View.NotifyIndexOfDataSetChanged(DetailSet.SetType, DetailSet.PresentationFields.IndexOf(quantityPresentatinoSet));
+                            m_View.NotifyIndexOfDataSetChanged(DetailSet.SetType, DetailSet.PresentationFields.IndexOf(quantityField));
                         }
                     }
 
