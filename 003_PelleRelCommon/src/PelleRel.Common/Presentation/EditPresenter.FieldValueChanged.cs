@@ -32,7 +32,7 @@ namespace PelleRel.Common.Presentation
             if (m_IsInitialised)
             {
                 var updatedField = (BasePresentationField)_Sender;
-                var fieldId      = ((FoundationPresentationField)updatedField).FieldId;
+                var fieldId      = updatedField.FieldId;
                 if (!string.IsNullOrEmpty(fieldId))
                 {
                     var value = string.Empty;
@@ -51,21 +51,21 @@ namespace PelleRel.Common.Presentation
                         var listableEntity = updatedField.Value as IListableEntity;
                         value              = fieldId.Contains("Preset") ? listableEntity.DisplayName : listableEntity.Code;
                     }
-                        else if (((FoundationPresentationField)updatedField).FieldType.Equals("FieldType_Date"))
+                        else if (updatedField.FieldType.Equals("FieldType_Date"))
                     {
                         if (updatedField.Value != null) value = ((DateTime)updatedField.Value).ToString("yyyy'-'MM'-'dd");
                     }
-                    else if (((FoundationPresentationField)updatedField).FieldType.Equals("FieldType_Time"))
+                    else if (updatedField.FieldType.Equals("FieldType_Time"))
                     {
                         if (updatedField.Value != null) value = ((DateTime)updatedField.Value).ToString("HH:mm:ss");
                     }
-                    else if (((FoundationPresentationField)updatedField).FieldType == "FieldType_Currency")
+                    else if (updatedField.FieldType == "FieldType_Currency")
                     {
                         var withDollar = updatedField.DisplayValue;
                         var number = double.TryParse(withDollar, NumberStyles.Currency, null, out var numberUnformated);
                         value = numberUnformated.ToString(CultureInfo.InvariantCulture);
                     }
-                    else if (((FoundationPresentationField)updatedField).FieldType == "FieldType_Rfid")
+                    else if (updatedField.FieldType == "FieldType_Rfid")
                     {
                         value = updatedField.Value?.ToString();
                         if (value != null)
@@ -88,12 +88,12 @@ namespace PelleRel.Common.Presentation
                         updatedField.ErrorMessage = string.Empty;
                     }
 
-                    if (IsEntityBarcodeChange(((FoundationPresentationField)updatedField).FieldId, value))
+                    if (IsEntityBarcodeChange(updatedField.FieldId, value))
                     {
                         ActionVerifyBarcodeInUse(value.ToUpper(), updatedField);
                     }
 
-                    if (((FoundationPresentationField)updatedField).FieldId.Equals("AssetCode") && !string.IsNullOrEmpty(value))
+                    if (updatedField.FieldId.Equals("AssetCode") && !string.IsNullOrEmpty(value))
                     {
                         switch (await ActionVerifyBarcodeInUse(value.ToUpper(), updatedField, false, Entities.Asset.ToString()))
                         {
@@ -116,7 +116,7 @@ namespace PelleRel.Common.Presentation
                                         value = thisAsset.Code;
                                         updatedField.DisplayValue = thisAsset.Description;
 
-                                        if (((FoundationPresentationField)updatedField).FieldId.Equals("AssetCode"))
+                                        if (updatedField.FieldId.Equals("AssetCode"))
                                             ActionPopulateAsset(thisAsset.Code, thisAsset.Description, thisAsset.ConditionCode, thisAsset.LocationCode);
                                     }
                                 }
@@ -128,11 +128,11 @@ namespace PelleRel.Common.Presentation
 
                         }
                     }
-                    else if (((FoundationPresentationField)updatedField).FieldId.Equals("AssetCode") && string.IsNullOrEmpty(value))
+                    else if (updatedField.FieldId.Equals("AssetCode") && string.IsNullOrEmpty(value))
                     {
                         updatedField.DisplayValue = updatedField.PreviousDisplayValue;
                     }
-                    else if (((FoundationPresentationField)updatedField).FieldId.Equals("StockAreaType") && !string.IsNullOrEmpty(value))
+                    else if (updatedField.FieldId.Equals("StockAreaType") && !string.IsNullOrEmpty(value))
                     {
                         var stockAreaCodeField = DetailSet.PresentationFields.Find(q => q.FieldId == "StockAreaCode") as BasePresentationField;
                         var index              = DetailSet.PresentationFields.IndexOf(stockAreaCodeField);
@@ -207,7 +207,7 @@ namespace PelleRel.Common.Presentation
                         DetailSet.PresentationFields.Insert(index, stockAreaCodeField);
                         m_View.NotifyIndexOfDataSetChanged(DetailSet.SetType, DetailSet.PresentationFields.IndexOf(stockAreaCodeField));
                     }
-                    else if (((FoundationPresentationField)updatedField).FieldId.Equals("StockTypeCode") && !string.IsNullOrEmpty(value))
+                    else if (updatedField.FieldId.Equals("StockTypeCode") && !string.IsNullOrEmpty(value))
                     {
                         var stockType               = m_Realm.All<StockTypes>().FirstOrDefault(s => s.Code == value && !s.IsFolder);
                         var quantityField = DetailSet.PresentationFields.Find(q => q.FieldId == "Quantity") as SimplePresentationField;
@@ -221,7 +221,7 @@ namespace PelleRel.Common.Presentation
                         }
                     }
 
-                    if (((FoundationPresentationField)updatedField).FieldId.Equals("Barcode") && OperationMode != OperationMode.Create)
+                    if (updatedField.FieldId.Equals("Barcode") && OperationMode != OperationMode.Create)
                     {
                         if (m_UpdatedBarcode.ContainsKey(fieldId))
                         {
