@@ -275,7 +275,7 @@ namespace PelleRel.Common.Presentation
                 }
 
 
-                if (((FoundationPresentationField)field).FieldId.Equals(c_Barcode) && !string.IsNullOrEmpty(value))
+                if (field.FieldId.Equals(c_Barcode) && !string.IsNullOrEmpty(value))
                 {
                     m_View.NotifyShowProgressDialog();
 
@@ -423,10 +423,10 @@ namespace PelleRel.Common.Presentation
 
                     m_View.NotifyDismissProgressDialog();
                 }
-                else if (((FoundationPresentationField)field).FieldId.Equals(c_Destination) || ((FoundationPresentationField)field).FieldId.Equals(c_Source))
+                else if (field.FieldId.Equals(c_Destination) || field.FieldId.Equals(c_Source))
                 {
                     var sourceOrDest =
-                        ((FoundationPresentationField)field).FieldId.Equals(c_Destination)
+                        field.FieldId.Equals(c_Destination)
                         ? DetailSet.PresentationFields.Find(q => q.FieldId == c_DestinationValue) as BasePresentationField
                         : DetailSet.PresentationFields.Find(q => q.FieldId == c_SourceCode) as BasePresentationField;
 
@@ -443,7 +443,7 @@ namespace PelleRel.Common.Presentation
                                 new SelectableEntityPresentationField<LocalModel.Locations>(
                                     LocalModel.Configuration.GetRealmConfiguration());
 
-                            locations.FieldId = (((FoundationPresentationField)field).FieldId.Equals(c_Destination))?c_DestinationValue:c_SourceCode;
+                            locations.FieldId = (field.FieldId.Equals(c_Destination))?c_DestinationValue:c_SourceCode;
                             locations.FieldType = "FieldType_SelectableEntity";
                             locations.Label = "Location";
                             locations.EntityType = Entities.Locations.ToString();
@@ -463,7 +463,7 @@ namespace PelleRel.Common.Presentation
                                 new SelectableEntityPresentationField<LocalModel.People>(
                                     LocalModel.Configuration.GetRealmConfiguration());
 
-                            people.FieldId = (((FoundationPresentationField)field).FieldId.Equals(c_Destination)) ? c_DestinationValue : c_SourceCode;
+                            people.FieldId = (field.FieldId.Equals(c_Destination)) ? c_DestinationValue : c_SourceCode;
                             people.FieldType = "FieldType_SelectableEntity";
                             people.Label = "Person";
                             people.EntityType = Entities.People.ToString();
@@ -484,7 +484,7 @@ namespace PelleRel.Common.Presentation
                                 new SelectableEntityPresentationField<LocalModel.CostCentres>(
                                     LocalModel.Configuration.GetRealmConfiguration());
 
-                            costCentre.FieldId = (((FoundationPresentationField)field).FieldId.Equals(c_Destination)) ? c_DestinationValue : c_SourceCode;
+                            costCentre.FieldId = (field.FieldId.Equals(c_Destination)) ? c_DestinationValue : c_SourceCode;
                             costCentre.FieldType = "FieldType_SelectableEntity";
                             costCentre.Label = "Cost Centre";
                             costCentre.EntityType = Entities.CostCentres.ToString();
@@ -504,7 +504,7 @@ namespace PelleRel.Common.Presentation
                             var asset =      
                                 new SimplePresentationField();
 
-                            asset.FieldId = (((FoundationPresentationField)field).FieldId.Equals(c_Destination)) ? c_DestinationValue : c_SourceCode;
+                            asset.FieldId = (field.FieldId.Equals(c_Destination)) ? c_DestinationValue : c_SourceCode;
                             asset.FieldType = "FieldType_Text";
                             asset.Label = "Asset";
                             asset.IsPinnable = true;
@@ -529,7 +529,7 @@ namespace PelleRel.Common.Presentation
                             break;
                     }
                 }
-                else if ((((FoundationPresentationField) field).FieldId.Equals(c_Quantity) && !string.IsNullOrEmpty(value)))
+                else if ((field.FieldId.Equals(c_Quantity) && !string.IsNullOrEmpty(value)))
                 {
                     var qtyAvailableField =
                         DetailSet.PresentationFields.Find(q => q.FieldId == c_QuantityAvailable) as
