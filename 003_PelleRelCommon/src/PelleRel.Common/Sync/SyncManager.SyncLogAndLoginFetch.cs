@@ -209,8 +209,8 @@ namespace PelleRel.Common.Sync
                         }
 
                         Log.Info("Action Go Online adding server record: " + o.PhoneCode + " " + o.EntityType + "  " + o.PellerelAction + " " + actualDateTime.ToString() + " " + o.Code);
-                        var hasItBeenBefore = realm.Find<EntityUpdate>(o.PhoneCode);
-                        if (hasItBeenBefore == null)
+                        var existingUpdate = realm.Find<EntityUpdate>(o.PhoneCode);
+                        if (existingUpdate == null)
                         {
                             var entityUpdate = new EntityUpdate
                             {
