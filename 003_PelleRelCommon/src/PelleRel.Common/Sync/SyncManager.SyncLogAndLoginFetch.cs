@@ -448,15 +448,15 @@ namespace PelleRel.Common.Sync
                 // Folder data is a lot!
                 Log.Info("Login Bulk Fetching all folders and leaves at " + DateTime.Now.ToString("F"));
 
-                FetchAllFoldersAndLeavesAsyncLimitedBySemaphore().ContinueWith(bge =>
+                FetchAllFoldersAndLeavesAsyncLimitedBySemaphore().ContinueWith(fetchTask =>
                     {
                         IsSyncBusy = false;
                         IsLoginSync = false;
-                        if (bge.IsFaulted || bge.IsCanceled)
+                        if (fetchTask.IsFaulted || fetchTask.IsCanceled)
                         {
-                            Exception ex = bge.Exception?.GetBaseException();
+                            Exception ex = fetchTask.Exception?.GetBaseException();
                             if (ex != null) Log.Exception(ex);
-                            bool cancelled = bge.IsCanceled || (ex != null && ex.Message.ToLower().Contains("cancel"));
+                            bool cancelled = fetchTask.IsCanceled || (ex != null && ex.Message.ToLower().Contains("cancel"));
                             FetchFailed?.Invoke(this,
                                 new SyncEventArgs(cancelled ? "Fetch Cancelled!" : "Fetch Failed!", ex,
                                     SyncEntityTypes.loginfetch));
