@@ -25,7 +25,7 @@ namespace PelleRel.Common.Sync
                 $"PageSize = {_PageSize} " +
                 $"OrderByClause = {_OrderByClause} " +
                 $"LastChangeDate = {_LastChangeDate}");
-            var el1 = DateTime.Now;
+            var startTime = DateTime.Now;
 
             int qrtr = 0;
 
@@ -115,8 +115,8 @@ namespace PelleRel.Common.Sync
                     transaction.Commit();
                 }
 
-                var t2 = DateTime.Now;
-                Log.Debug($"SYNC = {t2 - el1}");
+                var endTime = DateTime.Now;
+                Log.Debug($"SYNC = {endTime - startTime}");
 
                 problemList = null;
                 resultPage = null;
@@ -166,7 +166,7 @@ namespace PelleRel.Common.Sync
                 $".");
             Log.Info(sb.ToString());
 
-            var t1 = DateTime.Now;
+            var startTime = DateTime.Now;
 
             try
             {
@@ -199,8 +199,8 @@ namespace PelleRel.Common.Sync
                     transaction.Commit();
                 }
 
-                var t2 = DateTime.Now;
-                Log.Debug($"SYNC Page {_Query.PageNo} = {t2 - t1}");
+                var endTime = DateTime.Now;
+                Log.Debug($"SYNC Page {_Query.PageNo} = {endTime - startTime}");
 
                 return (ps);
 
