@@ -27,7 +27,7 @@ namespace PelleRel.Common.Sync
                 $"LastChangeDate = {_LastChangeDate}");
             var startTime = DateTime.Now;
 
-            int qrtr = 0;
+            int pageProgress = 0;
 
             ProblemPageSummary.TotalPages = 100;
 
@@ -51,8 +51,8 @@ namespace PelleRel.Common.Sync
                     ProblemPageSummary.CurrentPage += (int)ProblemSingleOperationProgressTotal;
                 else
                 {
-                    qrtr = (int)Math.Ceiling(ProblemSingleOperationProgressTotal / resultPage.TotalPages);
-                    ProblemPageSummary.CurrentPage += qrtr;
+                    pageProgress = (int)Math.Ceiling(ProblemSingleOperationProgressTotal / resultPage.TotalPages);
+                    ProblemPageSummary.CurrentPage += pageProgress;
                 }
                 FetchProgress?.Invoke(this, new SyncEventArgs("Refreshing Problems", SyncEntityTypes.problems, ProblemPageSummary));
 
@@ -69,7 +69,7 @@ namespace PelleRel.Common.Sync
                         problemList.AddRange(resultPageMini.Data);
 
                     // Update progress state
-                    ProblemPageSummary.CurrentPage += qrtr;
+                    ProblemPageSummary.CurrentPage += pageProgress;
                     FetchProgress?.Invoke(this, new SyncEventArgs("Refreshing Problems", SyncEntityTypes.problems, ProblemPageSummary));
                 }
 
