@@ -74,20 +74,20 @@ namespace PelleRel.Common.Sync
                 var workGroup = realm.Find<WorkGroup>(ApplicationState.WorkGroupCode);
                 using (var trans = realm.BeginWrite())
                 {
-                    foreach (var iTWorkOrder in workOrders)
+                    foreach (var workOrderMini in workOrders)
                     {
-                        var workOrder = realm.Find<WorkOrder>(iTWorkOrder.Code) ??
-                                        new WorkOrder(iTWorkOrder, realm);
+                        var workOrder = realm.Find<WorkOrder>(workOrderMini.Code) ??
+                                        new WorkOrder(workOrderMini, realm);
 
                         workOrder.Location = realm.All<Locations>().FirstOrDefault(x =>
-                            x.Code == iTWorkOrder.LocationCode && x.IsFolder == false);
+                            x.Code == workOrderMini.LocationCode && x.IsFolder == false);
 
-                        workOrder.Priority = realm.Find<Priorities>(iTWorkOrder.PriorityCode);
-                        workOrder.WorkOrderStatuses = realm.Find<WorkOrderStatuses>(iTWorkOrder.StatusCode);
-                        workOrder.AssetSummary = realm.Find<AssetSummary>(iTWorkOrder.AssetCode);
+                        workOrder.Priority = realm.Find<Priorities>(workOrderMini.PriorityCode);
+                        workOrder.WorkOrderStatuses = realm.Find<WorkOrderStatuses>(workOrderMini.StatusCode);
+                        workOrder.AssetSummary = realm.Find<AssetSummary>(workOrderMini.AssetCode);
                         if (workOrder.AssetSummary == null)
                         {
-                            var assetForTheWorkOrder = realm.Find<Asset>(iTWorkOrder.AssetCode);
+                            var assetForTheWorkOrder = realm.Find<Asset>(workOrderMini.AssetCode);
                             if (assetForTheWorkOrder != null) workOrder.AssetBarcode = assetForTheWorkOrder.Barcode;
                         }
 
