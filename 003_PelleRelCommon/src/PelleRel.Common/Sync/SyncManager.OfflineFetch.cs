@@ -270,8 +270,8 @@ namespace PelleRel.Common.Sync
                     trn.Commit();
                 }
 
-                DateTime timeFetfched = DateTime.Now;
-                Log.Debug(string.Format("SYNC = {0}", (timeFetfched - timeBefore)));
+                DateTime timeFetched = DateTime.Now;
+                Log.Debug(string.Format("SYNC = {0}", (timeFetched - timeBefore)));
             }
             catch (Exception ex)
             {
@@ -324,8 +324,8 @@ namespace PelleRel.Common.Sync
                     trn.Commit();
                 }
 
-                DateTime timeFetfched = DateTime.Now;
-                Log.Debug(string.Format("SYNC = {0}", (timeFetfched - timeBefore)));
+                DateTime timeFetched = DateTime.Now;
+                Log.Debug(string.Format("SYNC = {0}", (timeFetched - timeBefore)));
             }
             catch (Exception ex)
             {
@@ -401,8 +401,8 @@ namespace PelleRel.Common.Sync
                     trn.Commit();
                 }
 
-                DateTime timeFetfched = DateTime.Now;
-                Log.Debug(string.Format("SYNC = {0}", (timeFetfched - timeBefore)));
+                DateTime timeFetched = DateTime.Now;
+                Log.Debug(string.Format("SYNC = {0}", (timeFetched - timeBefore)));
             }
             catch (Exception ex)
             {
@@ -435,8 +435,8 @@ namespace PelleRel.Common.Sync
                     trn.Commit();
                 }
 
-                DateTime timeFetfched = DateTime.Now;
-                Log.Debug(string.Format("SYNC Page  = {0}", (timeFetfched - timeBefore)));
+                DateTime timeFetched = DateTime.Now;
+                Log.Debug(string.Format("SYNC Page  = {0}", (timeFetched - timeBefore)));
             }
             catch (Exception ex)
             {
@@ -461,8 +461,8 @@ namespace PelleRel.Common.Sync
                     trn.Commit();
                 }
 
-                DateTime timeFetfched = DateTime.Now;
-                Log.Debug(string.Format("SYNC = {0}", (timeFetfched - timeBefore)));
+                DateTime timeFetched = DateTime.Now;
+                Log.Debug(string.Format("SYNC = {0}", (timeFetched - timeBefore)));
             }
             catch (Exception ex)
             {
