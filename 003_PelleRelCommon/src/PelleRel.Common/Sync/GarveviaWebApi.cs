@@ -1537,8 +1537,8 @@ namespace PelleRel.Common.Sync
             System.Collections.Specialized.NameValueCollection param = new System.Collections.Specialized.NameValueCollection();
             param.Add("userId", userId.ToUpper());
             apiEndpoint = LocalModel.Utilities.AttachParameters(apiEndpoint, param);
-            string entiyAsJson = "{}";
-            string json = await HttpPostRequestAsync(apiEndpoint, entiyAsJson);
+            string entityAsJson = "{}";
+            string json = await HttpPostRequestAsync(apiEndpoint, entityAsJson);
             return GetJsonResponseValue(json);
         }
 
@@ -1548,8 +1548,8 @@ namespace PelleRel.Common.Sync
             System.Collections.Specialized.NameValueCollection param = new System.Collections.Specialized.NameValueCollection();
             param.Add("jobCode", _JobCode.ToUpper());
             apiEndpoint = LocalModel.Utilities.AttachParameters(apiEndpoint, param);
-            string entiyAsJson = "{}";
-            string json = await HttpPostRequestAsync(apiEndpoint, entiyAsJson);
+            string entityAsJson = "{}";
+            string json = await HttpPostRequestAsync(apiEndpoint, entityAsJson);
             return GetJsonResponseValue(json);
         }
 
@@ -1559,8 +1559,8 @@ namespace PelleRel.Common.Sync
             System.Collections.Specialized.NameValueCollection param = new System.Collections.Specialized.NameValueCollection();
             param.Add("jobCode", _JobCode.ToUpper());
             apiEndpoint = LocalModel.Utilities.AttachParameters(apiEndpoint, param);
-            string entiyAsJson = "{}";
-            string json = await HttpPostRequestAsync(apiEndpoint, entiyAsJson);
+            string entityAsJson = "{}";
+            string json = await HttpPostRequestAsync(apiEndpoint, entityAsJson);
             return GetJsonResponseValue(json);
         }
 
