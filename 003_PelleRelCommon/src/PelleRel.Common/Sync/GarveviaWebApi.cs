@@ -156,7 +156,7 @@ namespace PelleRel.Common.Sync
             m_HttpClient = _HttpClient;
             m_HttpClient.Timeout = TimeSpan.FromSeconds(150); // Timeout should be set for high volume download transactions
             m_BaseUri = _BaseUri;
-            InitSempahore();
+            InitSemaphore();
             InitCancellationTokenSource();
         }
 
@@ -179,7 +179,7 @@ namespace PelleRel.Common.Sync
         /// <summary>
         /// Initializes the sempahore.
         /// </summary>
-        public void InitSempahore()
+        public void InitSemaphore()
         {
             semaphore = new SemaphoreSlim(AppSettings.ConcurrencyLevel, AppSettings.ConcurrencyLevel);
         }
