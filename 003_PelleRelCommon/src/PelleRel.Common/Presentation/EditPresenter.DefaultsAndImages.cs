@@ -333,8 +333,8 @@ namespace PelleRel.Common.Presentation {
             Log.Debug("EditPresenter IsEntityBarcodeChange ");
 
             var oEntity = EntityKind(HcGlobalTools.GetEntityTypeFromName(_Entity ?? m_EntityType));
-            var isEntityHasBarode = HcGlobalTools.EntityHasBarcode(oEntity);
-            if (!isEntityHasBarode) return false;
+            var entityHasBarcode = HcGlobalTools.EntityHasBarcode(oEntity);
+            if (!entityHasBarcode) return false;
 
             if (string.IsNullOrEmpty(_FieldId) || string.IsNullOrEmpty(_Value)) return false;
 
@@ -364,8 +364,8 @@ namespace PelleRel.Common.Presentation {
             HcBarcodeItem oFirst = null;
 
             var oEntity = m_TypeEntities;
-            var isEntityHasBarode = HcGlobalTools.EntityHasBarcode(oEntity);
-            if (!isEntityHasBarode) return oFirst;
+            var entityHasBarcode = HcGlobalTools.EntityHasBarcode(oEntity);
+            if (!entityHasBarcode) return oFirst;
 
             var twoLetterCode = EnumHelper.GetEntityDataMapping(oEntity);
             oFirst = m_Realm.All<HcBarcodeItem>().FirstOrDefault(q => q.Data == _Barcode && q.HcType == twoLetterCode);
