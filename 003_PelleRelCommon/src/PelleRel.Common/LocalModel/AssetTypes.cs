@@ -226,8 +226,8 @@ namespace PelleRel.Common.LocalModel
         {
             get
             {
-                IQueryable<AssetTypes> childFOlders = Children.Where(l => l.IsFolder);
-                return childFOlders.ToList<ISelectableEntity>();
+                IQueryable<AssetTypes> childFolders = Children.Where(l => l.IsFolder);
+                return childFolders.ToList<ISelectableEntity>();
 
             }
         }
