@@ -75,7 +75,7 @@ namespace PelleRel.AndroidApp.Activity
         protected SurfaceView SurfaceView;
         protected BarcodeDetector BarcodeDetector;
         protected CameraSource CameraSource;
-        const int c_RequestCameraPermisionID = 1001;
+        const int c_RequestCameraPermissionID = 1001;
         bool m_ScannerListening;
 
         protected override void OnCreate(Bundle _SavedInstanceState)
@@ -695,11 +695,11 @@ namespace PelleRel.AndroidApp.Activity
 
         public override void OnRequestPermissionsResult(int _RequestCode, string[] _Permissions, [GeneratedEnum] Permission[] _GrantResults)
         {
-            if (_RequestCode == c_RequestCameraPermisionID && _GrantResults != null && _GrantResults.Length > 0 && _GrantResults[0] == Permission.Granted)
+            if (_RequestCode == c_RequestCameraPermissionID && _GrantResults != null && _GrantResults.Length > 0 && _GrantResults[0] == Permission.Granted)
             {
                 if (ContextCompat.CheckSelfPermission(ApplicationContext, Android.Manifest.Permission.Camera) != Permission.Granted)
                 {
-                    ActivityCompat.RequestPermissions(this, new string[] { Android.Manifest.Permission.Camera }, c_RequestCameraPermisionID);
+                    ActivityCompat.RequestPermissions(this, new string[] { Android.Manifest.Permission.Camera }, c_RequestCameraPermissionID);
                     return;
                 }
                 else
@@ -739,7 +739,7 @@ namespace PelleRel.AndroidApp.Activity
         {
             if (ContextCompat.CheckSelfPermission(ApplicationContext, Android.Manifest.Permission.Camera) != Permission.Granted)
             {
-                ActivityCompat.RequestPermissions(this, new string[] { Android.Manifest.Permission.Camera }, c_RequestCameraPermisionID);
+                ActivityCompat.RequestPermissions(this, new string[] { Android.Manifest.Permission.Camera }, c_RequestCameraPermissionID);
                 return;
             }
             else

@@ -76,7 +76,7 @@ namespace PelleRel.AndroidApp.Activity
         private SurfaceView m_SurfaceView;
         private BarcodeDetector m_BarcodeDetector;
         private CameraSource m_CameraSource;
-        private const int c_RequestCameraPermisionID = 1001;
+        private const int c_RequestCameraPermissionID = 1001;
 
 
         private bool m_ScannerListening;
@@ -477,13 +477,13 @@ namespace PelleRel.AndroidApp.Activity
         public override void OnRequestPermissionsResult(int _RequestCode, string[] _Permissions, [GeneratedEnum] Permission[] _GrantResults)
         {
 
-            if (_RequestCode == c_RequestCameraPermisionID)
+            if (_RequestCode == c_RequestCameraPermissionID)
             {
                 if (_GrantResults.Length > 0 && _GrantResults[0] == Permission.Granted)
                 {
                     if (ContextCompat.CheckSelfPermission(ApplicationContext, Manifest.Permission.Camera) != Permission.Granted)
                     {
-                        ActivityCompat.RequestPermissions(this, new[] { Manifest.Permission.Camera }, c_RequestCameraPermisionID);
+                        ActivityCompat.RequestPermissions(this, new[] { Manifest.Permission.Camera }, c_RequestCameraPermissionID);
                         return;
                     }
                     try
@@ -522,7 +522,7 @@ namespace PelleRel.AndroidApp.Activity
         {
             if (ContextCompat.CheckSelfPermission(ApplicationContext, Manifest.Permission.Camera) != Permission.Granted)
             {
-                ActivityCompat.RequestPermissions(this, new[] { Manifest.Permission.Camera }, c_RequestCameraPermisionID);
+                ActivityCompat.RequestPermissions(this, new[] { Manifest.Permission.Camera }, c_RequestCameraPermissionID);
                 return;
             }
             try
