@@ -294,11 +294,11 @@ namespace PelleRel.Common.Presentation
 		public void ActionPopulateCaller()
 		{
 			Log.Debug("EditPresenter ActionPopulateCaller  ");
-			SelectableEntityPresentationField engineerField = DetailSet.PresentationFields.Find(q => q.FieldId == "CallerCode") as SelectableEntityPresentationField;
+			SelectableEntityPresentationField callerField = DetailSet.PresentationFields.Find(q => q.FieldId == "CallerCode") as SelectableEntityPresentationField;
 
-			if (engineerField != null && engineerField.Value == null)
+			if (callerField != null && callerField.Value == null)
 			{
-				engineerField.SelectItem(ApplicationState.UserCode, true);
+				callerField.SelectItem(ApplicationState.UserCode, true);
 			}
 		}
 		
