@@ -369,8 +369,8 @@ namespace PelleRel.Common.Presentation
 					ApplicationState.UserID);
 				if (!string.IsNullOrEmpty(v_Auditor?.PersonCode))
 				{
-					SelectableEntityPresentationField stockField = DetailSet.PresentationFields.Find(q => q.FieldId == "PersonCode") as SelectableEntityPresentationField;
-					stockField.SelectItem(v_Auditor.PersonCode, true);
+					SelectableEntityPresentationField personField = DetailSet.PresentationFields.Find(q => q.FieldId == "PersonCode") as SelectableEntityPresentationField;
+					personField.SelectItem(v_Auditor.PersonCode, true);
 				}
 			}
 		}
@@ -385,8 +385,8 @@ namespace PelleRel.Common.Presentation
 					ApplicationState.UserID);
 				if (!string.IsNullOrEmpty(v_Auditor.CostCentreCode))
 				{
-					SelectableEntityPresentationField stockField = DetailSet.PresentationFields.Find(q => q.FieldId == "CostCentreCode") as SelectableEntityPresentationField;
-					stockField.SelectItem(v_Auditor.CostCentreCode, true);
+					SelectableEntityPresentationField costCentreField = DetailSet.PresentationFields.Find(q => q.FieldId == "CostCentreCode") as SelectableEntityPresentationField;
+					costCentreField.SelectItem(v_Auditor.CostCentreCode, true);
 				}
 			}
 		}
