@@ -308,11 +308,11 @@ namespace PelleRel.Common.Presentation
 			if (IsNewAuditAsset)
 			{
 				var realm = Realm.GetInstance(Configuration.GetRealmConfiguration());
-				AuditProperties v_Auditor = realm.Find<AuditProperties>(ApplicationState.UserID);
-				if (!string.IsNullOrEmpty(v_Auditor?.LocationCode))
+				AuditProperties auditProperties = realm.Find<AuditProperties>(ApplicationState.UserID);
+				if (!string.IsNullOrEmpty(auditProperties?.LocationCode))
 				{
 					SelectableEntityPresentationField locationField = DetailSet.PresentationFields.Find(q => q.FieldId == "LocationCode") as SelectableEntityPresentationField;
-					locationField.SelectItem(v_Auditor.LocationCode, true);		
+					locationField.SelectItem(auditProperties.LocationCode, true);		
 				}
 			}
 		}
@@ -323,11 +323,11 @@ namespace PelleRel.Common.Presentation
 			if (IsNewAuditAsset)
 			{
 				var realm = Realm.GetInstance(Configuration.GetRealmConfiguration());
-				StockManagementProperties v_Properties = realm.Find<StockManagementProperties>(ApplicationState.UserID);
-				if (!string.IsNullOrEmpty(v_Properties?.LocationCode))
+				StockManagementProperties stockManagementProperties = realm.Find<StockManagementProperties>(ApplicationState.UserID);
+				if (!string.IsNullOrEmpty(stockManagementProperties?.LocationCode))
 				{
 					SelectableEntityPresentationField stockField = DetailSet.PresentationFields.Find(q => q.FieldId == "StockAreaCode") as SelectableEntityPresentationField;
-					stockField.SelectItem(v_Properties.LocationCode, true);				
+					stockField.SelectItem(stockManagementProperties.LocationCode, true);				
 				}
 			}
 		}
@@ -365,12 +365,12 @@ namespace PelleRel.Common.Presentation
 			if (IsNewAuditAsset)
 			{
 				var realm = Realm.GetInstance(Configuration.GetRealmConfiguration());
-				AuditProperties v_Auditor =  realm.Find<AuditProperties>(
+				AuditProperties auditProperties =  realm.Find<AuditProperties>(
 					ApplicationState.UserID);
-				if (!string.IsNullOrEmpty(v_Auditor?.PersonCode))
+				if (!string.IsNullOrEmpty(auditProperties?.PersonCode))
 				{
 					SelectableEntityPresentationField personField = DetailSet.PresentationFields.Find(q => q.FieldId == "PersonCode") as SelectableEntityPresentationField;
-					personField.SelectItem(v_Auditor.PersonCode, true);
+					personField.SelectItem(auditProperties.PersonCode, true);
 				}
 			}
 		}
@@ -381,12 +381,12 @@ namespace PelleRel.Common.Presentation
 			if (IsNewAuditAsset)
 			{
 				var realm = Realm.GetInstance(Configuration.GetRealmConfiguration());
-				AuditProperties v_Auditor =  realm.Find<AuditProperties>(
+				AuditProperties auditProperties =  realm.Find<AuditProperties>(
 					ApplicationState.UserID);
-				if (!string.IsNullOrEmpty(v_Auditor.CostCentreCode))
+				if (!string.IsNullOrEmpty(auditProperties.CostCentreCode))
 				{
 					SelectableEntityPresentationField costCentreField = DetailSet.PresentationFields.Find(q => q.FieldId == "CostCentreCode") as SelectableEntityPresentationField;
-					costCentreField.SelectItem(v_Auditor.CostCentreCode, true);
+					costCentreField.SelectItem(auditProperties.CostCentreCode, true);
 				}
 			}
 		}
