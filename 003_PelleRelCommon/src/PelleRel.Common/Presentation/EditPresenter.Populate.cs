@@ -353,9 +353,9 @@ namespace PelleRel.Common.Presentation
                     }
                 }
 			}
-			catch (Exception v_Exception)
+			catch (Exception ex)
 			{
-				Log.Error("EditPresenter ActionPopulateGpsCoOrdinates  Error: " + v_Exception.Message);
+				Log.Error("EditPresenter ActionPopulateGpsCoOrdinates  Error: " + ex.Message);
 			}
 		}
 		
