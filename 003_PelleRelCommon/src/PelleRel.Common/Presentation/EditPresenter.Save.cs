@@ -298,23 +298,23 @@ namespace PelleRel.Common.Presentation
 
         private void OffLineProblemPresetsUpdate(string _PhoneCode)
         {
-            var assetItem = m_Realm.Find<Problem>(_PhoneCode);
+            var problemItem = m_Realm.Find<Problem>(_PhoneCode);
 
-            if (assetItem != null)
+            if (problemItem != null)
             {
-                if (assetItem.PresetAnswers.Count() > 0)
+                if (problemItem.PresetAnswers.Count() > 0)
                 {
                     using (var tran = m_Realm.BeginWrite())
                     {
-                        for (int i = 0; i < assetItem.PresetAnswers.Count(); i++)
+                        for (int i = 0; i < problemItem.PresetAnswers.Count(); i++)
                         {
-                            string currentCode = assetItem.PresetAnswers[i].Code.RightString(3);
+                            string currentCode = problemItem.PresetAnswers[i].Code.RightString(3);
                             if (!string.IsNullOrEmpty(currentCode))
                             {
                                 string uiValue = GetUiStandardPresetValue(currentCode);
-                                if (!uiValue.Equals(assetItem.PresetAnswers[i].Data))
+                                if (!uiValue.Equals(problemItem.PresetAnswers[i].Data))
                                 {
-                                    assetItem.PresetAnswers[i].Data = uiValue;
+                                    problemItem.PresetAnswers[i].Data = uiValue;
                                 }
                             }
 
@@ -323,20 +323,20 @@ namespace PelleRel.Common.Presentation
                     }
                 }
 
-                if (assetItem.GlobalPresetAnswers.Count() > 0)
+                if (problemItem.GlobalPresetAnswers.Count() > 0)
                 {
                     using (var tran = m_Realm.BeginWrite())
                     {
 
-                        for (int i = 0; i < assetItem.GlobalPresetAnswers.Count(); i++)
+                        for (int i = 0; i < problemItem.GlobalPresetAnswers.Count(); i++)
                         {
-                            string currentCode = assetItem.GlobalPresetAnswers[i].Code.RightString(3);
+                            string currentCode = problemItem.GlobalPresetAnswers[i].Code.RightString(3);
                             if (!string.IsNullOrEmpty(currentCode))
                             {
                                 string uiValue = GetUiGlobalPresetValue(currentCode);
-                                if (!uiValue.Equals(assetItem.GlobalPresetAnswers[i].Data))
+                                if (!uiValue.Equals(problemItem.GlobalPresetAnswers[i].Data))
                                 {
-                                    assetItem.GlobalPresetAnswers[i].Data = uiValue;
+                                    problemItem.GlobalPresetAnswers[i].Data = uiValue;
                                 }
                             }
                         }
@@ -354,23 +354,23 @@ namespace PelleRel.Common.Presentation
 
         private void OffLineWorkOrderPresetsUpdate(string _PhoneCode)
         {
-            var assetItem = m_Realm.Find<WorkOrder>(_PhoneCode);
+            var workOrderItem = m_Realm.Find<WorkOrder>(_PhoneCode);
 
-            if (assetItem != null)
+            if (workOrderItem != null)
             {
-                if (assetItem.PresetAnswers.Count() > 0)
+                if (workOrderItem.PresetAnswers.Count() > 0)
                 {
                     using (var tran = m_Realm.BeginWrite())
                     {
-                        for (int i = 0; i < assetItem.PresetAnswers.Count(); i++)
+                        for (int i = 0; i < workOrderItem.PresetAnswers.Count(); i++)
                         {
-                            string currentCode = assetItem.PresetAnswers[i].Code.RightString(3);
+                            string currentCode = workOrderItem.PresetAnswers[i].Code.RightString(3);
                             if (!string.IsNullOrEmpty(currentCode))
                             {
                                 string uiValue = GetUiStandardPresetValue(currentCode);
-                                if (!uiValue.Equals(assetItem.PresetAnswers[i].Data))
+                                if (!uiValue.Equals(workOrderItem.PresetAnswers[i].Data))
                                 {
-                                    assetItem.PresetAnswers[i].Data = uiValue;
+                                    workOrderItem.PresetAnswers[i].Data = uiValue;
                                 }
                             }
 
@@ -379,20 +379,20 @@ namespace PelleRel.Common.Presentation
                     }
                 }
 
-                if (assetItem.GlobalPresetAnswers.Count() > 0)
+                if (workOrderItem.GlobalPresetAnswers.Count() > 0)
                 {
                     using (var tran = m_Realm.BeginWrite())
                     {
 
-                        for (int i = 0; i < assetItem.GlobalPresetAnswers.Count(); i++)
+                        for (int i = 0; i < workOrderItem.GlobalPresetAnswers.Count(); i++)
                         {
-                            string currentCode = assetItem.GlobalPresetAnswers[i].Code.RightString(3);
+                            string currentCode = workOrderItem.GlobalPresetAnswers[i].Code.RightString(3);
                             if (!string.IsNullOrEmpty(currentCode))
                             {
                                 string uiValue = GetUiGlobalPresetValue(currentCode);
-                                if (!uiValue.Equals(assetItem.GlobalPresetAnswers[i].Data))
+                                if (!uiValue.Equals(workOrderItem.GlobalPresetAnswers[i].Data))
                                 {
-                                    assetItem.GlobalPresetAnswers[i].Data = uiValue;
+                                    workOrderItem.GlobalPresetAnswers[i].Data = uiValue;
                                 }
                             }
                         }
