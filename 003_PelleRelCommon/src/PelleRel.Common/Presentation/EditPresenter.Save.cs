@@ -729,11 +729,11 @@ namespace PelleRel.Common.Presentation
         private void ChangeProblemClassSelection(string _Code, string _Name)
         {
             Log.Debug("EditPresenter ChangeProblemClassSelection  ");
-            var fieldCode = DetailSet.PresentationFields.Find(q => q.FieldId == "ProblemClassCode") as ListableEntityPresentationField<ProblemPresetClasses>;
+            var problemClassField = DetailSet.PresentationFields.Find(q => q.FieldId == "ProblemClassCode") as ListableEntityPresentationField<ProblemPresetClasses>;
 
-            if (fieldCode != null)
+            if (problemClassField != null)
             {
-                fieldCode.SelectItem(_Code);
+                problemClassField.SelectItem(_Code);
 
                 m_View.NotifyDataSetChanged();
             }
