@@ -150,10 +150,10 @@ namespace PelleRel.Common.LocalModel
 
                     foreach (var filterItem in availableFilterSet.Items)
                     {
-                        var workGroup = realm.All<Locations>().FirstOrDefault(x => x.Code.Equals(filterItem.Value) || x.Description.Equals(filterItem.DisplayValue, System.StringComparison.OrdinalIgnoreCase));
-                        if (workGroup != null)
+                        var location = realm.All<Locations>().FirstOrDefault(x => x.Code.Equals(filterItem.Value) || x.Description.Equals(filterItem.DisplayValue, System.StringComparison.OrdinalIgnoreCase));
+                        if (location != null)
                         {
-                            if (workGroup.IsFolder)
+                            if (location.IsFolder)
                             {
                                 query.LocationFolders.Add(filterItem.Value);
                             }
