@@ -193,9 +193,7 @@ namespace PelleRel.Common.LocalModel
         {
             Log.Debug("ProblemSummaryListProxy   GetSummaryRecordCount");
 
-            var ss = Realm.GetInstance(Configuration.GetRealmConfiguration()).All<ProblemSummary>().Count();
-
-            return ss;
+            return Realm.GetInstance(Configuration.GetRealmConfiguration()).All<ProblemSummary>().Count();
         }
 
         protected override int GetWorkGroupRecordCount()
