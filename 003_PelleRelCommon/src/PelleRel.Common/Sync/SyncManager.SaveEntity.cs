@@ -27,21 +27,21 @@ namespace PelleRel.Common.Sync
                     if (_Enum == Entities.Asset)
                     {
 
-                        var _Rm = _Realm.Find<Asset>(_Response.PhoneCode);
+                        var _StoredEntity = _Realm.Find<Asset>(_Response.PhoneCode);
 
-                        if (_Rm != null)
-                            _Realm.Remove(_Rm);
+                        if (_StoredEntity != null)
+                            _Realm.Remove(_StoredEntity);
 
-                        var _Wrm = _Realm.All<WorkGroupAsset>().FirstOrDefault(w => w.Code == _Response.PhoneCode);
+                        var _WorkGroupLink = _Realm.All<WorkGroupAsset>().FirstOrDefault(w => w.Code == _Response.PhoneCode);
 
-                        if (_Wrm != null)
-                            _Realm.Remove(_Wrm);
+                        if (_WorkGroupLink != null)
+                            _Realm.Remove(_WorkGroupLink);
 
                         var _fields = _Realm.All<PresetAnswer>().Where(q => q.EntityCode == _Response.PhoneCode).ToList();
 
-                        foreach (PresetAnswer _fl in _fields)
+                        foreach (PresetAnswer _Answer in _fields)
                         {
-                            _Realm.Remove(_fl);
+                            _Realm.Remove(_Answer);
                         }
 
 
@@ -51,15 +51,15 @@ namespace PelleRel.Common.Sync
                     }
                     else if (_Enum == Entities.AssetType)
                     {
-                        var _Rm = _Realm.All<AssetTypes>().FirstOrDefault(x => x.Code == _Response.PhoneCode);
+                        var _StoredEntity = _Realm.All<AssetTypes>().FirstOrDefault(x => x.Code == _Response.PhoneCode);
 
-                        if (_Rm != null)
-                            _Realm.Remove(_Rm);
+                        if (_StoredEntity != null)
+                            _Realm.Remove(_StoredEntity);
 
-                        var _Wrm = _Realm.All<WorkGroupAssetType>().FirstOrDefault(w => w.Code == _Response.PhoneCode);
+                        var _WorkGroupLink = _Realm.All<WorkGroupAssetType>().FirstOrDefault(w => w.Code == _Response.PhoneCode);
 
-                        if (_Wrm != null)
-                            _Realm.Remove(_Wrm);
+                        if (_WorkGroupLink != null)
+                            _Realm.Remove(_WorkGroupLink);
 
 
                         var _Result = JsonConvert.DeserializeObject<UiAssetTypeMini>(_Response.UpdatedEntity);
@@ -68,15 +68,15 @@ namespace PelleRel.Common.Sync
                     }
                     else if (_Enum == Entities.CostCentre)
                     {
-                        var _Rm = _Realm.All<CostCentres>().FirstOrDefault(x => x.Code == _Response.PhoneCode);
+                        var _StoredEntity = _Realm.All<CostCentres>().FirstOrDefault(x => x.Code == _Response.PhoneCode);
 
-                        if (_Rm != null)
-                            _Realm.Remove(_Rm);
+                        if (_StoredEntity != null)
+                            _Realm.Remove(_StoredEntity);
 
-                        var _Wrm = _Realm.All<WorkGroupCostCentre>().FirstOrDefault(w => w.Code == _Response.PhoneCode);
+                        var _WorkGroupLink = _Realm.All<WorkGroupCostCentre>().FirstOrDefault(w => w.Code == _Response.PhoneCode);
 
-                        if (_Wrm != null)
-                            _Realm.Remove(_Wrm);
+                        if (_WorkGroupLink != null)
+                            _Realm.Remove(_WorkGroupLink);
 
                         var _Result = JsonConvert.DeserializeObject<UiCostCentreMini>(_Response.UpdatedEntity);
 
@@ -85,15 +85,15 @@ namespace PelleRel.Common.Sync
                     }
                     else if (_Enum == Entities.Location)
                     {
-                        var _Rm = _Realm.All<Locations>().FirstOrDefault(x => x.Code == _Response.PhoneCode);
+                        var _StoredEntity = _Realm.All<Locations>().FirstOrDefault(x => x.Code == _Response.PhoneCode);
 
-                        if (_Rm != null)
-                            _Realm.Remove(_Rm);
+                        if (_StoredEntity != null)
+                            _Realm.Remove(_StoredEntity);
 
-                        var _Wrm = _Realm.All<WorkGroupLocation>().FirstOrDefault(w => w.Code == _Response.PhoneCode);
+                        var _WorkGroupLink = _Realm.All<WorkGroupLocation>().FirstOrDefault(w => w.Code == _Response.PhoneCode);
 
-                        if (_Wrm != null)
-                            _Realm.Remove(_Wrm);
+                        if (_WorkGroupLink != null)
+                            _Realm.Remove(_WorkGroupLink);
 
                         var _Result = JsonConvert.DeserializeObject<UiLocationMini>(_Response.UpdatedEntity);
 
@@ -102,15 +102,15 @@ namespace PelleRel.Common.Sync
                     else if (_Enum == Entities.People)
                     {
 
-                        var _Rm = _Realm.All<People>().FirstOrDefault(x => x.Code == _Response.PhoneCode);
+                        var _StoredEntity = _Realm.All<People>().FirstOrDefault(x => x.Code == _Response.PhoneCode);
 
-                        if (_Rm != null)
-                            _Realm.Remove(_Rm);
+                        if (_StoredEntity != null)
+                            _Realm.Remove(_StoredEntity);
 
-                        var _Wrm = _Realm.All<WorkGroupPerson>().FirstOrDefault(w => w.Code == _Response.PhoneCode);
+                        var _WorkGroupLink = _Realm.All<WorkGroupPerson>().FirstOrDefault(w => w.Code == _Response.PhoneCode);
 
-                        if (_Wrm != null)
-                            _Realm.Remove(_Wrm);
+                        if (_WorkGroupLink != null)
+                            _Realm.Remove(_WorkGroupLink);
 
                         var _Result = JsonConvert.DeserializeObject<UiPeopleMini>(_Response.UpdatedEntity);
 
@@ -118,15 +118,15 @@ namespace PelleRel.Common.Sync
                     }
                     else if (_Enum == Entities.Product)
                     {
-                        var _Rm = _Realm.All<Products>().FirstOrDefault(x => x.Code == _Response.PhoneCode);
+                        var _StoredEntity = _Realm.All<Products>().FirstOrDefault(x => x.Code == _Response.PhoneCode);
 
-                        if (_Rm != null)
-                            _Realm.Remove(_Rm);
+                        if (_StoredEntity != null)
+                            _Realm.Remove(_StoredEntity);
 
-                        var _Wrm = _Realm.All<WorkGroupProduct>().FirstOrDefault(w => w.Code == _Response.PhoneCode);
+                        var _WorkGroupLink = _Realm.All<WorkGroupProduct>().FirstOrDefault(w => w.Code == _Response.PhoneCode);
 
-                        if (_Wrm != null)
-                            _Realm.Remove(_Wrm);
+                        if (_WorkGroupLink != null)
+                            _Realm.Remove(_WorkGroupLink);
                         
                         var _Result = JsonConvert.DeserializeObject<UiProductsMini>(_Response.UpdatedEntity);
 
@@ -134,27 +134,27 @@ namespace PelleRel.Common.Sync
                     }
                     else if (_Enum == Entities.Problem || _Enum == Entities.ProblemAction)
                     {
-                        var _Prm = _Realm.Find<Problem>(_Response.PhoneCode);
+                        var _StoredEntity = _Realm.Find<Problem>(_Response.PhoneCode);
 
-                        if (_Prm != null)
-                            _Realm.Remove(_Prm);
+                        if (_StoredEntity != null)
+                            _Realm.Remove(_StoredEntity);
 
-                        var _Wrm = _Realm.All<WorkGroupProblem>().FirstOrDefault(w => w.Code == _Response.PhoneCode);
+                        var _WorkGroupLink = _Realm.All<WorkGroupProblem>().FirstOrDefault(w => w.Code == _Response.PhoneCode);
 
-                        if (_Wrm != null)
-                            _Realm.Remove(_Wrm);
+                        if (_WorkGroupLink != null)
+                            _Realm.Remove(_WorkGroupLink);
 
                         var _fields = _Realm.All<PresetAnswer>().Where(q => q.EntityCode == _Response.PhoneCode).ToList();
 
-                        foreach (PresetAnswer _fl in _fields)
+                        foreach (PresetAnswer _Answer in _fields)
                         {
-                            _Realm.Remove(_fl);
+                            _Realm.Remove(_Answer);
                         }
 
-                        var _Pactions = _Realm.Find<ProblemActions>(_Response.PhoneCode);
+                        var _StoredActions = _Realm.Find<ProblemActions>(_Response.PhoneCode);
 
-                        if (_Pactions != null)
-                            _Realm.Remove(_Pactions);
+                        if (_StoredActions != null)
+                            _Realm.Remove(_StoredActions);
 
                         var _Result = JsonConvert.DeserializeObject<UiProblemMini>(_Response.UpdatedEntity);
                         
@@ -162,15 +162,15 @@ namespace PelleRel.Common.Sync
                     }
                     else if (_Enum == Entities.ProblemType)
                     {
-                        var _Rm = _Realm.All<ProblemTypes>().FirstOrDefault(x => x.Code == _Response.PhoneCode);
+                        var _StoredEntity = _Realm.All<ProblemTypes>().FirstOrDefault(x => x.Code == _Response.PhoneCode);
 
-                        if (_Rm != null)
-                            _Realm.Remove(_Rm);
+                        if (_StoredEntity != null)
+                            _Realm.Remove(_StoredEntity);
 
-                        var _Wrm = _Realm.All<WorkGroupProblemType>().FirstOrDefault(w => w.Code == _Response.PhoneCode);
+                        var _WorkGroupLink = _Realm.All<WorkGroupProblemType>().FirstOrDefault(w => w.Code == _Response.PhoneCode);
 
-                        if (_Wrm != null)
-                            _Realm.Remove(_Wrm);
+                        if (_WorkGroupLink != null)
+                            _Realm.Remove(_WorkGroupLink);
 
                         var _Result = JsonConvert.DeserializeObject<UIFolderLeaf>(_Response.UpdatedEntity);
 
@@ -178,15 +178,15 @@ namespace PelleRel.Common.Sync
                     }
                     else if (_Enum == Entities.Supplier)
                     {
-                        var _Rm = _Realm.All<Suppliers>().FirstOrDefault(x => x.Code == _Response.PhoneCode);
+                        var _StoredEntity = _Realm.All<Suppliers>().FirstOrDefault(x => x.Code == _Response.PhoneCode);
 
-                        if (_Rm != null)
-                            _Realm.Remove(_Rm);
+                        if (_StoredEntity != null)
+                            _Realm.Remove(_StoredEntity);
 
-                        var _Wrm = _Realm.All<WorkGroupSupplier>().FirstOrDefault(w => w.Code == _Response.PhoneCode);
+                        var _WorkGroupLink = _Realm.All<WorkGroupSupplier>().FirstOrDefault(w => w.Code == _Response.PhoneCode);
 
-                        if (_Wrm != null)
-                            _Realm.Remove(_Wrm);
+                        if (_WorkGroupLink != null)
+                            _Realm.Remove(_WorkGroupLink);
 
                         var _Result = JsonConvert.DeserializeObject<UiSupplierMini>(_Response.UpdatedEntity);
 
@@ -195,27 +195,27 @@ namespace PelleRel.Common.Sync
                     }
                     else if (_Enum == Entities.WorkOrder || _Enum == Entities.WorkOrderAction)
                     {
-                        var _Wrm = _Realm.Find<WorkOrder>(_Response.PhoneCode);
+                        var _StoredEntity = _Realm.Find<WorkOrder>(_Response.PhoneCode);
 
-                        if (_Wrm != null)
-                            _Realm.Remove(_Wrm);
+                        if (_StoredEntity != null)
+                            _Realm.Remove(_StoredEntity);
 
-                        var _Wm = _Realm.All<WorkGroupWorkOrder>().FirstOrDefault(w => w.Code == _Response.PhoneCode);
+                        var _WorkGroupLink = _Realm.All<WorkGroupWorkOrder>().FirstOrDefault(w => w.Code == _Response.PhoneCode);
 
-                        if (_Wm != null)
-                            _Realm.Remove(_Wm);
+                        if (_WorkGroupLink != null)
+                            _Realm.Remove(_WorkGroupLink);
 
                         var _fields = _Realm.All<PresetAnswer>().Where(q => q.EntityCode == _Response.PhoneCode).ToList();
 
-                        foreach (PresetAnswer _fl in _fields)
+                        foreach (PresetAnswer _Answer in _fields)
                         {
-                            _Realm.Remove(_fl);
+                            _Realm.Remove(_Answer);
                         }
 
-                        var _Wactions = _Realm.Find<WorkOrderActions>(_Response.PhoneCode);
+                        var _StoredActions = _Realm.Find<WorkOrderActions>(_Response.PhoneCode);
 
-                        if (_Wactions != null)
-                            _Realm.Remove(_Wactions);
+                        if (_StoredActions != null)
+                            _Realm.Remove(_StoredActions);
 
                         var _Result = JsonConvert.DeserializeObject<UiWorkOrderMini>(_Response.UpdatedEntity);
 
@@ -225,10 +225,10 @@ namespace PelleRel.Common.Sync
                     }
                     else if (_Enum == Entities.Stock)
                     {
-                        var _Rm = _Realm.Find<Stock>(_Response.PhoneCode);
+                        var _StoredEntity = _Realm.Find<Stock>(_Response.PhoneCode);
 
-                        if (_Rm != null)
-                            _Realm.Remove(_Rm);
+                        if (_StoredEntity != null)
+                            _Realm.Remove(_StoredEntity);
 
                         var _Result = JsonConvert.DeserializeObject<UiStockMini>(_Response.UpdatedEntity);
 
@@ -237,10 +237,10 @@ namespace PelleRel.Common.Sync
                     }
                     else if (_Enum == Entities.StockItem)
                     {
-                        var _Rm = _Realm.Find<StockItem>(_Response.PhoneCode);
+                        var _StoredEntity = _Realm.Find<StockItem>(_Response.PhoneCode);
 
-                        if (_Rm != null)
-                            _Realm.Remove(_Rm);
+                        if (_StoredEntity != null)
+                            _Realm.Remove(_StoredEntity);
 
                         var _Result = JsonConvert.DeserializeObject<UiStockItemMini>(_Response.UpdatedEntity);
 
