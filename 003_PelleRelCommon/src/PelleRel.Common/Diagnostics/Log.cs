@@ -38,7 +38,7 @@ namespace PelleRel.Common.Diagnostics
                 if (new FileInfo(path).Length == 0)
                 {
                     // first line stamp
-                    var realm = Configuration.GetRealmConfiguration();
+                    var realmConfiguration = Configuration.GetRealmConfiguration();
 
                     writer.WriteLine("=========== SYSINFO ===========");
                     writer.WriteLine("Manufacturer      : " + DeviceInfo.Manufacturer);
@@ -52,8 +52,8 @@ namespace PelleRel.Common.Diagnostics
                     writer.WriteLine("App               : " + AppInfo.Name + " " + AppInfo.VersionString + " ( " + AppInfo.BuildString + " )");
                     writer.WriteLine("First App Version : " + VersionTracking.FirstInstalledVersion + " ( " + VersionTracking.FirstInstalledBuild + " )");
 
-                    writer.WriteLine($"Database Version  : {realm.SchemaVersion}");
-                    writer.WriteLine("Database Path     : " + realm.DatabasePath);
+                    writer.WriteLine($"Database Version  : {realmConfiguration.SchemaVersion}");
+                    writer.WriteLine("Database Path     : " + realmConfiguration.DatabasePath);
 
                     writer.WriteLine("");
                     writer.WriteLine("");
@@ -65,7 +65,7 @@ namespace PelleRel.Common.Diagnostics
                 else if (VersionTracking.PreviousVersion != null && VersionTracking.CurrentVersion != VersionTracking.PreviousVersion && VersionTracking.IsFirstLaunchForCurrentVersion && !HasLoggedNewVersion)
                 {
                     // blank lines
-                    var realm = Configuration.GetRealmConfiguration();
+                    var realmConfiguration = Configuration.GetRealmConfiguration();
 
                     writer.WriteLine("");
                     writer.WriteLine("");
@@ -81,8 +81,8 @@ namespace PelleRel.Common.Diagnostics
                         writer.WriteLine($"\t\t\t Version {i+1} : {VersionTracking.VersionHistory.ElementAt(i)}");
                     }
 
-                    writer.WriteLine($"Database Version  \t\t: {realm.SchemaVersion}");
-                    writer.WriteLine("Database Path     \t\t: " + realm.DatabasePath);
+                    writer.WriteLine($"Database Version  \t\t: {realmConfiguration.SchemaVersion}");
+                    writer.WriteLine("Database Path     \t\t: " + realmConfiguration.DatabasePath);
                     writer.WriteLine("");
                     writer.WriteLine("");
 
