@@ -79,12 +79,12 @@ namespace PelleRel.Common.LocalModel
 		public const int SyncLogDeleteErrorText = (int)Ids.deletelogrecordfailedmsg;
 		public const int HandleErrorTitle = (int)Ids.deletelogrecorddlgtitle;
 		public const int HandleErrorCaption = (int)Ids.deletelogrecorddlgmsgrefix;
-		public const int DoRemoveLogRecordPromptDialogCaption = (int)Ids.deletelogrecorddlgpositivebuttontext;
-		public const int DoRemoveLogRecordPromptDialogMessage = (int)Ids.deletelogrecorddlgnegativebuttontext;
+		public const int DoRemoveLogRecordPromptDialogPositiveButtonText = (int)Ids.deletelogrecorddlgpositivebuttontext;
+		public const int DoRemoveLogRecordPromptDialogNegativeButtonText = (int)Ids.deletelogrecorddlgnegativebuttontext;
 		public const int DoRetryLogRecordPromptDialogTitle = (int)Ids.retrylogrecorddlgtitle;
 		public const int DoRetryLogRecordPromptDialog = (int)Ids.retrylogrecorddlgmsgrefix;
-		public const int DoRetryLogRecordPromptDialogCaption = (int)Ids.retrylogrecorddlgpositivebuttontext;
-		public const int DoRetryLogRecordPromptDialogMessage = (int)Ids.retryogrecorddlgnegativebuttontext;
+		public const int DoRetryLogRecordPromptDialogPositiveButtonText = (int)Ids.retrylogrecorddlgpositivebuttontext;
+		public const int DoRetryLogRecordPromptDialogNegativeButtonText = (int)Ids.retryogrecorddlgnegativebuttontext;
 		public const int DoRetryLogRecordPromptDialogSuccessText = (int)Ids.retrylogrecordsuccessmsg;
 		public const int DoRetryLogRecordPromptDialogError1Text = (int)Ids.retrylogrecordfailedmsg;
 		public const int ClearLog = (int)Ids.prefclearallsynceditems;

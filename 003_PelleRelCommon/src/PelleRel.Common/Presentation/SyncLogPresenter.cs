@@ -225,8 +225,8 @@ namespace PelleRel.Common.Presentation
 			string msg = GetHandleErrorsMsg(_LastError);
 			return await m_View.ShowSyncLogErrorsDialog(Labeller.Get(MainMenuLabels.HandleErrorTitle),
 			                                            msg,
-			                                            Labeller.Get(MainMenuLabels.DoRemoveLogRecordPromptDialogCaption),
-			                                            Labeller.Get(MainMenuLabels.DoRemoveLogRecordPromptDialogMessage));
+			                                            Labeller.Get(MainMenuLabels.DoRemoveLogRecordPromptDialogPositiveButtonText),
+			                                            Labeller.Get(MainMenuLabels.DoRemoveLogRecordPromptDialogNegativeButtonText));
 		}
 
 		public async Task<bool> DoRetryLogRecordPromptDialog(IEntityUpdate _EntityUpdate) //indicates whether Retry submission record is wanted or not
@@ -235,8 +235,8 @@ namespace PelleRel.Common.Presentation
 
 			return await m_View.ShowSyncLogErrorsDialog(Labeller.Get(MainMenuLabels.DoRetryLogRecordPromptDialogTitle),
 																Labeller.Get(MainMenuLabels.DoRetryLogRecordPromptDialog),
-																Labeller.Get(MainMenuLabels.DoRetryLogRecordPromptDialogCaption),
-																Labeller.Get(MainMenuLabels.DoRetryLogRecordPromptDialogMessage));
+																Labeller.Get(MainMenuLabels.DoRetryLogRecordPromptDialogPositiveButtonText),
+																Labeller.Get(MainMenuLabels.DoRetryLogRecordPromptDialogNegativeButtonText));
 
 		}
 
