@@ -94,7 +94,7 @@ namespace PelleRel.Tests.SyncStatus
             OpenSyncLog();
 
             Phone.Act(() => List.TapRow(0));
-            Assert.Equal(Label(MainMenuLabels.HandleErrorTitle), Screen.CurrentDialog.Title);
+            Assert.Equal(Label(MainMenuLabels.DoRemoveLogRecordPromptDialogTitle), Screen.CurrentDialog.Title);
             Phone.Answer(DialogButtonType.Positive);
 
             Assert.Equal(Label(MainMenuLabels.SyncLogDeleteSuccessText), Screen.Snackbars.Last().Text);

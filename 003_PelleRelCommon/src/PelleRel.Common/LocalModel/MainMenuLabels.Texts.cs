@@ -77,7 +77,7 @@ namespace PelleRel.Common.LocalModel
 		public const int MainViewText_ExitingApplication = (int)Ids.toastbackmain;
 		public const int SyncLogDeleteSuccessText = (int)Ids.deletelogrecordsuccessmsg;
 		public const int SyncLogDeleteErrorText = (int)Ids.deletelogrecordfailedmsg;
-		public const int HandleErrorTitle = (int)Ids.deletelogrecorddlgtitle;
+		public const int DoRemoveLogRecordPromptDialogTitle = (int)Ids.deletelogrecorddlgtitle;
 		public const int HandleErrorCaption = (int)Ids.deletelogrecorddlgmsgrefix;
 		public const int DoRemoveLogRecordPromptDialogPositiveButtonText = (int)Ids.deletelogrecorddlgpositivebuttontext;
 		public const int DoRemoveLogRecordPromptDialogNegativeButtonText = (int)Ids.deletelogrecorddlgnegativebuttontext;

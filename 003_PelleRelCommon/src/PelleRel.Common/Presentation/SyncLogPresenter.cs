@@ -223,7 +223,7 @@ namespace PelleRel.Common.Presentation
 		{
 			Log.Debug("SyncLogPresenter DoRemoveLogRecordPromptDialog");
 			string msg = GetHandleErrorsMsg(_LastError);
-			return await m_View.ShowSyncLogErrorsDialog(Labeller.Get(MainMenuLabels.HandleErrorTitle),
+			return await m_View.ShowSyncLogErrorsDialog(Labeller.Get(MainMenuLabels.DoRemoveLogRecordPromptDialogTitle),
 			                                            msg,
 			                                            Labeller.Get(MainMenuLabels.DoRemoveLogRecordPromptDialogPositiveButtonText),
 			                                            Labeller.Get(MainMenuLabels.DoRemoveLogRecordPromptDialogNegativeButtonText));
