@@ -190,11 +190,11 @@ namespace PelleRel.Common.LocalModel
 			_Realm.Add(new MainMenuLabels((Ids)SyncLogError, "TBA", "Sync log could not be cleared!"), true);
 			_Realm.Add(new MainMenuLabels((Ids)SyncLogSuccess, "TBA", "Sync log cleared"), true);
 			_Realm.Add(new MainMenuLabels((Ids)Image_Too_Large_Please_upload_file_using_desktop_Hcm_Web_App, "TBA", "Image too large, please upload the file using the desktop web app."), true);
-			_Realm.Add(new MainMenuLabels((Ids)(int)IDs.PleaseEnterOrSelect, "TBA", "Please enter or select a value."), true);
-			_Realm.Add(new MainMenuLabels((Ids)(int)IDs.YouAreAboutToMakeChanges, "TBA", "You are about to make changes"), true);
-			_Realm.Add(new MainMenuLabels((Ids)(int)IDs.DoYouWantToDiscardYourChanges, "TBA", "Do you want to discard your changes?"), true);
-			_Realm.Add(new MainMenuLabels((Ids)(int)StationLabelIndex.MessageEnterYourUserIdPassword, "TBA", "Please enter your user id and password"), true);
-			_Realm.Add(new MainMenuLabels((Ids)(int)StationLabelIndex.SigningIn, "TBA", "Signing in..."), true);
+			_Realm.Add(new MainMenuLabels((Ids)IDs.PleaseEnterOrSelect, "TBA", "Please enter or select a value."), true);
+			_Realm.Add(new MainMenuLabels((Ids)IDs.YouAreAboutToMakeChanges, "TBA", "You are about to make changes"), true);
+			_Realm.Add(new MainMenuLabels((Ids)IDs.DoYouWantToDiscardYourChanges, "TBA", "Do you want to discard your changes?"), true);
+			_Realm.Add(new MainMenuLabels((Ids)StationLabelIndex.MessageEnterYourUserIdPassword, "TBA", "Please enter your user id and password"), true);
+			_Realm.Add(new MainMenuLabels((Ids)StationLabelIndex.SigningIn, "TBA", "Signing in..."), true);
 			_Realm.Add(new MainMenuLabels((Ids)Keys.mlurl_progress_302, "TBA", "The server address is not a PelleRel server!"), true);
 			_Realm.Add(new MainMenuLabels((Ids)MainMenuItemLabel.AssetRfidAuditSelectViamanualTagEntry, "TBA", "Enter tag manually"), true);
 		}
