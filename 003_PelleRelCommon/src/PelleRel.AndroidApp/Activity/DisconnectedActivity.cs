@@ -205,7 +205,7 @@ namespace PelleRel.AndroidApp.Activity
         {
             Log.Debug("LoginActivity EditTextPasswordOnTouch ");
 
-            var drawableRight = ((TextView)m_EditTextPassword!).GetCompoundDrawables()[2];
+            var drawableRight = m_EditTextPassword!.GetCompoundDrawables()[2];
 
             if (drawableRight == null || _E.Event.Action != MotionEventActions.Up)
             {
@@ -213,18 +213,18 @@ namespace PelleRel.AndroidApp.Activity
                 return;
             }
 
-            if (_E.Event.GetX() >= (m_EditTextPassword!.Width - ((TextView)m_EditTextPassword).TotalPaddingRight))
+            if (_E.Event.GetX() >= (m_EditTextPassword!.Width - m_EditTextPassword.TotalPaddingRight))
             {
                 if (!m_IsShow)
                 {
-                    ((TextView)m_EditTextPassword).SetCompoundDrawablesWithIntrinsicBounds(0, 0, Resource.Drawable.design_ic_visibility, 0);
-                    ((TextView)m_EditTextPassword).TransformationMethod = new HideReturnsTransformationMethod();
+                    m_EditTextPassword.SetCompoundDrawablesWithIntrinsicBounds(0, 0, Resource.Drawable.design_ic_visibility, 0);
+                    m_EditTextPassword.TransformationMethod = new HideReturnsTransformationMethod();
                     m_IsShow = true;
                 }
                 else
                 {
-                    ((TextView)m_EditTextPassword).SetCompoundDrawablesWithIntrinsicBounds(0, 0, Resource.Drawable.design_ic_visibility_off, 0);
-                    ((TextView)m_EditTextPassword).TransformationMethod = new PasswordTransformationMethod();
+                    m_EditTextPassword.SetCompoundDrawablesWithIntrinsicBounds(0, 0, Resource.Drawable.design_ic_visibility_off, 0);
+                    m_EditTextPassword.TransformationMethod = new PasswordTransformationMethod();
                     m_IsShow = false;
                 }
                 _E.Handled = true;
