@@ -72,7 +72,7 @@ namespace PelleRel.Common.LocalModel
 
 		public ProblemSummary(IUiProblemSummaryMini _UiProblemSummaryMini)
 		{
-			Code = ((ICodeEntity)_UiProblemSummaryMini).Code;
+			Code = _UiProblemSummaryMini.Code;
 			Description = _UiProblemSummaryMini.Description;
 			StatusCode = _UiProblemSummaryMini.StatusCode;
 			PriorityCode = _UiProblemSummaryMini.PriorityCode;
