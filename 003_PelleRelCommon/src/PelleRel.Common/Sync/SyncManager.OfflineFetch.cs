@@ -81,7 +81,7 @@ namespace PelleRel.Common.Sync
                 else
                     entity = realm.Find<T>(!string.IsNullOrEmpty(_UiEntityUpdate.EntityCode) ? _UiEntityUpdate.EntityCode : _UiEntityUpdate.PhoneCode);
 
-                ((IUpdatable)entity).UpdateEntity(_UiEntityUpdate, realm);
+                entity.UpdateEntity(_UiEntityUpdate, realm);
 
                 realm.Add(entity, true);
 
