@@ -674,8 +674,8 @@ namespace PelleRel.AndroidApp.Activity
         {
             var intent = new Intent(this, typeof(EditActivity));
             intent.PutExtra("EntityCode", "");
-            intent.PutExtra("EntityType", (string)_EntityType);
-            intent.PutExtra("EntityBarcode", (string)_PrefillBarcode);
+            intent.PutExtra("EntityType", _EntityType);
+            intent.PutExtra("EntityBarcode", _PrefillBarcode);
             intent.PutExtra("IsNewAuditAsset", true);
             StartActivity(intent);
         }
