@@ -89,8 +89,6 @@ namespace PelleRel.AndroidApp.Helpers
         {
             Intent = _Intent;
 
-            string action = _Intent.Action;
-
             OnScanAction();
         }
 
