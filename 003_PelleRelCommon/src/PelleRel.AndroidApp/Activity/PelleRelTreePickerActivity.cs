@@ -193,7 +193,7 @@ namespace PelleRel.AndroidApp.Activity {
         public override void NavigateToEntityAdd(string _SuggestedParentCode) {
             Log.Debug(@"PelleRelTreePickerActivity NavigateToEntityAdd m_EntityType: " + m_EntityType + " m_FieldType: " + m_FieldType);
             if (string.IsNullOrEmpty(m_FieldType) && string.IsNullOrEmpty(m_EntityType)) {
-                string ResourceLabel = Labeller.Get<MainMenuLabels>(94);
+                string ResourceLabel = Labeller.Get<MainMenuLabels>((int)MainMenuLabels.Ids.errorunknownaddentitytype);
                 Log.Debug(@"PelleRelTreePickerActivity NavigateToEntityAdd " + ResourceLabel);
                 return;
             }
