@@ -150,10 +150,10 @@ namespace PelleRel.Common.LocalModel
 
                     foreach (var filterItem in availableFilterSet.Items)
                     {
-                        var workGroup = realm.All<Locations>().FirstOrDefault(x => x.Code.Equals(filterItem.Value) || x.Description.Equals(filterItem.DisplayValue, System.StringComparison.OrdinalIgnoreCase));
-                        if (workGroup != null)
+                        var location = realm.All<Locations>().FirstOrDefault(x => x.Code.Equals(filterItem.Value) || x.Description.Equals(filterItem.DisplayValue, System.StringComparison.OrdinalIgnoreCase));
+                        if (location != null)
                         {
-                            if (workGroup.IsFolder)
+                            if (location.IsFolder)
                             {
                                 query.LocationFolders.Add(filterItem.Value);
                             }
@@ -193,9 +193,7 @@ namespace PelleRel.Common.LocalModel
         {
             Log.Debug("ProblemSummaryListProxy   GetSummaryRecordCount");
 
-            var ss = Realm.GetInstance(Configuration.GetRealmConfiguration()).All<ProblemSummary>().Count();
-
-            return ss;
+            return Realm.GetInstance(Configuration.GetRealmConfiguration()).All<ProblemSummary>().Count();
         }
 
         protected override int GetWorkGroupRecordCount()

@@ -9,8 +9,8 @@ namespace PelleRel.Common.LocalModel
     {
         public static string AttachParameters(string uri, NameValueCollection parameters)
         {
-            var parms = new StringBuilder();
-            string safeQuestionMark = "?";
+            var query = new StringBuilder();
+            string separator = "?";
             string val = "";
             for (int i = 0; i < parameters.Count; i++)
             {
@@ -22,10 +22,10 @@ namespace PelleRel.Common.LocalModel
                 {
                     val = Uri.EscapeDataString(parameters[i]);
                 }
-                parms.Append(safeQuestionMark + Uri.EscapeDataString(parameters.AllKeys[i] ?? "") + "=" + val);
-                safeQuestionMark = "&";
+                query.Append(separator + Uri.EscapeDataString(parameters.AllKeys[i] ?? "") + "=" + val);
+                separator = "&";
             }
-            return uri + parms;
+            return uri + query;
         }
 
         public static string RemoveWhitespace(this string input)
@@ -35,11 +35,11 @@ namespace PelleRel.Common.LocalModel
                 .ToArray());
         }
 
-        public static System.Drawing.Color ParseGarveviaColour(string ixdezoColourString)
+        public static System.Drawing.Color ParseGarveviaColour(string colourString)
         {
-            if (ixdezoColourString != null)
+            if (colourString != null)
             {
-                string[] rgb = ixdezoColourString.TrimStart('(').TrimEnd(')').Split(',');
+                string[] rgb = colourString.TrimStart('(').TrimEnd(')').Split(',');
                 if (rgb.Length == 3)
                 {
                     return System.Drawing.Color.FromArgb(int.Parse(rgb[0]), int.Parse(rgb[1]), int.Parse(rgb[2]));

@@ -55,19 +55,19 @@ namespace PelleRel.Common.Presentation
 
             var result = new TestConnectResult();
             //test smiCat Server is reachable
-            var august2020MSim = await GarveviaApi.Instance.GetTestConnection();
-            if (august2020MSim != null && august2020MSim.Any())
+            var apiDescriptions = await GarveviaApi.Instance.GetTestConnection();
+            if (apiDescriptions != null && apiDescriptions.Any())
             {
                 result.IsPellerelServer = true;
                 
                 //next check is this is an sPelleRel Server post 
-                string findThis = "HcSoftwareVersion".ToLower();
+                string versionApiName = "HcSoftwareVersion".ToLower();
                 //the server version
 
-                foreach (var apiDescription in august2020MSim)
+                foreach (var apiDescription in apiDescriptions)
                 {
-                    string apiSmall = apiDescription.ToLower();
-                    if (apiSmall.Contains(findThis))
+                    string lowerApiDescription = apiDescription.ToLower();
+                    if (lowerApiDescription.Contains(versionApiName))
                     {
                         result.IsPellerelXPostRelease1 = true;
                         result.HcVersion = apiDescription;
@@ -100,12 +100,11 @@ namespace PelleRel.Common.Presentation
 
                 if (isAccepted)
                 {
-                    TestConnectResult resAccepted = await CerticateAccepted();
-                    return resAccepted;
+                    return await CertificateAccepted();
                 }
                 else
                 {
-                    CerticateRejected();
+                    CertificateRejected();
                     return result;
                 }
             }
@@ -119,7 +118,7 @@ namespace PelleRel.Common.Presentation
                 //check pellerel server is reachable else The resource cannot be found
                 try
                 {
-                    UIVersion uIVersion = await GarveviaWebApi.Instance.GetHcVersion();
+                    await GarveviaWebApi.Instance.GetHcVersion();
                     //does not error on old pellerel so
                     //the url responds < 17.2.39 - so it is either :
                     // pellerel server thatneeds upgrading or invalid url
@@ -142,16 +141,16 @@ namespace PelleRel.Common.Presentation
                         Log.Debug($"SettingsPresenter GarveviaWebApiException the server does not even have version end-point ie its not a valid pellerel server");
                     }
                 }
-                catch (Exception exq)
+                catch (Exception ex)
                 {
-                    Log.Debug($"SettingsPresenter GetHcVersion Exception " + exq.Message);
+                    Log.Debug($"SettingsPresenter GetHcVersion Exception " + ex.Message);
                 }
 
                 return result;
             }
         }
 
-        public async Task<TestConnectResult> CerticateAccepted()
+        public async Task<TestConnectResult> CertificateAccepted()
         {
             Log.Debug($"SettingsPresenter CerticateAccepted");
 
@@ -160,7 +159,7 @@ namespace PelleRel.Common.Presentation
             return result;
         }
 
-        public void CerticateRejected()
+        public void CertificateRejected()
         {
             Log.Debug($"SettingsPresenter CerticateRejected");
         }
@@ -478,7 +477,7 @@ namespace PelleRel.Common.Presentation
             //If the users wants to send the Realm Database
             if (IsDialogCheckboxChecked)
             {
-                var databaseFile = logsDir + "hc.mobile.pellerel.realm";
+                var databaseFile = logsDir + Configuration.c_DatabaseFileName;
                 File.Copy(Configuration.GetRealmConfiguration().DatabasePath, databaseFile, true);
 
                 //delete all exsiting zips to clear for use

@@ -106,9 +106,9 @@ namespace PelleRel.Common.Presentation
         {
             Log.Debug("StockTransferPresenter - InitialiseStockManagementAuditFields");
 
-            var stockManagemenetFields = m_Realm.All<StockManagementFieldConfig>();
+            var stockManagementFields = m_Realm.All<StockManagementFieldConfig>();
 
-            foreach (var fieldConfig in stockManagemenetFields.OrderBy(f => f.Order))
+            foreach (var fieldConfig in stockManagementFields.OrderBy(f => f.Order))
             {
                 BasePresentationField field = null;
 
@@ -145,9 +145,9 @@ namespace PelleRel.Common.Presentation
         {
             Log.Debug("StockTransferPresenter - InitialiseStockManagementAdjustmentFields");
 
-            var stockManagemenetFields = m_Realm.All<StockManagementFieldConfig>();
+            var stockManagementFields = m_Realm.All<StockManagementFieldConfig>();
 
-            foreach (var fieldConfig in stockManagemenetFields.OrderBy(f => f.Order))
+            foreach (var fieldConfig in stockManagementFields.OrderBy(f => f.Order))
             {
                 BasePresentationField field = null;
 
@@ -251,13 +251,13 @@ namespace PelleRel.Common.Presentation
                 var fieldID = basePresentationField.FieldId;
 
                 var value = string.Empty;
-                if (basePresentationField.Value is ISelectableEntity sufs)
+                if (basePresentationField.Value is ISelectableEntity selectableEntity)
                 {
-                    value = sufs.Code;
+                    value = selectableEntity.Code;
                 }
-                else if (basePresentationField.Value is IListableEntity ile)
+                else if (basePresentationField.Value is IListableEntity listableEntity)
                 {
-                    value = ile.Code;
+                    value = listableEntity.Code;
                 }
                 else
                 {

@@ -25,9 +25,9 @@ namespace PelleRel.Common.Sync
                 $"PageSize = {_PageSize} " +
                 $"OrderByClause = {_OrderByClause} " +
                 $"LastChangeDate = {_LastChangeDate}");
-            var el1 = DateTime.Now;
+            var startTime = DateTime.Now;
 
-            int qrtr = 0;
+            int pageProgress = 0;
 
             ProblemPageSummary.TotalPages = 100;
 
@@ -51,8 +51,8 @@ namespace PelleRel.Common.Sync
                     ProblemPageSummary.CurrentPage += (int)ProblemSingleOperationProgressTotal;
                 else
                 {
-                    qrtr = (int)Math.Ceiling(ProblemSingleOperationProgressTotal / resultPage.TotalPages);
-                    ProblemPageSummary.CurrentPage += qrtr;
+                    pageProgress = (int)Math.Ceiling(ProblemSingleOperationProgressTotal / resultPage.TotalPages);
+                    ProblemPageSummary.CurrentPage += pageProgress;
                 }
                 FetchProgress?.Invoke(this, new SyncEventArgs("Refreshing Problems", SyncEntityTypes.problems, ProblemPageSummary));
 
@@ -69,7 +69,7 @@ namespace PelleRel.Common.Sync
                         problemList.AddRange(resultPageMini.Data);
 
                     // Update progress state
-                    ProblemPageSummary.CurrentPage += qrtr;
+                    ProblemPageSummary.CurrentPage += pageProgress;
                     FetchProgress?.Invoke(this, new SyncEventArgs("Refreshing Problems", SyncEntityTypes.problems, ProblemPageSummary));
                 }
 
@@ -115,8 +115,8 @@ namespace PelleRel.Common.Sync
                     transaction.Commit();
                 }
 
-                var t2 = DateTime.Now;
-                Log.Debug($"SYNC = {t2 - el1}");
+                var endTime = DateTime.Now;
+                Log.Debug($"SYNC = {endTime - startTime}");
 
                 problemList = null;
                 resultPage = null;
@@ -166,7 +166,7 @@ namespace PelleRel.Common.Sync
                 $".");
             Log.Info(sb.ToString());
 
-            var t1 = DateTime.Now;
+            var startTime = DateTime.Now;
 
             try
             {
@@ -199,8 +199,8 @@ namespace PelleRel.Common.Sync
                     transaction.Commit();
                 }
 
-                var t2 = DateTime.Now;
-                Log.Debug($"SYNC Page {_Query.PageNo} = {t2 - t1}");
+                var endTime = DateTime.Now;
+                Log.Debug($"SYNC Page {_Query.PageNo} = {endTime - startTime}");
 
                 return (ps);
 

@@ -209,8 +209,8 @@ namespace PelleRel.Common.Sync
                         }
 
                         Log.Info("Action Go Online adding server record: " + o.PhoneCode + " " + o.EntityType + "  " + o.PellerelAction + " " + actualDateTime.ToString() + " " + o.Code);
-                        var hasItBeenBefore = realm.Find<EntityUpdate>(o.PhoneCode);
-                        if (hasItBeenBefore == null)
+                        var existingUpdate = realm.Find<EntityUpdate>(o.PhoneCode);
+                        if (existingUpdate == null)
                         {
                             var entityUpdate = new EntityUpdate
                             {
@@ -448,15 +448,15 @@ namespace PelleRel.Common.Sync
                 // Folder data is a lot!
                 Log.Info("Login Bulk Fetching all folders and leaves at " + DateTime.Now.ToString("F"));
 
-                FetchAllFoldersAndLeavesAsyncLimitedBySemaphore().ContinueWith(bge =>
+                FetchAllFoldersAndLeavesAsyncLimitedBySemaphore().ContinueWith(fetchTask =>
                     {
                         IsSyncBusy = false;
                         IsLoginSync = false;
-                        if (bge.IsFaulted || bge.IsCanceled)
+                        if (fetchTask.IsFaulted || fetchTask.IsCanceled)
                         {
-                            Exception ex = bge.Exception?.GetBaseException();
+                            Exception ex = fetchTask.Exception?.GetBaseException();
                             if (ex != null) Log.Exception(ex);
-                            bool cancelled = bge.IsCanceled || (ex != null && ex.Message.ToLower().Contains("cancel"));
+                            bool cancelled = fetchTask.IsCanceled || (ex != null && ex.Message.ToLower().Contains("cancel"));
                             FetchFailed?.Invoke(this,
                                 new SyncEventArgs(cancelled ? "Fetch Cancelled!" : "Fetch Failed!", ex,
                                     SyncEntityTypes.loginfetch));
