@@ -18,7 +18,7 @@ namespace BRARENEX.AndroidBase.Helpers {
         //--------------- FUNCTIONS ---------------//
 
         /// <summary>
-        /// Shows the SnackBar. Use SnackBarDuration.VERYLONG to show the snackbar until it is run again (Progress SnackBar Example)
+        /// Shows the SnackBar. Use Snackbar.LengthIndefinite to show the snackbar until it is run again (Progress SnackBar Example)
         /// </summary>
         public static void ShowSnackBar(View _View, string _Message, int _SnackBarDuration = Google.Android.Material.Snackbar.Snackbar.LengthShort) {
 
