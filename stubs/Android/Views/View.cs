@@ -460,18 +460,17 @@ namespace Android.Views
                 Callbacks.Add(_Callback);
                 Android.App.UiThread.Post(() =>
                 {
-                    if (!Callbacks.Contains(_Callback)) return;
-                    _Callback.SurfaceCreated(this);
-                    _Callback.SurfaceChanged(this, Android.Graphics.Format.Rgba8888, m_View.Width, m_View.Height);
+                    if (Callbacks.Contains(_Callback)) Create(_Callback);
                 });
+            }
+            private void Create(ISurfaceHolderCallback _Callback)
+            {
+                _Callback.SurfaceCreated(this);
+                _Callback.SurfaceChanged(this, Android.Graphics.Format.Rgba8888, m_View.Width, m_View.Height);
             }
             public void Created()
             {
-                foreach (var callback in Callbacks.ToList())
-                {
-                    callback.SurfaceCreated(this);
-                    callback.SurfaceChanged(this, Android.Graphics.Format.Rgba8888, m_View.Width, m_View.Height);
-                }
+                foreach (var callback in Callbacks.ToList()) Create(callback);
             }
             public void Destroyed()
             {
