@@ -8,6 +8,6 @@ namespace GalmeVio.Domain
         /// <summary>
         /// Create
         /// </summary>
-        ISearchableRepositoryFactory Create(G.Entities entity);
+        ISearchableRepository Create(G.Entities entity);
     }
 }

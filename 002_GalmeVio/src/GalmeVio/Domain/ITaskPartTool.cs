@@ -7,7 +7,7 @@ namespace GalmeVio.Domain
     public interface ITaskPartTool : ICodeEntity
     {
         string Description { get; set; }
-        int? Quantity { get; set; }
+        double? Quantity { get; set; }
         string ParentId { get; set; }
         string Type { get; set; }
         string SourceType { get; set; }

@@ -13,7 +13,6 @@ namespace GalmeVio.Model
             // default settings used if they are not specified in DB
             IsSerialNumberRequired = false;
             ReturnDateAutoFillIntervalInDays = 1;
-            AssetMaintConditionCodeForFaulty = "SYSTEM";
             SetAssetFaultyBarcodes = new List<FaultAssetFlag>();
             MaximumPendingReturnRecordsToDisplay = 10;
 
@@ -30,6 +29,7 @@ namespace GalmeVio.Model
                 property.SetValue(this, HcGlobalTools.GetDummyKeyText(property.Name), null);
             }
 
+            AssetMaintConditionCodeForFaulty = "SYSTEM";
             TransferApproverCode = "";
         }
 

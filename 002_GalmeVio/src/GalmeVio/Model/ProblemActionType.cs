@@ -29,7 +29,7 @@ namespace GalmeVio.Model
         /// <summary>
         /// Preset class name
         /// </summary>
-        [DataMapping("S_PresetClass")]
+        [DataMapping("S_PresetClassName")]
         public string PresetClass { get; set; }
 
         /// <summary>

@@ -22,7 +22,7 @@ namespace GalmeVio.Model
         /// Gets or sets Quantity.
         /// </summary>
         [DataMapping("F_Quantity")]
-        public int? Quantity { get; set; }
+        public double? Quantity { get; set; }
 
 
         /// <summary>
