@@ -43,9 +43,9 @@ namespace BRARENEX.AndroidBase.TreePicker
         RelatedItemCode = _Intent.GetStringExtra("RelatedItemCode");
       }
 
-      public Intent CreateIntent(Context _Context)
+      public Intent CreateIntent<TPicker>(Context _Context) where TPicker : TreePickerActivity
       {
-        Intent intent = new Intent(_Context, typeof(TreePickerActivity));
+        Intent intent = new Intent(_Context, typeof(TPicker));
         intent.PutExtra("JobType", JobType);
         intent.PutExtra("JobCode", JobCode);
         intent.PutExtra("EntityAbbr", EntityAbbr);
