@@ -86,18 +86,22 @@ namespace PelleRel.Tests.SyncStatus
             Assert.Equal("A0001", Screen.Current.Intent.GetStringExtra("EntityCode"));
         }
 
-        [Fact]
-        public void FailedRecord_Delete_DeletesTheServerJob()
+        [Theory]
+        [InlineData(false, MainMenuLabels.SyncLogDeleteSuccessText)]
+        [InlineData(true, MainMenuLabels.SyncLogDeleteErrorText)]
+        public void FailedRecord_Delete_DeletesTheServerJob_AndReportsAJobAlreadyGone(bool _AlreadyGone, int _Message)
         {
             SyncSteps.OpenSyncStatus(m_Phone.Url);
             var update = SendAndFail("A0001");
+            if (_AlreadyGone)
+                GarveviaApi.Instance.PostDeleteSingleUserJob(update.ServerJobCode).Wait();
             OpenSyncLog();
 
             Phone.Act(() => List.TapRow(0));
             Assert.Equal(Label(MainMenuLabels.DoRemoveLogRecordPromptDialogTitle), Screen.CurrentDialog.Title);
             Phone.Answer(DialogButtonType.Positive);
 
-            Assert.Equal(Label(MainMenuLabels.SyncLogDeleteSuccessText), Screen.Snackbars.Last().Text);
+            Assert.Equal(Label(_Message), Screen.Snackbars.Last().Text);
             Assert.DoesNotContain(GarveviaApi.Instance.PostProcessMyPendingAndErrorJobs("BOB").Result, j => j.Code == update.ServerJobCode);
         }
 

@@ -89,7 +89,7 @@ namespace PelleRel.Common.Presentation
 							LastRowClickTask = TypeRowClickTask.DeleteSyncRecord;
 							try
 							{
-								if (ActionDeleteSyncLogRecord(_EntityUpdate.PhoneCode, _EntityUpdate.ServerJobCode))
+								if (await ActionDeleteSyncLogRecord(_EntityUpdate.PhoneCode, _EntityUpdate.ServerJobCode))
 								{
 									lastDeleteRecordSuccess = deleteSuccessText;
 								}
@@ -254,12 +254,12 @@ namespace PelleRel.Common.Presentation
 			return true;
 		}
 
-		public bool ActionDeleteSyncLogRecord(string _PhoneCode, string _ServerJobCode)
+		public async Task<bool> ActionDeleteSyncLogRecord(string _PhoneCode, string _ServerJobCode)
 		{
 			Log.Debug("SyncLogPresenter ActionDeleteSyncLogRecord _PhoneCode: " + _PhoneCode + "  _ServerJobCode: " + _ServerJobCode);
-			SyncManager.Instance.DeleteServerSyncLogRecordAsync(_PhoneCode, _ServerJobCode);
+			bool isDeleted = await SyncManager.Instance.DeleteServerSyncLogRecordAsync(_PhoneCode, _ServerJobCode);
 			m_View.RefreshSyncLogList();
-			return true;
+			return isDeleted;
 		}
 
 		public async Task<bool> ActionRetrySyncLogRecord(string _PhoneCode, string _ServerJobCode)
