@@ -121,6 +121,25 @@ namespace PelleRel.Tests.Audit
             Assert.Equal("'Reception' set as Location property.", Screen.Snackbars.Last().Text);
         }
 
+        [Fact]
+        public void Properties_WithoutTheLocationRight_TheStoredLocationIsNotApplied()
+        {
+            OpenAudit(m_Phone.Url, "L003");
+
+            ApplicationState.UserSecurity.IsAllowedLocations = false;
+            try
+            {
+                var location = (BRARENEX.MobileBase.PresentationFields.BasePresentationField)PropertyPresentationFields.GetFields()[0];
+
+                Assert.Equal("LocationCode", location.FieldId);
+                Assert.False(location.Checked);
+            }
+            finally
+            {
+                PropertyPresentationFields.ClearFields();   // as a log out does: the next user's fields start again
+            }
+        }
+
         [Theory]
         [InlineData(false)]
         [InlineData(true)]

@@ -36,8 +36,8 @@ namespace PelleRel.Common.Presentation
                 InitialiseFields();
             }
 
-            UpdateFieldsBasedOnPermissions();
             PopulateFields(auditProperties);
+            UpdateFieldsBasedOnPermissions();
             
             return m_PropertyFields;
         }
