@@ -74,6 +74,13 @@ namespace PelleRel.Common.Presentation
                     {
                         _EntityCode = _EntityUpdateStatus.EntityCode;
 
+                        using (Transaction _Transaction = _RealmInstance.BeginWrite())
+                        {
+                            SyncManager.Instance.SaveEntity(_EntityUpdateStatus, _RealmInstance);
+
+                            _Transaction.Commit();
+                        }
+
                         if (m_TypeEntities == Entities.AssetType)
                         {
                             m_SavedSelectable = m_Realm.All<AssetTypes>().FirstOrDefault(x => x.Code == _EntityUpdateStatus.EntityCode && x.IsFolder == false);
@@ -106,13 +113,6 @@ namespace PelleRel.Common.Presentation
                         if (m_SavedSelectable == null)
                         {
                             Log.Error("EditPresenter - ActionSaveAsync is valid, is online, failed to load created item from Realm");
-                        }
-
-                        using (Transaction _Transaction = _RealmInstance.BeginWrite())
-                        {
-                            SyncManager.Instance.SaveEntity(_EntityUpdateStatus, _RealmInstance);
-
-                            _Transaction.Commit();
                         }
 
                         _EntityCode = (EntityKind(HcGlobalTools.GetEntityTypeFromName(_EntityUpdateStatus.EntityType)) == Entities.ProblemAction

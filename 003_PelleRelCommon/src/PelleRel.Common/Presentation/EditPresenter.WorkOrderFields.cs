@@ -211,12 +211,12 @@ namespace PelleRel.Common.Presentation
 
                         case WorkOrderFieldConfig.Ids.status:
                             {
-                                ListableEntityPresentationField<WorkOrderStatuses> workOrderStatusList = new ListableEntityPresentationField<WorkOrderStatuses>(Configuration.GetRealmConfiguration(), workOrder.StatusCode) { IsMandatory = true };
                                 string status = workOrder.StatusCode ?? string.Empty;
                                 if (string.IsNullOrEmpty(status) && OperationMode == OperationMode.Create)
                                 {
                                     workOrder.StatusCode = "O";
                                 }
+                                ListableEntityPresentationField<WorkOrderStatuses> workOrderStatusList = new ListableEntityPresentationField<WorkOrderStatuses>(Configuration.GetRealmConfiguration(), workOrder.StatusCode) { IsMandatory = true };
                                 workOrderStatusList.ReadOnly = string.Equals(workOrder.StatusCode, "C");
                                 if (!ApplicationState.UserSecurity.IsAllowCloseWorkOrder)
                                 {
@@ -228,12 +228,12 @@ namespace PelleRel.Common.Presentation
 
                         case WorkOrderFieldConfig.Ids.priority:
                             {
-                                field = new ListableEntityPresentationField<Priorities>(Configuration.GetRealmConfiguration(), workOrder.PriorityCode);
                                 string priority = workOrder.PriorityCode ?? string.Empty;
                                 if (string.IsNullOrEmpty(priority) && OperationMode == OperationMode.Create)
                                 {
                                     workOrder.PriorityCode = "00";
                                 }
+                                field = new ListableEntityPresentationField<Priorities>(Configuration.GetRealmConfiguration(), workOrder.PriorityCode);
                                 break;
                             }
 
