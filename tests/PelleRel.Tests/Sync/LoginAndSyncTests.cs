@@ -122,6 +122,21 @@ namespace PelleRel.Tests.Sync
         }
 
         [Fact]
+        public async Task PagedFetch_StillRuns_AfterAsManyFailedRequestsAsItRunsAtOnce()
+        {
+            await LoginAsync();
+            string token = ApplicationState.Token;
+            ApplicationState.Token = "expired";
+            for (int i = 0; i < Common.Settings.AppSettings.ConcurrencyLevel; i++)
+                await Assert.ThrowsAnyAsync<Exception>(() => GarveviaApi.Instance.GetMiniAssetsListByPaging(0, 10, "Code", ""));
+            ApplicationState.Token = token;
+
+            var page = await GarveviaApi.Instance.GetMiniAssetsListByPaging(0, 10, "Code", "").WaitAsync(TimeSpan.FromSeconds(30));
+
+            Assert.NotEmpty(page.Data);
+        }
+
+        [Fact]
         public async Task SyncEntityUpdateAsync_SendsTheEditAndStoresItsStatus()
         {
             await LoginAsync();

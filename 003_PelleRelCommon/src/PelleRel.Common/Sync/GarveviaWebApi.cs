@@ -450,8 +450,15 @@ namespace PelleRel.Common.Sync
             param.Add("lastChangeDate", _LastChangeDate);
             uri = LocalModel.Utilities.AttachParameters(uri, param);
 
-            string json = await HttpGetRequestAsync(uri);
-            semaphore.Release();
+            string json;
+            try
+            {
+                json = await HttpGetRequestAsync(uri);
+            }
+            finally
+            {
+                semaphore.Release();
+            }
 
             return json;
         }
@@ -592,8 +599,15 @@ namespace PelleRel.Common.Sync
             param.Add("isUseSQL", _IsUseSQL.ToString());
             uri = LocalModel.Utilities.AttachParameters(uri, param);
 
-            string json = await HttpGetRequestAsync(uri);
-            semaphore.Release();
+            string json;
+            try
+            {
+                json = await HttpGetRequestAsync(uri);
+            }
+            finally
+            {
+                semaphore.Release();
+            }
 
             return json;
         }
@@ -678,8 +692,15 @@ namespace PelleRel.Common.Sync
             param.Add("orderByClause", _OrderByClause);
             param.Add("lastChangeDate", _LastChangeDate);
             uri = LocalModel.Utilities.AttachParameters(uri, param);
-            string json = await HttpGetRequestAsync(uri);
-            semaphore.Release();
+            string json;
+            try
+            {
+                json = await HttpGetRequestAsync(uri);
+            }
+            finally
+            {
+                semaphore.Release();
+            }
 
             return json;
         }
@@ -718,8 +739,15 @@ namespace PelleRel.Common.Sync
             param.Add("orderByClause", _OrderByClause);
             param.Add("lastChangeDate", _LastChangeDate);
             uri = LocalModel.Utilities.AttachParameters(uri, param);
-            string json = await HttpGetRequestAsync(uri);
-            semaphore.Release();
+            string json;
+            try
+            {
+                json = await HttpGetRequestAsync(uri);
+            }
+            finally
+            {
+                semaphore.Release();
+            }
 
             return json;
         }
@@ -790,8 +818,15 @@ namespace PelleRel.Common.Sync
             param.Add("pageSize", _PageSize.ToString());
             param.Add("lastChangeDate", _LastChangeDate);
             uri = LocalModel.Utilities.AttachParameters(uri, param);
-            string json = await HttpGetRequestAsync(uri);
-            semaphore.Release();
+            string json;
+            try
+            {
+                json = await HttpGetRequestAsync(uri);
+            }
+            finally
+            {
+                semaphore.Release();
+            }
 
             return json;
         }
@@ -816,8 +851,15 @@ namespace PelleRel.Common.Sync
             param.Add("orderByClause", string.Empty);
             param.Add("lastChangeDate", _LastChangeDate);
             uri = LocalModel.Utilities.AttachParameters(uri, param);
-            string json = await HttpGetRequestAsync(uri);
-            semaphore.Release();
+            string json;
+            try
+            {
+                json = await HttpGetRequestAsync(uri);
+            }
+            finally
+            {
+                semaphore.Release();
+            }
 
             return json;
         }
@@ -922,8 +964,15 @@ namespace PelleRel.Common.Sync
             param.Add("isUseSQL", _IsUsingSQL.ToString());
             uri = LocalModel.Utilities.AttachParameters(uri, param);
 
-            string json = await HttpGetRequestAsync(uri);
-            semaphore.Release();
+            string json;
+            try
+            {
+                json = await HttpGetRequestAsync(uri);
+            }
+            finally
+            {
+                semaphore.Release();
+            }
 
             return json;
         }
@@ -947,8 +996,15 @@ namespace PelleRel.Common.Sync
             param.Add("orderByClause", _OrderByClause);
             param.Add("lastChangeDate", _LastChangeDate);
             uri = LocalModel.Utilities.AttachParameters(uri, param);
-            string json = await HttpGetRequestAsync(uri);
-            semaphore.Release();
+            string json;
+            try
+            {
+                json = await HttpGetRequestAsync(uri);
+            }
+            finally
+            {
+                semaphore.Release();
+            }
 
             return json;
         }
@@ -972,8 +1028,15 @@ namespace PelleRel.Common.Sync
             param.Add("orderByClause", _OrderByClause);
             param.Add("lastChangeDate", _LastChangeDate);
             uri = LocalModel.Utilities.AttachParameters(uri, param);
-            string json = await HttpGetRequestAsync(uri);
-            semaphore.Release();
+            string json;
+            try
+            {
+                json = await HttpGetRequestAsync(uri);
+            }
+            finally
+            {
+                semaphore.Release();
+            }
 
             return json;
         }
@@ -985,8 +1048,15 @@ namespace PelleRel.Common.Sync
         protected async override Task<string> GetAllTasksJson()
         {
             await semaphore.WaitAsync();
-            string json = await HttpGetRequestAsync(AllTasksApi);
-            semaphore.Release();
+            string json;
+            try
+            {
+                json = await HttpGetRequestAsync(AllTasksApi);
+            }
+            finally
+            {
+                semaphore.Release();
+            }
             return json;
         }
 
@@ -1006,8 +1076,15 @@ namespace PelleRel.Common.Sync
             param.Add("orderByClause", _OrderByClause);
             uri = LocalModel.Utilities.AttachParameters(uri, param);
 
-            string json = await HttpGetRequestAsync(uri);
-            semaphore.Release();
+            string json;
+            try
+            {
+                json = await HttpGetRequestAsync(uri);
+            }
+            finally
+            {
+                semaphore.Release();
+            }
 
             return json;
         }
@@ -1048,8 +1125,15 @@ namespace PelleRel.Common.Sync
             param.Add("pageSize", _PageSize.ToString());
             param.Add("isUseSQL", _IsUseSQL.ToString());
             uri = LocalModel.Utilities.AttachParameters(uri, param);
-            string json = await HttpGetRequestAsync(uri);
-            semaphore.Release();
+            string json;
+            try
+            {
+                json = await HttpGetRequestAsync(uri);
+            }
+            finally
+            {
+                semaphore.Release();
+            }
 
             return json;
         }
@@ -1153,8 +1237,15 @@ namespace PelleRel.Common.Sync
             param.Add("lastChangeDate", _LastChangeDate);
             uri = LocalModel.Utilities.AttachParameters(uri, param);
 
-            string json = await HttpGetRequestAsync(uri);
-            semaphore.Release();
+            string json;
+            try
+            {
+                json = await HttpGetRequestAsync(uri);
+            }
+            finally
+            {
+                semaphore.Release();
+            }
 
             return json;
         }
@@ -1208,8 +1299,15 @@ namespace PelleRel.Common.Sync
             param.Add("orderByClause", _OrderByClause);
             param.Add("lastChangeDate", _LastChangeDate);
             uri = LocalModel.Utilities.AttachParameters(uri, param);
-            string json = await HttpGetRequestAsync(uri);
-            semaphore.Release();
+            string json;
+            try
+            {
+                json = await HttpGetRequestAsync(uri);
+            }
+            finally
+            {
+                semaphore.Release();
+            }
 
             return json;
         }
@@ -1483,20 +1581,27 @@ namespace PelleRel.Common.Sync
         /// </summary>
         public void SettingHeaders()
         {
-            if (HoldsUserHeaders() && m_HttpClient.DefaultRequestHeaders.NonValidated.Contains("Accept")) return;
-            m_HttpClient.DefaultRequestHeaders.Clear();
-            m_HttpClient.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue(MediaType_JSON));
-            m_HttpClient.DefaultRequestHeaders.Add(UIDText, ApplicationState.UserID);
-            m_HttpClient.DefaultRequestHeaders.Add(CultureText, Culture);
-            m_HttpClient.DefaultRequestHeaders.Add(TokenText, ApplicationState.Token);
+            lock (m_HttpClient.DefaultRequestHeaders)
+            {
+                if (HoldsUserHeaders() && m_HttpClient.DefaultRequestHeaders.NonValidated.Contains("Accept")) return;
+                m_HttpClient.DefaultRequestHeaders.Clear();
+                m_HttpClient.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue(MediaType_JSON));
+                m_HttpClient.DefaultRequestHeaders.Add(UIDText, ApplicationState.UserID);
+                m_HttpClient.DefaultRequestHeaders.Add(CultureText, Culture);
+                m_HttpClient.DefaultRequestHeaders.Add(TokenText, ApplicationState.Token);
+            }
         }
 
         public void SettingFileHeaders()
         {
-            m_HttpClient.DefaultRequestHeaders.Clear();
-            m_HttpClient.DefaultRequestHeaders.Add(UIDText, ApplicationState.UserID);
-            m_HttpClient.DefaultRequestHeaders.Add(CultureText, Culture);
-            m_HttpClient.DefaultRequestHeaders.Add(TokenText, ApplicationState.Token);
+            lock (m_HttpClient.DefaultRequestHeaders)
+            {
+                if (HoldsUserHeaders()) return;
+                m_HttpClient.DefaultRequestHeaders.Clear();
+                m_HttpClient.DefaultRequestHeaders.Add(UIDText, ApplicationState.UserID);
+                m_HttpClient.DefaultRequestHeaders.Add(CultureText, Culture);
+                m_HttpClient.DefaultRequestHeaders.Add(TokenText, ApplicationState.Token);
+            }
         }
 
         /// <summary>
@@ -1519,8 +1624,15 @@ namespace PelleRel.Common.Sync
             System.Collections.Specialized.NameValueCollection param = new System.Collections.Specialized.NameValueCollection();
             param.Add("doNow", _DoNow.ToString());
             uri = LocalModel.Utilities.AttachParameters(uri, param);
-            string json = await HttpPostRequestAsync(uri, dataAsJson);
-            semaphore.Release();
+            string json;
+            try
+            {
+                json = await HttpPostRequestAsync(uri, dataAsJson);
+            }
+            finally
+            {
+                semaphore.Release();
+            }
             return GetJsonResponseValue(json);
         }
 
