@@ -13,6 +13,7 @@ using PelleRel.AndroidApp;
 using PelleRel.AndroidApp.Activity;
 using PelleRel.Common;
 using PelleRel.Common.LocalModel;
+using PelleRel.Common.Settings;
 using PelleRel.Common.Sync;
 using PelleRel.Tests.Start;
 using Realms;
@@ -272,6 +273,27 @@ namespace PelleRel.Tests.StockScreens
 
             var stock = await GarveviaApi.Instance.GetMiniStockByBarcode("STK002");
             Assert.Equal(7, stock.StockItems.Single(i => i.StockAreaCode == "L003").Quantity);
+        }
+
+        [Fact]
+        public void StockTake_ScanWhileTheServerCannotBeReached_TheWaitingDialogCloses()
+        {
+            Open(MainMenuLabels.MainMenuTitle_StockManagement);
+            Scan("LOC001");
+            Phone.Menu(Resource.Id.menu_properties);
+            AppSettings.Instance.Host = "http://localhost:1/";   // nothing listens there
+            GarveviaApi.Instance = null;
+            try
+            {
+                Scan("STK001");
+
+                Assert.False(BRARENEX.AndroidBase.Helpers.ProgressPopupDialog.IsShowing);
+            }
+            finally
+            {
+                AppSettings.Instance.Host = m_Phone.Url;
+                GarveviaApi.Instance = null;
+            }
         }
 
         [Fact]

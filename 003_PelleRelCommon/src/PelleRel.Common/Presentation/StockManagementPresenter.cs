@@ -661,32 +661,37 @@ namespace PelleRel.Common.Presentation
 
             m_View.ShowWaitingProgressDialog();
 
-            Stock stock;
-            //Get from web
-            if (ApplicationState.IsOnline)
+            try
             {
-                stock = await SyncManager.Instance.FetchMiniStockByBarcode(_Barcode);
+                Stock stock;
+                //Get from web
+                if (ApplicationState.IsOnline)
+                {
+                    stock = await SyncManager.Instance.FetchMiniStockByBarcode(_Barcode);
+                }
+                else //Get locally
+                {
+                    stock = realm.All<Stock>().FirstOrDefault(s => s.Barcode.Equals(_Barcode, AppSettings.BarcodeStringComparison));
+                }
+
+                if (stock != null)
+                {
+                    m_EntityCode = stock.Code;
+                    ActionPopulateBarcode(stock.Barcode);
+                }
+                else
+                {
+                    m_EntityCode = string.Empty;
+
+                    m_View.PlayBarcodeNotFoundSound();
+
+                    await CreateOutcomesAndNotifyFromResult(_Barcode);
+                }
             }
-            else //Get locally
+            finally
             {
-                stock = realm.All<Stock>().FirstOrDefault(s => s.Barcode.Equals(_Barcode, AppSettings.BarcodeStringComparison));
+                m_View.NotifyDismissProgressDialog();
             }
-
-            if (stock != null)
-            {
-                m_EntityCode = stock.Code;
-                ActionPopulateBarcode(stock.Barcode);
-            }
-            else
-            {
-                m_EntityCode = string.Empty;
-
-                m_View.PlayBarcodeNotFoundSound();
-
-                await CreateOutcomesAndNotifyFromResult(_Barcode);
-            }
-
-            m_View.NotifyDismissProgressDialog();
 
             return false;
         }
