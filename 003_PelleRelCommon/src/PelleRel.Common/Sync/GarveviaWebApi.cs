@@ -184,6 +184,21 @@ namespace PelleRel.Common.Sync
             semaphore = new SemaphoreSlim(AppSettings.ConcurrencyLevel, AppSettings.ConcurrencyLevel);
         }
 
+        /// <summary>
+        /// Awaits a request sent under the semaphore and gives its slot back, also when the request fails.
+        /// </summary>
+        private static async Task<string> ReleaseSemaphoreAfter(Task<string> _Request)
+        {
+            try
+            {
+                return await _Request;
+            }
+            finally
+            {
+                semaphore.Release();
+            }
+        }
+
         public void InitCancellationTokenSource()
         {
             cancellationTokenSource = new CancellationTokenSource();
@@ -450,15 +465,7 @@ namespace PelleRel.Common.Sync
             param.Add("lastChangeDate", _LastChangeDate);
             uri = LocalModel.Utilities.AttachParameters(uri, param);
 
-            string json;
-            try
-            {
-                json = await HttpGetRequestAsync(uri);
-            }
-            finally
-            {
-                semaphore.Release();
-            }
+            string json = await ReleaseSemaphoreAfter(HttpGetRequestAsync(uri));
 
             return json;
         }
@@ -599,15 +606,7 @@ namespace PelleRel.Common.Sync
             param.Add("isUseSQL", _IsUseSQL.ToString());
             uri = LocalModel.Utilities.AttachParameters(uri, param);
 
-            string json;
-            try
-            {
-                json = await HttpGetRequestAsync(uri);
-            }
-            finally
-            {
-                semaphore.Release();
-            }
+            string json = await ReleaseSemaphoreAfter(HttpGetRequestAsync(uri));
 
             return json;
         }
@@ -692,15 +691,7 @@ namespace PelleRel.Common.Sync
             param.Add("orderByClause", _OrderByClause);
             param.Add("lastChangeDate", _LastChangeDate);
             uri = LocalModel.Utilities.AttachParameters(uri, param);
-            string json;
-            try
-            {
-                json = await HttpGetRequestAsync(uri);
-            }
-            finally
-            {
-                semaphore.Release();
-            }
+            string json = await ReleaseSemaphoreAfter(HttpGetRequestAsync(uri));
 
             return json;
         }
@@ -739,15 +730,7 @@ namespace PelleRel.Common.Sync
             param.Add("orderByClause", _OrderByClause);
             param.Add("lastChangeDate", _LastChangeDate);
             uri = LocalModel.Utilities.AttachParameters(uri, param);
-            string json;
-            try
-            {
-                json = await HttpGetRequestAsync(uri);
-            }
-            finally
-            {
-                semaphore.Release();
-            }
+            string json = await ReleaseSemaphoreAfter(HttpGetRequestAsync(uri));
 
             return json;
         }
@@ -818,15 +801,7 @@ namespace PelleRel.Common.Sync
             param.Add("pageSize", _PageSize.ToString());
             param.Add("lastChangeDate", _LastChangeDate);
             uri = LocalModel.Utilities.AttachParameters(uri, param);
-            string json;
-            try
-            {
-                json = await HttpGetRequestAsync(uri);
-            }
-            finally
-            {
-                semaphore.Release();
-            }
+            string json = await ReleaseSemaphoreAfter(HttpGetRequestAsync(uri));
 
             return json;
         }
@@ -851,15 +826,7 @@ namespace PelleRel.Common.Sync
             param.Add("orderByClause", string.Empty);
             param.Add("lastChangeDate", _LastChangeDate);
             uri = LocalModel.Utilities.AttachParameters(uri, param);
-            string json;
-            try
-            {
-                json = await HttpGetRequestAsync(uri);
-            }
-            finally
-            {
-                semaphore.Release();
-            }
+            string json = await ReleaseSemaphoreAfter(HttpGetRequestAsync(uri));
 
             return json;
         }
@@ -964,15 +931,7 @@ namespace PelleRel.Common.Sync
             param.Add("isUseSQL", _IsUsingSQL.ToString());
             uri = LocalModel.Utilities.AttachParameters(uri, param);
 
-            string json;
-            try
-            {
-                json = await HttpGetRequestAsync(uri);
-            }
-            finally
-            {
-                semaphore.Release();
-            }
+            string json = await ReleaseSemaphoreAfter(HttpGetRequestAsync(uri));
 
             return json;
         }
@@ -996,15 +955,7 @@ namespace PelleRel.Common.Sync
             param.Add("orderByClause", _OrderByClause);
             param.Add("lastChangeDate", _LastChangeDate);
             uri = LocalModel.Utilities.AttachParameters(uri, param);
-            string json;
-            try
-            {
-                json = await HttpGetRequestAsync(uri);
-            }
-            finally
-            {
-                semaphore.Release();
-            }
+            string json = await ReleaseSemaphoreAfter(HttpGetRequestAsync(uri));
 
             return json;
         }
@@ -1028,15 +979,7 @@ namespace PelleRel.Common.Sync
             param.Add("orderByClause", _OrderByClause);
             param.Add("lastChangeDate", _LastChangeDate);
             uri = LocalModel.Utilities.AttachParameters(uri, param);
-            string json;
-            try
-            {
-                json = await HttpGetRequestAsync(uri);
-            }
-            finally
-            {
-                semaphore.Release();
-            }
+            string json = await ReleaseSemaphoreAfter(HttpGetRequestAsync(uri));
 
             return json;
         }
@@ -1048,15 +991,7 @@ namespace PelleRel.Common.Sync
         protected async override Task<string> GetAllTasksJson()
         {
             await semaphore.WaitAsync();
-            string json;
-            try
-            {
-                json = await HttpGetRequestAsync(AllTasksApi);
-            }
-            finally
-            {
-                semaphore.Release();
-            }
+            string json = await ReleaseSemaphoreAfter(HttpGetRequestAsync(AllTasksApi));
             return json;
         }
 
@@ -1076,15 +1011,7 @@ namespace PelleRel.Common.Sync
             param.Add("orderByClause", _OrderByClause);
             uri = LocalModel.Utilities.AttachParameters(uri, param);
 
-            string json;
-            try
-            {
-                json = await HttpGetRequestAsync(uri);
-            }
-            finally
-            {
-                semaphore.Release();
-            }
+            string json = await ReleaseSemaphoreAfter(HttpGetRequestAsync(uri));
 
             return json;
         }
@@ -1125,15 +1052,7 @@ namespace PelleRel.Common.Sync
             param.Add("pageSize", _PageSize.ToString());
             param.Add("isUseSQL", _IsUseSQL.ToString());
             uri = LocalModel.Utilities.AttachParameters(uri, param);
-            string json;
-            try
-            {
-                json = await HttpGetRequestAsync(uri);
-            }
-            finally
-            {
-                semaphore.Release();
-            }
+            string json = await ReleaseSemaphoreAfter(HttpGetRequestAsync(uri));
 
             return json;
         }
@@ -1237,15 +1156,7 @@ namespace PelleRel.Common.Sync
             param.Add("lastChangeDate", _LastChangeDate);
             uri = LocalModel.Utilities.AttachParameters(uri, param);
 
-            string json;
-            try
-            {
-                json = await HttpGetRequestAsync(uri);
-            }
-            finally
-            {
-                semaphore.Release();
-            }
+            string json = await ReleaseSemaphoreAfter(HttpGetRequestAsync(uri));
 
             return json;
         }
@@ -1299,15 +1210,7 @@ namespace PelleRel.Common.Sync
             param.Add("orderByClause", _OrderByClause);
             param.Add("lastChangeDate", _LastChangeDate);
             uri = LocalModel.Utilities.AttachParameters(uri, param);
-            string json;
-            try
-            {
-                json = await HttpGetRequestAsync(uri);
-            }
-            finally
-            {
-                semaphore.Release();
-            }
+            string json = await ReleaseSemaphoreAfter(HttpGetRequestAsync(uri));
 
             return json;
         }
@@ -1624,15 +1527,7 @@ namespace PelleRel.Common.Sync
             System.Collections.Specialized.NameValueCollection param = new System.Collections.Specialized.NameValueCollection();
             param.Add("doNow", _DoNow.ToString());
             uri = LocalModel.Utilities.AttachParameters(uri, param);
-            string json;
-            try
-            {
-                json = await HttpPostRequestAsync(uri, dataAsJson);
-            }
-            finally
-            {
-                semaphore.Release();
-            }
+            string json = await ReleaseSemaphoreAfter(HttpPostRequestAsync(uri, dataAsJson));
             return GetJsonResponseValue(json);
         }
 
