@@ -30,6 +30,14 @@ namespace BRARENEX.AndroidBase
         #endregion
 
         /// <summary>
+        /// Initializes a new instance of the <see cref="PresentationFieldFragment"/> class; the framework rebuilds the
+        /// fragment of a recreated activity through it.
+        /// </summary>
+        public PresentationFieldFragment()
+        {
+        }
+
+        /// <summary>
         /// Initializes a new instance of the <see cref="PresentationFieldFragment"/> class.
         /// </summary>
         /// <param name="_Adapter">The adapter of the fields.</param>
